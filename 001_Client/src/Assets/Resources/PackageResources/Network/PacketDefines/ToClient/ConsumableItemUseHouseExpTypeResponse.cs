@@ -1,0 +1,81 @@
+using VELROVIK.ClientServerPacket.ToClient;
+using VELROVIK.ShareDataFormat;
+using VELROVIK.ShareDataFormat.Condition;
+using VELROVIK.ShareDataFormat.Reward;
+using OwlLibForUnity.Network;
+using ProtoBuf;
+using System;
+
+namespace VELROVIK.ClientServerPacket.ToClient
+{
+    [ProtoContract]
+    public struct ConsumableItemUseHouseExpTypeResponse : IToClientWithUser
+    {
+        #region 서버의 packet struct 데이터
+
+        public enum Result : int
+        {
+            SUCCESS = 0,
+            UNKOWN_FAILED = 1,
+            INVALID_INPUT_PARAMETER = 2,
+            STATIC_GAME_DATA_INVALID = 701,
+
+            USER_GAME_DATA_MISMATCH = 5200,                // 해당 유저 데이터가 존재하지 않을 때 반환할 데이터
+
+            // 보상 아이템
+            REWARD_ITEM_INVALID_INFO = 5400,       // 보상 아이템 정보(탑, 맵조각 등)가 잘못된 경우
+
+            // 재화 부족
+            CASH_NOT_ENOUGH = 5100,                // 보석 부족
+            CASH_LIMIT_OVER = 5101,                // 캐시 제한 초과 // 보유 보석 한계(9999) 초과
+            COIN_NOT_ENOUGH = 5050,                // 골드 부족
+            COIN_LIMIT_OVER = 5051,                // 코인 제한 초과 // 보유 골드 한계(9,999,999) 초과
+
+            // 인벤토리 부족
+            RESOURCE_INVENTORY_MAX_CAPACITY = 5550,        // 재료 인벤토리 최대 용량 초과(200종류)
+            RESOURCE_ITEM_INVALID_ID = 5553,              // 잘못된 재료 아이템 uid
+
+            // 고유 공방
+            FACTORY_INVALID_ID = 5750,
+            FACTORY_ALREADY_EXIST = 5751, // 잘못된 공방 id
+
+            // 슬롯 부족
+            SLOT_NOT_ENOUGH = 5300,                // 도감 슬롯 부족
+        }
+
+        int sf;
+        [ProtoMember(1)]
+        public Int32 ResultNumber
+        {
+            get { return sf; }
+            set { sf = value; }
+        }
+
+        long sg;
+        [ProtoMember(2)]
+        public Int64 TransactionSerial
+        {
+            get { return sg; }
+            set { sg = value; }
+        }
+
+        ConsumableItemConsumUnit consumableItemConsumUnit;
+        [ProtoMember(3)]
+        public ConsumableItemConsumUnit ConsumableItemConsumUnit
+        {
+            get { return consumableItemConsumUnit ?? (consumableItemConsumUnit = new ConsumableItemConsumUnit()); }
+            set { consumableItemConsumUnit = value; }
+        }
+
+        UserHouseIncreaseExp houseIncreaseExp;
+        [ProtoMember(4)]
+        public UserHouseIncreaseExp HouseIncreaseExp
+        {
+            get { return houseIncreaseExp ?? (houseIncreaseExp = new UserHouseIncreaseExp()); }
+            set { houseIncreaseExp = value; }
+        }
+
+        public int packet_id { get { return 154; } }
+        #endregion
+    }
+}

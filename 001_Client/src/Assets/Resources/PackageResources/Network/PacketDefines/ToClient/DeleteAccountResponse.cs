@@ -1,0 +1,38 @@
+using VELROVIK.ClientServerPacket.ToClient;
+using VELROVIK.ShareDataFormat;
+using VELROVIK.ShareDataFormat.Condition;
+using VELROVIK.ShareDataFormat.Reward;
+using OwlLibForUnity.Network;
+using ProtoBuf;
+using System;
+
+namespace VELROVIK.ClientServerPacket.ToClient
+{
+    [ProtoContract]
+    public struct DeleteAccountResponse : IToClientWithUser
+    {
+        #region 서버의 packet struct 데이터
+
+        public enum Result : int
+        {
+            SUCCESS = 0,
+            UNKOWN_FAILED = 1,
+        }
+
+        [ProtoMember(1)]
+        public Int32 ResultNumber
+        {
+            get; set;
+        }
+
+        [ProtoMember(2)]
+        public Int64 TransactionSerial
+        {
+            get; set;
+        }
+
+        public int packet_id { get { return 156; } }
+
+        #endregion
+    }
+}

@@ -1,0 +1,66 @@
+namespace VELROVIK.ClientServerPacket.ToClient
+{
+    using VELROVIK.ShareDataFormat;
+    using OwlLibForUnity.Network;
+    using ProtoBuf;
+
+    [ProtoContract]
+    public struct DecoSellFromMapResponse : IToClientWithUser, IToClientPacketData, IPacketData
+    {
+        [ProtoMember(5)]
+        public UserCost AcquireCurrency;
+        [ProtoMember(6)]
+        public UserCost ChangedCurrency;
+        [ProtoMember(3)]
+        public int MapIndex;
+        [ProtoMember(4)]
+        public int SellDecoId;
+        private int m_ResultNumber;
+        private long m_TransactionSerial;
+        [ProtoMember(1)]
+        public int ResultNumber
+        {
+            get
+            {
+                return this.m_ResultNumber;
+            }
+            set
+            {
+                this.m_ResultNumber = value;
+            }
+        }
+        [ProtoMember(2)]
+        public long TransactionSerial
+        {
+            get
+            {
+                return this.m_TransactionSerial;
+            }
+            set
+            {
+                this.m_TransactionSerial = value;
+            }
+        }
+        public int packet_id
+        {
+            get
+            {
+                return 0x66;
+            }
+        }
+        public enum Result
+        {
+            SUCCESS = 0,
+            UNKOWN_FAILED = 1,
+            INVALID_INPUT_PARAMETER = 2,
+            STATIC_GAME_DATA_INVALID = 0x2bd,
+            USER_GAME_DATA_MISMATCH = 0x1450,
+            MAP_PIECE_NOT_EXIST = 0x1612,
+            MAP_PIECE_BUILDING_NOT_EXIST = 0x1614,
+            MAP_PIECE_BUILDING_MISMATCH = 0x1615,
+            ECO_INVALID_ID = 0x1806,
+            COIN_LIMIT_OVER = 0x13bb,
+            CASH_LIMIT_OVER = 0x13ed
+        }
+    }
+}

@@ -1,0 +1,59 @@
+namespace VELROVIK.ClientServerPacket.ToClient
+{
+    using VELROVIK.ShareDataFormat;
+    using OwlLibForUnity.Network;
+    using ProtoBuf;
+
+    [ProtoContract]
+    public struct HouseBuildCompleteResponse : IToClientWithUser, IToClientPacketData, IPacketData
+    {
+        [ProtoMember(4)]
+        public UserHouseOnMap ChangedHouseOnMap;
+        [ProtoMember(3)]
+        public int HouseId;
+        private int m_ResultNumber;
+        private long m_TransactionSerial;
+        [ProtoMember(1)]
+        public int ResultNumber
+        {
+            get
+            {
+                return this.m_ResultNumber;
+            }
+            set
+            {
+                this.m_ResultNumber = value;
+            }
+        }
+        [ProtoMember(2)]
+        public long TransactionSerial
+        {
+            get
+            {
+                return this.m_TransactionSerial;
+            }
+            set
+            {
+                this.m_TransactionSerial = value;
+            }
+        }
+        public int packet_id
+        {
+            get
+            {
+                return 0x40;
+            }
+        }
+        public enum Result
+        {
+            SUCCESS = 0,
+            UNKOWN_FAILED = 1,
+            INVALID_INPUT_PARAMETER = 2,
+            STATIC_GAME_DATA_INVALID = 0x2bd,
+            USER_GAME_DATA_MISMATCH = 0x1450,
+            HOUSE_NOT_EXIST = 0x16ab,
+            BULID_ALREADY_COMPLETE = 0x14e7,
+            BUILD_NOT_COMPLETE = 0x14e6
+        }
+    }
+}

@@ -1,0 +1,75 @@
+using VELROVIK;
+using VELROVIK.ClientServerPacket.ToClient;
+using VELROVIK.ShareDataFormat;
+using OwlLibForUnity.Network;
+using System.Collections.Generic;
+
+namespace VELROVIK.ClientServerPacket.ToClient
+{
+    using ProtoBuf;
+    [ProtoContract]
+    public struct UserGameDataHouseOnInventoryResponse : IToClientWithUser
+    {
+        #region IPacketData
+
+        public int packet_id { get { return (int)PACKET_ID.RESPONSE_USER_GAMEDATA_HOUSEONINVENTORY; } }
+
+        #endregion
+
+        #region 결과 관련 인덱스 사전
+        public enum Result
+        {
+            SUCCESS,
+            UNKOWN_FAILED,
+            INVALID_INPUT_PARAMETER,
+        }
+        #endregion
+
+        #region 통용 [int] ResultNumber : 결과 오류 숫자
+        /// <summary>
+        /// 결과 오류 숫자 [ 프로토콜에 결과 값으로 설정된 숫자 값 참조 ]
+        /// </summary>
+        [ProtoMember(1)]
+        public int ResultNumber
+        {
+            get { return m_ResultCode; }
+            set { m_ResultCode = value; }
+        }
+        private int m_ResultCode;
+        #endregion
+
+        #region 통용 [long] TransactionSerial : 요청 받았을 때의 요청의 유일 값
+        /// <summary>
+        /// 통용 [long] TransactionSerial : 요청 받았을 때의 요청의 유일 값
+        /// </summary>
+        [ProtoMember(2)]
+        public long TransactionSerial
+        {
+            get { return m_TransactionSerial; }
+            set { m_TransactionSerial = value; }
+        }
+        private long m_TransactionSerial;
+        #endregion
+
+        #region 통용 [HouseOnInventory] HousesOnInventory : 유저의 집 인벤토리에 있는 집들
+        /// <summary>
+        /// 유저의 집 인벤토리에 있는 집들
+        /// </summary>
+        [ProtoMember(3)]
+        public List<UserHouseOnInventory> HousesOnInventory
+        {
+            get
+            {
+                if (m_HousesOnInventory == null)
+                {
+                    m_HousesOnInventory = new List<UserHouseOnInventory>();
+                }
+                return m_HousesOnInventory;
+            }
+            set { m_HousesOnInventory = value; }
+        }
+        private List<UserHouseOnInventory> m_HousesOnInventory;
+        #endregion    
+
+    }
+}

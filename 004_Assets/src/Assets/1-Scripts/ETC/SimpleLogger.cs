@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SimpleLogger : MonoBehaviour
+{
+	#region Method
+	public void PrintSomething() {
+	}
+	#endregion
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class view_Coupon : MonoBehaviour
+{
+
+	void Start()
+	{
+	}
+
+	void Update()
+	{
+	}
+}

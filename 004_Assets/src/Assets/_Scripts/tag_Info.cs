@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class tag_Info : MonoBehaviour {
+
+    public int m_UID;
+	
+}

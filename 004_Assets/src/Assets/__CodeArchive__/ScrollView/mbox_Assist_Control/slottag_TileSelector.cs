@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class slottag_TileSelector : slottag_General
+{
+}
