@@ -55,4 +55,5 @@ public class StringBeforeDownloadingAssets
 	{
 		return m_dic_Messages[Key];
 	}
+	public static string GetMessage(PhraseType Key) { return GetMessage((int)Key); }
 }

@@ -26,6 +26,7 @@ public class TextConvertor : MonoBehaviour {
 	public static string Load(int num)
 	{
 		string str = string.Empty;
+		if (m_Language == string.Empty) SetLanguage();
 
 		SQLiteQuery Query = LocalDBManager.GetQueryResult(QueryBuilder.Style.SELECT, "TextConvertor", string.Format("textuid={0}", num), false, new string[]{ m_Language });
 

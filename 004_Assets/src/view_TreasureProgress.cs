@@ -260,7 +260,7 @@ public class view_TreasureProgress : MonoBehaviour
                 Packet.TreasureId = m_Point.m_Uid;
                 Packet.EventTreasureKey = m_Point.m_EventTreasureKey;
 
-                CostTypes CostType = m_Point.m_CostType.Equals("coin") ? CostTypes.Coin : m_Point.m_CostType.Equals("cash") ? CostTypes.Cash : CostTypes.None;
+                CostTypes CostType = m_Point.m_CostType.Equals("coin") ? CostTypes.COIN : m_Point.m_CostType.Equals("cash") ? CostTypes.CASH : CostTypes.NONE;
                 Packet.UseCurrency = new UserCost(CostType, m_Point.m_Cost);
 
                 List<int> MandList = new List<int>();
@@ -289,8 +289,8 @@ public class view_TreasureProgress : MonoBehaviour
         {
             Undisposables.m_NetworkManager.prop_TransactionSerial = packet.Data.TransactionSerial;
 
-            bool IsChangedCash = packet.Data.ChangedResultCurrency.CostType == CostTypes.Cash;
-            bool IsChangedCoin = packet.Data.ChangedResultCurrency.CostType == CostTypes.Coin;
+            bool IsChangedCash = packet.Data.ChangedResultCurrency.CostType == CostTypes.CASH;
+            bool IsChangedCoin = packet.Data.ChangedResultCurrency.CostType == CostTypes.COIN;
 
             if (IsChangedCash)
             {

@@ -2,9 +2,8 @@ using VELROVIK;
 using VELROVIK.ClientServerPacket.ToServer;
 using VELROVIK.ClientServerPacket.ToClient;
 using ProtoBuf;
-namespace VELROVIK {
     public sealed partial class VELROVIKClientPacketDataSerializerRequest : ProtoBuf.Meta.TypeModel {
-        protected internal override void Serialize(int key, object value, ProtoWriter dest) {
+        protected override void Serialize(int key, object value, ProtoWriter dest) {
             switch (key) {
                 case 0: Write((VELROVIK.ClientServerPacket.ToServer.VersionCheckRequest)value, dest); break;
                 case 1: Write((VELROVIK.ClientServerPacket.ToServer.CreateAccountRequest)value, dest); break;
@@ -176,4 +175,3 @@ namespace VELROVIK {
             }
         }
     }
-}

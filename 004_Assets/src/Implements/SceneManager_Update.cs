@@ -304,7 +304,7 @@ public class SceneManager_Update : MonoBehaviour
 		}
 		else
 		{
-			m_Executor.ExecuteNext();
+			arg_Delegate(true);
 		}
 	}
 

@@ -24,7 +24,7 @@ public class SNSHelper
 
         switch (arg_Type)
         {
-            case VELROVIK.BenderTypes.GOOGLE:
+            case VELROVIK.BenderTypes.GOOGLE_PLUS_ACCOUNT:
                 {
                     // 구글 인증
                     if (GooglePlayGames.PlayGamesPlatform.Instance.IsAuthenticated())
@@ -46,7 +46,7 @@ public class SNSHelper
                             }
                             else
                             {
-                                onEndDelegate(false, VELROVIK.BenderTypes.GOOGLE, null);
+                                onEndDelegate(false, VELROVIK.BenderTypes.GOOGLE_PLUS_ACCOUNT, null);
                             }
                         });
                     }
@@ -54,7 +54,7 @@ public class SNSHelper
                     break;
                 }
 
-            case VELROVIK.BenderTypes.FACEBOOK:
+            case VELROVIK.BenderTypes.FACEBOOK_ACCOUNT:
                 {
                     GetFacebookToken();
                     break;
@@ -66,7 +66,7 @@ public class SNSHelper
     {
         if(onEndDelegate != null)
         {
-            onEndDelegate(arg_Success, VELROVIK.BenderTypes.GOOGLE, arg_Token);
+            onEndDelegate(arg_Success, VELROVIK.BenderTypes.GOOGLE_PLUS_ACCOUNT, arg_Token);
         }
     }
 
@@ -76,11 +76,11 @@ public class SNSHelper
         {
             if (!string.IsNullOrEmpty(token))
             {
-                onEndDelegate(true, VELROVIK.BenderTypes.GOOGLE, token);
+                onEndDelegate(true, VELROVIK.BenderTypes.GOOGLE_PLUS_ACCOUNT, token);
             }
             else
             {
-                onEndDelegate(false, VELROVIK.BenderTypes.GOOGLE, null);
+                onEndDelegate(false, VELROVIK.BenderTypes.GOOGLE_PLUS_ACCOUNT, null);
             }
         });
 
@@ -120,11 +120,11 @@ public class SNSHelper
             // AccessToken class will have session details
             var aToken = Facebook.Unity.AccessToken.CurrentAccessToken;
 
-            onEndDelegate(true, VELROVIK.BenderTypes.FACEBOOK, aToken.TokenString);
+            onEndDelegate(true, VELROVIK.BenderTypes.FACEBOOK_ACCOUNT, aToken.TokenString);
         }
         else
         {
-            onEndDelegate(false, VELROVIK.BenderTypes.FACEBOOK, null);
+            onEndDelegate(false, VELROVIK.BenderTypes.FACEBOOK_ACCOUNT, null);
         }
     }
 

@@ -64,7 +64,7 @@ namespace VELROVIK.ClientServerPacket
             [ProtoMember(5)]
             public UserStorageSlotPosition AcquireRewardStorageSlot
             {
-                get { return acquireRewardStorageSlot ?? (AcquireRewardStorageSlot = new UserStorageSlotPosition()); }
+                get { return acquireRewardStorageSlot ?? (acquireRewardStorageSlot = new UserStorageSlotPosition()); }
                 set { acquireRewardStorageSlot = value; }
             }
         }

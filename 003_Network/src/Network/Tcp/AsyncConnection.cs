@@ -225,6 +225,7 @@ namespace OwlLibForUnity.Network.Tcp
             try
             {
                 var receivedBufferSize = client._socket.EndReceive(asyncResult);
+                if (receivedBufferSize == 0) { client.CloseForAsyncThread(); return; }
 
                 client._receivedHandler(client, client._socketReceiveBuffer, 0, receivedBufferSize);
 

@@ -145,6 +145,12 @@ public class NetworkManager : MonoBehaviour
                    new ProtoBufSerializerWithTypeModel(new VELROVIKClientPacketDataSerializerRequest()),
                     new ProtoBufSerializerWithTypeModel(new VELROVIKClientPacketDataSerializerResponse()));
             }
+            else if (m_DevSettings.m_ConnectTo == DevSettingsSO.ConnectTo.PRIVATE)
+            {
+                m_HttpClient = new VELROVIKHttpRequester(m_UserKey, m_UserToken, m_DevSettings.m_url_resserver_Private,
+                    new ProtoBufSerializerWithTypeModel(new VELROVIKClientPacketDataSerializerRequest()),
+                    new ProtoBufSerializerWithTypeModel(new VELROVIKClientPacketDataSerializerResponse()));
+            }
             else if (m_DevSettings.m_ConnectTo == DevSettingsSO.ConnectTo.LIVE)
             {
                 m_HttpClient = new VELROVIKHttpRequester(m_UserKey, m_UserToken, "https://live.game-server.example:12599",
@@ -478,7 +484,7 @@ public class NetworkManager : MonoBehaviour
 
                     case 4:
                         Application.OpenURL(string.Format(GameSettings.ask_link, Cryptonizer.Decrypt(
-                                        Application.persistentDataPath, "ServiceSerial.enc", "SERIAL_KEY_PLACEHOLDER")));
+                                        Application.persistentDataPath, "ServiceSerial.enc", "serialse")));
                         break;
                 }
             });

@@ -154,7 +154,7 @@ public class view_CashEventSection : MonoBehaviour {
 					}
 					else
 					{
-						request.CashShopProductTableType	= CashShopProductTableTypes.NORMAL;
+						request.CashShopProductTableType	= CashShopProductTableTypes.NORMAL_PRODUCT_TYPE_TABLE;
 					}
 				}
 				
@@ -209,7 +209,7 @@ public class view_CashEventSection : MonoBehaviour {
 					}
 					else
 					{
-						request.CashShopProductTableType	= CashShopProductTableTypes.NORMAL;
+						request.CashShopProductTableType	= CashShopProductTableTypes.NORMAL_PRODUCT_TYPE_TABLE;
 					}
 				}
 				
@@ -280,7 +280,7 @@ public class view_CashEventSection : MonoBehaviour {
 				 pItem.m_RewardType			= query.GetString("reward_currency_type").Equals("cash") == true ? CostTypes.CASH : query.GetString("reward_currency_type").Equals("coin") == true ? CostTypes.COIN : CostTypes.NONE;
 				 pItem.m_RewardList			= InventoryManager.GetUserStorageSlotList(m_EventData.reward_item);
 				 pItem.m_RewardAmount		= query.GetInteger("reward_currency_amount");
-				 pItem.m_TableType			= CashShopProductTableTypes.RECORD;
+				 pItem.m_TableType			= CashShopProductTableTypes.RECORD_PRODUCT_TYPE_TABLE;
 				 pItem.m_Uid				= m_EventData.uid;
 				 pItem.m_Sku				= pQuery.GetString("iap_id");
 
@@ -379,7 +379,7 @@ public class view_CashEventSection : MonoBehaviour {
 			{
 				InventoryManager.AddItem(unit);
 			}
-			for(int i = 0; i < packet.Data.ChangeCurrencyList.Count; ++i)
+			for(int i = 0; i < packet.Data.ChangedResultCurrencyList.Count; ++i)
 			{
 				switch(packet.Data.ChangedResultCurrencyList[i].CostType)
 				{
@@ -391,7 +391,7 @@ public class view_CashEventSection : MonoBehaviour {
 					UserInfoManager.prop_Coin = packet.Data.ChangedResultCurrencyList[i].Cost;
 					break;
 
-				case CostTypes.TEST:
+				case CostTypes.REALMONEY:
 					break;
 
 				case CostTypes.NONE:
@@ -440,7 +440,7 @@ public class view_CashEventSection : MonoBehaviour {
 			{
 				InventoryManager.AddItem(unit);
 			}
-			for(int i = 0; i < packet.Data.ChangeCurrencyList.Count; ++i)
+			for(int i = 0; i < packet.Data.ChangedResultCurrencyList.Count; ++i)
 			{
 				switch(packet.Data.ChangedResultCurrencyList[i].CostType)
 				{
@@ -452,7 +452,7 @@ public class view_CashEventSection : MonoBehaviour {
 					UserInfoManager.prop_Coin = packet.Data.ChangedResultCurrencyList[i].Cost;
 					break;
 					
-				case CostTypes.TEST:
+				case CostTypes.REALMONEY:
 					break;
 					
 				case CostTypes.NONE:

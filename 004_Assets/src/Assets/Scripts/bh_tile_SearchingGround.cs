@@ -3,7 +3,8 @@ using System;
 using System.Collections.Generic;
 using VELROVIK;
 using OwlLibForUnity.Network;
-using OwlLibForUnity.Network.Handler;
+using ClientServerPacket = VELROVIK.ClientServerPacket;
+using ShareDataFormat = VELROVIK.ShareDataFormat;
 using OwlLibForUnity.Network.Packet;
 using OwlLibForUnity.Network.Packet.Headers;
 
@@ -315,8 +316,8 @@ public class bh_tile_SearchingGround : bh_Building
         {
             Undisposables.m_NetworkManager.prop_TransactionSerial = packet.Data.TransactionSerial;
 
-            bool bCostTypeCash = packet.Data.ChangedCurrency.CostType == CostTypes.Cash;
-            bool bCostTypeMoney = packet.Data.ChangedCurrency.CostType == CostTypes.Coin;
+            bool bCostTypeCash = packet.Data.ChangedCurrency.CostType == CostTypes.CASH;
+            bool bCostTypeMoney = packet.Data.ChangedCurrency.CostType == CostTypes.COIN;
 
             if (bCostTypeCash)
                 UserInfoManager.prop_Cash = packet.Data.ChangedCurrency.Cost;
@@ -458,8 +459,8 @@ public class bh_tile_SearchingGround : bh_Building
         {
             Undisposables.m_NetworkManager.prop_TransactionSerial = packet.Data.TransactionSerial;
 
-            bool bCostTypeCash = packet.Data.ChangedCurrency.CostType == CostTypes.Cash;
-            bool bCostTypeMoney = packet.Data.ChangedCurrency.CostType == CostTypes.Coin;
+            bool bCostTypeCash = packet.Data.ChangedCurrency.CostType == CostTypes.CASH;
+            bool bCostTypeMoney = packet.Data.ChangedCurrency.CostType == CostTypes.COIN;
 
             if (bCostTypeCash)
                 UserInfoManager.prop_Cash = packet.Data.ChangedCurrency.Cost;

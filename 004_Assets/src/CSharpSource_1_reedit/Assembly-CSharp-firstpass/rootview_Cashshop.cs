@@ -608,17 +608,17 @@ public class rootview_Cashshop : View
                 InventoryManager.AddItem(item);
             }
 
-            for (int i = 0; i < packet.Data.ChangeCurrencyList.Count; i++)
+            for (int i = 0; i < packet.Data.ChangedResultCurrencyList.Count; i++)
             {
                 switch (packet.Data.ChangedResultCurrencyList[i].CostType)
                 {
-                    case CostTypes.GOLD:
+                    case CostTypes.CASH:
                         UserInfoManager.prop_Cash = packet.Data.ChangedResultCurrencyList[i].Cost;
                         break;
-                    case CostTypes.POINT:
+                    case CostTypes.COIN:
                         UserInfoManager.prop_Coin = packet.Data.ChangedResultCurrencyList[i].Cost;
                         break;
-                    case CostTypes.ENERGY:
+                    case CostTypes.REALMONEY:
                         break;
                     case CostTypes.NONE:
                         break;

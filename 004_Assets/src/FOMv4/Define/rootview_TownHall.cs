@@ -178,12 +178,12 @@ public class rootview_TownHall : View
 			TownHallManager.prop_IsUpgrading = true;				
 			TownHallManager.prop_UpgradeLeftTime = (int)packet.Data.UpgradeTownHallLeftTime.TotalSeconds;
 			
-			if( packet.Data.ChangedCurrency.CostType == VELROVIK.CostTypes.Cash)
+			if( packet.Data.ChangedCurrency.CostType == VELROVIK.CostTypes.CASH)
 			{
 				UserInfoManager.prop_Cash = packet.Data.ChangedCurrency.Cost;
 			}
 
-			if( packet.Data.ChangedCurrency.CostType == VELROVIK.CostTypes.Coin)
+			if( packet.Data.ChangedCurrency.CostType == VELROVIK.CostTypes.COIN)
 			{
 				UserInfoManager.prop_Coin = packet.Data.ChangedCurrency.Cost;
 			}

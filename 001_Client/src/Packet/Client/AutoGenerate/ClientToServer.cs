@@ -1,7 +1,6 @@
 using System;
 using ProtoBuf;
 using OwlLibForUnity;
-using OwlLibForUnity.Packet;
 using OwlLibForUnity.Network;
 
 namespace VELROVIK
@@ -372,7 +371,7 @@ namespace VELROVIK
                 [ProtoMember(1)]public Int64 UserKey { get; set; }
                 [ProtoMember(2)]public String AccountUUID { get; set; }
 
-                public Int32 packet_id { get { return 6; } }
+                public Int32 packet_id { get { return 2; } }
             }
             /// <summary>
             /// 요청: 나의 친구리스트를 가져옭니다.

@@ -1,7 +1,6 @@
 using System;
 using ProtoBuf;
 using OwlLibForUnity;
-using OwlLibForUnity.Packet;
 using OwlLibForUnity.Network;
 using VELROVIK.ShareDataFormat;
 
@@ -63,6 +62,7 @@ namespace VELROVIK
                     //계정이 벤더로 완전 삭제됨.
                     ACCOUNT_BENDER_NOT_EXIST = 1007,
                     ACCOUNT_NEED_REFRESH_USER_TOKEN = 6354,
+                    BLOCK = USER_BLOCKED,
                 }
                 
                 public Int32 packet_id { get { return 5; } }

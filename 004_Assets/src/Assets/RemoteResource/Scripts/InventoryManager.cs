@@ -862,7 +862,7 @@ public class InventoryManager
 			m_list_FactoryInfo.Remove(arg_Info);
 		}
 		SQLiteQuery qr_HouseSet = LocalDBManager.GetQueryResult(QueryBuilder.Style.SELECT, "Factories", string.Format("uid={0}", arg_Info.m_UID), false, "sellprice");
-		qr_HouseSet.ConvinientBlock(() =>
+		QueryBuilder.ConvinientBlock(qr_HouseSet, () =>
 		                       {
 			UserInfoManager.AddCoin(qr_HouseSet.GetInteger("sellprice"));
 		});
@@ -875,7 +875,7 @@ public class InventoryManager
 			m_list_HouseInfo.Remove(arg_Info);
 		}
 		SQLiteQuery qr_HouseSet = LocalDBManager.GetQueryResult(QueryBuilder.Style.SELECT, "Houses", string.Format("uid={0}", arg_Info.HouseId), false, "costtype_sell", "cost_sell");
-		qr_HouseSet.ConvinientBlock(() =>
+		QueryBuilder.ConvinientBlock(qr_HouseSet, () =>
 		                       {
 			if(qr_HouseSet.GetString("costtype_sell").Equals("coin"))
 			{
@@ -1371,7 +1371,7 @@ public class InventoryManager
 	{
 		SQLiteQuery qr_Query = LocalDBManager.GetQueryResult (QueryBuilder.Style.SELECT, "BagExpansionCost", string.Format ("level={0}", 1), false, "currentslot");
 
-		qr_Query.ConvinientBlock (() => {
+		QueryBuilder.ConvinientBlock (qr_Query, () => {
 			m_slotSize = qr_Query.GetInteger ("currentslot");
 		});
 	}

@@ -88,7 +88,7 @@ public class view_Gift : MonoBehaviour {
 		DebugHelper.Log(packet.Data.ResultNumber.ToString());
 		
 		// 사용한 후 리스트 갱신 
-		if( packet.Data.ResultNumber == VELROVIK.ClientServerPacket.ToClient.ConsumableItemUseHouseExpTypeResponse.Result.Success )
+		if( packet.Data.ResultNumber == (int)VELROVIK.ClientServerPacket.ToClient.ConsumableItemUseHouseExpTypeResponse.Result.SUCCESS )
 		{
 			Undisposables.m_NetworkManager.prop_TransactionSerial = packet.Data.TransactionSerial;
 			

@@ -2,9 +2,6 @@ using UnityEngine;
 
 using VELROVIK;
 using ShareLogic;
-using NetStates;
-using ClientDataFormat;
-using VELROVIK.ServerLogic.VELROVIKAssetLogic;
 
 
 public class innerpopup_FactoryItemDetail : MonoBehaviour

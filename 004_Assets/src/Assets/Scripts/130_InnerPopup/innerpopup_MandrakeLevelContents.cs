@@ -3,9 +3,6 @@ using System.Collections.Generic;
 
 using VELROVIK;
 using ShareLogic;
-using NetStates;
-using ClientDataFormat;
-using VELROVIK.ServerLogic.VELROVIKAssetLogic;
 
 
 public class innerpopup_MandrakeLevelContents : MonoBehaviour

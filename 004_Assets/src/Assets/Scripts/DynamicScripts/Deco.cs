@@ -1,7 +1,5 @@
 using UnityEngine;
 using Spine.Unity;
-using DataTable;
-using MessageBoxList;
 
 public class Deco : Building {
 	

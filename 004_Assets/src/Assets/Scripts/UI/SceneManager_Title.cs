@@ -155,7 +155,7 @@ public class SceneManager_Title : MonoBehaviour
 				m_Start.SetActive(false);
 				m_Illust.SetActive(true);
 				rootview_Login.SetActive(true);
-				rootview_Login.GetComponent<rootivew_Login>().Initialized(false);
+				rootview_Login.GetComponent<rootview_Login>().Initialized(false);
 				return;
 			}
 
@@ -190,7 +190,7 @@ public class SceneManager_Title : MonoBehaviour
 					m_Start.SetActive(false);
 					m_Illust.SetActive(true);
 					rootview_Login.SetActive(true);
-					rootview_Login.GetComponent<rootivew_Login>().Initialized(false);
+					rootview_Login.GetComponent<rootview_Login>().Initialized(false);
 				}
 				else
 				{
@@ -366,7 +366,7 @@ public class SceneManager_Title : MonoBehaviour
 			m_Start.SetActive(false);
 			m_Illust.SetActive(true);
 			rootview_Login.SetActive(true);
-			rootview_Login.GetComponent<rootivew_Login>().Initialized(m_CallAccount);
+			rootview_Login.GetComponent<rootview_Login>().Initialized(m_CallAccount);
 		}
 		else
 		{
@@ -382,7 +382,7 @@ public class SceneManager_Title : MonoBehaviour
 		m_Start.SetActive(false);
 		m_Illust.SetActive(true);
 		rootview_Login.SetActive(true);
-		rootview_Login.GetComponent<rootivew_Login>().Initialized(m_CallAccount);
+		rootview_Login.GetComponent<rootview_Login>().Initialized(m_CallAccount);
 	}
 
 	public void OnClick_Notice()

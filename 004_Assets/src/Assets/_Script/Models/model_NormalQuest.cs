@@ -188,7 +188,7 @@ public class model_NormalQuest : Model
 			{
 				DebugHelper.Log("QuestUID - Running {0}", currentQuestUID);
 
-				quest_Current.m_State = ValidateCompleteConditions(quest_Current) ? (quest_Current.m_State == QuestState.DONE) ? QuestState.STANDBY : QuestState.ONGOING : QuestState.RUNNING;
+				quest_Current.m_State = ValidateCompleteConditions(quest_Current) ? (quest_Current.m_State == QuestState.DONE) ? QuestState.DONE : QuestState.CHECK : QuestState.PROGRESSING;
 			}
 
 		}
@@ -256,7 +256,7 @@ public class model_NormalQuest : Model
 				result.m_uid = QuestUID;
 				result.m_uid_Mandrake = arg_MandrakeUID;
 				result.m_InstantCash = qr_Quest.GetInteger("cash_instant");
-				result.m_State = (ValidateCompleteConditions(result)) ? QuestState.STANDBY : QuestState.RUNNING;
+				result.m_State = (ValidateCompleteConditions(result)) ? QuestState.CHECK : QuestState.PROGRESSING;
 				result.m_Type = (QuestType)((qr_Quest.GetString("forced").Equals("Yes")) ? 1 : 0);
 				result.m_CanCompleteWithCash = qr_Quest.GetString("immediately_complete").Equals("Yes");
 
@@ -588,7 +588,7 @@ public class model_NormalQuest : Model
 
 	public static bool IsItCompletedQuest(int arg_QuestUID)
 	{
-		return m_dic_CompletedQuest[arg_QuestUID];
+		return m_dic_CompletedQuest.ContainsKey(arg_QuestUID) && m_dic_CompletedQuest[arg_QuestUID];
 	}
 
 	static void LoadCompletedQuestList(Execution.Delegate arg_Next)
@@ -656,7 +656,7 @@ public class model_NormalQuest : Model
 
 		for (int tokenIndex = 0; tokenIndex < tokens.Length; tokenIndex++)
 		{
-			if (!m_dic_CompletedQuest[int.Parse(tokens[tokenIndex])])
+			if (!IsItCompletedQuest(int.Parse(tokens[tokenIndex])))
 			{
 				return false;
 			}

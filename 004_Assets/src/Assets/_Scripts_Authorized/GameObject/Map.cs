@@ -256,8 +256,8 @@ public class Map : MonoBehaviour {
 	// 맵 내에 랜덤으로 좌표를 돌려줌
 	public Vector2 GetRandomPos()
 	{
-		float randx = UnityEngine.Random.Range (-(m_AvailableFieldSizeX * 0.5f), m_AvailableFieldSizeY * 0.5f);
-		float randy = UnityEngine.Random.Range (-(m_AvailableFieldSizeX * 0.5f), m_AvailableFieldSizeY * 0.5f);
+		float randx = UnityEngine.Random.Range (-(m_AvailableFieldSizeX * 0.5f), m_AvailableFieldSizeX * 0.5f);
+		float randy = UnityEngine.Random.Range (-(m_AvailableFieldSizeY * 0.5f), m_AvailableFieldSizeY * 0.5f);
 		ObjectFinder.Seek (LandCollider_Map, "RandomIndicator").transform.localPosition = new Vector2 (randx, randy);
 		return ObjectFinder.Seek (LandCollider_Map, "RandomIndicator").transform.position;
 	}
@@ -272,7 +272,7 @@ public class Map : MonoBehaviour {
 		GameObject go_deco = ObjectFinder.Seek (go_objects, "Decoes");
 		GameObject go_factory = ObjectFinder.Seek (go_objects, "Factories");
 		switch (arg_Type) {
-		case BuildingTypes.TOWNHALL:
+		case BuildingTypes.TOWN_HALL:
 		{
 			GameObject townhall = ObjectFinder.Seek(go_house, "TownHall");
 			townhall.transform.position = townhall.GetComponent<House>().GetPosition(arg_TileIndex);
@@ -285,7 +285,7 @@ public class Map : MonoBehaviour {
 			townhall.GetComponent<House>().SortBuilding();
 		}
 			break;
-		case BuildingTypes.House:
+		case BuildingTypes.MANDRAKE_HOUSE:
 		{
 			GameObject go = (GameObject)Instantiate (Resources.Load ("Prefabs/Seed"));
 			go.GetComponent<House> ().Initialize (arg_Uid);
@@ -297,10 +297,10 @@ public class Map : MonoBehaviour {
 			go.name = arg_Uid.ToString ();
 		}
 			break;
-		case BuildingTypes.Road:
+		case BuildingTypes.TILE:
 			SetTileUID( arg_TileIndex, arg_Uid, arg_Flipped );
 			break;
-		case BuildingTypes.Factory:
+		case BuildingTypes.FACTORY:
 		{
 			GameObject go = (GameObject)Instantiate (Resources.Load ("Prefabs/Seed_Factory"));
 			go.GetComponent<Factory> ().Initialize (arg_Uid, false);
@@ -312,7 +312,7 @@ public class Map : MonoBehaviour {
 			go.name = arg_Uid.ToString ();
 		}
 			break;
-		case BuildingTypes.Decoration:
+		case BuildingTypes.DECO:
 		{
 			GameObject go = (GameObject)Instantiate (Resources.Load ("Prefabs/Deco"));
 			go.GetComponent<Deco> ().Initialize (arg_Uid, false);

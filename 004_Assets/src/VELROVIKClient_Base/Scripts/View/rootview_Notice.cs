@@ -1,5 +1,4 @@
 using VELROVIK.ClientServerPacket.ToClient;
-using OwlLibForUnity.Network.Encryption;
 using OwlLibForUnity.Network.Packet;
 using OwlLibForUnity.Network.Packet.Headers;
 using System;

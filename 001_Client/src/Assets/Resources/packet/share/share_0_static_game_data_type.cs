@@ -7,6 +7,9 @@ namespace VELROVIK
         GOOGLE_PLUS_ACCOUNT = 2,
         KAKAO_ACCOUNT = 3,
         NAVER_ACCOUNT = 4,
+        GUEST = NONE,
+        FACEBOOK = FACEBOOK_ACCOUNT,
+        GOOGLE = GOOGLE_PLUS_ACCOUNT,
     }
 
     public enum BuildingTypes
@@ -38,6 +41,10 @@ namespace VELROVIK
         COIN = 1,
         CASH = 2,
         REALMONEY = 3,
+        Nothing = NONE,
+        Coin = COIN,
+        Cash = CASH,
+        Certificate = REALMONEY,
     }
 
     public enum CurrencyTypes

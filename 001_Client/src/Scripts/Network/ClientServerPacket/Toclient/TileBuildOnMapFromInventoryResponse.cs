@@ -3,7 +3,6 @@ using OwlLibForUnity.Network;
 using VELROVIK.ShareDataFormat;
 using ProtoBuf;
 using VELROVIK.ClientServerPacket.ToClient;
-using VELROVIK.ShareDataFormat;
 
 namespace VELROVIK.ClientServerPacket.ToClient
 {

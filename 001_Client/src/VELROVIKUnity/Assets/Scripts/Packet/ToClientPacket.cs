@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using OwlLibForUnity;
 using OwlLibForUnity.Network;
-using OwlLibForUnity.Util;
 using VELROVIK.ShareDataFormat;
 
 namespace VELROVIK.ClientServerPacket.ToClient
@@ -254,6 +253,16 @@ namespace VELROVIK.ClientServerPacket.ToClient
 			/// 유저가 차단대상이다.
 			/// </summary>
 			USER_BLOCKED = 1010,	//유저가 차단대상이다.
+			// NetworkManager 가 쓰는 이름 (같은 메시지의 결과 번호)
+			AccessUserDataIsDifferent = SERVER_MAINTENANCE_ENABLE,
+			UsertokenValidationFailure = LOGIC_VERSION_NOT_SUPPORT,
+			TransactionSerialIsDifferent = CONTENTS_VERSION_NOT_SUPPORT,
+			ContentsVersionIsDifferent = PACKET_INVALID,
+			GenerateSecureKeyFailure = TRANSACTION_SERIAL_INVALID,
+			InitialDB_DBDataCached = GAME_SERVER_USER_PROCESSING,
+			InformMessage_ServerCheck = USER_NOT_EXIST,
+			UnidentifiedClientNumberForMaintenance = USER_BLOCKED,
+			SessionGenerationFailed = ACCOUNT_PERMISSION_EXPIRE,
 		}
 
 		[ProtoBuf.ProtoMember(1)]

@@ -3,6 +3,7 @@ using VELROVIK.ClientServerPacket.ToClient;
 using VELROVIK.ClientServerPacket.ToServer;
 using VELROVIK.ShareDataFormat;
 using OwlLibForUnity;
+using OwlLibForUnity.Network.Packet;
 using Spine.Unity;
 using System;
 using System.Collections;

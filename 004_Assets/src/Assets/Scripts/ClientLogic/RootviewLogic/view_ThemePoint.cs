@@ -1,5 +1,5 @@
 using UnityEngine;
-using QueryBuilder;
+using static QueryBuilder;
 
 public class view_ThemePoint : MonoBehaviour
 {

@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using QueryBuilder;
+using static QueryBuilder;
 
 public class view_TownhallInfo : MonoBehaviour
 {

@@ -7,7 +7,7 @@ using VELROVIK.ClientServerPacket.ToServer;
 using VELROVIK.ClientServerPacket.ToClient;
 
 using OwlLibForUnity.Network;
-using QueryBuilder;
+using static QueryBuilder;
 using OwlLibForUnity.Network.Packet.Headers;
 
 public class view_TileSelector : View {

@@ -73,12 +73,11 @@ public class LocalDataHandler
 
         try
         {
-            using (FileStream fs = new FileStream(Path, FileMode.Open))
+            using (FileStream fs = new FileStream(Path, FileMode.Create))
             {
                 fs.Seek(0, SeekOrigin.Begin);
                 fs.Write(bytes, 0, bytes.Length);
                 fs.Seek(bytes.Length, SeekOrigin.Begin);
-                fs.WriteByte(1);
                 fs.Flush();
             }
         }

@@ -86,7 +86,7 @@ public class view_ExpandBag : MonoBehaviour
             InventoryManager.m_bagExpansionCurrLevel = packet.Data.ResourceInventoryLevel;
             InventoryManager.m_Bag_MaxItemCount = packet.Data.MaxResourceItemCountCapacity;
 
-            if (packet.Data.ChangedCurrency.CostType == VELROVIK.CostTypes.Coin)
+            if (packet.Data.ChangedCurrency.CostType == VELROVIK.CostTypes.COIN)
                 UserInfoManager.prop_Coin = packet.Data.ChangedCurrency.Cost;
             else
                 UserInfoManager.prop_Cash = packet.Data.ChangedCurrency.Cost;

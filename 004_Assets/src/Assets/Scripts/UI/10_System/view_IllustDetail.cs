@@ -196,8 +196,8 @@ public class view_IllustDetail : MonoBehaviour
 		ESCWindowCloser.Remove(Close);
 
 		Resources.UnloadAsset(www.texture);
-		m_Imgae.mainTexture = null;
 		DestroyImmediate(m_Imgae.mainTexture,true);
+		m_Imgae.mainTexture = null;
 		Destroy(this.gameObject);
 	}
 	

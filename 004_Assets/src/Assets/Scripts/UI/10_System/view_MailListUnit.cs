@@ -71,7 +71,7 @@ public class view_MailListUnit : MonoBehaviour
 	public void response_SystemGiftGetItemResponse(BinaryPacket<SystemGiftGetItemResponse> packet)
 	{
 		// 성공 했다면 리스트를 갱신한다.
-		if (packet.Data.ResultNumber == (int)MsgResult.Success)
+		if (packet.Data.ResultNumber == 0)
 		{
 			Undisposables.m_NetworkManager.prop_TransactionSerial = packet.Data.TransactionSerial;
 
@@ -121,7 +121,7 @@ public class view_MailListUnit : MonoBehaviour
 		{
 			// 소비성 아이템 아이콘 바인딩.
 			GameObject v_ConsumableIcon = ObjectFinder.Seek(gameObject, new string[] { "view_Enabled", "view_Item", "view_Consumable" });
-			SQLiteQuery v_query = LocalDBManager.GetQueryResult(QueryBuilder.Style.SELECT, "ConsumableItem", string.Format("uid={0}", arg_Id));
+			SQLiteQuery v_query = LocalDBManager.GetQueryResult(QueryBuilder.Style.SELECT, "ConsumableItem", string.Format("uid={0}", arg_Id), false, "*");
 			v_query.Step();
 			string[] v_image = v_query.GetString("image").Split('_');
 			

@@ -14,6 +14,7 @@ public class view_MandTreasuring : MonoBehaviour
 	// Update is called once per frame
 	void Update()
 	{
+		if (m_TreasureInfo == null) return;
 		if (m_TreasureInfo.m_ExploreEndTime > DateTime.Now)
 		{
 			int timeSec = (int)(m_TreasureInfo.m_ExploreEndTime - DateTime.Now).TotalSeconds;

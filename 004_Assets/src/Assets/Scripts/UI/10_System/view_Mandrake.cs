@@ -57,7 +57,7 @@ public class view_Mandrake : MonoBehaviour
 				{
 					v_row.transform.GetChild(i).gameObject.SetActive(true);
 				}
-				SQLiteQuery qrMandrakeData = LocalDBManager.GetQueryResult(QueryBuilder.Style.SELECT, "Mandrake_PlantBook", string.Format("uid='{0}'", rUid));
+				SQLiteQuery qrMandrakeData = LocalDBManager.GetQueryResult(QueryBuilder.Style.SELECT, "Mandrake_PlantBook", string.Format("uid='{0}'", rUid), false, "*");
 				qrMandrakeData.Step();
 				v_row.transform.GetChild(i).gameObject.name = qrMandrakeData.GetInteger("uid").ToString();
 				v_row.transform.GetChild(i).gameObject.GetComponent<UIButton>().enabled = false;
@@ -90,7 +90,7 @@ public class view_Mandrake : MonoBehaviour
 						groupRank.SetActive(true);
 						groupClass.SetActive(true);
 
-						SQLiteQuery qrHouseData = LocalDBManager.GetQueryResult(QueryBuilder.Style.SELECT, "HouseConstructing", string.Format("uid = {0} and ismaxlevel = 'Yes'", UserInfoManager.m_MandList[j].HouseId));
+						SQLiteQuery qrHouseData = LocalDBManager.GetQueryResult(QueryBuilder.Style.SELECT, "HouseConstructing", string.Format("uid = {0} and ismaxlevel = 'Yes'", UserInfoManager.m_MandList[j].HouseId), false, "*");
 						qrHouseData.Step();
 						v_row.transform.GetChild(i).gameObject.GetComponent<UIButton>().enabled = true;
 
@@ -146,7 +146,7 @@ public class view_Mandrake : MonoBehaviour
 		{
 			HouseInfo mand = UserInfoManager.m_NewMandList.Find(x => x.HouseId == uid);
             UserInfoManager.m_NewMandList.Remove(mand);
-			img_Icon.SetActive(false);
+			ObjectFinder.Seek(obj, "img_Icon").SetActive(false);
 
 			if (UserInfoManager.m_NewMandList.Count == 0)
 			{
@@ -154,7 +154,7 @@ public class view_Mandrake : MonoBehaviour
 			}
 			
 		}
-		SQLiteQuery qrMandrakeData = LocalDBManager.GetQueryResult(QueryBuilder.Style.SELECT, "Mandrake_PlantBook", "uid = " + obj.name);
+		SQLiteQuery qrMandrakeData = LocalDBManager.GetQueryResult(QueryBuilder.Style.SELECT, "Mandrake_PlantBook", "uid = " + obj.name, false, "*");
 		qrMandrakeData.Step();
 		GameObject tmp_prefab = (GameObject)Instantiate(Resources.Load("Prefabs/view_MandrakeDetail") as GameObject);
 		tmp_prefab.transform.parent = ObjectFinder.Seek(GameObject.Find("UI"), new string[]{"rootview_PlantBook"}).transform;

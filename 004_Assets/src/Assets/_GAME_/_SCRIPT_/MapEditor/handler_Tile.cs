@@ -7,8 +7,6 @@ using OwlLibForUnity.Network.Packet.Headers;
 using VELROVIK.ShareDataFormat;
 using VELROVIK.ClientServerPacket.ToClient;
 using VELROVIK.ClientServerPacket.ToServer;
-using VELROVIK.Costs;
-using VELROVIK.ErrorCode;
 
 
 public class handler_Tile : MonoBehaviour
@@ -195,8 +193,8 @@ public class handler_Tile : MonoBehaviour
 
 			// Receive your data.
 
-			bool isConsume = packet.Data.ChangedCurrency.CostType == VELROVIK.CostTypes.COSTTYPE_CASH;
-			bool isEarn = packet.Data.ChangedCurrency.CostType == VELROVIK.CostTypes.COSTTYPE_COIN;
+			bool isConsume = packet.Data.ChangedCurrency.CostType == VELROVIK.CostTypes.CASH;
+			bool isEarn = packet.Data.ChangedCurrency.CostType == VELROVIK.CostTypes.COIN;
 
 			if (isConsume)
 			{

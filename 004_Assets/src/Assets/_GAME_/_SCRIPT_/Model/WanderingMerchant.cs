@@ -8,7 +8,6 @@ using OwlLibForUnity.Network.Packet.Headers;
 using VELROVIK.ShareDataFormat;
 using VELROVIK.ClientServerPacket.ToClient;
 using VELROVIK.ClientServerPacket.ToServer;
-using VELROVIK.ErrorCode;
 
 
 public class WanderingMerchant : MonoBehaviour
@@ -117,7 +116,7 @@ public class WanderingMerchant : MonoBehaviour
 			if (m_UpgradeEndTime > DateTime.Now && m_Upgrading)     // Upgrading
 			{
 				int delayTime = Mathf.RoundToInt((float)(m_UpgradeEndTime - DateTime.Now).TotalSeconds);
-				ObjectFinder.Seek("Timer").GetComponent<Timer>().Wait("OnComplete_Upgrade", delayTime, () =>
+				ObjectFinder.Seek("Timer").GetComponent<Timer>().Wait("OnComplete_Upgrade_Merchant", delayTime, () =>
 				{
 					ObjectFinder.Seek(gameObject, "btn_UpgradeComplete").SetActive(true);
 

@@ -12,6 +12,7 @@ using VELROVIK.ClientServerPacket.ToClient;
 using VELROVIK.ClientServerPacket.ToServer;
 using VELROVIK.ShareDataFormat;
 using OwlLibForUnity;
+using OwlLibForUnity.Network.Packet;
 using Spine.Unity;
 
 public class sschd_City : MonoBehaviour
@@ -156,12 +157,12 @@ public class sschd_City : MonoBehaviour
                                 break;
                             }
 
-                            int n = (int)(_Elapsed - _Temp).TotalSeconds / (int)BasicFactories[i].OneOfMakeItemTime.TotalSeconds + 1;
-                            TimeSpan newTime = TimeSpan.FromSeconds((_Elapsed - _Temp).TotalSeconds % BasicFactories[i].OneOfMakeItemTime.TotalSeconds);
-                            int _Count = n + _Target.GetChild(i).GetComponent<BasicFactory>().BasicFactories[i].CompletedResourceItemCount;
+                            int n = (int)(_Elapsed - _Temp).TotalSeconds / (int)BasicFactories[j].OneOfMakeItemTime.TotalSeconds + 1;
+                            TimeSpan newTime = TimeSpan.FromSeconds((_Elapsed - _Temp).TotalSeconds % BasicFactories[j].OneOfMakeItemTime.TotalSeconds);
+                            int _Count = n + _Target.GetChild(i).GetComponent<BasicFactory>().BasicFactories[j].CompletedResourceItemCount;
 
-                            if (_Count > _Target.GetChild(i).GetComponent<BasicFactory>().BasicFactories[i].MaxMakeStorage || _Count < 0)
-                                _Count = _Target.GetChild(i).GetComponent<BasicFactory>().BasicFactories[i].MaxMakeStorage;
+                            if (_Count > _Target.GetChild(i).GetComponent<BasicFactory>().BasicFactories[j].MaxMakeStorage || _Count < 0)
+                                _Count = _Target.GetChild(i).GetComponent<BasicFactory>().BasicFactories[j].MaxMakeStorage;
 
                             _Target.GetChild(i).GetComponent<BasicFactory>().ResetCount(_Count);
                             _Target.GetChild(i).GetComponent<BasicFactory>().cTime = newTime;
@@ -209,6 +210,7 @@ public class sschd_City : MonoBehaviour
         }
         else
             m_ReturnExecutor.Reset();
+        m_Executor = m_ReturnExecutor;
         m_Executor.ExecuteNext();
     }
 

@@ -93,6 +93,7 @@ public class AssetResourcePool : MonoBehaviour {
         arg_Renderer.skeletonDataAsset = spine;
         arg_Renderer.Initialize(false);
         arg_AssetBundle.Unload(false);
+        if (m_CharacterLoadNext != null) { m_CharacterLoadNext(); m_CharacterLoadNext = null; }
       });
     }
   }

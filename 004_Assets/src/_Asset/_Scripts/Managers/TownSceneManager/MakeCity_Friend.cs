@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using OwlLibForUnity.Network;
 using OwlLibForUnity.Network.Packet;
 using VELROVIK;
+using ShareDataFormat = VELROVIK.ShareDataFormat;
 using Spine.Unity;
 using System;
 using VELROVIK.ClientServerPacket.ToServer;
@@ -231,9 +232,9 @@ public class MakeCity_Friend : MonoBehaviour
 		for (int i = 0; i < m_FriendTownInfo.MapPieces.Count; i++)
 		{
 			if (!m_FriendTownInfo.MapPieces[i].IsEmptyTile())
-				map.CreateBuilding(BuildingTypes.ROAD, m_FriendTownInfo.MapPieces[i].MapPieceIndex, m_FriendTownInfo.MapPieces[i].TileId, m_FriendTownInfo.MapPieces[i].TileReverse);
+				map.CreateBuilding(BuildingTypes.TILE, m_FriendTownInfo.MapPieces[i].MapPieceIndex, m_FriendTownInfo.MapPieces[i].TileId, m_FriendTownInfo.MapPieces[i].TileReverse);
 			else
-				map.CreateBuilding(BuildingTypes.ROAD, m_FriendTownInfo.MapPieces[i].MapPieceIndex, 0, m_FriendTownInfo.MapPieces[i].TileReverse);
+				map.CreateBuilding(BuildingTypes.TILE, m_FriendTownInfo.MapPieces[i].MapPieceIndex, 0, m_FriendTownInfo.MapPieces[i].TileReverse);
 			
 			if(!m_FriendTownInfo.MapPieces[i].IsEmptyBuilding())
 				map.CreateBuilding(m_FriendTownInfo.MapPieces[i].BuildingType, m_FriendTownInfo.MapPieces[i].MapPieceIndex, m_FriendTownInfo.MapPieces[i].BuildingId, m_FriendTownInfo.MapPieces[i].BuildingReverse);

@@ -1,4 +1,6 @@
 using VELROVIK;
+using ShareDataFormat = VELROVIK.ShareDataFormat;
+using ClientServerPacket = VELROVIK.ClientServerPacket;
 using OwlLibForUnity;
 using OwlLibForUnity.Network;
 using OwlLibForUnity.Network.Packet;
@@ -314,7 +316,7 @@ public class rootview_Mailbox : View
 			}
 		}
 		
-		return m_List_Notice.Count;
+		return m_List_Notice == null ? 0 : m_List_Notice.Count;
 	}
 
 	private void SaveNewMailKeys()

@@ -8,9 +8,7 @@ using OwlLibForUnity.Network.Packet.Headers;
 using ShareLogic;
 using System;
 using System.Collections.Generic;
-using UI.RootView;
 using UnityEngine;
-using UI.PopupScene;
 
 public class view_myfriend : MonoBehaviour
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 
-using VELROVIK.Database;
 using VELROVIK.ClientServerPacket;
 using VELROVIK.ClientServerPacket.ToClient;
 
@@ -65,7 +64,7 @@ public class view_CashShop : MonoBehaviour
             Init();
         }
 
-        if (state == CashCategory.Cash)
+        if (state == CashCategory.STAR)
             m_Flag = "cash";
         else
         {

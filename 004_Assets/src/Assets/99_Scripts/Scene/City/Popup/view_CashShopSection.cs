@@ -121,7 +121,7 @@ public class view_CashShopSection : MonoBehaviour
 
                     cashitem.m_RewardList = InventoryManager.GetUserStorageSlotList(rewardName);
                     cashitem.m_RewardAmount = amount;
-                    cashitem.m_TableType = CashShopProductTableTypes.RECORD;
+                    cashitem.m_TableType = CashShopProductTableTypes.RECORD_PRODUCT_TYPE_TABLE;
                     cashitem.m_Uid = 1;
                     cashitem.m_Sku = qr_iap.GetString("iap_id");
 
@@ -184,7 +184,7 @@ public class view_CashShopSection : MonoBehaviour
                 requestData.CurrentCash = UserInfoManager.prop_Cash;
                 requestData.CurrentCoin = UserInfoManager.prop_Coin;
                 requestData.CashShopProductId = uid;
-                requestData.CashShopProductTableType = CashShopProductTableTypes.NORMAL;
+                requestData.CashShopProductTableType = CashShopProductTableTypes.NORMAL_PRODUCT_TYPE_TABLE;
                 requestData.AcquireCurrency.CostType = CostTypes.Coin;
                 requestData.UseCurrency.CostType = CostTypes.Cash;
 
@@ -215,7 +215,7 @@ public class view_CashShopSection : MonoBehaviour
                     
                 cashItem.m_RewardList = InventoryManager.GetUserStorageSlotList(qr.GetString("reward_item"));
                 cashItem.m_RewardAmount = qr.GetInteger("reward_currency_amount");
-                cashItem.m_TableType = CashShopProductTableTypes.NORMAL;
+                cashItem.m_TableType = CashShopProductTableTypes.NORMAL_PRODUCT_TYPE_TABLE;
                 cashItem.m_Uid = uid;
                 cashItem.m_Sku = qr_iap.GetString("iap_id");
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using VELROVIK.Database;
 
 /// <summary>
 /// 선택지

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using VELROVIK.Database;
 
 /// <summary>
 /// 금화 수급소

@@ -8,7 +8,6 @@ using OwlLibForUnity.Network;
 using ShareLogic;
 using OwlLibForUnity.Network.Packet.Headers;
 using OwlLibForUnity.Network.Packet;
-using Assets.Scripts;
 using VELROVIK.ClientServerPacket.ToServer;
 using VELROVIK.ClientServerPacket.ToClient;
 using VELROVIK.ShareDataFormat;
@@ -385,7 +384,7 @@ public class rootview_MenuBar : MonoBehaviour
     
     public void OnClick_AddFriend()
     {
-        if (m_Friend.m_SearchFriendsList != null && m_Friend.m_SearchFriendsList.Count != 0)
+        if (m_Friend.m_ViewNum == 2 && m_Friend.m_SearchFriendsList != null && m_Friend.m_SearchFriendsList.Count != 0)
         {
             FriendUserHopeRequest Info = new FriendUserHopeRequest();
             Info.TransactionSerial = Undisposables.m_NetworkManager.prop_TransactionSerial;
@@ -394,7 +393,7 @@ public class rootview_MenuBar : MonoBehaviour
             Undisposables.m_NetworkManager.Send<FriendUserHopeRequest, FriendUserHopeResponse>(Info, response_FriendUserHopeResponse);
 
         }
-        else if (m_Friend.m_HopeFriendsList != null && m_Friend.m_HopeFriendsList.Count != 0)
+        else if (m_Friend.m_ViewNum == 3 && m_Friend.m_HopeFriendsList != null && m_Friend.m_HopeFriendsList.Count != 0)
         {
             FriendUserHopeConfirmRequest Info = new FriendUserHopeConfirmRequest();
             Info.TransactionSerial = Undisposables.m_NetworkManager.prop_TransactionSerial;

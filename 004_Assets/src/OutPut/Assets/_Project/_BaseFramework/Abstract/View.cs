@@ -37,10 +37,9 @@ public abstract class View : MonoBehaviour
 		}
     }
 
-    public virtual void Show()
-	{
-		gameObject.SetActive(true);
-	}
+    public virtual void Initialize(bool arg_ApplySub = false) { }
+
+    public virtual void Refresh() { }
 
 	public virtual void Show(params object[] arg_Params)
 	{

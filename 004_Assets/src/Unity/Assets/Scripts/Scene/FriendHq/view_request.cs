@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ClientDataTable.Table;
 using VELROVIK;
 using VELROVIK.ClientServerPacket;
 using VELROVIK.ClientServerPacket.ToClient;

@@ -61,7 +61,7 @@ public class itemcalculator_Consumable : ItemCalculator
         {
             if (qr.IsNULL("enable_mand_id"))
             {
-                UserItem userItem = InventoryManager.m_list_Consumable.Find((UserItem x) => x.Id == qr.GetInteger("id"));
+                UserItem userItem = InventoryManager.m_list_Consumable.Find((UserItem x) => x.Id == qr.GetInteger("uid"));
                 if (userItem != null && userItem.Count > 0)
                 {
                     newitem = true;

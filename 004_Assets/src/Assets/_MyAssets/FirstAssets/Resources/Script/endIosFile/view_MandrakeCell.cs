@@ -2,8 +2,6 @@ using UnityEngine;
 using Spine.Unity;
 using VELROVIK;
 using VELROVIK.ShareDataFormat;
-using ClientPacketDataSerializerResponse;
-using ClientPacketDataSerializerRequest;
 using System.Collections.Generic;
 using System.Linq;
 using System;

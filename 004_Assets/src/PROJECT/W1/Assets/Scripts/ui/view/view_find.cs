@@ -253,7 +253,7 @@ public class view_find : MonoBehaviour
 				m_CityFriend.m_FriendTownInfo = new UserTownInfomation();
 			}
 
-			m_CityFriend.m_ViewNum = (int)MakeCity_Friend.SetViewNum.visit;
+			m_CityFriend.m_ViewNum = 2;
 			m_CityFriend.m_FriendTownInfo = Undisposables.m_NetworkManager.m_SharpZip.ByteZipGeneric<UserTownInfomation>(packet.UserTownInfomationBytes);
 			m_Rootview.m_Invite = true;
 

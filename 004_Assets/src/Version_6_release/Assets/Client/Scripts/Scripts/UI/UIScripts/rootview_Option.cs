@@ -4,7 +4,6 @@ using OwlLibForUnity;
 using OwlLibForUnity.Network;
 using OwlLibForUnity.Network.Packet;
 using OwlLibForUnity.Network.Packet.Headers;
-using OwlLibForUnity.Network.PacketParsers;
 
 using VELROVIK;
 using VELROVIK.ClientServerPacket;
@@ -58,7 +57,7 @@ public class rootview_Option : View
 
     public void response_DailyCheckResponse(BinaryPacket<DailyRewardEventCheckResponse> packet)
     {
-        if (packet.Data.ResultNumber == (int)DailyRewardEventCheckResponse.Result.RESULT_SUCCESS)
+        if (packet.Data.ResultNumber == (int)DailyRewardEventCheckResponse.Result.SUCCESS)
         {
             Undisposables.m_NetworkManager.prop_TransactionSerial = packet.Data.TransactionSerial;
             rootview_Daily rootview = ObjectFinder.Seek(GameObject.Find("UI"), "rootview_Daily").GetComponent<rootview_Daily>();
@@ -177,10 +176,10 @@ public class rootview_Option : View
         {
             BenderAccountId = string.Empty,
             BenderAccountToken = string.Empty,
-            BenderType = BenderTypes.BENDER_GUEST,
+            BenderType = BenderTypes.NONE,
             DressType = 1,
             FaceType = 1,
-            Gender = CharacterGender.GENDER_GUEST,
+            Gender = (CharacterGender)0,
             HairType = 1,
             NickName = UnityEngine.Random.Range(0, 99999999).ToString(),
             TownName = "owltown",
@@ -294,7 +293,7 @@ public class rootview_Option : View
                 OptionDevicePushRequest tempRequest = new OptionDevicePushRequest();
 
                 tempRequest.TransactionSerial = Undisposables.m_NetworkManager.prop_TransactionSerial;
-                tempRequest.DeviceType = DeviceTypes.DEVICE_ANDROID;
+                tempRequest.DeviceType = DeviceTypes.ANDROID;
                 tempRequest.IsIgnorePush = m_Push;
                 tempRequest.PushToken = string.Empty;
 
@@ -538,7 +537,7 @@ public class rootview_Option : View
     // packet response
     public void response_DeleteAccountResponse(BinaryPacket<DeleteAccountResponse> packet)
     {
-        if (packet.Data.ResultNumber == (int)DeleteAccountResponse.Result.RESULT_SUCCESS)
+        if (packet.Data.ResultNumber == (int)DeleteAccountResponse.Result.SUCCESS)
         {
             DebugHelper.Log("DeleteAccountResponse Success");
 
@@ -558,7 +557,7 @@ public class rootview_Option : View
 
     public void response_OptionPushResponse(BinaryPacket<OptionDevicePushResponse> packet)
     {
-        if (packet.Data.ResultNumber == (int)OptionDevicePushResponse.Result.RESULT_SUCCESS)
+        if (packet.Data.ResultNumber == (int)OptionDevicePushResponse.Result.SUCCESS)
         {
             DebugHelper.Log("response_OptionPushResponse Success");
 
@@ -598,7 +597,7 @@ public class rootview_Option : View
     {
         DebugHelper.Log("Success[{0}] : result : {1} ", packet.PacketID, ((CreateAccountResponse.Result)packet.Data.ResultNumber));
 
-        if (packet.Data.ResultNumber == (int)CreateAccountResponse.Result.RESULT_SUCCESS)
+        if (packet.Data.ResultNumber == (int)CreateAccountResponse.Result.SUCCESS)
         {
             // 부족한 정보를 갱신해준다.
             long tempUserKey = packet.Data.UserKey;
@@ -620,27 +619,27 @@ public class rootview_Option : View
         {
             DebugHelper.Log(((CreateAccountResponse.Result)packet.Data.ResultNumber).ToString());
 
-            if (packet.Data.ResultNumber == (int)CreateAccountResponse.Result.RESULT_ERROR_SLICE_CONTENTS)
+            if (packet.Data.ResultNumber == (int)CreateAccountResponse.Result.STATIC_GAME_DATA_INVALID)
             {
                 MessageBoxManager.ShowSimpleCheckBox(StringBeforeDownloadingAssets.GetMessage(27));
             }
-            else if (packet.Data.ResultNumber == (int)CreateAccountResponse.Result.RESULT_ERROR_ACCOUNT_ID_FAILURE)
+            else if (packet.Data.ResultNumber == (int)CreateAccountResponse.Result.NICK_NAME_ALREADY_EXIST)
             {
                 MessageBoxManager.ShowSimpleCheckBox(StringBeforeDownloadingAssets.GetMessage(23));
             }
-            else if (packet.Data.ResultNumber == (int)CreateAccountResponse.Result.RESULT_ERROR_VERSION_FAILURE)
+            else if (packet.Data.ResultNumber == (int)CreateAccountResponse.Result.UNKOWN_FAILED)
             {
                 MessageBoxManager.ShowSimpleCheckBox(StringBeforeDownloadingAssets.GetMessage(31));
             }
-            else if (packet.Data.ResultNumber == (int)CreateAccountResponse.Result.RESULT_ERROR_ENTER_OPEN_IS_CLOSE)
+            else if (packet.Data.ResultNumber == (int)CreateAccountResponse.Result.ACCOUNT_BENDER_VALIDATE_FAILED)
             {
                 MessageBoxManager.ShowSimpleCheckBox(StringBeforeDownloadingAssets.GetMessage(24));
             }
-            else if (packet.Data.ResultNumber == (int)CreateAccountResponse.Result.RESULT_ERROR_BLOCK_USER_BY_GM)
+            else if (packet.Data.ResultNumber == (int)CreateAccountResponse.Result.ACCOUNT_REGEDIT_ALREADY_ID)
             {
                 MessageBoxManager.ShowSimpleCheckBox(StringBeforeDownloadingAssets.GetMessage(22));
             }
-            else if (packet.Data.ResultNumber == (int)CreateAccountResponse.Result.RESULT_ERROR_PENALTY_FOR_CONTENTS)
+            else if (packet.Data.ResultNumber == (int)CreateAccountResponse.Result.INVALID_NICK_NAME)
             {
                 MessageBoxManager.ShowSimpleCheckBox(StringBeforeDownloadingAssets.GetMessage(30));
             }
@@ -669,7 +668,7 @@ public class rootview_Option : View
                 LoadingIndicator.BlockScene();
 
                 // 연결 시키자...
-                SNSHelper.Authenticate(BenderTypes.BENDER_GOOGLE, (bool result, BenderTypes type, string token) =>
+                SNSHelper.Authenticate(BenderTypes.GOOGLE_PLUS_ACCOUNT, (bool result, BenderTypes type, string token) =>
                 {
                     if (result == true)
                     {
@@ -686,7 +685,7 @@ public class rootview_Option : View
 
         // 1069 - 구글 연동을 하시겠습니까?
         // 1070 - 구글 연동을 해제하시겠습니까?
-        string tempMsg = isActive ? TextConvertor.Load(1069) : TextConvertor.Load(1070);
+        string tempMsg = isActive ? TextConvertor.Load(1070) : TextConvertor.Load(1069);
 
         // 1066 - Owl 계정이 www.google.com이 연결 해제됩니다. 기존 Owl 계정에서는 다시 로그인 할 수 없습니다.
         // 만약 반대쪽의 연동 계정이 없다면
@@ -720,7 +719,7 @@ public class rootview_Option : View
                 LoadingIndicator.BlockScene();
 
                 // 연결 시키자...
-                SNSHelper.Authenticate(BenderTypes.BENDER_FACEBOOK, (bool result, BenderTypes type, string token) =>
+                SNSHelper.Authenticate(BenderTypes.FACEBOOK_ACCOUNT, (bool result, BenderTypes type, string token) =>
                 {
                     if (result == true)
                     {
@@ -737,7 +736,7 @@ public class rootview_Option : View
 
         // 1067 - 페이스북 연동을 하시겠습니까?
         // 1068 - 페이스북 연동을 해제하시겠습니까?
-        string tempMsg = isActive ? TextConvertor.Load(1067) : TextConvertor.Load(1068);
+        string tempMsg = isActive ? TextConvertor.Load(1068) : TextConvertor.Load(1067);
 
         // 1066 - Owl 계정이 www.facebook.com이 연결 해제됩니다. 기존 Owl 계정에서는 다시 로그인 할 수 없습니다.
         // 만약 반대쪽의 연동 계정이 없다면
@@ -758,7 +757,7 @@ public class rootview_Option : View
 
         switch (type)
         {
-            case BenderTypes.BENDER_GOOGLE:
+            case BenderTypes.GOOGLE_PLUS_ACCOUNT:
                 {
                     this.m_Google_Linked = active;
                     ObjectFinder.Seek(tempAccount, "[google]", "[check]").SetActive(active);
@@ -766,7 +765,7 @@ public class rootview_Option : View
                 }
                 break;
 
-            case BenderTypes.BENDER_FACEBOOK:
+            case BenderTypes.FACEBOOK_ACCOUNT:
                 {
                     this.m_Facebook_Linked = active;
                     ObjectFinder.Seek(tempAccount, "[facebook]", "[check]").SetActive(active);
@@ -807,16 +806,16 @@ public class rootview_Option : View
         // 블럭 해제
         LoadingIndicator.UnblockScene();
 
-        if (packet.Data.ResultNumber == (int)AccountGoogleRegeditResponse.Result.RESULT_SUCCESS)
+        if (packet.Data.ResultNumber == (int)AccountGoogleRegeditResponse.Result.SUCCESS)
         {
             Undisposables.m_NetworkManager.prop_TransactionSerial = packet.Data.TransactionSerial;
 
-            this.SetBenderUI(BenderTypes.BENDER_GOOGLE, true);
+            this.SetBenderUI(BenderTypes.GOOGLE_PLUS_ACCOUNT, true);
 
             // 1060 - 연동 했습니다.
             MessageBoxManager.ShowSimpleCheckBox(TextConvertor.Load(1060));
         }
-        else if (packet.Data.ResultNumber == (int)AccountGoogleRegeditResponse.Result.RESULT_ERROR_BLOCK_USER_BY_GM)
+        else if (packet.Data.ResultNumber == (int)AccountGoogleRegeditResponse.Result.ACCOUNT_REGEDIT_ALREADY_ID)
         {
             MessageBoxManager.ShowSimpleCheckBox(StringBeforeDownloadingAssets.GetMessage(22));
         }
@@ -842,16 +841,16 @@ public class rootview_Option : View
         // 블럭 해제
         LoadingIndicator.UnblockScene();
 
-        if (packet.Data.ResultNumber == (int)AccountFacebookRegeditResponse.Result.RESULT_SUCCESS)
+        if (packet.Data.ResultNumber == (int)AccountFacebookRegeditResponse.Result.SUCCESS)
         {
             Undisposables.m_NetworkManager.prop_TransactionSerial = packet.Data.TransactionSerial;
 
-            this.SetBenderUI(BenderTypes.BENDER_FACEBOOK, true);
+            this.SetBenderUI(BenderTypes.FACEBOOK_ACCOUNT, true);
 
             // 1060 - 연동 했습니다.
             MessageBoxManager.ShowSimpleCheckBox(TextConvertor.Load(1060));
         }
-        else if (packet.Data.ResultNumber == (int)AccountFacebookRegeditResponse.Result.RESULT_ERROR_BLOCK_USER_BY_GM)
+        else if (packet.Data.ResultNumber == (int)AccountFacebookRegeditResponse.Result.ACCOUNT_REGEDIT_ALREADY_ID)
         {
             MessageBoxManager.ShowSimpleCheckBox(StringBeforeDownloadingAssets.GetMessage(22));
         }
@@ -873,11 +872,11 @@ public class rootview_Option : View
     {
         DebugHelper.Log("* AccountGoogleUnRegeditResponse : " + ((AccountGoogleUnRegeditResponse.Result)packet.Data.ResultNumber));
 
-        if (packet.Data.ResultNumber == (int)AccountGoogleUnRegeditResponse.Result.RESULT_SUCCESS)
+        if (packet.Data.ResultNumber == (int)AccountGoogleUnRegeditResponse.Result.SUCCESS)
         {
             Undisposables.m_NetworkManager.prop_TransactionSerial = packet.Data.TransactionSerial;
 
-            this.SetBenderUI(BenderTypes.BENDER_GOOGLE, false);
+            this.SetBenderUI(BenderTypes.GOOGLE_PLUS_ACCOUNT, false);
 
             // 1065 - 연동 해제 했습니다.
             MessageBoxManager.ShowSimpleCheckBox(TextConvertor.Load(1065));
@@ -900,11 +899,11 @@ public class rootview_Option : View
     {
         DebugHelper.Log("* AccountFacebookUnRegeditResponse : " + ((AccountFacebookUnRegeditResponse.Result)packet.Data.ResultNumber));
 
-        if (packet.Data.ResultNumber == (int)AccountFacebookUnRegeditResponse.Result.RESULT_SUCCESS)
+        if (packet.Data.ResultNumber == (int)AccountFacebookUnRegeditResponse.Result.SUCCESS)
         {
             Undisposables.m_NetworkManager.prop_TransactionSerial = packet.Data.TransactionSerial;
 
-            this.SetBenderUI(BenderTypes.BENDER_FACEBOOK, false);
+            this.SetBenderUI(BenderTypes.FACEBOOK_ACCOUNT, false);
 
             // 1065 - 연동 해제 했습니다.
             MessageBoxManager.ShowSimpleCheckBox(TextConvertor.Load(1065));

@@ -1,0 +1,1 @@
+public enum InventoryTab { HOUSE, FACTORY, DECO, TILE }

@@ -1,0 +1,1 @@
+public enum ItemCategory { HOUSE, FACTORY, DECO, TILE, TILESET, CONSUMABLE }

@@ -1,0 +1,1 @@
+public enum BuildingState { SEARCHING_GROUND, NORMAL, INSTALLING }

@@ -1,0 +1,1 @@
+public enum InstallType { FROM_STORE, FROM_INVENTORY, FROM_LIST, FROM_LEFTMENU }

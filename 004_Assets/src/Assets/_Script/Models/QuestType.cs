@@ -1,0 +1,1 @@
+public enum QuestType { NORMAL, FORCED }

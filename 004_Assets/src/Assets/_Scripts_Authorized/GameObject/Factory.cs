@@ -1,0 +1,169 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using OwlLibForUnity.Network.Packet;
+using VELROVIK.ShareDataFormat;
+using VELROVIK.ClientServerPacket.ToServer;
+using VELROVIK.ClientServerPacket.ToClient;
+
+// a workshop on the map (Viewport/Objects/Factories/<uid>): its queue of products in the making, and the finished ones (child Products)
+public class Factory : MonoBehaviour
+{
+	public HouseState m_CurrentState = HouseState.GROWING_UP;
+	public FactoryInfo m_Info = new FactoryInfo();
+	public DateTime m_BuildCompleteTime;
+	[HideInInspector] public GameObject m_go_AniClip;
+
+	struct QueueItem { public int m_Uid; public DateTime m_EndTime; }
+	List<QueueItem> m_list_Queue = new List<QueueItem>();
+	bool m_Flipped;
+	int m_Width = 2, m_Height = 2;
+
+	void Awake()
+	{
+		m_go_AniClip = ObjectFinder.Seek(gameObject, "AniClip");
+	}
+
+	void Update()
+	{
+		if (m_list_Queue.Count > 0 && m_list_Queue[0].m_EndTime <= DateTime.Now)
+			ProduceComplete();
+	}
+
+	public void Initialize(int arg_Uid, bool arg_LoadAsset = true)
+	{
+		m_Info.m_UID = arg_Uid;
+		ObjectFinder.Seek(gameObject, "RegionChecker").GetComponent<RegionChecker>().SetSize(m_Width, m_Height);
+	}
+
+	public void Load(FactoryInfo arg_Info, bool arg_IsBuildState)
+	{
+		m_Info = arg_Info;
+		m_CurrentState = arg_IsBuildState ? HouseState.GROWING_UP : HouseState.NORMAL;
+		m_list_Queue.Clear();
+	}
+
+	public Vector2 GetPosition(int arg_MapIndex)
+	{
+		return ObjectFinder.Seek(gameObject, "RegionChecker").GetComponent<RegionChecker>().GetBuildingPosition(arg_MapIndex, m_Width, m_Height, m_Flipped);
+	}
+
+	public void Rotate()
+	{
+		m_Flipped = !m_Flipped;
+		m_go_AniClip.transform.localScale = new Vector3(-m_go_AniClip.transform.localScale.x, 1f, 1f);
+	}
+
+	public void TintBuilding(bool arg_Tint)
+	{
+		m_go_AniClip.GetComponent<Renderer>().material.color = arg_Tint ? Color.gray : Color.white;
+	}
+
+	public void AddProducingQueueItem(UserFactoryMakeItem arg_Item)
+	{
+		QueueItem item = new QueueItem();
+		item.m_Uid = arg_Item.MakeResourceItemId;
+		item.m_EndTime = DateTime.Now.Add(arg_Item.CompleteLeftTime);
+		m_list_Queue.Add(item);
+	}
+
+	// the front of the queue is done: it waits under Products to be collected
+	public void ProduceComplete()
+	{
+		while (m_list_Queue.Count > 0 && m_list_Queue[0].m_EndTime <= DateTime.Now)
+		{
+			GameObject go = (GameObject)Instantiate(Resources.Load("Prefabs/Product"));
+			go.transform.SetParent(ObjectFinder.Seek(gameObject, "Products").transform);
+			go.GetComponent<Product>().MotherFactory = this;
+			go.GetComponent<Product>().SetUid(m_list_Queue[0].m_Uid);
+			m_list_Queue.RemoveAt(0);
+			ObjectFinder.Seek(GameObject.Find("UI"), "rootview_Factory").GetComponent<rootview_Factory>().CompleteItem();
+		}
+	}
+
+	// start making a resource: its ingredients from FactoryResources (resource_N_uid / resource_N_amount)
+	public void AddQueueItem(int arg_ResourceUid)
+	{
+		FactoryMakeItemRegistRequest request = new FactoryMakeItemRegistRequest();
+		request.TransactionSerial = Undisposables.m_NetworkManager.prop_TransactionSerial;
+		request.FactoryMapStorageSlotKey = m_Info.m_MapStorageSlotKey;
+		request.FactoryId = m_Info.m_UID;
+		request.MakeResourceItemId = arg_ResourceUid;
+		request.UseResourceItemList = new List<UserItem>();
+		SQLiteQuery qr = LocalDBManager.GetQueryResult(QueryBuilder.Style.SELECT, "FactoryResources", string.Format("uid='{0}'", arg_ResourceUid), false, "*");
+		if (qr.Step())
+			for (int i = 1; i <= qr.GetInteger("rescount"); ++i)
+			{
+				UserItem item = new UserItem();
+				item.Id = qr.GetInteger(string.Format("resource_{0}_uid", i));
+				item.Count = qr.GetInteger(string.Format("resource_{0}_amount", i));
+				ResourceInfo have = InventoryManager.m_list_ResourceInfo.Find(x => x.m_UID == item.Id);
+				item.StorageSlotKey = have == null ? -1 : have.m_StorageSlotKey;
+				request.UseResourceItemList.Add(item);
+			}
+		qr.Release();
+		Undisposables.m_NetworkManager.Send<FactoryMakeItemRegistRequest, FactoryMakeItemRegistResponse>(request, response_FactoryMakeItemRegistResponse);
+	}
+
+	void response_FactoryMakeItemRegistResponse(BinaryPacket<FactoryMakeItemRegistResponse> packet)
+	{
+		if (packet.Data.ResultNumber != 0)
+			return;
+		Undisposables.m_NetworkManager.prop_TransactionSerial = packet.Data.TransactionSerial;
+		foreach (UserItem used in packet.Data.UsedResourceItemList)
+			InventoryManager.UseResource(used.Id, used.Count);
+		UserFactoryMakeItem made = new UserFactoryMakeItem();
+		made.MakeResourceItemId = packet.Data.MakeResourceItemId;
+		made.CompleteLeftTime = packet.Data.MakeLeftTime;
+		AddProducingQueueItem(made);
+		ObjectFinder.Seek(GameObject.Find("UI"), "rootview_Factory").GetComponent<rootview_Factory>().AddQueueItem(packet.Data.MakeResourceItemId);
+	}
+
+	// a finished product tapped (Product.Onclick_Store): into the resource bag
+	public void CollectProduct()
+	{
+		Transform products = ObjectFinder.Seek(gameObject, "Products").transform;
+		if (products.childCount == 0)
+			return;
+		int uid = products.GetChild(0).GetComponent<Product>().m_Uid;
+		ResourceInfo have = InventoryManager.m_list_ResourceInfo.Find(x => x.m_UID == uid);
+		FactoryMakeItemAcquireRequest request = new FactoryMakeItemAcquireRequest();
+		request.TransactionSerial = Undisposables.m_NetworkManager.prop_TransactionSerial;
+		request.FactoryMapStorageSlotKey = m_Info.m_MapStorageSlotKey;
+		request.FactoryId = m_Info.m_UID;
+		request.AcquireResourceItem = new UserItem();
+		request.AcquireResourceItem.Id = uid;
+		request.AcquireResourceItem.Count = 1;
+		request.AcquireResourceItem.StorageSlotKey = have == null ? -1 : have.m_StorageSlotKey;
+		Undisposables.m_NetworkManager.Send<FactoryMakeItemAcquireRequest, FactoryMakeItemAcquireResponse>(request, response_FactoryMakeItemAcquireResponse);
+	}
+
+	void response_FactoryMakeItemAcquireResponse(BinaryPacket<FactoryMakeItemAcquireResponse> packet)
+	{
+		if (packet.Data.ResultNumber != 0)
+			return;
+		Undisposables.m_NetworkManager.prop_TransactionSerial = packet.Data.TransactionSerial;
+		InventoryManager.AddResource(packet.Data.AcquireResourceItem.Id, packet.Data.AcquireResourceItem.Count, packet.Data.ChangedResourceItem.StorageSlotKey);
+		ObjectFinder.Seek(gameObject, "Products").transform.GetChild(0).GetComponent<Product>().Collect();
+		ObjectFinder.Seek(GameObject.Find("UI"), "rootview_Factory").GetComponent<rootview_Factory>().CollectItem();
+	}
+
+	// held long: the map editor with this factory picked up
+	public void Onfull_Gauge()
+	{
+		ObjectFinder.Seek(gameObject, "gauge_ChangeToEditMode").SetActive(false);
+		rootview_MapEditor editor = ObjectFinder.Seek(GameObject.Find("UI"), "rootview_MapEditor").GetComponent<rootview_MapEditor>();
+		editor.Show();
+		ObjectFinder.Seek(gameObject, "Handler").GetComponent<Handler>().Show(Handler.HandlerType.MAP, BuildingType.FACTORY);
+		editor.SelectObject(true, gameObject);
+		GameObject.Find("rootview_MenuBar").GetComponent<rootview_MenuBar>().LaunchMapEditor(true);
+	}
+
+	// tapped: its production window
+	public void OnClick_MainCollider()
+	{
+		if (SystemStatus.IsEditMode() || m_CurrentState != HouseState.NORMAL)
+			return;
+		ObjectFinder.Seek(GameObject.Find("UI"), "rootview_Factory").GetComponent<rootview_Factory>().Show(this);
+	}
+}

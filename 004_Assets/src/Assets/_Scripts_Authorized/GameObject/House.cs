@@ -1,0 +1,143 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Spine.Unity;
+using VELROVIK.ShareDataFormat;
+
+// a mandrake house on the map (Viewport/Objects/Houses/<house uid>); the town hall is a House too (m_IsTownHall)
+public class House : MonoBehaviour
+{
+	public bool m_IsTownHall;
+	public HouseState m_CurrentState = HouseState.GROWING_UP;
+	public HouseInfo m_Info;
+	public Side m_Side;
+	public DateTime m_BuildCompleteTime;
+	public bool m_RequirementMustRefresh;
+	public List<UserItem> m_QuestRequirements = new List<UserItem>();
+	public string prop_TimeStamp { get; set; }	// set by the gardener that tends it
+
+	int m_Tag;	// quest condition tag of the running request
+	int m_Width = 2, m_Height = 2;
+
+	public void Initialize(int arg_HouseId)
+	{
+		m_Info = new HouseInfo();
+		m_Info.HouseId = arg_HouseId;
+		SQLiteQuery qr = dbwrapper_House.GetQR_HouseInfo(arg_HouseId, "size");
+		if (qr.Step() && !string.IsNullOrEmpty(qr.GetString("size")))
+		{
+			m_Width = int.Parse(qr.GetString("size").Split('x')[0]);
+			m_Height = int.Parse(qr.GetString("size").Split('x')[1]);
+		}
+		qr.Release();
+		ObjectFinder.Seek(gameObject, "RegionChecker").GetComponent<RegionChecker>().SetSize(m_Width, m_Height);
+	}
+
+	// arg_IsBuildState: still being built (a tent until then)
+	public void Load(HouseInfo arg_Info, bool arg_IsBuildState)
+	{
+		m_Info = arg_Info;
+		m_CurrentState = arg_IsBuildState ? HouseState.GROWING_UP : HouseState.NORMAL;
+		SortBuilding();
+	}
+
+	public void SetTag(int arg_Tag)
+	{
+		m_Tag = arg_Tag;
+	}
+
+	public Vector2 GetPosition(int arg_MapIndex)
+	{
+		return ObjectFinder.Seek(gameObject, "RegionChecker").GetComponent<RegionChecker>().GetBuildingPosition(arg_MapIndex, m_Width, m_Height, m_Side == Side.FLIPPED);
+	}
+
+	// centre of the building's collider, from its position
+	public Vector2 GetCenter()
+	{
+		return ObjectFinder.Seek(gameObject, "LandCollider").GetComponent<BoxCollider2D>().offset;
+	}
+
+	public void Rotate()
+	{
+		m_Side = m_Side == Side.FLIPPED ? default(Side) : Side.FLIPPED;
+		Transform ani = ObjectFinder.Seek(gameObject, "AniClip").transform;
+		ani.localScale = new Vector3(-ani.localScale.x, ani.localScale.y, ani.localScale.z);
+	}
+
+	// in front of what stands behind it (same rule as Deco)
+	public void SortBuilding()
+	{
+		BoxCollider2D col = ObjectFinder.Seek(gameObject, "LandCollider").GetComponent<BoxCollider2D>();
+		int depth = -(int)(col.transform.position.y + (col.offset.y * 0.75f)) * 10;
+		ObjectFinder.Seek(gameObject, "AniClip").GetComponent<Renderer>().sortingOrder = depth + 4500;
+	}
+
+	// true when the town meets every eco need of this house (Houses.eco_N_type / eco_N_point); lights its window
+	public bool CheckEcoPoint(bool arg_ShowEffect)
+	{
+		if (m_IsTownHall || m_Info == null)
+			return false;
+		bool enough = true;
+		SQLiteQuery qr = dbwrapper_House.GetQR_HouseInfo(m_Info.HouseId, "eco_1_type", "eco_1_point", "eco_2_type", "eco_2_point", "eco_3_type", "eco_3_point", "eco_4_type", "eco_4_point");
+		if (qr.Step())
+			for (int i = 1; i <= 4; ++i)
+			{
+				int type = qr.GetInteger(string.Format("eco_{0}_type", i));
+				EcoInfo eco = type == 0 ? null : EcoPointManager.GetEcoPointByUid(type);
+				if (eco != null && eco.m_Amount < qr.GetInteger(string.Format("eco_{0}_point", i)))
+					enough = false;
+			}
+		qr.Release();
+		ObjectFinder.Seek(gameObject, "Light").SetActive(enough);
+		return enough;
+	}
+
+	// the level went up (m_Info already holds it): the look of this level
+	public void LevelUp()
+	{
+		SQLiteQuery qr = LocalDBManager.GetQueryResult(QueryBuilder.Style.SELECT, "HouseConstructing", string.Format("uid={0} AND lv=(select max(lv) from houseconstructing where uid = {0} and lv <= {1})", m_Info.HouseId, m_Info.Level), false, "respath");
+		qr.Step();
+		string res = qr.GetString("respath");
+		qr.Release();
+		SkeletonAnimation ani = ObjectFinder.Seek(gameObject, "AniClip").GetComponent<SkeletonAnimation>();
+		Undisposables.m_SpinePool.SetDataAsset(ani, res + ".unity3d", res + "_SkeletonData", () => { ani.AnimationName = "animation"; });
+		CheckEcoPoint(true);
+	}
+
+	// held long: into the map editor with this house picked up
+	public void Onfull_Gauge()
+	{
+		ObjectFinder.Seek(gameObject, "gauge_ChangeToEditMode").SetActive(false);
+		rootview_MapEditor editor = ObjectFinder.Seek(GameObject.Find("UI"), "rootview_MapEditor").GetComponent<rootview_MapEditor>();
+		editor.Show();
+		ObjectFinder.Seek(gameObject, "Handler").GetComponent<Handler>().Show(Handler.HandlerType.MAP, m_IsTownHall ? BuildingType.TOWNHALL : BuildingType.HOUSE);
+		editor.SelectObject(true, gameObject);
+		ObjectFinder.Seek(gameObject, "RegionChecker").GetComponent<RegionChecker>().Show(true);
+		GameObject.Find("rootview_MenuBar").GetComponent<rootview_MenuBar>().LaunchMapEditor(true);
+	}
+
+	// tapped: in the map editor it is picked up, otherwise its interior opens
+	public void OnClick_MainCollider()
+	{
+		if (SystemStatus.IsEditMode())
+		{
+			Onfull_Gauge();
+			return;
+		}
+		if (m_CurrentState == HouseState.NORMAL && !m_IsTownHall)
+			ObjectFinder.Seek(GameObject.Find("UI"), "rootview_Upgrade").GetComponent<rootview_Upgrade>().Show(this);
+	}
+
+	// map editor handler buttons: the house goes back where it stood
+	public void onclick_handler_OK()
+	{
+		onclick_handler_Cancel();
+	}
+
+	public void onclick_handler_Cancel()
+	{
+		ObjectFinder.Seek(gameObject, "Handler").SetActive(false);
+		ObjectFinder.Seek(gameObject, "RegionChecker").SetActive(false);
+		ObjectFinder.Seek(GameObject.Find("UI"), "rootview_MapEditor").GetComponent<rootview_MapEditor>().SelectObject(false, null);
+	}
+}

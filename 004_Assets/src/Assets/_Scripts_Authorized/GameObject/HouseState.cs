@@ -1,0 +1,1 @@
+public enum HouseState { NORMAL, GROWING_UP }

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// base of the small UI controls (tblock_Normal, toggle_Normal)
+public class Control : MonoBehaviour
+{
+}

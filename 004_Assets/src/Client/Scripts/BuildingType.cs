@@ -1,0 +1,1 @@
+public enum BuildingType { HOUSE, FACTORY, DECO, TILE, TOWNHALL }

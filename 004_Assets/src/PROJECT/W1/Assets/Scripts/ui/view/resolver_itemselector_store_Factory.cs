@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class resolver_itemselector_store_Factory : resolver_itemselector_Store
+{
+	public resolver_itemselector_store_Factory(GameObject arg_Selector) : base(arg_Selector) { }
+
+	protected override Category prop_Category { get { return Category.FACTORY; } }
+}

@@ -1,0 +1,71 @@
+// Stand-in for the Unity engine: WWW (and the UnityEngine.Networking namespace), fetching for real: HttpClient, file:// from disk.
+using System;
+using System.IO;
+using System.Net.Http;
+using System.Text;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+	public class WWW
+	{
+		static readonly HttpClient s_Http = new HttpClient();
+		volatile bool m_Done;
+		byte[] m_Bytes = new byte[0];
+		string m_Error;
+		AssetBundle m_Bundle;
+
+		public WWW(string url)
+		{
+			Fetch(url).ContinueWith(t =>
+			{
+				if (t.IsFaulted) m_Error = t.Exception.GetBaseException().Message; else (m_Bytes, m_Error) = t.Result;
+				m_Done = true;
+			});
+		}
+
+		internal static async Task<(byte[], string)> Fetch(string url)
+		{
+			if (url.StartsWith("file:", StringComparison.OrdinalIgnoreCase))
+			{
+				string path = url.Substring(url.StartsWith("file://") ? 7 : 5).TrimStart('/');
+				if (path.Length < 2 || path[1] != ':') path = "/" + path;
+				return File.Exists(path) ? (await File.ReadAllBytesAsync(path), null) : (new byte[0], "Couldn't open file " + path);
+			}
+			using (HttpResponseMessage r = await s_Http.GetAsync(url))
+				return (await r.Content.ReadAsByteArrayAsync(), r.IsSuccessStatusCode ? null : (int)r.StatusCode + " " + r.ReasonPhrase);
+		}
+
+		public bool isDone { get { return m_Done; } }
+		public float progress { get { return m_Done ? 1f : 0f; } }
+		public string error { get { return m_Done ? m_Error : null; } }
+		public byte[] bytes { get { return m_Done ? m_Bytes : new byte[0]; } }
+		public string text { get { return Encoding.UTF8.GetString(bytes); } }
+		public Texture2D texture { get { var t = new Texture2D(2, 2); t.LoadImage(bytes); return t; } }
+		public void LoadImageIntoTexture(Texture2D tex) { tex.LoadImage(bytes); }
+		public AssetBundle assetBundle { get { return m_Bundle ?? (m_Done && m_Error == null ? m_Bundle = AssetBundle.LoadFromMemory(m_Bytes) : null); } }
+	}
+}
+
+// NetworkManager imports this namespace (and uses nothing of it): a GET request over WWW's fetch.
+namespace UnityEngine.Networking
+{
+	public class UnityWebRequest
+	{
+		string m_Url;
+		public static UnityWebRequest Get(string uri) { return new UnityWebRequest { m_Url = uri }; }
+		public string error { get; private set; }
+		public DownloadHandler downloadHandler { get; } = new DownloadHandler();
+		public AsyncOperation SendWebRequest()
+		{
+			var op = new AsyncOperation();
+			WWW.Fetch(m_Url).ContinueWith(t =>
+			{
+				if (t.IsFaulted) error = t.Exception.GetBaseException().Message; else { downloadHandler.text = Encoding.UTF8.GetString(t.Result.Item1); error = t.Result.Item2; }
+				op.m_Done = true;
+			});
+			return op;
+		}
+	}
+	public class DownloadHandler { public string text { get; internal set; } }
+}
