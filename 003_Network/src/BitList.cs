@@ -21,5 +21,30 @@ namespace OwlLibForUnity
                 return false;
             return ((m_Bits[slot] >> (index % 64)) & 1L) != 0;
         }
+
+        public void SetEnable(int index)
+        {
+            this[index] = true;
+        }
+
+        /// <summary>
+        /// 담을 수 있는 비트 수
+        /// </summary>
+        public int GetMaxFieldCount()
+        {
+            return m_Bits.Count * 64;
+        }
+
+        public bool this[int index]
+        {
+            get { return IsEnable(index); }
+            set
+            {
+                while (m_Bits.Count <= index / 64)
+                    m_Bits.Add(0);
+                long bit = 1L << (index % 64);
+                m_Bits[index / 64] = value ? (m_Bits[index / 64] | bit) : (m_Bits[index / 64] & ~bit);
+            }
+        }
     }
 }

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 // 공장 생산 대기열 칸들: 생산 중/완성된 물품, 빈 칸, 잠긴 칸(확장 가능).
-// 대기열은 공장(Factory)이 가진다: m_list_Queue (물품 uid, 앞쪽부터 생산), m_CompleteCount (앞에서부터 완성된 수),
+// 대기열은 공장(Factory)이 가진다: m_list_Queue (물품 uid 와 끝날 시각, 앞쪽부터 생산), m_CompleteCount (앞에서부터 완성된 수),
 // m_Info.m_QueueSize (열린 칸 수). 공장이 바뀐 뒤 rootview_Factory 를 거쳐 여기 알린다.
 public class ctl_ProduceQueue : MonoBehaviour
 {
@@ -40,7 +40,8 @@ public class ctl_ProduceQueue : MonoBehaviour
 
 	void Refresh()
 	{
-		List<int> queue = m_Factory.m_list_Queue;
+		if (m_Factory == null) return;
+		List<Factory.QueueItem> queue = m_Factory.m_list_Queue;
 		for (int i = 0; i < m_list_Slots.Count; ++i)
 		{
 			GameObject slot = m_list_Slots[i];
@@ -49,7 +50,7 @@ public class ctl_ProduceQueue : MonoBehaviour
 			ObjectFinder.Seek(slot, "img_complete").SetActive(filled && i < m_Factory.m_CompleteCount);
 			ObjectFinder.Seek(slot, "img_lock").SetActive(i >= m_Factory.m_Info.m_QueueSize);
 			if (filled)
-				Undisposables.m_ResourcePool.SetSprite(ObjectFinder.Seek(slot, "icon").GetComponent<UISprite>(), AssetResourcePool.AtlasType.RESOURCE, queue[i], true);
+				Undisposables.m_ResourcePool.SetSprite(ObjectFinder.Seek(slot, "icon").GetComponent<UISprite>(), AssetResourcePool.AtlasType.RESOURCE, queue[i].m_Uid, true);
 		}
 	}
 }

@@ -63,6 +63,9 @@ namespace VELROVIK
                     ACCOUNT_BENDER_NOT_EXIST = 1007,
                     ACCOUNT_NEED_REFRESH_USER_TOKEN = 6354,
                     BLOCK = USER_BLOCKED,
+                    ALREADY_LOGGINED = 702,
+                    NEED_APP_UPDATE = 102,
+                    NOT_APPROPRIATE_VERSION = 103,
                 }
                 
                 public Int32 packet_id { get { return 5; } }

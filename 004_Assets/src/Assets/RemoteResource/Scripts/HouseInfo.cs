@@ -11,4 +11,6 @@ public class HouseInfo
 	public int m_Desirability;
 	public int m_MapStorageSlotKey;
 	public DateTime m_QuestReadyTime;
+	public int m_Grade;
+	public string m_Name;
 }

@@ -14,8 +14,9 @@ public class Factory : MonoBehaviour
 	public DateTime m_BuildCompleteTime;
 	[HideInInspector] public GameObject m_go_AniClip;
 
-	struct QueueItem { public int m_Uid; public DateTime m_EndTime; }
-	List<QueueItem> m_list_Queue = new List<QueueItem>();
+	public struct QueueItem { public int m_Uid; public DateTime m_EndTime; }
+	public List<QueueItem> m_list_Queue = new List<QueueItem>();	// the front m_CompleteCount are done (waiting under Products)
+	public int m_CompleteCount;
 	bool m_Flipped;
 	int m_Width = 2, m_Height = 2;
 
@@ -26,7 +27,7 @@ public class Factory : MonoBehaviour
 
 	void Update()
 	{
-		if (m_list_Queue.Count > 0 && m_list_Queue[0].m_EndTime <= DateTime.Now)
+		if (m_list_Queue.Count > m_CompleteCount && m_list_Queue[m_CompleteCount].m_EndTime <= DateTime.Now)
 			ProduceComplete();
 	}
 
@@ -41,6 +42,7 @@ public class Factory : MonoBehaviour
 		m_Info = arg_Info;
 		m_CurrentState = arg_IsBuildState ? HouseState.GROWING_UP : HouseState.NORMAL;
 		m_list_Queue.Clear();
+		m_CompleteCount = 0;
 	}
 
 	public Vector2 GetPosition(int arg_MapIndex)
@@ -67,16 +69,16 @@ public class Factory : MonoBehaviour
 		m_list_Queue.Add(item);
 	}
 
-	// the front of the queue is done: it waits under Products to be collected
+	// the next in the queue is done: it waits under Products to be collected
 	public void ProduceComplete()
 	{
-		while (m_list_Queue.Count > 0 && m_list_Queue[0].m_EndTime <= DateTime.Now)
+		while (m_list_Queue.Count > m_CompleteCount && m_list_Queue[m_CompleteCount].m_EndTime <= DateTime.Now)
 		{
 			GameObject go = (GameObject)Instantiate(Resources.Load("Prefabs/Product"));
 			go.transform.SetParent(ObjectFinder.Seek(gameObject, "Products").transform);
 			go.GetComponent<Product>().MotherFactory = this;
-			go.GetComponent<Product>().SetUid(m_list_Queue[0].m_Uid);
-			m_list_Queue.RemoveAt(0);
+			go.GetComponent<Product>().SetUid(m_list_Queue[m_CompleteCount].m_Uid);
+			++m_CompleteCount;
 			ObjectFinder.Seek(GameObject.Find("UI"), "rootview_Factory").GetComponent<rootview_Factory>().CompleteItem();
 		}
 	}
@@ -145,7 +147,35 @@ public class Factory : MonoBehaviour
 		Undisposables.m_NetworkManager.prop_TransactionSerial = packet.Data.TransactionSerial;
 		InventoryManager.AddResource(packet.Data.AcquireResourceItem.Id, packet.Data.AcquireResourceItem.Count, packet.Data.ChangedResourceItem.StorageSlotKey);
 		ObjectFinder.Seek(gameObject, "Products").transform.GetChild(0).GetComponent<Product>().Collect();
+		m_list_Queue.RemoveAt(0);
+		--m_CompleteCount;
+		VFXManager.PlayCollectResource(packet.Data.AcquireResourceItem.Id, new Vector2(transform.localPosition.x, transform.localPosition.y + 60));
 		ObjectFinder.Seek(GameObject.Find("UI"), "rootview_Factory").GetComponent<rootview_Factory>().CollectItem();
+	}
+
+	// buy one more queue slot (ctl_ProduceQueue.Onclick_ExpandSlot)
+	public void ExpandSlot()
+	{
+		FactoryMakeItemStorageBuyRequest request = new FactoryMakeItemStorageBuyRequest();
+		request.TransactionSerial = Undisposables.m_NetworkManager.prop_TransactionSerial;
+		request.FactoryMapStorageSlotKey = m_Info.m_MapStorageSlotKey;
+		request.FactoryId = m_Info.m_UID;
+		request.CurrentCoin = UserInfoManager.prop_Coin;
+		request.CurrentCash = UserInfoManager.prop_Cash;
+		Undisposables.m_NetworkManager.Send<FactoryMakeItemStorageBuyRequest, FactoryMakeItemStorageBuyResponse>(request, response_FactoryMakeItemStorageBuyResponse);
+	}
+
+	void response_FactoryMakeItemStorageBuyResponse(BinaryPacket<FactoryMakeItemStorageBuyResponse> packet)
+	{
+		if (packet.Data.ResultNumber != 0)
+			return;
+		Undisposables.m_NetworkManager.prop_TransactionSerial = packet.Data.TransactionSerial;
+		if (packet.Data.ChangedCurrency.CostType == VELROVIK.CostTypes.CASH)
+			UserInfoManager.prop_Cash = packet.Data.ChangedCurrency.Cost;
+		else
+			UserInfoManager.prop_Coin = packet.Data.ChangedCurrency.Cost;
+		m_Info.m_QueueSize = packet.Data.ChangedMakeItemQueueCount;
+		ObjectFinder.Seek(GameObject.Find("UI"), "rootview_Factory").GetComponent<rootview_Factory>().ExpandSlot();
 	}
 
 	// held long: the map editor with this factory picked up

@@ -126,7 +126,7 @@ public class QueryBuilder
                         SelectString += ",";
                     }
 
-                    ret = string.Format("SELECT {0} FROM {1}", SelectString, m_TableName);
+                    ret = string.Format("SELECT {0} FROM {1}", SelectString.Length == 0 ? "*" : SelectString, m_TableName);
                 }
                 break;
             case Style.UPDATE:

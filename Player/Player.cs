@@ -1,0 +1,142 @@
+// Player: the host's part of Unity for the VELROVIK client, and no more.
+// It builds each scene's root objects (the scene files are not in the first commit), loads 1_Update,
+// calls SceneManager_Update.StartUpdate() as the missing logo scene would, then runs frames and
+// between frames takes commands on stdin: click PATH, call PATH Method [arg], input PATH text,
+// frames N, show [PATH], quit.
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public static class Player
+{
+	const float FRAME = 1f / 30f;
+	static bool s_Quit;
+
+	// the objects each scene has at its root; the rest is found (and made) by name as the scripts ask
+	public static void RegisterScenes()
+	{
+		UnityHost.RegisterScene("1_Update", () =>
+		{
+			if (Undisposables.m_NetworkManager == null)
+			{
+				GameObject undisposables = new GameObject("Undisposables");
+				foreach (string child in new[] { "NetworkManager", "AssetResourcePool", "SpineResourcePool" })
+					new GameObject(child).transform.SetParent(undisposables.transform);
+				undisposables.AddComponent<Undisposables>();
+			}
+			new GameObject("SceneManager").AddComponent<SceneManager_Update>();
+		});
+		UnityHost.RegisterScene("2_Title", () => new GameObject("SceneManager").AddComponent<SceneManager_Title>());
+		UnityHost.RegisterScene("3_Character", () => { });
+		UnityHost.RegisterScene("4_GamePlay", () => GameObject.Find("System/Tools/SceneScheduler").GetComponent<sschd_City>());
+	}
+
+	// what the logo scene did: load 1_Update and start the patch
+	public static void Start()
+	{
+		RegisterScenes();
+		SceneManager.LoadScene("1_Update");
+		UnityHost.Frame(FRAME);
+		GameObject.Find("SceneManager").GetComponent<SceneManager_Update>().StartUpdate();
+	}
+
+	// frames in real time, so that the network has its time
+	public static void Frames(int count)
+	{
+		for (int i = 0; i < count && !s_Quit && !UnityHost.QuitRequested; i++)
+		{
+			Stopwatch watch = Stopwatch.StartNew();
+			UnityHost.Frame(FRAME);
+			int rest = (int)(FRAME * 1000) - (int)watch.ElapsedMilliseconds;
+			if (rest > 0) Thread.Sleep(rest);
+		}
+	}
+
+	// an object by its path from a root, without making it
+	public static GameObject Lookup(string path)
+	{
+		string[] names = path.Split('/');
+		foreach (GameObject root in UnityHost.Roots())
+		{
+			if (root.name != names[0]) continue;
+			Transform t = root.transform;
+			for (int i = 1; i < names.Length && t != null; i++)
+			{
+				Transform next = null;
+				foreach (Transform c in t) if (c.name == names[i] && (next == null || c.gameObject.activeSelf)) next = c;
+				t = next;
+			}
+			if (t != null) return t.gameObject;
+		}
+		return null;
+	}
+
+	public static string Show(GameObject go, int depth = 0)
+	{
+		StringBuilder sb = new StringBuilder();
+		if (!go.activeSelf) return "";
+		sb.Append(' ', depth * 2).Append(go.name);
+		foreach (Component c in UnityHost.ComponentsOf(go))
+		{
+			if (c is UILabel) sb.Append(" \"").Append(((UILabel)c).text).Append('"');
+			else if (c is UISprite) sb.Append(" [").Append(((UISprite)c).spriteName).Append(']');
+			else if (c is UIInput) sb.Append(" <").Append(((UIInput)c).value).Append('>');
+		}
+		sb.AppendLine();
+		foreach (Transform child in go.transform) sb.Append(Show(child.gameObject, depth + 1));
+		return sb.ToString();
+	}
+
+	public static string Execute(string line)
+	{
+		string[] words = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0) return null;
+		GameObject target = words.Length > 1 && words[0] != "frames" ? Lookup(words[1]) : null;
+		switch (words[0])
+		{
+			case "frames": Frames(int.Parse(words[1])); return null;
+			case "quit": s_Quit = true; return null;
+			case "show":
+				if (words.Length == 1)
+				{
+					StringBuilder all = new StringBuilder();
+					foreach (GameObject root in UnityHost.Roots()) all.Append(Show(root));
+					return all.ToString();
+				}
+				return target == null ? "no object " + words[1] : Show(target);
+		}
+		if (target == null) return "no object " + (words.Length > 1 ? words[1] : "");
+		switch (words[0])
+		{
+			case "click": UICamera.Click(target); break;
+			case "call": target.SendMessage(words[2].Split(' ')[0], words[2].Contains(" ") ? words[2].Substring(words[2].IndexOf(' ') + 1) : null, SendMessageOptions.DontRequireReceiver); break;
+			case "input": target.GetComponent<UIInput>().value = words.Length > 2 ? words[2] : ""; break;
+			default: return "unknown command " + words[0];
+		}
+		return null;
+	}
+
+	public static void Main()
+	{
+		ConcurrentQueue<string> commands = new ConcurrentQueue<string>();
+		bool ended = false;
+		new Thread(() => { string l; while ((l = Console.ReadLine()) != null) commands.Enqueue(l); ended = true; }) { IsBackground = true }.Start();
+
+		Start();
+		while (!s_Quit && !UnityHost.QuitRequested)
+		{
+			string line;
+			if (commands.TryDequeue(out line))
+			{
+				string answer = Execute(line);
+				if (answer != null) Console.WriteLine(answer);
+			}
+			else if (ended) break;
+			else Frames(1);
+		}
+	}
+}
