@@ -28,9 +28,9 @@ public static class Player
 					new GameObject(child).transform.SetParent(undisposables.transform);
 				undisposables.AddComponent<Undisposables>();
 			}
-			new GameObject("SceneManager").AddComponent<SceneManager_Update>();
+			GameObject.Find("System/Tools/SceneManager").AddComponent<SceneManager_Update>();
 		});
-		UnityHost.RegisterScene("2_Title", () => new GameObject("SceneManager").AddComponent<SceneManager_Title>());
+		UnityHost.RegisterScene("2_Title", () => GameObject.Find("System/Tools/SceneManager").AddComponent<SceneManager_Title>());
 		UnityHost.RegisterScene("3_Character", () => { });
 		UnityHost.RegisterScene("4_GamePlay", () => GameObject.Find("System/Tools/SceneScheduler").GetComponent<sschd_City>());
 	}
@@ -113,7 +113,7 @@ public static class Player
 		switch (words[0])
 		{
 			case "click": UICamera.Click(target); break;
-			case "call": target.SendMessage(words[2].Split(' ')[0], words[2].Contains(" ") ? words[2].Substring(words[2].IndexOf(' ') + 1) : null, SendMessageOptions.DontRequireReceiver); break;
+			case "call": target.SendMessage(words[2].Split(' ')[0], words[2].Contains(" ") ? words[2].Substring(words[2].IndexOf(' ') + 1) : null, SendMessageOptions.RequireReceiver); break;
 			case "input": target.GetComponent<UIInput>().value = words.Length > 2 ? words[2] : ""; break;
 			default: return "unknown command " + words[0];
 		}
@@ -132,7 +132,9 @@ public static class Player
 			string line;
 			if (commands.TryDequeue(out line))
 			{
-				string answer = Execute(line);
+				string answer;
+				try { answer = Execute(line); }
+				catch (Exception e) { answer = e.ToString(); }
 				if (answer != null) Console.WriteLine(answer);
 			}
 			else if (ended) break;

@@ -29,6 +29,7 @@ public class DebugHelper
     /// <param name="arg_Args">가변 인자 값</param>
     public static void Log(string arg_Body, params object[] arg_Args)
     {
+        if (m_DevSettings == null) Initialized();
         switch (m_DevSettings.m_ConnectTo)
         {
             case DevSettingsSO.ConnectTo.LIVE:
