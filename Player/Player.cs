@@ -1,6 +1,6 @@
 // Player: the host's part of Unity for the VELROVIK client, and no more.
 // It builds each scene's root objects (the scene files are not in the first commit), loads 1_Update,
-// calls SceneManager_Update.StartUpdate() as the missing logo scene would, then runs frames and
+// starts SceneManager_Update.StartUpdate() as the missing logo scene would, then runs frames and
 // between frames takes commands on stdin: click PATH, call PATH Method [arg], input PATH text,
 // frames N, show [PATH], quit.
 using System;
@@ -24,24 +24,24 @@ public static class Player
 			if (Undisposables.m_NetworkManager == null)
 			{
 				GameObject undisposables = new GameObject("Undisposables");
-				foreach (string child in new[] { "NetworkManager", "AssetResourcePool", "SpineResourcePool" })
+				foreach (string child in new[] { "NetworkManager", "AssetResourcePool", "SpineResourcePool", "AssetBundleManager" })
 					new GameObject(child).transform.SetParent(undisposables.transform);
 				undisposables.AddComponent<Undisposables>();
 			}
-			GameObject.Find("System/Tools/SceneManager").AddComponent<SceneManager_Update>();
+			// the logo scene started the patch once 1_Update was loaded
+			GameObject.Find("System/Tools/SceneManager").AddComponent<SceneManager_Update>().Invoke("StartUpdate", 0f);
 		});
 		UnityHost.RegisterScene("2_Title", () => GameObject.Find("System/Tools/SceneManager").AddComponent<SceneManager_Title>());
 		UnityHost.RegisterScene("3_Character", () => { });
 		UnityHost.RegisterScene("4_GamePlay", () => GameObject.Find("System/Tools/SceneScheduler").GetComponent<sschd_City>());
 	}
 
-	// what the logo scene did: load 1_Update and start the patch
+	// what the logo scene did: load 1_Update (its builder starts the patch)
 	public static void Start()
 	{
 		RegisterScenes();
 		SceneManager.LoadScene("1_Update");
 		UnityHost.Frame(FRAME);
-		GameObject.Find("SceneManager").GetComponent<SceneManager_Update>().StartUpdate();
 	}
 
 	// frames in real time, so that the network has its time

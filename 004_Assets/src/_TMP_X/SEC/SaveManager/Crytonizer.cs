@@ -49,7 +49,7 @@ public class Cryptonizer
             Target = new byte[fs.Length];
 
             int i;
-            i = cs.Read(Target, 0, (int)fs.Length);
+            i = cs.ReadAtLeast(Target, (int)fs.Length, false);
 
             cs.Close();
             fs.Close();
