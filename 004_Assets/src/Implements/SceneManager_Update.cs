@@ -133,7 +133,7 @@ public class SceneManager_Update : MonoBehaviour
 				m_Executor.ExecuteCurrent ();
 			});
 
-			MessageBoxManager.ShowMessageBox (MessageBoxManager.Type.CHECK, TextConvertor.Load(TEXT.ERROR_NETWORK_2), callbacks);
+			MessageBoxManager.ShowMessageBox (MessageBoxManager.Type.CHECK, StringBeforeDownloadingAssets.GetMessage(PhraseType.NETWORK_STATE_BAD), callbacks);
 		}
 	}
 

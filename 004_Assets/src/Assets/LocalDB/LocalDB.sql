@@ -6,7 +6,7 @@
 
 CREATE TABLE TextConvertor(textuid INTEGER PRIMARY KEY, English TEXT, Korean TEXT);
 INSERT INTO TextConvertor(textuid, English) VALUES
-(1,'Text'),(9,'Could not connect to the server. Please check the network and try again.'),
+(1,'Text'),
 (14,'Coin'),(15,'Star'),(18,'Spend to finish now?'),(24,'Not enough coins. Buy more?'),(25,'Congratulations!'),(26,'Level {0}!'),(27,'You reached a new level.'),
 (37,'Lv.{0}'),(38,'Not enough stars. Buy more?'),(39,'ON'),(40,'OFF'),(41,'The item bag is full.'),(42,'The bag is full. Expand it?'),(43,'The bag is full. Expand it?'),
 (44,'Do you enjoy the game? Please rate it!'),(45,'This product was already bought.'),
