@@ -5,6 +5,7 @@
 // frames N, show [PATH], quit.
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Text;
 using System.Threading;
@@ -33,7 +34,30 @@ public static class Player
 		});
 		UnityHost.RegisterScene("2_Title", () => GameObject.Find("System/Tools/SceneManager").AddComponent<SceneManager_Title>());
 		UnityHost.RegisterScene("3_Character", () => { });
-		UnityHost.RegisterScene("4_GamePlay", () => GameObject.Find("System/Tools/SceneScheduler").GetComponent<sschd_City>());
+		UnityHost.RegisterScene("4_GamePlay", () =>
+		{
+			// the scene's inspector data: the character spines the resource pool dresses
+			GameObject.Find("ObjectsReference").GetComponent<ObjectsReference>().m_list_CharacterSpines =
+				new List<Spine.Unity.SkeletonAnimation> { GameObject.Find("ObjectsReference/Character").GetComponent<Spine.Unity.SkeletonAnimation>() };
+			// the town's world objects whose scripts start with the scene
+			GameObject.Find("Viewport/Map");
+			// children that windows count instead of naming
+			for (int i = 0; i < 6; i++) Make("UI/rootview_UserWindow/Root/[view_popup]/popup_" + i);
+			GameObject.Find("System/Tools/SceneScheduler").GetComponent<sschd_City>();
+		});
+	}
+
+	// a scene object by its path, made bare (the scripts named like its parts are added when first asked for)
+	static void Make(string path)
+	{
+		string done = null;
+		foreach (string name in path.Split('/'))
+		{
+			string at = done == null ? name : done + "/" + name;
+			if (Lookup(at) == null)
+				new GameObject(name).transform.SetParent(done == null ? null : Lookup(done).transform);
+			done = at;
+		}
 	}
 
 	// what the logo scene did: load 1_Update (its builder starts the patch)

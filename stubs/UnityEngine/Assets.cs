@@ -202,8 +202,8 @@ namespace UnityEngine
 		}
 		public static AssetBundle LoadFromFile(string path) { return File.Exists(path) ? LoadFromMemory(File.ReadAllBytes(path)) : null; }
 
-		// Untyped: the entry's extension gives the type, a missing entry is null (as Unity). Typed: a missing entry is a blank asset.
-		public Object LoadAsset(string name) { return m_Entries.TryGetValue(name, out var e) ? Resources.MakeAsset(name, e.ext, e.data, typeof(Object)) : null; }
+		// Untyped: the entry's extension gives the type; a missing entry is a blank prefab. Typed: a missing entry is a blank asset of that type.
+		public Object LoadAsset(string name) { return LoadAsset(name, typeof(Object)); }
 		public Object LoadAsset(string name, Type type)
 		{
 			bool found = m_Entries.TryGetValue(name, out var e);
