@@ -39,12 +39,23 @@ public static class Player
 			// the scene's inspector data: the character spines the resource pool dresses
 			GameObject.Find("ObjectsReference").GetComponent<ObjectsReference>().m_list_CharacterSpines =
 				new List<Spine.Unity.SkeletonAnimation> { GameObject.Find("ObjectsReference/Character").GetComponent<Spine.Unity.SkeletonAnimation>() };
-			// the town's world objects whose scripts start with the scene
-			GameObject.Find("Viewport/Map");
-			// children that windows count instead of naming
-			for (int i = 0; i < 6; i++) Make("UI/rootview_UserWindow/Root/[view_popup]/popup_" + i);
+			BuildFromList("4_GamePlay.txt");
 			GameObject.Find("System/Tools/SceneScheduler").GetComponent<sschd_City>();
 		});
+	}
+
+	// the scene objects a list beside Player names, a line each: "PATH" (made bare, e.g. children a window counts
+	// instead of naming) or "PATH : Script" (an object whose script starts with the scene)
+	static void BuildFromList(string file)
+	{
+		foreach (string line in System.IO.File.ReadAllLines(System.IO.Path.Combine(UnityHost.ProjectRoot, "Player", file)))
+		{
+			string[] parts = line.Split(" : ");
+			if (line.Trim().Length == 0 || line.StartsWith("#")) continue;
+			Make(parts[0].Trim());
+			if (parts.Length > 1)
+				Lookup(parts[0].Trim()).AddComponent(Type.GetType(parts[1].Trim() + ", Assembly-CSharp"));
+		}
 	}
 
 	// a scene object by its path, made bare (the scripts named like its parts are added when first asked for)

@@ -43,6 +43,8 @@ public class GameServer
 	readonly string m_Root;
 	public int TcpPort;
 	public int HttpPort;
+	// what a test gives the answers of a response type (none unless a test sets it)
+	public readonly Dictionary<Type, Func<object, object>> Given = new Dictionary<Type, Func<object, object>>();
 
 	public static void Main(string[] args)
 	{
@@ -196,6 +198,10 @@ public class GameServer
 
 		if (account == null && Member(pair[0], "UserKey") != null)
 			Set(response, Member(pair[1], "ResultNumber"), (int)ErrorNumbers.USER_NOT_EXIST);
+		Func<object, object> given;
+		lock (Given)
+			if (Given.TryGetValue(pair[1], out given))
+				response = given(response);
 		return response;
 	}
 

@@ -1,0 +1,58 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// Drives the game as Player does, against the stand-in server on DevSettings' ports. Tests that use it are in the "UnityHost" collection.
+public static class Play
+{
+	public const string TERMS = "UI/rootview_Terms/Root/scrview_Context/lbl_Normal", START = "UI/rootview_CharLobby/Start", SM = "System/Tools/SceneManager ";
+	public static readonly GameServer Server = GameServer.Start(7700, 7701);
+
+	public static bool Active(string path) { GameObject go = Player.Lookup(path); return go != null && go.activeInHierarchy; }
+	public static string Text(string path) { return Player.Lookup(path)?.GetComponent<UILabel>().text; }
+	public static string Scene() { return SceneManager.GetActiveScene().name; }
+
+	// frames (at most 20 s) until done
+	public static void Until(Func<bool> done) { for (int i = 0; i < 600 && !done(); i++) Player.Frames(1); Assert.True(done()); }
+	public static void Call(string target, Func<bool> done) { Assert.Null(Player.Execute("call " + target)); Until(done); }
+
+	// a new start of the game on this data folder: Reset drops the objects, so ObjectFinder's table of them goes too;
+	// the DB is loaded anew, as the game does when it goes back to 1_Update
+	public static void Boot(string data)
+	{
+		Server.Given.Clear();
+		UnityHost.Reset();
+		ObjectFinder.ClearObjectLookupTable();
+		UnityHost.DataPath = data;
+		LocalDBManager.m_LoadCompleted = false;
+		Player.Start();
+	}
+
+	public static void Title()
+	{
+		Until(() => LocalDBManager.m_LoadCompleted);
+		Call("UI/rootview_Lobby onComplete_Animation", () => Scene() == "2_Title" && Text(TERMS) == "Terms of service: play fair and have fun.");
+	}
+
+	public static void SignIn(string data)
+	{
+		Boot(data);
+		Title();
+		Call("UI/rootview_Terms Onclick_AgreeTerms", () => Active(START));
+		Call(SM + "OnClick_Start", () => Active("UI/rootview_Login"));
+		Call(SM + "Login_Google", () => Active("UI/rootview_Terms"));	// AccountState: the account's terms version is not the DB's
+		Call("UI/rootview_Terms Onclick_AgreeTerms", () => Active(START));
+	}
+
+	// signed in, then the town's load chain to its end (the loading monitor goes away)
+	public static void EnterTown(string data)
+	{
+		SignIn(data);
+		Call(SM + "OnClick_Start", () => Scene() == "4_GamePlay");
+		Until(() => !Active("Undisposables/LoadingMonitor"));
+	}
+}
