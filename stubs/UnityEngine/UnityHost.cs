@@ -89,6 +89,7 @@ namespace UnityEngine
 			s_Invokes.Clear();
 			s_Destroys.Clear();
 			SceneManager.Reset();
+			QuitRequested = false;
 		}
 
 		static MonoBehaviour[] Behaviours() { return s_Scene.ToArray().SelectMany(g => g.m_Components.ToArray()).OfType<MonoBehaviour>().ToArray(); }

@@ -3,12 +3,13 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-// downloads .unity3d bundles from the resource server ({resource server url}/{name}) and keeps them for the session
+// downloads .unity3d bundles from the resource server ({resource server url}/{name}) and keeps them for the session;
+// each caller gets a bundle of its own, since callers Unload what they were given
 public class AssetBundleManager : MonoBehaviour
 {
 	public delegate void dlg_LoadAB(AssetBundle arg_AssetBundle, object arg_Param);
 
-	Dictionary<string, AssetBundle> m_dic_Bundles = new Dictionary<string, AssetBundle>();
+	Dictionary<string, byte[]> m_dic_Bundles = new Dictionary<string, byte[]>();
 	Action<string> m_OnError;
 	string m_CurrentFile = string.Empty;
 	WWW m_CurrentWWW;
@@ -30,9 +31,9 @@ public class AssetBundleManager : MonoBehaviour
 
 	public void GetSingleAssetBundle(string arg_Name, dlg_LoadAB arg_OnLoaded, object arg_Param = null)
 	{
-		AssetBundle bundle;
+		byte[] bundle;
 		if (m_dic_Bundles.TryGetValue(arg_Name, out bundle))
-			arg_OnLoaded(bundle, arg_Param);
+			arg_OnLoaded(AssetBundle.LoadFromMemory(bundle), arg_Param);
 		else
 			StartCoroutine(co_Download(arg_Name, arg_OnLoaded, arg_Param));
 	}
@@ -53,8 +54,8 @@ public class AssetBundleManager : MonoBehaviour
 			yield break;
 		}
 		if (!m_dic_Bundles.ContainsKey(arg_Name))
-			m_dic_Bundles.Add(arg_Name, m_CurrentWWW.assetBundle);
-		arg_OnLoaded(m_dic_Bundles[arg_Name], arg_Param);
+			m_dic_Bundles.Add(arg_Name, m_CurrentWWW.bytes);
+		arg_OnLoaded(AssetBundle.LoadFromMemory(m_dic_Bundles[arg_Name]), arg_Param);
 	}
 
 	public float GetCurrentLoadingFile_Progress()
