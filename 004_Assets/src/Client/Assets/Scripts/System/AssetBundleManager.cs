@@ -43,18 +43,18 @@ public class AssetBundleManager : MonoBehaviour
 		if (Undisposables.m_NetworkManager.prop_ResourceServerURL == null)
 			Undisposables.m_NetworkManager.LoadDevSettings();
 		m_CurrentFile = arg_Name;
-		m_CurrentWWW = new WWW(string.Format("{0}/{1}", Undisposables.m_NetworkManager.prop_ResourceServerURL, arg_Name));
-		yield return m_CurrentWWW;
+		WWW www = m_CurrentWWW = new WWW(string.Format("{0}/{1}", Undisposables.m_NetworkManager.prop_ResourceServerURL, arg_Name));
+		yield return www;
 
-		if (m_CurrentWWW.error != null)
+		if (www.error != null)
 		{
-			DebugHelper.Log("[AssetBundleManager] {0} : {1}", arg_Name, m_CurrentWWW.error);
+			DebugHelper.Log("[AssetBundleManager] {0} : {1}", arg_Name, www.error);
 			if (m_OnError != null)
-				m_OnError(m_CurrentWWW.error);
+				m_OnError(www.error);
 			yield break;
 		}
 		if (!m_dic_Bundles.ContainsKey(arg_Name))
-			m_dic_Bundles.Add(arg_Name, m_CurrentWWW.bytes);
+			m_dic_Bundles.Add(arg_Name, www.bytes);
 		arg_OnLoaded(AssetBundle.LoadFromMemory(m_dic_Bundles[arg_Name]), arg_Param);
 	}
 
