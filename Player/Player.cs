@@ -36,6 +36,9 @@ public static class Player
 		UnityHost.RegisterScene("3_Character", () => { });
 		UnityHost.RegisterScene("4_GamePlay", () =>
 		{
+			// the scene's scroll bars with the list each one follows (inspector data)
+			foreach (string view in new[] { "UI/rootview_Mailbox/Root/view_Mail/view_Scroll", "UI/rootview_Mailbox/Root/view_Notice/view_Scroll" })
+				ScrollBar(view + "/scrbar_Temp", view + "/List");
 			// the scene's inspector data: the character spines the resource pool dresses
 			GameObject.Find("ObjectsReference").GetComponent<ObjectsReference>().m_list_CharacterSpines =
 				new List<Spine.Unity.SkeletonAnimation> { GameObject.Find("ObjectsReference/Character").GetComponent<Spine.Unity.SkeletonAnimation>() };
@@ -69,6 +72,18 @@ public static class Player
 				new GameObject(name).transform.SetParent(done == null ? null : Lookup(done).transform);
 			done = at;
 		}
+	}
+
+	// a scrview_Infinite as the scene wired it: its own scroll bar, the list's scroll view
+	static void ScrollBar(string path, string list)
+	{
+		Make(path); Make(list);
+		GameObject bar = Lookup(path);
+		bar.SetActive(false);
+		scrview_Infinite infinite = bar.AddComponent<scrview_Infinite>();
+		infinite.m_ScrollBar = bar.GetComponent<UIScrollBar>();
+		infinite.m_ScrollView = Lookup(list).GetComponent<UIScrollView>();
+		bar.SetActive(true);
 	}
 
 	// what the logo scene did: load 1_Update (its builder starts the patch)

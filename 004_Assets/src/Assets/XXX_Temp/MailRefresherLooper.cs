@@ -46,7 +46,8 @@ public class MailRefreshLooper : MonoBehaviour
         m_Executor = arg_Executor;
         m_Interval_Background = GameSettings.mail_background_update_interval;
         m_Interval_Action = GameSettings.mail_action_update_interval;
-        GetMaxMailCount();
+        StopAllCoroutines();
+        StartCoroutine(RefreshMail());
     }
 
     /// <summary>

@@ -22,7 +22,7 @@ public class rootview_Mailbox : View
 	private GameObject m_view_Mail;
 	private UIWrapContent m_wrapcontent_Gift;
 	private UIScrollView m_scrollview_Gift;
-	private List<double> m_list_NewMailKey;
+	private List<long> m_list_NewMailKey;
 	private List<ShareDataFormat.SystemNotice> m_List_Notice;
 	private GameObject m_view_Notice;
 	private UIWrapContent m_wrapcontent_Notice;
@@ -35,7 +35,7 @@ public class rootview_Mailbox : View
 		m_view_Mail = this.gameObject.Seek("Root", "view_Mail");
 		m_wrapcontent_Gift = m_view_Mail.Seek("view_Scroll", "List", "Contents").GetComponent<UIWrapContent>();
 		m_scrollview_Gift = m_view_Mail.Seek("view_Scroll", "List").GetComponent<UIScrollView>();
-		m_list_NewMailKey = new List<double>();
+		m_list_NewMailKey = new List<long>();
 		m_view_Notice = this.gameObject.Seek("Root", "view_Notice");
 		m_wrapcontent_Notice = m_view_Notice.Seek("view_Scroll", "List", "Contents").GetComponent<UIWrapContent>();
 		m_scrollview_Notice = m_view_Notice.Seek("view_Scroll", "List").GetComponent<UIScrollView>();
@@ -321,7 +321,7 @@ public class rootview_Mailbox : View
 
 	private void SaveNewMailKeys()
 	{
-		foreach(double tNewMailKey in m_list_NewMailKey)
+		foreach(long tNewMailKey in m_list_NewMailKey)
 		{
 			string tKey = string.Format("isNew_Gift_{0}", tNewMailKey);
 			
