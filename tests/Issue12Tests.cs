@@ -76,4 +76,25 @@ public class Issue12Tests : IDisposable
 		Play.Call("UI/rootview_Mailbox Onclick_Close", () => !Play.Active("UI/rootview_Mailbox"));
 		Assert.True(PlayerPrefs.HasKey("isNew_Gift_" + BIG));	// seen: the key as the cell reads it
 	}
+
+	[Fact]
+	public void DailyRewardFromOptions()
+	{
+		const string DAYS = "UI/rootview_Daily/Root/[group_list]/day_";
+		Town();
+		Play.Server.Given[typeof(DailyRewardEventCheckResponse)] = r => { DailyRewardEventCheckResponse c = (DailyRewardEventCheckResponse)r; c.DailyRewardMonth = 12; c.DailyRewardDay = 3; return c; };
+		Play.Server.Given[typeof(DailyRewardEventGetItemResponse)] = r =>
+		{
+			DailyRewardEventGetItemResponse g = (DailyRewardEventGetItemResponse)r;	// month and day echoed
+			g.DailyRewardNextTime = TimeSpan.FromHours(5);
+			g.RewardUnitList.Add(new RewardNormalTypeResultUnit { AcquireRewardSlot = new UserRewardSlot { RewardType = RewardTypes.CURRENCY, ItemId = (int)CostTypes.COIN, ItemCount = 100 } });
+			return g;
+		};
+		int coins = UserInfoManager.prop_Coin;
+		Play.Call("UI/rootview_Option OnClick_DailyOpen", () => Play.Text("UI/rootview_Daily/Root/lbl_time") == "05:00:00");	// today's reward taken
+		Assert.Equal(coins + 100, UserInfoManager.prop_Coin);
+		Assert.Equal("12", Play.Text("UI/rootview_Daily/Root/lbl_month"));
+		Assert.True(Play.Active(DAYS + "3/icon_check") && !Play.Active(DAYS + "4/icon_check"));
+		Assert.Equal("4", Play.Text(DAYS + "4/lbl_day"));
+	}
 }

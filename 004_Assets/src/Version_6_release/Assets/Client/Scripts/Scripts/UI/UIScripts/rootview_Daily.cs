@@ -24,10 +24,11 @@ public class rootview_Daily : View
             m_list_Days.Add(tr.gameObject);
     }
 
-    // 1 ~ m_Day 일 받음 표시 (arg_Received 가 false 면 아무것도 받지 않은 달)
+    // 1 ~ m_Day 일 받음 표시 (arg_Received 가 false 면 아무것도 받지 않은 달), 다음 보상까지 남은 시간
     public void SetDays(bool arg_Received = true)
     {
         ObjectFinder.Seek(this.gameObject, "Root", "lbl_month").GetComponent<UILabel>().text = m_Month.ToString();
+        ObjectFinder.Seek(this.gameObject, "Root", "lbl_time").GetComponent<UILabel>().text = TimeToString.SecToString((int)m_LeftTime.TotalSeconds);
         for (int i = 0; i < m_list_Days.Count; i++)
         {
             ObjectFinder.Seek(m_list_Days[i], "lbl_day").GetComponent<UILabel>().text = (i + 1).ToString();
