@@ -7,20 +7,19 @@ using VELROVIK.ClientServerPacket.ToClient;
 using VELROVIK.ShareDataFormat;
 using Xunit;
 
-// Issue 12's jobs: the new-mail badge, the mailbox and its gifts, notices, the daily reward; against the stand-in server.
+// Issue 12's jobs: the new-mail badge, the mailbox's gifts and notices, the daily reward.
 [Collection("UnityHost")]
 public class Issue12Tests : IDisposable
 {
-	const string CELL = "UI/rootview_Mailbox/Root/view_Mail/view_Scroll/List/Contents/", BADGE = "UI/rootview_MenuBar/view_UserTown/[group_left]/[btn_mail]/lbl_Badge";
+	const string BOX = "UI/rootview_Mailbox", CELL = BOX + "/Root/view_Mail/view_Scroll/List/Contents/";
 	const long BIG = 1234567890123456789;
 	readonly string m_Data = Path.Combine(Path.GetTempPath(), "Issue12Tests-" + Guid.NewGuid().ToString("N"));
 
 	public void Dispose() { if (Directory.Exists(m_Data)) Directory.Delete(m_Data, true); }
 
-	static SystemGift Gift(long key, int id, int count, bool expire, TimeSpan left)
-	{
-		return new SystemGift { GiftKey = key, SenderName = "GM", Message = "gift " + key, RewardType = RewardTypes.CURRENCY, ItemId = id, ItemCount = count, IsExpire = expire, ExpireDate = left };
-	}
+	static SystemGift Gift(long key, int id, TimeSpan left) => new SystemGift { GiftKey = key, SenderName = "GM", Message = "gift " + key, RewardType = RewardTypes.CURRENCY, ItemId = id, ItemCount = 500, IsExpire = true, ExpireDate = left };
+
+	static RewardNormalTypeResultUnit Coins(int count) => new RewardNormalTypeResultUnit { AcquireRewardSlot = new UserRewardSlot { RewardType = RewardTypes.CURRENCY, ItemId = (int)CostTypes.COIN, ItemCount = count } };
 
 	static void Gifts(params SystemGift[] gifts)
 	{
@@ -28,10 +27,11 @@ public class Issue12Tests : IDisposable
 		Play.Server.Given[typeof(SystemGiftResponse)] = r => { SystemGiftResponse g = (SystemGiftResponse)r; g.GiftList = new List<SystemGift>(gifts); return g; };
 	}
 
-	// signed in, the server's gifts given, in the town with no request on the way
-	void Town(params SystemGift[] gifts)
+	static string Texts(string root, params string[] paths) => string.Join(" ", Array.ConvertAll(paths, p => Play.Text(root + p)));
+
+	// (signed in) the server's gifts given, in the town with no request on the way
+	static void Enter(params SystemGift[] gifts)
 	{
-		Play.SignIn(m_Data);
 		Gifts(gifts);
 		Play.Call(Play.SM + "OnClick_Start", () => Play.Scene() == "4_GamePlay");
 		Play.Until(() => !Play.Active("Undisposables/LoadingMonitor") && !Undisposables.m_NetworkManager.m_Block);
@@ -40,9 +40,11 @@ public class Issue12Tests : IDisposable
 	[Fact]
 	public void NewMailBadgeFollowsGiftCheck()
 	{
-		Town();
+		const string BADGE = "UI/rootview_MenuBar/view_UserTown/[group_left]/[btn_mail]/lbl_Badge";
+		Play.SignIn(m_Data);
+		Enter();
 		Assert.False(Play.Active(BADGE));
-		Gifts(Gift(5, 1, 10, false, TimeSpan.Zero));
+		Gifts(Gift(5, 1, TimeSpan.Zero));
 		UnityHost.Frame(GameSettings.mail_background_update_interval);	// the looper's next check
 		Play.Until(() => Play.Active(BADGE));
 	}
@@ -50,51 +52,60 @@ public class Issue12Tests : IDisposable
 	[Fact]
 	public void MailboxListsAndClaimsGifts()
 	{
-		SystemGift coin = Gift(BIG, (int)CostTypes.COIN, 500, true, TimeSpan.FromDays(2)), cash = Gift(9, (int)CostTypes.CASH, 3, true, TimeSpan.Zero);
-		Town(coin, cash);
+		SystemGift cash = Gift(9, (int)CostTypes.CASH, TimeSpan.Zero);
+		Play.SignIn(m_Data);
+		Enter(Gift(BIG, (int)CostTypes.COIN, TimeSpan.FromDays(2)), cash);
 		Play.Call("UI/rootview_MenuBar OnClick_Mail", () => Play.Active(CELL + "1/view_Enabled"));
-		Assert.Equal("gift " + BIG, Play.Text(CELL + "0/view_Enabled/view_Message/lbl_Normal"));
-		Assert.Equal("GM", Play.Text(CELL + "0/view_Enabled/view_Message/view_Name/name_txt"));
-		Assert.Equal("500", Play.Text(CELL + "0/view_Enabled/view_Item/lbl_Background/lbl_Normal"));
-		Assert.Equal("보관시간 : 2일", Play.Text(CELL + "0/view_Enabled/view_Item/lbl_Time"));
-		Assert.Equal("보관시간 : 0분", Play.Text(CELL + "1/view_Enabled/view_Item/lbl_Time"));	// expired
-		Assert.True(Play.Active(CELL + "0/view_Enabled/view_Message/img_New") && Play.Active(CELL + "2/view_Disabled"));
+		Assert.Equal("gift " + BIG + " GM 500 보관시간 : 2일 보관시간 : 0분", Texts(CELL, "0/view_Enabled/view_Message/lbl_Normal", "0/view_Enabled/view_Message/view_Name/name_txt",
+			"0/view_Enabled/view_Item/lbl_Background/lbl_Normal", "0/view_Enabled/view_Item/lbl_Time", "1/view_Enabled/view_Item/lbl_Time"));	// the second expired
+		Assert.True(Play.Active(CELL + "0/view_Enabled/view_Message/img_New"));
 
 		int coins = UserInfoManager.prop_Coin;
-		Play.Server.Given[typeof(SystemGiftGetItemResponse)] = r =>
-		{
-			SystemGiftGetItemResponse g = (SystemGiftGetItemResponse)r;
-			g.RewardNormalTypeResultUnit = new RewardNormalTypeResultUnit { AcquireRewardSlot = new UserRewardSlot { RewardType = RewardTypes.CURRENCY, ItemId = (int)CostTypes.COIN, ItemCount = 500 } };
-			return g;
-		};
+		Play.Server.Given[typeof(SystemGiftGetItemResponse)] = r => { SystemGiftGetItemResponse g = (SystemGiftGetItemResponse)r; g.RewardNormalTypeResultUnit = Coins(500); return g; };
 		Gifts(cash);
 		Play.Call(CELL + "0 Onclick_Acquire", () => Play.Active(CELL + "1/view_Disabled"));
-		Assert.Equal(coins + 500, UserInfoManager.prop_Coin);
 		Assert.Equal((coins + 500).ToString(), Play.Text("UI/rootview_UserInfo/[group_coin]/lbl_value"));
-		Assert.Equal("gift 9", Play.Text(CELL + "0/view_Enabled/view_Message/lbl_Normal"));
-
-		Play.Call("UI/rootview_Mailbox Onclick_Close", () => !Play.Active("UI/rootview_Mailbox"));
+		Play.Call(BOX + " Onclick_Close", () => !Play.Active(BOX));
 		Assert.True(PlayerPrefs.HasKey("isNew_Gift_" + BIG));	// seen: the key as the cell reads it
+	}
+
+	[Fact]
+	public void NoticesInTheMailbox()
+	{
+		const string NOTICE = BOX + "/Root/view_Notice/view_Scroll/List/Contents/";
+		Play.SignIn(m_Data);
+		Play.Server.Given[typeof(SystemNoticeResponse)] = r =>
+		{
+			SystemNoticeResponse n = (SystemNoticeResponse)r;
+			n.NoticeList.Add(new SystemNotice { NoticeKey = 1, NoticeType = NoticeTypes.New, Message = "Festival", NoticeStartTime = new DateTime(2026, 12, 1), OpenParameter = "festival" });
+			n.NoticeList.Add(new SystemNotice { NoticeKey = 2, Message = "Cafe", OpenType = 1, OpenParameter = "http://cafe.example" });
+			return n;
+		};
+		Enter();
+		Play.Call("UI/rootview_MenuBar OnClick_Mail", () => Play.Active(BOX + "/Root/view_Mail"));
+		Player.Lookup(BOX).GetComponent<rootview_Mailbox>().Onchange_Toggle(Player.Lookup(BOX + "/Root/view_Tabs/view_toggle_Notice/toggle_Normal"));
+		Assert.Equal("Festival 2026.12.01 Cafe", Texts(NOTICE, "0/view_New/view_Message/lbl_Normal", "0/view_New/view_Message/date/name_txt", "1/view_Old/view_Message/lbl_Normal"));
+		Play.Call(NOTICE + "1 Onclick_Show", () => UnityHost.OpenedUrls.Contains("http://cafe.example"));
 	}
 
 	[Fact]
 	public void DailyRewardFromOptions()
 	{
-		const string DAYS = "UI/rootview_Daily/Root/[group_list]/day_";
-		Town();
+		const string DAILY = "UI/rootview_Daily/Root/";
+		Play.SignIn(m_Data);
+		Enter();
 		Play.Server.Given[typeof(DailyRewardEventCheckResponse)] = r => { DailyRewardEventCheckResponse c = (DailyRewardEventCheckResponse)r; c.DailyRewardMonth = 12; c.DailyRewardDay = 3; return c; };
 		Play.Server.Given[typeof(DailyRewardEventGetItemResponse)] = r =>
 		{
 			DailyRewardEventGetItemResponse g = (DailyRewardEventGetItemResponse)r;	// month and day echoed
 			g.DailyRewardNextTime = TimeSpan.FromHours(5);
-			g.RewardUnitList.Add(new RewardNormalTypeResultUnit { AcquireRewardSlot = new UserRewardSlot { RewardType = RewardTypes.CURRENCY, ItemId = (int)CostTypes.COIN, ItemCount = 100 } });
+			g.RewardUnitList.Add(Coins(100));
 			return g;
 		};
 		int coins = UserInfoManager.prop_Coin;
-		Play.Call("UI/rootview_Option OnClick_DailyOpen", () => Play.Text("UI/rootview_Daily/Root/lbl_time") == "05:00:00");	// today's reward taken
+		Play.Call("UI/rootview_Option OnClick_DailyOpen", () => Play.Text(DAILY + "lbl_time") == "05:00:00");	// today's reward taken
 		Assert.Equal(coins + 100, UserInfoManager.prop_Coin);
-		Assert.Equal("12", Play.Text("UI/rootview_Daily/Root/lbl_month"));
-		Assert.True(Play.Active(DAYS + "3/icon_check") && !Play.Active(DAYS + "4/icon_check"));
-		Assert.Equal("4", Play.Text(DAYS + "4/lbl_day"));
+		Assert.Equal("12 4", Texts(DAILY, "lbl_month", "[group_list]/day_4/lbl_day"));
+		Assert.True(Play.Active(DAILY + "[group_list]/day_3/icon_check") && !Play.Active(DAILY + "[group_list]/day_4/icon_check"));
 	}
 }

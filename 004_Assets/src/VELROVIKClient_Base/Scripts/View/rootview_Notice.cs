@@ -54,6 +54,7 @@ public class rootview_Notice : MonoBehaviour
     }
     private void GetNoticeList()
     {
+        Undisposables.m_NetworkManager.SendSystemPacket<VELROVIK.ClientServerPacket.ToServer.SystemNoticeRequest, SystemNoticeResponse>(new VELROVIK.ClientServerPacket.ToServer.SystemNoticeRequest(), response_SystemNoticeResponse);
     }
     public void response_SystemNoticeResponse(BinaryPacket<SystemNoticeResponse> packet)
     {

@@ -254,6 +254,7 @@ public class sschd_City : MonoBehaviour
             m_Executor.Add(new Execution(LoadEcoPoints));
             m_Executor.Add(new Execution(LoadQuestInfo, oncomplete_LoadQuestInfo));
             m_Executor.Add(new Execution(LoadMailbox));
+            m_Executor.Add(new Execution(LoadNotice));
             m_Executor.Add(new Execution(InitializePush));
             m_Executor.Add(new Execution(CheckHelpList));
             m_Executor.Add(new Execution(PlayOpenning));
