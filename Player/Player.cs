@@ -148,7 +148,9 @@ public static class Player
 		switch (words[0])
 		{
 			case "click": UICamera.Click(target); break;
-			case "call": target.SendMessage(words[2].Split(' ')[0], words[2].Contains(" ") ? words[2].Substring(words[2].IndexOf(' ') + 1) : null, SendMessageOptions.RequireReceiver); break;
+			case "call":	// an argument that names an object passes that object, as a button's wiring with a GameObject parameter does
+				string arg = words[2].Contains(" ") ? words[2].Substring(words[2].IndexOf(' ') + 1) : null;
+				target.SendMessage(words[2].Split(' ')[0], arg != null && Lookup(arg) != null ? Lookup(arg) : arg, SendMessageOptions.RequireReceiver); break;
 			case "input": target.GetComponent<UIInput>().value = words.Length > 2 ? words[2] : ""; break;
 			default: return "unknown command " + words[0];
 		}

@@ -212,3 +212,7 @@ INSERT INTO CashShop_RecordType VALUES (1,'cash','First purchase','Double stars 
 
 CREATE TABLE CashShop_InAppProducts_Google(cash_shop_product_uid INTEGER, cash_shop_product_table_type TEXT, iap_id TEXT);
 INSERT INTO CashShop_InAppProducts_Google VALUES (1,'NORMAL','velrovik.star.10'),(3,'NORMAL','velrovik.pack.starter'),(1,'RECORD','velrovik.first.20');
+
+-- issue 13: T#45 is what a purchase without enough stars (5100) shows; T#1309 / T#1310 confirm a coin / star amount
+INSERT OR REPLACE INTO TextConvertor VALUES (45,'Not enough stars.','Not enough stars.'),(1309,'Buy? ({0} coins)','Buy? ({0} coins)'),
+(1310,'Buy? ({0} stars)','Buy? ({0} stars)');

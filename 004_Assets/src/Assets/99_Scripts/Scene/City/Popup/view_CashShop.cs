@@ -106,7 +106,7 @@ public class view_CashShop : MonoBehaviour
         m_ScrollView.SetDragAmount(0f, 0f, false);
 
         // wrapping 다시 그리기
-        m_Wrap.maxIndex = m_CurrentCount - 1;
+        m_Wrap.maxIndex = m_Flag == "cash" ? m_CurrentCount : m_CurrentCount - 1;
         m_Wrap.onInitializeItem = CreateProduct;
         m_Wrap.ResetChildPositions();
     }

@@ -252,7 +252,7 @@ public class view_CashShopSection : MonoBehaviour
         {
             Undisposables.m_NetworkManager.prop_TransactionSerial = packet.Data.TransactionSerial;
 
-            for (int j = 0; j < packet.Data.ChangeCurrencyList.Count; ++j)
+            for (int j = 0; j < packet.Data.ChangedResultCurrencyList.Count; ++j)
             {
                 switch (packet.Data.ChangedResultCurrencyList[j].CostType)
                 {

@@ -1,0 +1,86 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using VELROVIK;
+using VELROVIK.ClientServerPacket.ToClient;
+using VELROVIK.ShareDataFormat;
+using Xunit;
+
+// Issue 13's jobs: the shops in the town (cash shop, event products, house gacha, costumes) against the stand-in server and billing.
+[Collection("UnityHost")]
+public class Issue13Tests : IDisposable
+{
+	const string SHOP = "UI/rootview_Cashshop", CELLS = SHOP + "/Root/view_CashShop/view_SlotContainer/view_Contents/", BOX = "UI/mbox_Window_Confirm";
+	readonly string m_Data = Path.Combine(Path.GetTempPath(), "Issue13Tests-" + Guid.NewGuid().ToString("N"));
+
+	public void Dispose() { if (Directory.Exists(m_Data)) Directory.Delete(m_Data, true); }
+
+	// (the town's last requests are answered first: a request sent while another is out is dropped, as in the game)
+	static void OpenShop(string group)
+	{
+		Play.Until(() => !Undisposables.m_NetworkManager.m_Block);
+		Play.Call(SHOP + " OnClick_Close", () => !Play.Active(SHOP));
+		Play.Call("UI/rootview_UserInfo OpenWindow UI/rootview_UserInfo/" + group, () => Play.Active(SHOP));
+	}
+
+	// a product's cell, then OK on its confirm box; done tells when the answer is in
+	static void Buy(string cell, string box, Func<bool> done)
+	{
+		Play.Call(CELLS + cell + " OnClick_Item " + CELLS + cell, () => Play.Text(BOX + "/lbl_desc") == box);
+		Play.Call(BOX + " OnClick_OK", done);
+	}
+
+	static Func<object, object> Currency(int result, int cash, int coin)
+	{
+		return r =>
+		{
+			CashShopBuyProductResponse p = (CashShopBuyProductResponse)r;
+			p.ResultNumber = result;
+			p.ChangeCurrencyList = new List<UserCost> { new UserCost(CostTypes.CASH, -5), new UserCost(CostTypes.COIN, 500) };
+			p.ChangedResultCurrencyList = new List<UserCost> { new UserCost(CostTypes.CASH, cash), new UserCost(CostTypes.COIN, coin) };
+			return p;
+		};
+	}
+
+	[Fact]
+	public void CashShopBuysCoinsWithStars()
+	{
+		Play.EnterTown(m_Data);
+		OpenShop("[group_star]");
+		Assert.Equal("10 Star", Play.Text(CELLS + "1/lbl_RewardAmount"));
+		Assert.Equal("$0.99", Play.Text(CELLS + "1/btn_Purchase/lbl_Price"));
+		Assert.Equal("First purchase", Play.Text(CELLS + "Limited/[group_title]/lbl_name"));
+		OpenShop("[group_coin]");
+		Assert.Equal("Coin bag", Play.Text(CELLS + "2/[group_title]/lbl_name"));
+		Play.Server.Given[typeof(CashShopBuyProductResponse)] = Currency(0, 2, 500);
+		Buy("2", "Buy? (500 coins)", () => Play.Text("UI/rootview_UserInfo/[group_coin]/lbl_value") == "500");
+		Assert.Equal("2", Play.Text(SHOP + "/Money/[group_star]/lbl_value"));
+		Assert.Equal("Got 500 coins.", Play.Text("UI/mbox_Toast/lbl_desc"));
+		Play.Server.Given[typeof(CashShopBuyProductResponse)] = Currency(5100, 0, 0);
+		Buy("2", "Buy? (500 coins)", () => Play.Text(BOX + "/lbl_desc") == "Not enough stars.");
+		Assert.Equal("500", Play.Text("UI/rootview_UserInfo/[group_coin]/lbl_value"));
+	}
+
+	[Fact]
+	public void CashShopStarsNeedAPaidPurchase()
+	{
+		int asked = 0;
+		Play.EnterTown(m_Data);
+		Play.Server.Given[typeof(CashShopBuyCashInAppProductResponse)] = r =>
+		{
+			CashShopBuyCashInAppProductResponse p = (CashShopBuyCashInAppProductResponse)r;
+			asked++;
+			p.ChangedResultCurrencyList = new List<UserCost> { new UserCost(CostTypes.CASH, 10) };
+			return p;
+		};
+		OpenShop("[group_star]");
+		Buy("1", "Buy? (10 stars)", () => Play.Text(BOX + "/lbl_desc") == "Purchase failed.");
+		Player.Frames(30);
+		Assert.Equal(0, asked);
+		Assert.Equal("0", Play.Text("UI/rootview_UserInfo/[group_star]/lbl_value"));
+		Purchaser.PayNextPurchaseForTest();
+		Buy("1", "Buy? (10 stars)", () => Play.Text(BOX + "/lbl_desc") == "Purchase complete.");
+		Assert.Equal(1, asked);
+		Assert.Equal("10", Play.Text("UI/rootview_UserInfo/[group_star]/lbl_value"));
+	}
+}
