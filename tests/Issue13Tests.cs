@@ -83,4 +83,45 @@ public class Issue13Tests : IDisposable
 		Assert.Equal(1, asked);
 		Assert.Equal("10", Play.Text("UI/rootview_UserInfo/[group_star]/lbl_value"));
 	}
+
+	static RewardNormalTypeResultUnit House(int id)
+	{
+		return new RewardNormalTypeResultUnit { AcquireRewardSlot = new UserHouseOnInventory { RewardType = RewardTypes.HOUSE, HouseId = id, Level = 1, StorageSlotKey = 20 + id } };
+	}
+
+	static void Given<T>(Func<T, T> answer) { Play.Server.Given[typeof(T)] = r => answer((T)r); }
+
+	[Fact]
+	public void HouseGachaDrawsFreeTicketAndMulti()
+	{
+		const string G = "UI/rootview_Gacha", M = G + "/Root/view_gacha_list/[group_list]/1", GOT = G + "/Root/view_gatcha_do/[group_get]/[group_info]/lbl_name";
+		Play.SignIn(m_Data);
+		Given<UserGameDataBasicResponseV2>(p => { p.Cash = 12; return p; });
+		Given<UserGameDataHouseGachaFreeCoolDownListResponse>(p => { p.HouseGachaFreeCoolDownSlotList = new List<UserCoolDownSlotData> { new UserCoolDownSlotData { SlotId = 1 } }; return p; });
+		Given<UserGameDataConsumableItemInventoryListResponse>(p => { p.ConsumableItemInventoryList = new List<UserItem> { new UserItem(5, 1, 1) }; return p; });
+		Play.Call(Play.SM + "OnClick_Start", () => Play.Scene() == "4_GamePlay");
+		Play.Until(() => !Play.Active("Undisposables/LoadingMonitor") && !Undisposables.m_NetworkManager.m_Block);
+		Play.Call("UI/rootview_MenuBar OnClick_Gacha", () => Play.Text(M + "/[group_info]/lbl_title") == "Mandrake seeds");
+		Assert.Equal("Free", Play.Text(M + "/[group_info]/[group_time_value]/lbl_value"));
+		int houses = InventoryManager.m_list_HouseInfo.Count;
+
+		Given<HouseGachaShopBuyWithFreeResponse>(p => { p.LeftHouseGachaFreeCoolDownSlot = new UserCoolDownSlotData { SlotId = 1, CoolDownLeftTime = TimeSpan.FromHours(1) }; p.HouseGachaResultUnit = House(2); return p; });
+		Draw("OnClick_Single " + M, "Draw with free?", () => Play.Text(GOT) == "Rosy's Field");
+		Play.Call(G + " OnClick_SingleResultClose", () => Play.Active(M));
+		Assert.NotEqual("Free", Play.Text(M + "/[group_info]/[group_time_value]/lbl_value"));
+
+		Given<HouseGachaShopBuyWithConsumableItemResponse>(p => { p.ConsumableItemConsumUnit.UsedConsumableItem = new UserItem(5, 1, 1); p.HouseGachaResultUnit = House(1); return p; });
+		Draw("OnClick_Single " + M, "Draw with a ticket?", () => Play.Text(GOT) == "Mandy's Field");
+		Play.Call(G + " OnClick_SingleResultClose", () => Play.Active(M));
+
+		Given<HouseGachaShopBuyWithCurrencyForMultiResponse>(p => { p.ChangedCurrency = new UserCost(CostTypes.CASH, 2); p.HouseGachaResultUnitList = new List<RewardNormalTypeResultUnit> { House(1), House(2) }; return p; });
+		Draw("OnClick_Multi " + M, "Draw 5 times?", () => Play.Text("UI/rootview_UserInfo/[group_star]/lbl_value") == "2");
+		Assert.Equal(houses + 4, InventoryManager.m_list_HouseInfo.Count);
+	}
+
+	static void Draw(string call, string box, Func<bool> done)
+	{
+		Play.Call("UI/rootview_Gacha " + call, () => Play.Text(BOX + "/lbl_desc") == box);
+		Play.Call(BOX + " OnClick_OK", done);
+	}
 }
