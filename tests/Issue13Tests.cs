@@ -30,6 +30,13 @@ public class Issue13Tests : IDisposable
 		Play.Call(BOX + " OnClick_OK", done);
 	}
 
+	// signed in with the test's answers given: into the town, to the end of its requests
+	static void Town()
+	{
+		Play.Call(Play.SM + "OnClick_Start", () => Play.Scene() == "4_GamePlay");
+		Play.Until(() => !Play.Active("Undisposables/LoadingMonitor") && !Undisposables.m_NetworkManager.m_Block);
+	}
+
 	static Func<object, object> Currency(int result, int cash, int coin)
 	{
 		return r =>
@@ -99,8 +106,7 @@ public class Issue13Tests : IDisposable
 		Given<UserGameDataBasicResponseV2>(p => { p.Cash = 12; return p; });
 		Given<UserGameDataHouseGachaFreeCoolDownListResponse>(p => { p.HouseGachaFreeCoolDownSlotList = new List<UserCoolDownSlotData> { new UserCoolDownSlotData { SlotId = 1 } }; return p; });
 		Given<UserGameDataConsumableItemInventoryListResponse>(p => { p.ConsumableItemInventoryList = new List<UserItem> { new UserItem(5, 1, 1) }; return p; });
-		Play.Call(Play.SM + "OnClick_Start", () => Play.Scene() == "4_GamePlay");
-		Play.Until(() => !Play.Active("Undisposables/LoadingMonitor") && !Undisposables.m_NetworkManager.m_Block);
+		Town();
 		Play.Call("UI/rootview_MenuBar OnClick_Gacha", () => Play.Text(M + "/[group_info]/lbl_title") == "Mandrake seeds");
 		Assert.Equal("Free", Play.Text(M + "/[group_info]/[group_time_value]/lbl_value"));
 		int houses = InventoryManager.m_list_HouseInfo.Count;
@@ -123,5 +129,38 @@ public class Issue13Tests : IDisposable
 	{
 		Play.Call("UI/rootview_Gacha " + call, () => Play.Text(BOX + "/lbl_desc") == box);
 		Play.Call(BOX + " OnClick_OK", done);
+	}
+
+	[Fact]
+	public void EventProductsShowTimeLeftAndSellForCoinsOrStars()
+	{
+		const string EV = SHOP + "/Root/view_Event/view_SlotContainer/view_Contents/";
+		Play.SignIn(m_Data);
+		Given<UserGameDataBasicResponseV2>(p => { p.Cash = 20; p.Coin = 1000; return p; });
+		Given<UserGameDataDecoOnInventoryResponse>(p => { p.MaxDecoInventorySlot = 20; return p; });	// room for what a product gives
+		Given<UserGameDataTileOnInventoryResponse>(p => { p.MaxTileInventorySlot = 20; return p; });
+		Given<CashShopEventListResponse>(p =>
+		{
+			p.CashShopEventProductList = new List<UserCashShopEventProduct> {
+				new UserCashShopEventProduct { CashShopProductUid = 4, EventLeftTime = TimeSpan.FromHours(2) },
+				new UserCashShopEventProduct { CashShopProductUid = 5, EventLeftTime = TimeSpan.FromDays(3) } };
+			return p;
+		});
+		Town();
+		OpenShop("[group_star]");
+		Play.Call(SHOP + " OnClick_Tab " + SHOP + "/Root/view_Tabs/tab_3", () => Play.Text(EV + "4/lbl_Time") == "01:59:59 left");
+		Assert.Equal("3 days left", Play.Text(EV + "5/lbl_Time"));
+		Play.Until(() => Player.Lookup(EV + "4/img_Event").GetComponent<UITexture>().mainTexture != null);	// the banner the town loaded from the resource server
+		Play.Server.Given[typeof(CashShopBuyProductResponse)] = Currency(0, 25, 700);
+		Play.Call(EV + "4 OnClickPurchase " + EV + "4", () => Play.Text(BOX + "/lbl_desc") == "Buy? (300 coins)");
+		Play.Call(BOX + " OnClick_OK", () => !Play.Active(SHOP));
+		Assert.Equal("700", Play.Text("UI/rootview_UserInfo/[group_coin]/lbl_value"));
+		Assert.Equal(new[] { 5 }, Player.Lookup("System/Tools/SceneScheduler").GetComponent<sschd_City>().m_Event.ConvertAll(e => e.uid));
+		OpenShop("[group_star]");
+		Play.Call(SHOP + " OnClick_Tab " + SHOP + "/Root/view_Tabs/tab_3", () => Play.Text(EV + "5/lbl_Time") == "3 days left");
+		Play.Server.Given[typeof(CashShopBuyProductResponse)] = Currency(0, 15, 1500);
+		Play.Call(EV + "5 OnClickPurchase " + EV + "5", () => Play.Text(BOX + "/lbl_desc") == "Buy? (5 stars)");
+		Play.Call(BOX + " OnClick_OK", () => !Play.Active(SHOP));
+		Assert.Equal("15", Play.Text("UI/rootview_UserInfo/[group_star]/lbl_value"));
 	}
 }

@@ -216,3 +216,6 @@ INSERT INTO CashShop_InAppProducts_Google VALUES (1,'NORMAL','velrovik.star.10')
 -- issue 13: T#45 is what a purchase without enough stars (5100) shows; T#1309 / T#1310 confirm a coin / star amount
 INSERT OR REPLACE INTO TextConvertor VALUES (45,'Not enough stars.','Not enough stars.'),(1309,'Buy? ({0} coins)','Buy? ({0} coins)'),
 (1310,'Buy? ({0} stars)','Buy? ({0} stars)');
+-- issue 13: limited products bought with coins or stars (their banners in the resource server's Event folder)
+INSERT INTO CashShop_NormalType VALUES (4,'event','Star crate','Stars for coins.','event_4','event_thumb_4','coin',300,'','cash',5,'','Y','Y','N','Y'),
+(5,'event','Coin chest','Coins for stars.','event_5','event_thumb_5','cash',5,'','coin',800,'','Y','N','Y','N');

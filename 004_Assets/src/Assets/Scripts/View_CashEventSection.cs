@@ -105,7 +105,7 @@ public class view_CashEventSection : MonoBehaviour {
 					m_Cashshop.gameObject.SetActive(false);
 					m_Time.gameObject.SetActive(false);
 				}
-				else if(cTime.TotalDays != 0)
+				else if(cTime.Days != 0)
 				{
 					m_Time.text = string.Format(TextConvertor.Load(1315), cTime.TotalDays);
 				}
