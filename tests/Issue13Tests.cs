@@ -6,97 +6,120 @@ using VELROVIK.ClientServerPacket.ToClient;
 using VELROVIK.ShareDataFormat;
 using Xunit;
 
-// Issue 13's jobs: the shops in the town (cash shop, event products, house gacha, costumes) against the stand-in server and billing.
+// Issue 13's jobs: the town's shops (cash shop, event products, house gacha, costumes) against the stand-in server and billing.
 [Collection("UnityHost")]
 public class Issue13Tests : IDisposable
 {
-	const string SHOP = "UI/rootview_Cashshop", CELLS = SHOP + "/Root/view_CashShop/view_SlotContainer/view_Contents/", BOX = "UI/mbox_Window_Confirm";
+	const string SHOP = "UI/rootview_Cashshop", CELLS = SHOP + "/Root/view_CashShop/view_SlotContainer/view_Contents/", BOX = "UI/mbox_Window_Confirm",
+		EV = SHOP + "/Root/view_Event/view_SlotContainer/view_Contents/", STARS = "UI/rootview_UserInfo/[group_star]/lbl_value", COINS = "UI/rootview_UserInfo/[group_coin]/lbl_value";
 	readonly string m_Data = Path.Combine(Path.GetTempPath(), "Issue13Tests-" + Guid.NewGuid().ToString("N"));
 
 	public void Dispose() { if (Directory.Exists(m_Data)) Directory.Delete(m_Data, true); }
 
-	// (the town's last requests are answered first: a request sent while another is out is dropped, as in the game)
-	static void OpenShop(string group)
-	{
-		Play.Until(() => !Undisposables.m_NetworkManager.m_Block);
-		Play.Call(SHOP + " OnClick_Close", () => !Play.Active(SHOP));
-		Play.Call("UI/rootview_UserInfo OpenWindow UI/rootview_UserInfo/" + group, () => Play.Active(SHOP));
-	}
+	static void Given<T>(Func<T, T> answer) { Play.Server.Given[typeof(T)] = r => answer((T)r); }
 
-	// a product's cell, then OK on its confirm box; done tells when the answer is in
-	static void Buy(string cell, string box, Func<bool> done)
-	{
-		Play.Call(CELLS + cell + " OnClick_Item " + CELLS + cell, () => Play.Text(BOX + "/lbl_desc") == box);
-		Play.Call(BOX + " OnClick_OK", done);
-	}
-
-	// signed in with the test's answers given: into the town, to the end of its requests
+	// into the town with the answers given, to the end of its requests (one sent while another is out is dropped, as in the game)
 	static void Town()
 	{
 		Play.Call(Play.SM + "OnClick_Start", () => Play.Scene() == "4_GamePlay");
 		Play.Until(() => !Play.Active("Undisposables/LoadingMonitor") && !Undisposables.m_NetworkManager.m_Block);
 	}
 
-	static Func<object, object> Currency(int result, int cash, int coin)
+	static void OpenShop(string tab)
 	{
-		return r =>
+		Play.Call(SHOP + " OnClick_Close", () => !Play.Active(SHOP));
+		Play.Call("UI/rootview_UserInfo OpenWindow UI/rootview_UserInfo/[group_star]", () => Play.Active(SHOP));
+		Play.Call(SHOP + " OnClick_Tab " + SHOP + "/Root/view_Tabs/" + tab, () => true);
+	}
+
+	// a button's call, then OK on the confirm box it shows
+	static void Buy(string call, string box, Func<bool> done)
+	{
+		Play.Call(call, () => Play.Text(BOX + "/lbl_desc") == box);
+		Play.Call(BOX + " OnClick_OK", done);
+	}
+
+	static void Currency(int result, int cash, int coin)
+	{
+		Given<CashShopBuyProductResponse>(p =>
 		{
-			CashShopBuyProductResponse p = (CashShopBuyProductResponse)r;
 			p.ResultNumber = result;
 			p.ChangeCurrencyList = new List<UserCost> { new UserCost(CostTypes.CASH, -5), new UserCost(CostTypes.COIN, 500) };
 			p.ChangedResultCurrencyList = new List<UserCost> { new UserCost(CostTypes.CASH, cash), new UserCost(CostTypes.COIN, coin) };
 			return p;
-		};
+		});
 	}
 
 	[Fact]
 	public void CashShopBuysCoinsWithStars()
 	{
-		Play.EnterTown(m_Data);
-		OpenShop("[group_star]");
+		Play.SignIn(m_Data);
+		Town();
+		OpenShop("tab_0");
 		Assert.Equal("10 Star", Play.Text(CELLS + "1/lbl_RewardAmount"));
 		Assert.Equal("$0.99", Play.Text(CELLS + "1/btn_Purchase/lbl_Price"));
 		Assert.Equal("First purchase", Play.Text(CELLS + "Limited/[group_title]/lbl_name"));
-		OpenShop("[group_coin]");
+		OpenShop("tab_1");
 		Assert.Equal("Coin bag", Play.Text(CELLS + "2/[group_title]/lbl_name"));
-		Play.Server.Given[typeof(CashShopBuyProductResponse)] = Currency(0, 2, 500);
-		Buy("2", "Buy? (500 coins)", () => Play.Text("UI/rootview_UserInfo/[group_coin]/lbl_value") == "500");
+		Currency(0, 2, 500);
+		Buy(CELLS + "2 OnClick_Item " + CELLS + "2", "Buy? (500 coins)", () => Play.Text(COINS) == "500");
 		Assert.Equal("2", Play.Text(SHOP + "/Money/[group_star]/lbl_value"));
 		Assert.Equal("Got 500 coins.", Play.Text("UI/mbox_Toast/lbl_desc"));
-		Play.Server.Given[typeof(CashShopBuyProductResponse)] = Currency(5100, 0, 0);
-		Buy("2", "Buy? (500 coins)", () => Play.Text(BOX + "/lbl_desc") == "Not enough stars.");
-		Assert.Equal("500", Play.Text("UI/rootview_UserInfo/[group_coin]/lbl_value"));
+		Currency(5100, 0, 0);
+		Buy(CELLS + "2 OnClick_Item " + CELLS + "2", "Buy? (500 coins)", () => Play.Text(BOX + "/lbl_desc") == "Not enough stars.");
+		Assert.Equal("500", Play.Text(COINS));
 	}
 
 	[Fact]
 	public void CashShopStarsNeedAPaidPurchase()
 	{
 		int asked = 0;
-		Play.EnterTown(m_Data);
-		Play.Server.Given[typeof(CashShopBuyCashInAppProductResponse)] = r =>
-		{
-			CashShopBuyCashInAppProductResponse p = (CashShopBuyCashInAppProductResponse)r;
-			asked++;
-			p.ChangedResultCurrencyList = new List<UserCost> { new UserCost(CostTypes.CASH, 10) };
-			return p;
-		};
-		OpenShop("[group_star]");
-		Buy("1", "Buy? (10 stars)", () => Play.Text(BOX + "/lbl_desc") == "Purchase failed.");
+		Play.SignIn(m_Data);
+		Given<CashShopBuyCashInAppProductResponse>(p => { asked++; p.ChangedResultCurrencyList = new List<UserCost> { new UserCost(CostTypes.CASH, 10) }; return p; });
+		Town();
+		OpenShop("tab_0");
+		Buy(CELLS + "1 OnClick_Item " + CELLS + "1", "Buy? (10 stars)", () => Play.Text(BOX + "/lbl_desc") == "Purchase failed.");
 		Player.Frames(30);
 		Assert.Equal(0, asked);
-		Assert.Equal("0", Play.Text("UI/rootview_UserInfo/[group_star]/lbl_value"));
+		Assert.Equal("0", Play.Text(STARS));
 		Purchaser.PayNextPurchaseForTest();
-		Buy("1", "Buy? (10 stars)", () => Play.Text(BOX + "/lbl_desc") == "Purchase complete.");
+		Buy(CELLS + "1 OnClick_Item " + CELLS + "1", "Buy? (10 stars)", () => Play.Text(BOX + "/lbl_desc") == "Purchase complete.");
 		Assert.Equal(1, asked);
-		Assert.Equal("10", Play.Text("UI/rootview_UserInfo/[group_star]/lbl_value"));
+		Assert.Equal("10", Play.Text(STARS));
+	}
+
+	[Fact]
+	public void EventProductsShowTimeLeftAndSellForCoinsOrStars()
+	{
+		Play.SignIn(m_Data);
+		Given<UserGameDataBasicResponseV2>(p => { p.Cash = 20; p.Coin = 1000; return p; });
+		Given<UserGameDataDecoOnInventoryResponse>(p => { p.MaxDecoInventorySlot = 20; return p; });	// room for what a product gives
+		Given<UserGameDataTileOnInventoryResponse>(p => { p.MaxTileInventorySlot = 20; return p; });
+		Given<CashShopEventListResponse>(p =>
+		{
+			p.CashShopEventProductList = new List<UserCashShopEventProduct> {
+				new UserCashShopEventProduct { CashShopProductUid = 4, EventLeftTime = TimeSpan.FromHours(2) },
+				new UserCashShopEventProduct { CashShopProductUid = 5, EventLeftTime = TimeSpan.FromDays(3) } };
+			return p;
+		});
+		Town();
+		OpenShop("tab_3");
+		Play.Until(() => Play.Text(EV + "4/lbl_Time") == "01:59:59 left" && Play.Text(EV + "5/lbl_Time") == "3 days left");
+		Play.Until(() => Player.Lookup(EV + "4/img_Event").GetComponent<UITexture>().mainTexture != null);	// the banner from the resource server
+		Currency(0, 25, 700);
+		Buy(EV + "4 OnClickPurchase " + EV + "4", "Buy? (300 coins)", () => !Play.Active(SHOP));
+		Assert.Equal("700", Play.Text(COINS));
+		Assert.Equal(new[] { 5 }, Player.Lookup("System/Tools/SceneScheduler").GetComponent<sschd_City>().m_Event.ConvertAll(e => e.uid));
+		OpenShop("tab_3");
+		Currency(0, 15, 1500);
+		Buy(EV + "5 OnClickPurchase " + EV + "5", "Buy? (5 stars)", () => !Play.Active(SHOP));
+		Assert.Equal("15", Play.Text(STARS));
 	}
 
 	static RewardNormalTypeResultUnit House(int id)
 	{
-		return new RewardNormalTypeResultUnit { AcquireRewardSlot = new UserHouseOnInventory { RewardType = RewardTypes.HOUSE, HouseId = id, Level = 1, StorageSlotKey = 20 + id } };
+		return new RewardNormalTypeResultUnit { AcquireRewardSlot = new UserHouseOnInventory { RewardType = RewardTypes.HOUSE, HouseId = id, Level = 1 } };
 	}
-
-	static void Given<T>(Func<T, T> answer) { Play.Server.Given[typeof(T)] = r => answer((T)r); }
 
 	[Fact]
 	public void HouseGachaDrawsFreeTicketAndMulti()
@@ -110,57 +133,15 @@ public class Issue13Tests : IDisposable
 		Play.Call("UI/rootview_MenuBar OnClick_Gacha", () => Play.Text(M + "/[group_info]/lbl_title") == "Mandrake seeds");
 		Assert.Equal("Free", Play.Text(M + "/[group_info]/[group_time_value]/lbl_value"));
 		int houses = InventoryManager.m_list_HouseInfo.Count;
-
 		Given<HouseGachaShopBuyWithFreeResponse>(p => { p.LeftHouseGachaFreeCoolDownSlot = new UserCoolDownSlotData { SlotId = 1, CoolDownLeftTime = TimeSpan.FromHours(1) }; p.HouseGachaResultUnit = House(2); return p; });
-		Draw("OnClick_Single " + M, "Draw with free?", () => Play.Text(GOT) == "Rosy's Field");
+		Buy(G + " OnClick_Single " + M, "Draw with free?", () => Play.Text(GOT) == "Rosy's Field");
 		Play.Call(G + " OnClick_SingleResultClose", () => Play.Active(M));
 		Assert.NotEqual("Free", Play.Text(M + "/[group_info]/[group_time_value]/lbl_value"));
-
 		Given<HouseGachaShopBuyWithConsumableItemResponse>(p => { p.ConsumableItemConsumUnit.UsedConsumableItem = new UserItem(5, 1, 1); p.HouseGachaResultUnit = House(1); return p; });
-		Draw("OnClick_Single " + M, "Draw with a ticket?", () => Play.Text(GOT) == "Mandy's Field");
+		Buy(G + " OnClick_Single " + M, "Draw with a ticket?", () => Play.Text(GOT) == "Mandy's Field");
 		Play.Call(G + " OnClick_SingleResultClose", () => Play.Active(M));
-
 		Given<HouseGachaShopBuyWithCurrencyForMultiResponse>(p => { p.ChangedCurrency = new UserCost(CostTypes.CASH, 2); p.HouseGachaResultUnitList = new List<RewardNormalTypeResultUnit> { House(1), House(2) }; return p; });
-		Draw("OnClick_Multi " + M, "Draw 5 times?", () => Play.Text("UI/rootview_UserInfo/[group_star]/lbl_value") == "2");
+		Buy(G + " OnClick_Multi " + M, "Draw 5 times?", () => Play.Text(STARS) == "2");
 		Assert.Equal(houses + 4, InventoryManager.m_list_HouseInfo.Count);
-	}
-
-	static void Draw(string call, string box, Func<bool> done)
-	{
-		Play.Call("UI/rootview_Gacha " + call, () => Play.Text(BOX + "/lbl_desc") == box);
-		Play.Call(BOX + " OnClick_OK", done);
-	}
-
-	[Fact]
-	public void EventProductsShowTimeLeftAndSellForCoinsOrStars()
-	{
-		const string EV = SHOP + "/Root/view_Event/view_SlotContainer/view_Contents/";
-		Play.SignIn(m_Data);
-		Given<UserGameDataBasicResponseV2>(p => { p.Cash = 20; p.Coin = 1000; return p; });
-		Given<UserGameDataDecoOnInventoryResponse>(p => { p.MaxDecoInventorySlot = 20; return p; });	// room for what a product gives
-		Given<UserGameDataTileOnInventoryResponse>(p => { p.MaxTileInventorySlot = 20; return p; });
-		Given<CashShopEventListResponse>(p =>
-		{
-			p.CashShopEventProductList = new List<UserCashShopEventProduct> {
-				new UserCashShopEventProduct { CashShopProductUid = 4, EventLeftTime = TimeSpan.FromHours(2) },
-				new UserCashShopEventProduct { CashShopProductUid = 5, EventLeftTime = TimeSpan.FromDays(3) } };
-			return p;
-		});
-		Town();
-		OpenShop("[group_star]");
-		Play.Call(SHOP + " OnClick_Tab " + SHOP + "/Root/view_Tabs/tab_3", () => Play.Text(EV + "4/lbl_Time") == "01:59:59 left");
-		Assert.Equal("3 days left", Play.Text(EV + "5/lbl_Time"));
-		Play.Until(() => Player.Lookup(EV + "4/img_Event").GetComponent<UITexture>().mainTexture != null);	// the banner the town loaded from the resource server
-		Play.Server.Given[typeof(CashShopBuyProductResponse)] = Currency(0, 25, 700);
-		Play.Call(EV + "4 OnClickPurchase " + EV + "4", () => Play.Text(BOX + "/lbl_desc") == "Buy? (300 coins)");
-		Play.Call(BOX + " OnClick_OK", () => !Play.Active(SHOP));
-		Assert.Equal("700", Play.Text("UI/rootview_UserInfo/[group_coin]/lbl_value"));
-		Assert.Equal(new[] { 5 }, Player.Lookup("System/Tools/SceneScheduler").GetComponent<sschd_City>().m_Event.ConvertAll(e => e.uid));
-		OpenShop("[group_star]");
-		Play.Call(SHOP + " OnClick_Tab " + SHOP + "/Root/view_Tabs/tab_3", () => Play.Text(EV + "5/lbl_Time") == "3 days left");
-		Play.Server.Given[typeof(CashShopBuyProductResponse)] = Currency(0, 15, 1500);
-		Play.Call(EV + "5 OnClickPurchase " + EV + "5", () => Play.Text(BOX + "/lbl_desc") == "Buy? (5 stars)");
-		Play.Call(BOX + " OnClick_OK", () => !Play.Active(SHOP));
-		Assert.Equal("15", Play.Text("UI/rootview_UserInfo/[group_star]/lbl_value"));
 	}
 }
