@@ -144,4 +144,23 @@ public class Issue13Tests : IDisposable
 		Buy(G + " OnClick_Multi " + M, "Draw 5 times?", () => Play.Text(STARS) == "2");
 		Assert.Equal(houses + 4, InventoryManager.m_list_HouseInfo.Count);
 	}
+
+	[Fact]
+	public void CostumesTryOnAndChange()
+	{
+		const string C = "UI/rootview_Costume", HAIR = C + "/Root/group_list/hair/[list]/";
+		Play.SignIn(m_Data);
+		Given<UserGameDataBasicResponseV2>(p => { p.Avata = new UserAvataData { Dress = 1, Hair = 1, Face = 1 }; return p; });
+		Given<ChangeAvataResponse>(p => { p.ChangedDressType = 1; p.ChangedHairType = 3; p.ChangedFaceType = 1; return p; });
+		Town();
+		Play.Call("Viewport/Objects/Buildings/CostumeShop OnClick_MainCollider", () => Play.Text(C + "/Root/ctl_Window_Request/lbl_Normal_Name") == "Dress");
+		Play.Call(C + " OnClick_Costume", () => Play.Text(HAIR + "1/[bg_enable]/[name]/lbl_name") == "Leaf hair");
+		Assert.True(Play.Active(HAIR + "0/[bg_enable]/img_icon_use"));
+		Play.Call(HAIR + "1 Onclick_Select", () => Play.Active(HAIR + "1/[bg_enable]/[name_selected]"));
+		object worn = typeof(Spine.Skeleton).GetField("m_Attachments", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+			.GetValue(Player.Lookup(C + "/Root/group_center/character").GetComponent<Spine.Unity.SkeletonAnimation>().skeleton);
+		Assert.Equal("hair_3", ((Dictionary<string, Spine.Attachment>)worn)["hair"].Name);	// tried on the avatar
+		Buy(C + " OnClick_Apply", "Costume changed.", () => UserInfoManager.m_CharacterIdentity.m_SkinNum_Hair == 3);
+		Assert.True(Play.Active(HAIR + "1/[bg_enable]/img_icon_use"));
+	}
 }

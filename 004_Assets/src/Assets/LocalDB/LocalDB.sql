@@ -219,3 +219,5 @@ INSERT OR REPLACE INTO TextConvertor VALUES (45,'Not enough stars.','Not enough 
 -- issue 13: limited products bought with coins or stars (their banners in the resource server's Event folder)
 INSERT INTO CashShop_NormalType VALUES (4,'event','Star crate','Stars for coins.','event_4','event_thumb_4','coin',300,'','cash',5,'','Y','Y','N','Y'),
 (5,'event','Coin chest','Coins for stars.','event_5','event_thumb_5','cash',5,'','coin',800,'','Y','N','Y','N');
+-- issue 13: glasses 0 is the basic "no glasses" (the costume slots look it up), and a second basic hair to try on
+INSERT INTO CostumeItems VALUES ('glasses','0','No glasses','','','basic',0,0),('hair','3','Leaf hair','hair_3','hair_3','basic',0,0);
