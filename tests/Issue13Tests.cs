@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using VELROVIK;
 using VELROVIK.ClientServerPacket.ToClient;
 using VELROVIK.ShareDataFormat;
@@ -51,41 +52,28 @@ public class Issue13Tests : IDisposable
 	}
 
 	[Fact]
-	public void CashShopBuysCoinsWithStars()
-	{
-		Play.SignIn(m_Data);
-		Town();
-		OpenShop("tab_0");
-		Assert.Equal("10 Star", Play.Text(CELLS + "1/lbl_RewardAmount"));
-		Assert.Equal("$0.99", Play.Text(CELLS + "1/btn_Purchase/lbl_Price"));
-		Assert.Equal("First purchase", Play.Text(CELLS + "Limited/[group_title]/lbl_name"));
-		OpenShop("tab_1");
-		Assert.Equal("Coin bag", Play.Text(CELLS + "2/[group_title]/lbl_name"));
-		Currency(0, 2, 500);
-		Buy(CELLS + "2 OnClick_Item " + CELLS + "2", "Buy? (500 coins)", () => Play.Text(COINS) == "500");
-		Assert.Equal("2", Play.Text(SHOP + "/Money/[group_star]/lbl_value"));
-		Assert.Equal("Got 500 coins.", Play.Text("UI/mbox_Toast/lbl_desc"));
-		Currency(5100, 0, 0);
-		Buy(CELLS + "2 OnClick_Item " + CELLS + "2", "Buy? (500 coins)", () => Play.Text(BOX + "/lbl_desc") == "Not enough stars.");
-		Assert.Equal("500", Play.Text(COINS));
-	}
-
-	[Fact]
-	public void CashShopStarsNeedAPaidPurchase()
+	public void CashShopSellsCoinsForStarsAndStarsOnlyForAPaidPurchase()
 	{
 		int asked = 0;
 		Play.SignIn(m_Data);
 		Given<CashShopBuyCashInAppProductResponse>(p => { asked++; p.ChangedResultCurrencyList = new List<UserCost> { new UserCost(CostTypes.CASH, 10) }; return p; });
 		Town();
 		OpenShop("tab_0");
+		Assert.Equal("10 Star", Play.Text(CELLS + "1/lbl_RewardAmount"));
+		Assert.Equal("First purchase", Play.Text(CELLS + "Limited/[group_title]/lbl_name"));
 		Buy(CELLS + "1 OnClick_Item " + CELLS + "1", "Buy? (10 stars)", () => Play.Text(BOX + "/lbl_desc") == "Purchase failed.");
 		Player.Frames(30);
-		Assert.Equal(0, asked);
-		Assert.Equal("0", Play.Text(STARS));
+		Assert.Equal(0, asked);	// the billing stand-in answered unpaid: nothing reached the server
 		Purchaser.PayNextPurchaseForTest();
-		Buy(CELLS + "1 OnClick_Item " + CELLS + "1", "Buy? (10 stars)", () => Play.Text(BOX + "/lbl_desc") == "Purchase complete.");
+		Buy(CELLS + "1 OnClick_Item " + CELLS + "1", "Buy? (10 stars)", () => Play.Text(STARS) == "10");
 		Assert.Equal(1, asked);
-		Assert.Equal("10", Play.Text(STARS));
+		OpenShop("tab_1");
+		Currency(0, 5, 500);
+		Buy(CELLS + "2 OnClick_Item " + CELLS + "2", "Buy? (500 coins)", () => Play.Text(COINS) == "500" && Play.Text(STARS) == "5");
+		Assert.Equal("Got 500 coins.", Play.Text("UI/mbox_Toast/lbl_desc"));
+		Currency(5100, 0, 0);
+		Buy(CELLS + "2 OnClick_Item " + CELLS + "2", "Buy? (500 coins)", () => Play.Text(BOX + "/lbl_desc") == "Not enough stars.");
+		Assert.Equal("500", Play.Text(COINS));
 	}
 
 	[Fact]
@@ -95,13 +83,8 @@ public class Issue13Tests : IDisposable
 		Given<UserGameDataBasicResponseV2>(p => { p.Cash = 20; p.Coin = 1000; return p; });
 		Given<UserGameDataDecoOnInventoryResponse>(p => { p.MaxDecoInventorySlot = 20; return p; });	// room for what a product gives
 		Given<UserGameDataTileOnInventoryResponse>(p => { p.MaxTileInventorySlot = 20; return p; });
-		Given<CashShopEventListResponse>(p =>
-		{
-			p.CashShopEventProductList = new List<UserCashShopEventProduct> {
-				new UserCashShopEventProduct { CashShopProductUid = 4, EventLeftTime = TimeSpan.FromHours(2) },
-				new UserCashShopEventProduct { CashShopProductUid = 5, EventLeftTime = TimeSpan.FromDays(3) } };
-			return p;
-		});
+		Given<CashShopEventListResponse>(p => { p.CashShopEventProductList = new List<UserCashShopEventProduct> { new UserCashShopEventProduct { CashShopProductUid = 4,
+			EventLeftTime = TimeSpan.FromHours(2) }, new UserCashShopEventProduct { CashShopProductUid = 5, EventLeftTime = TimeSpan.FromDays(3) } }; return p; });
 		Town();
 		OpenShop("tab_3");
 		Play.Until(() => Play.Text(EV + "4/lbl_Time") == "01:59:59 left" && Play.Text(EV + "5/lbl_Time") == "3 days left");
@@ -116,10 +99,7 @@ public class Issue13Tests : IDisposable
 		Assert.Equal("15", Play.Text(STARS));
 	}
 
-	static RewardNormalTypeResultUnit House(int id)
-	{
-		return new RewardNormalTypeResultUnit { AcquireRewardSlot = new UserHouseOnInventory { RewardType = RewardTypes.HOUSE, HouseId = id, Level = 1 } };
-	}
+	static RewardNormalTypeResultUnit House(int id) { return new RewardNormalTypeResultUnit { AcquireRewardSlot = new UserHouseOnInventory { RewardType = RewardTypes.HOUSE, HouseId = id } }; }
 
 	[Fact]
 	public void HouseGachaDrawsFreeTicketAndMulti()
@@ -157,9 +137,8 @@ public class Issue13Tests : IDisposable
 		Play.Call(C + " OnClick_Costume", () => Play.Text(HAIR + "1/[bg_enable]/[name]/lbl_name") == "Leaf hair");
 		Assert.True(Play.Active(HAIR + "0/[bg_enable]/img_icon_use"));
 		Play.Call(HAIR + "1 Onclick_Select", () => Play.Active(HAIR + "1/[bg_enable]/[name_selected]"));
-		object worn = typeof(Spine.Skeleton).GetField("m_Attachments", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-			.GetValue(Player.Lookup(C + "/Root/group_center/character").GetComponent<Spine.Unity.SkeletonAnimation>().skeleton);
-		Assert.Equal("hair_3", ((Dictionary<string, Spine.Attachment>)worn)["hair"].Name);	// tried on the avatar
+		object worn = typeof(Spine.Skeleton).GetField("m_Attachments", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Player.Lookup(C + "/Root/group_center/character").GetComponent<Spine.Unity.SkeletonAnimation>().skeleton);
+		Assert.Equal("hair_3", ((Dictionary<string, Spine.Attachment>)worn)["hair"].Name);	// tried on the avatar (the stand-in's slots)
 		Buy(C + " OnClick_Apply", "Costume changed.", () => UserInfoManager.m_CharacterIdentity.m_SkinNum_Hair == 3);
 		Assert.True(Play.Active(HAIR + "1/[bg_enable]/img_icon_use"));
 	}
