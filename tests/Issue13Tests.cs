@@ -67,6 +67,9 @@ public class Issue13Tests : IDisposable
 		Purchaser.PayNextPurchaseForTest();
 		Buy(CELLS + "1 OnClick_Item " + CELLS + "1", "Buy? (10 stars)", () => Play.Text(STARS) == "10");
 		Assert.Equal(1, asked);
+		Purchaser.PayNextPurchaseForTest();
+		Buy(CELLS + "Limited OnClick_Item " + CELLS + "Limited", "Buy? (1 stars)", () => !Play.Active(CELLS + "Limited"));	// once only
+		Assert.Equal(2, asked);
 		OpenShop("tab_1");
 		Currency(0, 5, 500);
 		Buy(CELLS + "2 OnClick_Item " + CELLS + "2", "Buy? (500 coins)", () => Play.Text(COINS) == "500" && Play.Text(STARS) == "5");
