@@ -213,3 +213,12 @@ INSERT INTO CashShop_RecordType VALUES (1,'cash','First purchase','Double stars 
 CREATE TABLE CashShop_InAppProducts_Google(cash_shop_product_uid INTEGER, cash_shop_product_table_type TEXT, iap_id TEXT);
 INSERT INTO CashShop_InAppProducts_Google VALUES (1,'NORMAL','velrovik.star.10'),(3,'NORMAL','velrovik.pack.starter'),(1,'RECORD','velrovik.first.20');
 INSERT OR IGNORE INTO Mandrakes VALUES (0,'Owl','mand_0','mand_0','illust_0');
+
+-- issue 13: T#45 is what a purchase without enough stars (5100) shows; T#1309 / T#1310 confirm a coin / star amount
+INSERT OR REPLACE INTO TextConvertor VALUES (45,'Not enough stars.','Not enough stars.'),(1309,'Buy? ({0} coins)','Buy? ({0} coins)'),
+(1310,'Buy? ({0} stars)','Buy? ({0} stars)');
+-- issue 13: limited products bought with coins or stars (their banners in the resource server's Event folder)
+INSERT INTO CashShop_NormalType VALUES (4,'event','Star crate','Stars for coins.','event_4','event_thumb_4','coin',300,'','cash',5,'','Y','Y','N','Y'),
+(5,'event','Coin chest','Coins for stars.','event_5','event_thumb_5','cash',5,'','coin',800,'','Y','N','Y','N');
+-- issue 13: glasses 0 is the basic "no glasses" (the costume slots look it up), and a second basic hair to try on
+INSERT INTO CostumeItems VALUES ('glasses','0','No glasses','','','basic',0,0),('hair','3','Leaf hair','hair_3','hair_3','basic',0,0);
