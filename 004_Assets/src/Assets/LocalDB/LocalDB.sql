@@ -212,3 +212,7 @@ INSERT INTO CashShop_RecordType VALUES (1,'cash','First purchase','Double stars 
 
 CREATE TABLE CashShop_InAppProducts_Google(cash_shop_product_uid INTEGER, cash_shop_product_table_type TEXT, iap_id TEXT);
 INSERT INTO CashShop_InAppProducts_Google VALUES (1,'NORMAL','velrovik.star.10'),(3,'NORMAL','velrovik.pack.starter'),(1,'RECORD','velrovik.first.20');
+
+INSERT INTO QuestList VALUES (3,2,NULL,'Bread for Rosy','Bring a loaf of bread.','No',3,'Yes',NULL,'GreaterEqualThan(Lv(),1)',NULL,NULL,NULL,
+ 'GreaterEqualThan(Resource(2),1)',NULL,NULL,NULL,NULL,5,20,0,NULL,NULL);
+INSERT INTO VfxList VALUES ('vfx_quest','quest_complete','ui','1'),('vfx_desire','desire_complete','local','1');

@@ -10,6 +10,6 @@ public class Quest
 	public int m_InstantCash;
 	public bool m_CanCompleteWithCash;
 	public bool m_WaitingAcceptionForForcedQuest;
-	public List<int> m_Conditionstate;						// per condition index, -1 = completed (UserRunningQuest.CompleteConditionState)
+	public List<int> m_Conditionstate = new List<int> { 0, 0, 0, 0 };						// per condition index, -1 = completed (UserRunningQuest.CompleteConditionState)
 	public float m_PercentageOfQuestCompletion;
 }

@@ -795,7 +795,7 @@ public class model_NormalQuest : Model
 		if (qr_Quest.IsNULL("reward_item"))
 		{
 			qr_Quest.Release();
-			return null;
+			return new List<UserStorageSlot>();
 		}
 
 		string str_Reward = qr_Quest.GetString("reward_item");
