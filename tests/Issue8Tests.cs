@@ -65,4 +65,19 @@ public class Issue8Tests : IDisposable
 		Do("call UI/mbox_Window_Confirm OnClick_OK", () => Play.Text(LEFT + "view_QuestNum/lbl_value") == "0/4");
 		Assert.False(Play.Active("UI/rootview_quest_Center"));
 	}
+
+	// each operator the validator knows, met and not met, over the functions it reads (level 2, 300 coins, an empty map)
+	[Fact]
+	public void QuestConditionRules()
+	{
+		Town(2, 300);
+		System.Reflection.MethodInfo check = typeof(QuestConditionValidator).GetMethod("Check", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+		foreach (string rule in new[] { "Equal(Lv(),2)", "LessThan(Coin(),301)", "GreaterThan(Coin(),299)", "LessEqualThan(Lv(),2)", "GreaterEqualThan(Resource(1),0)", "Range(Lv(),1,3)",
+			"Equal(TownHallLv(),0)", "Equal(EcoPoint(),0)", "Equal(SpecificEcoPoint(1),0)", "Equal(HouseOnMapCount(),0)", "Equal(HouseHaveCount(),0)", "Equal(SpecificHouseHave(1),0)",
+			"Equal(FactoryHaveCount(),0)", "Equal(SpecificFactoryHave(1),0)", "Equal(DecoOnMapCount(),0)", "Equal(SpecificDecoOnMapCount(1),0)", "Equal(TileOnMapCount(),0)",
+			"Equal(SpecificTileSetOnMapCount(1),0)", "Equal(HouseLevelOnMap(1),0)", "Equal(SpecificMandAnyTreasure(),0)", "Equal(SuddenTalk(1),0)" })
+			Assert.True((bool)check.Invoke(null, new object[] { rule }), rule);
+		foreach (string rule in new[] { "Equal(Lv(),3)", "LessThan(Coin(),300)", "GreaterThan(Coin(),300)", "LessEqualThan(Lv(),1)", "GreaterEqualThan(Resource(1),1)", "Range(Lv(),3,5)", "Range(Lv(),1,2)" })
+			Assert.False((bool)check.Invoke(null, new object[] { rule }), rule);
+	}
 }
