@@ -16,8 +16,8 @@ public class Issue8Tests : IDisposable
 
 	void Town(int level, int coin, params int[] running)
 	{
-		Play.SignIn(m_Data);
-		Play.Server.Given[typeof(UserGameDataBasicResponseV2)] = r => { UserGameDataBasicResponseV2 u = (UserGameDataBasicResponseV2)r; u.Level = level; u.Coin = coin; u.Cash = 20; return u; };
+		if (Play.Scene() != "2_Title") Play.SignIn(m_Data);
+		Play.Server.Given[typeof(UserGameDataBasicResponseV2)] = r => { UserGameDataBasicResponseV2 u = (UserGameDataBasicResponseV2)r; u.Level = level; u.Coin = coin; u.Cash = 20; u.MapSize = new UserTileSize { Width = 20, Height = 20 }; return u; };
 		Play.Server.Given[typeof(UserGameDataNormalQuestRunningListResponse)] = r =>
 		{
 			UserGameDataNormalQuestRunningListResponse q = (UserGameDataNormalQuestRunningListResponse)r;
@@ -79,5 +79,45 @@ public class Issue8Tests : IDisposable
 			Assert.True((bool)check.Invoke(null, new object[] { rule }), rule);
 		foreach (string rule in new[] { "Equal(Lv(),3)", "LessThan(Coin(),300)", "GreaterThan(Coin(),300)", "LessEqualThan(Lv(),1)", "GreaterEqualThan(Resource(1),1)", "Range(Lv(),3,5)", "Range(Lv(),1,2)" })
 			Assert.False((bool)check.Invoke(null, new object[] { rule }), rule);
+	}
+
+	// house 1 stands on the map at level 1 (5 exp); 3 desserts in the consumables
+	void HouseTown(int level)
+	{
+		Play.SignIn(m_Data);
+		Play.Server.Given[typeof(UserGameDataMapPieceResponse)] = r => { UserGameDataMapPieceResponse d = (UserGameDataMapPieceResponse)r; d.MapPieces.Add(new UserMapPiece { MapPieceIndex = 5, BuildingType = VELROVIK.BuildingTypes.MANDRAKE_HOUSE, BuildingId = 1 }); return d; };
+		Play.Server.Given[typeof(UserGameDataHouseOnMapResponse)] = r => { UserGameDataHouseOnMapResponse d = (UserGameDataHouseOnMapResponse)r; d.HousesOnMap.Add(new UserHouseOnMap { HouseId = 1, Level = level, Exp = 5, MapStorageSlotKey = 7 }); return d; };
+		Play.Server.Given[typeof(UserGameDataConsumableItemInventoryListResponse)] = r => { UserGameDataConsumableItemInventoryListResponse d = (UserGameDataConsumableItemInventoryListResponse)r; d.ConsumableItemInventoryList.Add(new UserItem { Id = 2, Count = 3, StorageSlotKey = 9 }); return d; };
+		Town(2, 300);
+	}
+
+	// a dessert fed to house 1: its exp, then a level-up with a coin reward; one dessert fewer each time
+	[Fact]
+	public void FeedDessert()
+	{
+		HouseTown(1);
+		Player.Frames(30);
+		Assert.Null(Player.Execute("call Viewport/Objects/Houses/1 OnClick_MainCollider"));
+		const string UP = "UI/rootview_Upgrade/", CELL = UP + "view_Gift/[group_list]/[list]/2/";
+		Assert.Equal("3", Play.Text(CELL + "[group_icon]/[value]/lbl_value"));
+		Assert.Equal("50", Play.Text(CELL + "[group_exp]/lbl_value"));
+		Feed(false, 1, 55);
+		Assert.Equal("55", Play.Text(UP + "[exp]/lbl_value"));
+		Assert.Equal("2", Play.Text(CELL + "[group_icon]/[value]/lbl_value"));
+		Feed(true, 2, 5);
+		Assert.Equal("Lv.2", Play.Text(UP + "[level]/lbl_value"));
+		Assert.True(Play.Active("UI/mbox_Reward"));
+		Assert.Equal(400, (int)UserInfoManager.prop_Coin);
+		Assert.Equal(1, InventoryManager.m_list_Consumable[0].Count);
+	}
+
+	static void Feed(bool levelUp, int level, int exp)
+	{
+		Play.Server.Given[typeof(ConsumableItemUseHouseExpTypeResponse)] = r => { ConsumableItemUseHouseExpTypeResponse d = (ConsumableItemUseHouseExpTypeResponse)r;
+			d.ConsumableItemConsumUnit.UsedConsumableItem = new UserItem { Id = 2, Count = 1, StorageSlotKey = 9 };
+			d.HouseIncreaseExp = HouseExp(); d.HouseIncreaseExp.HouseOnMap = new UserHouseOnMap { HouseId = 1, Level = level, Exp = exp };
+			d.HouseIncreaseExp.IsChangedLevel = levelUp; d.HouseIncreaseExp.AcquireCoin = levelUp ? 100 : 0; d.HouseIncreaseExp.HouseLevelupReward.AcquireRewardSlot.RewardType = VELROVIK.RewardTypes.C_None; return d; };
+		Player.Lookup("UI/rootview_Upgrade/view_Gift").GetComponent<view_Gift>().OnClick_ConsumableItem(Player.Lookup("UI/rootview_Upgrade/view_Gift/[group_list]/[list]/2"));
+		Play.Until(() => Play.Text("UI/rootview_Upgrade/[exp]/lbl_value") == exp.ToString());
 	}
 }

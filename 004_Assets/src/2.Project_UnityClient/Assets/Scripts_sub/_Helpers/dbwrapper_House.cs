@@ -31,8 +31,8 @@ public class dbwrapper_House
 
 	public static int GetHouseClass(int arg_HouseId)
 	{
-		SQLiteQuery t_Query = GetRow(arg_HouseId, "mandrake_class");
-		int t_Value = t_Query.GetInteger("mandrake_class");
+		SQLiteQuery t_Query = GetQR_HouseInfo(arg_HouseId, "mandrake_class");
+		int t_Value = t_Query.Step() ? t_Query.GetInteger("mandrake_class") : 0;	// 0: no house (a dessert for every house)
 		t_Query.Release();
 		return t_Value;
 	}
