@@ -120,4 +120,26 @@ public class Issue8Tests : IDisposable
 		Player.Lookup("UI/rootview_Upgrade/view_Gift").GetComponent<view_Gift>().OnClick_ConsumableItem(Player.Lookup("UI/rootview_Upgrade/view_Gift/[group_list]/[list]/2"));
 		Play.Until(() => Play.Text("UI/rootview_Upgrade/[exp]/lbl_value") == exp.ToString());
 	}
+
+	// quest 4's story ends with a level-up (to 3): coin and star rewards, then the new brick road tiles, which open the shop
+	[Fact]
+	public void LevelUp()
+	{
+		Town(2, 300, 4);
+		Play.Server.Given[typeof(NormalQuestCompleteResponse)] = r => { NormalQuestCompleteResponse c = (NormalQuestCompleteResponse)r; c.CurrentCoin = 310; c.CurrentCash = 20;
+			c.UserCharacterIncreaseExp.CharacterLevel = 3; c.UserCharacterIncreaseExp.IsChangedLevel = true; c.UserHouseIncreaseExp = HouseExp(); return c; };
+		Player.Frames(60);
+		Do("call System/Tools/tehandler_Quest RefreshQuestList", () => Play.Text(CENTER + "[window_header]/lbl_title") == "First coins");
+		Do("call UI/rootview_quest_LeftSide onclick_ShowSelectedQuest Quest_1", () => Play.Text(CENTER + "btn_OK/lbl_Normal") == "완료");
+		Do("call UI/rootview_quest_Center onclick_OK", () => Play.Active("UI/rootview_Dialog"));
+		Do("call UI/rootview_Dialog OnClick_Next", () => Play.Active("UI/mbox_Reward"));
+		Assert.Equal("Level 3!", Play.Text("UI/mbox_Reward/lbl_title"));
+		Assert.Equal("200", Play.Text("UI/mbox_Reward/lbl_value"));
+		Do("call UI/mbox_Reward OnClick_OK", () => Play.Text("UI/mbox_Reward/lbl_value") == "2");
+		Do("call UI/mbox_Reward OnClick_OK", () => Play.Active("UI/rootview_EnabledContents"));
+		const string CELL = "UI/rootview_EnabledContents/Root/view_SlotContainer/view_Contents/Cell_0";
+		Assert.Equal("Brick road can be placed", Play.Text(CELL + "/view_SHOP/view_Desc/lbl_name"));
+		Do("call " + CELL + " Onclick_Main", () => Play.Active("UI/rootview_Store"));
+		Assert.False(Play.Active("UI/rootview_EnabledContents"));
+	}
 }

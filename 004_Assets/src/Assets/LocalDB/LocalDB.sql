@@ -216,3 +216,7 @@ INSERT INTO CashShop_InAppProducts_Google VALUES (1,'NORMAL','velrovik.star.10')
 INSERT INTO QuestList VALUES (3,2,NULL,'Bread for Rosy','Bring a loaf of bread.','No',3,'Yes',NULL,'GreaterEqualThan(Lv(),1)',NULL,NULL,NULL,
  'GreaterEqualThan(Resource(2),1)',NULL,NULL,NULL,NULL,5,20,0,NULL,NULL);
 INSERT INTO VfxList VALUES ('vfx_quest','quest_complete','ui','1'),('vfx_desire','desire_complete','local','1');
+INSERT INTO QuestList VALUES (4,2,NULL,'A toast for Rosy','Reach level 1.','No',3,'No',NULL,'GreaterEqualThan(Lv(),1)',NULL,NULL,NULL,
+ 'GreaterEqualThan(Lv(),1)',NULL,NULL,NULL,NULL,20,10,0,NULL,'1,3,0');
+INSERT INTO Dialog_String1 VALUES (3,0,'N','Cheers, {username}!',NULL);
+INSERT INTO TileSets VALUES (2,'Brick road','2_1','lv>=3','LV>=1','LV>=1');
