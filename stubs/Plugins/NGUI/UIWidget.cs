@@ -28,7 +28,7 @@ public class UILabel : UIWidget
 public class UISprite : UIWidget
 {
 	public UIAtlas atlas;
-	public string spriteName;
+	public string spriteName = "";
 	public float fillAmount = 1f;
 	public bool m_GrayScale;
 

@@ -89,6 +89,10 @@ public class House : MonoBehaviour
 			}
 		qr.Release();
 		ObjectFinder.Seek(gameObject, "Light").SetActive(enough);
+		GameObject go_Eco = ObjectFinder.Seek(gameObject, "view_HouseEco");	// the unmet needs, in turn above the house
+		go_Eco.SetActive(!enough);
+		if (!enough)
+			go_Eco.GetComponent<view_HouseEco>().Initialize();
 		return enough;
 	}
 
