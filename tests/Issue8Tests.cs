@@ -133,6 +133,7 @@ public class Issue8Tests : IDisposable
 		Do("UI/mbox_Reward OnClick_OK", () => Play.Active("UI/rootview_EnabledContents"));
 		const string CELL = "UI/rootview_EnabledContents/Root/view_SlotContainer/view_Contents/Cell_0";
 		Assert.Equal("Brick road can be placed", Play.Text(CELL + "/view_SHOP/view_Desc/lbl_name"));
+		Assert.True(Play.Active("UI/rootview_MenuBar/view_UserTown/[group_right]/[btn_shop]/lbl_Badge"));	// NewManager's badge
 		Do(CELL + " Onclick_Main", () => Play.Active("UI/rootview_Store"));
 		Assert.False(Play.Active("UI/rootview_EnabledContents"));
 	}
