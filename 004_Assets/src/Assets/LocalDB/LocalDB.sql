@@ -222,3 +222,11 @@ INSERT INTO CashShop_NormalType VALUES (4,'event','Star crate','Stars for coins.
 (5,'event','Coin chest','Coins for stars.','event_5','event_thumb_5','cash',5,'','coin',800,'','Y','N','Y','N');
 -- issue 13: glasses 0 is the basic "no glasses" (the costume slots look it up), and a second basic hair to try on
 INSERT INTO CostumeItems VALUES ('glasses','0','No glasses','','','basic',0,0),('hair','3','Leaf hair','hair_3','hair_3','basic',0,0);
+
+INSERT INTO QuestList VALUES (3,2,NULL,'Bread for Rosy','Bring a loaf of bread.','No',3,'Yes',NULL,'GreaterEqualThan(Lv(),1)',NULL,NULL,NULL,
+ 'GreaterEqualThan(Resource(2),1)',NULL,NULL,NULL,NULL,5,20,0,NULL,NULL);
+INSERT INTO VfxList VALUES ('vfx_quest','quest_complete','ui','1'),('vfx_desire','desire_complete','local','1');
+INSERT INTO QuestList VALUES (4,2,NULL,'A toast for Rosy','Reach level 1.','No',3,'No',NULL,'GreaterEqualThan(Lv(),1)',NULL,NULL,NULL,
+ 'GreaterEqualThan(Lv(),1)',NULL,NULL,NULL,NULL,20,10,0,NULL,'1,3,0');
+INSERT INTO Dialog_String1 VALUES (3,0,'N','Cheers, {username}!',NULL);
+INSERT INTO TileSets VALUES (2,'Brick road','2_1','lv>=3','LV>=1','LV>=1');

@@ -9,7 +9,7 @@ public class House : MonoBehaviour
 {
 	public bool m_IsTownHall;
 	public HouseState m_CurrentState = HouseState.GROWING_UP;
-	public HouseInfo m_Info;
+	public HouseInfo m_Info = new HouseInfo();
 	public Side m_Side;
 	public DateTime m_BuildCompleteTime;
 	public bool m_RequirementMustRefresh;
@@ -89,6 +89,10 @@ public class House : MonoBehaviour
 			}
 		qr.Release();
 		ObjectFinder.Seek(gameObject, "Light").SetActive(enough);
+		GameObject go_Eco = ObjectFinder.Seek(gameObject, "view_HouseEco");	// the unmet needs, in turn above the house
+		go_Eco.SetActive(!enough);
+		if (!enough)
+			go_Eco.GetComponent<view_HouseEco>().Initialize();
 		return enough;
 	}
 
