@@ -65,7 +65,7 @@ public class view_detailfriend : MonoBehaviour
 		m_NickName.text = list.NickName;
 		m_TownName.text = list.TownName;
 		
-		if (list.Gender == 2)
+		if (list.Gender == 1)
 		{
 			m_Gender.text = TextConvertor.Load(1215);
 		}
@@ -105,7 +105,7 @@ public class view_detailfriend : MonoBehaviour
 		m_NickName.text = list.NickName;
 		m_TownName.text = list.TownName;
 		
-		if (list.Gender == 2)
+		if (list.Gender == 1)
 		{
 			m_Gender.text = TextConvertor.Load(1215);
 		}
