@@ -23,9 +23,12 @@ public class Issue11Tests : IDisposable
 	static T View<T>(string path) where T : UnityEngine.Component { return Go(path).GetComponent<T>(); }
 
 	// in town, the friends window open on my friends: me and Bora (level 5, her mandrake needs help)
-	void OpenFriends()
+	void OpenFriends(Action given = null)
 	{
-		Play.EnterTown(m_Data);
+		Play.SignIn(m_Data);
+		given?.Invoke();
+		Play.Call(Play.SM + "OnClick_Start", () => Play.Scene() == "4_GamePlay");
+		Play.Until(() => !Play.Active("Undisposables/LoadingMonitor"));
 		Give<FriendUserNowInfoResponse>(r => { r.NowFriendCount = 1; r.MaxFriendCount = 20; return r; });
 		Give<FriendUserMyFriendResponse>(r =>
 		{
@@ -56,5 +59,70 @@ public class Issue11Tests : IDisposable
 		my.OnClick_Extend();
 		Call("UI/mbox_Window_Confirm OnClick_OK", () => Play.Text(MY + "[group_list_num]/lbl_value") == "0 / 25");
 		Assert.Equal(20, UserInfoManager.prop_Cash);
+	}
+	[Fact]
+	public void FindAndAsk()
+	{
+		OpenFriends();
+		Give<FriendUserSearchNominationResponse>(r => { r.FriendSearchList = new List<UserFriendSearchList> { new UserFriendSearchList { FriendUserKey = 8, NickName = "Nara", UserLevel = 3, UserTownLevel = 1 } }; return r; });
+		rootview_Friends rf = View<rootview_Friends>("UI/rootview_Friends");
+		Do(() => rf.ChangeTab(Go(FW + "[window_tab]/view_toggle_find")), () => Play.Text(FIND + "[group_list]/contents/0/[group_enable]/lbl_name") == "Nara");
+		Assert.Equal("Find friends", Play.Text(FW + "[window_header]/lbl_title"));
+		Assert.True(Play.Active(FIND + "[group_list]/contents/0/[group_enable]/[group_osusume]"));
+		Assert.Equal("1 / 1", Play.Text(FIND + "[group_page]/lbl_value"));
+		Player.Execute("input " + FIND + "[group_search]/[group_input] N");
+		Call("UI/rootview_Friends/Root/[view_friendwindow]/[view_find] OnClick_Find", () => Play.Active("UI/mbox_Window_Confirm"));
+		Assert.Equal("Enter 2 to 8 characters.", Play.Text("UI/mbox_Window_Confirm/lbl_desc"));
+		Player.Execute("call UI/mbox_Window_Confirm OnClick_OK");
+		Give<FriendUserSearchResponse>(r => { r.FriendSearchList = new List<UserFriendSearchList> { new UserFriendSearchList { FriendUserKey = 9, NickName = "Bom", UserTownLevel = 1 } }; return r; });
+		Player.Execute("input " + FIND + "[group_search]/[group_input] Bom");
+		Call("UI/rootview_Friends/Root/[view_friendwindow]/[view_find] OnClick_Find", () => Play.Text(FIND + "[group_list]/contents/0/[group_enable]/lbl_name") == "Bom");
+		Assert.False(Play.Active(FIND + "[group_list]/contents/0/[group_enable]/[group_osusume]"));
+		view_find find = View<view_find>(FW + "[view_find]");
+		Give<FriendUserHopeResponse>(r => { r.ResultNumber = 6602; return r; });
+		Do(() => find.OnClick_Ask(Go(FIND + "[group_list]/contents/0")), () => Play.Active("UI/mbox_Window_Confirm"));
+		Assert.Equal("Request already sent.", Play.Text("UI/mbox_Window_Confirm/lbl_desc"));
+		Player.Execute("call UI/mbox_Window_Confirm OnClick_OK");
+		Play.Server.Given.Remove(typeof(FriendUserHopeResponse));
+		Do(() => find.OnClick_Ask(Go(FIND + "[group_list]/contents/0")), () => Play.Text("UI/mbox_Toast/lbl_desc") == "Friend request sent.");
+		Assert.False(Play.Active(FIND + "[group_list]/contents/0"));
+	}
+
+	[Fact]
+	public void Requests()
+	{
+		OpenFriends(() => Give<FriendUserHopeListViewResponse>(r =>
+		{
+			r.UserFriendHopeList = new List<UserFriendHopeList> { new UserFriendHopeList { HopeKey = 1, HopeUserKey = 5, NickName = "Dan", Level = 4, UserTownLevel = 1 },
+				new UserFriendHopeList { HopeKey = 2, HopeUserKey = 6, NickName = "Eun", UserTownLevel = 1 } };
+			return r;
+		}));
+		Assert.True(Play.Active("UI/rootview_MenuBar/view_UserTown/[group_left]/[btn_friend]/lbl_Badge"));
+		Assert.Equal("2", Play.Text(FW + "[window_tab]/view_toggle_request/toggle_Normal/new/txt_value"));
+		rootview_Friends rf = View<rootview_Friends>("UI/rootview_Friends");
+		Do(() => rf.ChangeTab(Go(FW + "[window_tab]/view_toggle_request")), () => Play.Text(REQ + "[group_list]/contents/1/[group_enable]/lbl_name") == "Eun");
+		Assert.False(Play.Active("UI/rootview_MenuBar/view_UserTown/[group_left]/[btn_friend]/lbl_Badge"));
+		view_request req = View<view_request>(FW + "[view_request]");
+		Do(() => req.OnClick_Accept(Go(REQ + "[group_list]/contents/0")), () => Play.Text(REQ + "[group_list]/contents/0/[group_enable]/lbl_name") == "Eun");
+		Do(() => req.OnClick_Reject(Go(REQ + "[group_list]/contents/0")), () => Play.Active(REQ + "[group_list_empty]"));
+		Assert.False(Play.Active(FW + "[window_tab]/view_toggle_request/toggle_Normal/new"));
+	}
+
+	[Fact]
+	public void FriendCard()
+	{
+		OpenFriends();
+		View<view_myfriend>(FW + "[view_myfriend]").OnClick_Detail(Go(MY + "[group_list]/contents/1"));
+		string card = "UI/rootview_Friends/Root/[view_detailfriend]/[view_idCard]/";
+		Assert.Equal("Lv.5", Play.Text(card + "[group_basic_info]/[level]/lbl_value"));
+		Assert.Equal("Dew", Play.Text(card + "[group_detail_info]/[info_town]/[value]/Label"));
+		Assert.Equal("Female", Play.Text(card + "[group_detail_info]/[info_gender]/[value]/Label"));
+		Assert.Equal("Cheerful", Play.Text(card + "[group_detail_info]/[info_personality]/[value]/Label"));
+		Call("UI/rootview_Friends Close", () => !Play.Active("UI/rootview_Friends/Root/[view_detailfriend]"));
+		Assert.True(Play.Active("UI/rootview_Friends"));
+		rootview_Friends rf = View<rootview_Friends>("UI/rootview_Friends");
+		Give<FriendUserNominationCheckResponse>(r => { r.NominationCount = 3; return r; });
+		Do(() => rf.ChangeTab(Go(FW + "[window_tab]/view_toggle_reward")), () => Play.Text(FW + "[view_reward]/[group_count]/lbl_value") == "3");
+		Assert.Equal("Rewards", Play.Text(FW + "[window_header]/lbl_title"));
 	}
 }
