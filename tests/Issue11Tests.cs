@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
+using VELROVIK;
 using VELROVIK.ClientServerPacket.ToClient;
 using VELROVIK.ShareDataFormat;
 using Xunit;
@@ -124,5 +126,33 @@ public class Issue11Tests : IDisposable
 		Give<FriendUserNominationCheckResponse>(r => { r.NominationCount = 3; return r; });
 		Do(() => rf.ChangeTab(Go(FW + "[window_tab]/view_toggle_reward")), () => Play.Text(FW + "[view_reward]/[group_count]/lbl_value") == "3");
 		Assert.Equal("Rewards", Play.Text(FW + "[window_header]/lbl_title"));
+	}
+	// the friend's town as the server packs it: GZip of the protobuf UserTownInfomation
+	static byte[] Zip(UserTownInfomation town)
+	{
+		MemoryStream zipped = new MemoryStream();
+		using (GZipStream gzip = new GZipStream(zipped, CompressionMode.Compress, true)) new VELROVIKClientPacketDataSerializerResponse().Serialize(gzip, town);
+		return zipped.ToArray();
+	}
+
+	[Fact]
+	public void VisitAndGoHome()
+	{
+		OpenFriends();
+		UserTownInfomation town = new UserTownInfomation { TownHallData = new UserTownHallData { Level = 1 }, MapSize = new UserTileSize { Width = 20, Height = 20 } };
+		town.MapPieces.Add(new UserMapPiece { MapPieceIndex = 3, TileId = 1, BuildingType = BuildingTypes.MANDRAKE_HOUSE, BuildingId = 1 });
+		town.MapPieces.Add(new UserMapPiece { MapPieceIndex = 50, TileId = 1, BuildingType = BuildingTypes.FACTORY, BuildingId = 1 });
+		town.HousesOnMap.Add(new UserHouseOnMap { HouseId = 1, Level = 2 });
+		town.FactoriesOnMap.Add(new UserFactoryOnMap { FactoryId = 1 });
+		Give<FriendUserTownInfoResponse>(r => { r.UserTownInfomationBytes = Zip(town); return r; });
+		Do(() => View<view_myfriend>(FW + "[view_myfriend]").OnClick_Visit(Go(MY + "[group_list]/contents/1")), () => !Play.Active("UI/rootview_Friends"));
+		Play.Until(() => Play.Text("UI/rootview_UserInfo/view_Friend/lbl_name") == "Lv.5 Bora");
+		Play.Until(() => !Play.Active("Undisposables/LoadingMonitor"));
+		Assert.True(Play.Active("Viewport/Objects/Houses/1") && Play.Active("Viewport/Objects/Factories/1"));
+		Assert.False(Play.Active("UI/rootview_UserInfo/[group_user_info]"));
+		Call("UI/rootview_MenuBar OnClick_MyTown", () => Play.Active("Undisposables/LoadingMonitor"));
+		Play.Until(() => !Play.Active("Undisposables/LoadingMonitor"));
+		Assert.True(Play.Active("UI/rootview_UserInfo/[group_user_info]") && !Play.Active("UI/rootview_UserInfo/view_Friend"));
+		Assert.False(Play.Active("Viewport/Objects/Houses/1") || Play.Active("UI/rootview_MenuBar/view_FriendMenu"));
 	}
 }

@@ -12,6 +12,7 @@ public class Townhall : House
 	void Awake()
 	{
 		m_IsTownHall = true;
+		m_Info = new HouseInfo();	// the scene held the town hall's (empty) info
 		m_CurrentState = HouseState.NORMAL;
 	}
 

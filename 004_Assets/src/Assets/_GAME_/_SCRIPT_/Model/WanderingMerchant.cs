@@ -146,6 +146,7 @@ public class WanderingMerchant : MonoBehaviour
 	public void Initialize(Executor arg_Executor)
 	{
 		m_Executor = arg_Executor;
+		m_Initialized = false;
 		m_Merchant = ObjectFinder.Seek(gameObject, "Merchant").GetComponent<Merchant>();
 		m_Rootview = ObjectFinder.Seek(GameObject.Find("UI"), "rootview_WanderingMerchant").GetComponent<rootview_WanderingMerchant>();
 

@@ -67,7 +67,14 @@ public class cam_Main : MonoBehaviour
 		if (friend.m_FriendInvite)
 			friend.CitySetting();
 		else
+		{
+			// home: the friend's buildings and menus go, my town loads anew
+			friend.InActiveObjects();
+			friend.ReSetData();
+			ObjectFinder.Seek(GameObject.Find("UI"), "rootview_UserInfo").GetComponent<rootview_UserInfo>().ViewFriend(false);
+			ObjectFinder.Seek(GameObject.Find("UI"), "rootview_MenuBar").GetComponent<rootview_MenuBar>().ViewFriend(false);
 			ObjectFinder.Seek(GameObject.Find("System"), "Tools", "SceneScheduler").GetComponent<sschd_City>().ReturnMyTown();
+		}
 		StandActiveObject(true);
 	}
 }
