@@ -182,20 +182,7 @@ public class GameServer
 				account.m_UserToken = Guid.NewGuid().ToString("N");
 		}
 
-		foreach (MemberInfo member in pair[1].GetMembers(BindingFlags.Public | BindingFlags.Instance).Where(m => m is FieldInfo || (m is PropertyInfo && ((PropertyInfo)m).CanWrite)))
-		{
-			Type type = TypeOf(member);
-			MemberInfo echo = Member(pair[0], member.Name);
-			object own = null;
-			if (member.Name == "AccessServerAddress")
-				own = "127.0.0.1:" + TcpPort;
-			else if (account != null)
-				own = member.Name == "UserKey" || member.Name == "ServiceSerial" ? account.m_UserKey : member.Name == "UUID" ? account.m_UUID : member.Name == "UserToken" ? account.m_UserToken : null;
-			object value = new object[] { echo == null ? null : Get(request, echo), own, Empty(type, member.Name) }.FirstOrDefault(v => v != null && type.IsInstanceOfType(v));
-			if (value != null)
-				Set(response, member, value);
-		}
-
+		Fill(response, request, account);
 		if (account == null && Member(pair[0], "UserKey") != null)
 			Set(response, Member(pair[1], "ResultNumber"), (int)ErrorNumbers.USER_NOT_EXIST);
 		Func<object, object> given;
@@ -203,6 +190,24 @@ public class GameServer
 			if (Given.TryGetValue(pair[1], out given))
 				response = given(response);
 		return response;
+	}
+
+	//member 마다: 같은 이름의 요청 값, 계정의 것, 빈 값 (class 형은 빈 객체, XBytes 는 이렇게 채운 X 의 GZip)
+	void Fill(object response, object request, Account account)
+	{
+		foreach (MemberInfo member in response.GetType().GetMembers(BindingFlags.Public | BindingFlags.Instance).Where(m => m is FieldInfo || (m is PropertyInfo && ((PropertyInfo)m).CanWrite)))
+		{
+			Type type = TypeOf(member);
+			MemberInfo echo = Member(request.GetType(), member.Name);
+			object own = null;
+			if (member.Name == "AccessServerAddress")
+				own = "127.0.0.1:" + TcpPort;
+			else if (account != null)
+				own = member.Name == "UserKey" || member.Name == "ServiceSerial" ? account.m_UserKey : member.Name == "UUID" ? account.m_UUID : member.Name == "UserToken" ? account.m_UserToken : null;
+			object value = new object[] { echo == null ? null : Get(request, echo), own, Empty(type, member.Name, request, account) }.FirstOrDefault(v => v != null && type.IsInstanceOfType(v));
+			if (value != null)
+				Set(response, member, value);
+		}
 	}
 
 	//Create/Login 은 Bender 계정으로 (Create 는 언제나 새 계정), 그 밖에는 UserKey (+AccountUUID) 로
@@ -229,7 +234,7 @@ public class GameServer
 		return uuid == null || (string)Get(request, uuid) == account.m_UUID ? account : null;
 	}
 
-	object Empty(Type type, string name)
+	object Empty(Type type, string name, object request, Account account)
 	{
 		if (type == typeof(DateTime))
 			return DateTime.Now;
@@ -239,7 +244,11 @@ public class GameServer
 			MemoryStream zipped = new MemoryStream();
 			using (GZipStream gzip = new GZipStream(zipped, CompressionLevel.Fastest, true))
 				if (packed != null)
-					m_ResponseModel.Serialize(gzip, Activator.CreateInstance(packed));
+				{
+					object inner = Activator.CreateInstance(packed);
+					Fill(inner, request, account);
+					m_ResponseModel.Serialize(gzip, inner);
+				}
 			return zipped.ToArray();
 		}
 		if (type.IsClass && type != typeof(string) && type.GetConstructor(Type.EmptyTypes) != null)
