@@ -155,4 +155,19 @@ public class Issue11Tests : IDisposable
 		Assert.True(Play.Active("UI/rootview_UserInfo/[group_user_info]") && !Play.Active("UI/rootview_UserInfo/view_Friend"));
 		Assert.False(Play.Active("Viewport/Objects/Houses/1") || Play.Active("UI/rootview_MenuBar/view_FriendMenu"));
 	}
+	[Fact]
+	public void GuestBookAndBalloons()
+	{
+		OpenFriends(() =>
+		{
+			Give<FriendUserMandAcceptHelpCheckListResponse>(r => { r.FriendMandAcceptHelpList.Add(new UserFriendMandAcceptHelpList { FriendNickName = "Bora" }); return r; });
+			Give<FriendUserSearchGuestBookCountResponse>(r => { r.LastGuestBookKey = 5; r.GuestBookCount = 2; return r; });
+			Give<FriendUserSearchGuestBookResponse>(r => { r.FriendSearchList.Add(new UserFriendGuestBookList()); r.FriendSearchList.Add(new UserFriendGuestBookList()); return r; });
+		});
+		Assert.Equal("Bora", Play.Text("Balloons/Balloon(Clone)/Label"));
+		Assert.True(Play.Active("Board/New"));
+		Call("Board OnClick_Board", () => Play.Active("UI/rootview_GuestBook"));
+		Assert.Equal("2", Play.Text("UI/rootview_GuestBook/[count]/lbl_value"));
+		Assert.False(Play.Active("Board/New"));
+	}
 }
