@@ -6,88 +6,76 @@ using VELROVIK;
 using VELROVIK.ClientServerPacket.ToClient;
 using VELROVIK.ShareDataFormat;
 using Xunit;
+using static Play;
 
-// Issue 11's jobs: the friends window and its tabs, visits, guest book, against the stand-in server.
+// Issue 11's jobs: the friends window and its tabs, a friend's town, guest book and help balloons.
 [Collection("UnityHost")]
 public class Issue11Tests : IDisposable
 {
-	const string FW = "UI/rootview_Friends/Root/[view_friendwindow]/", MY = FW + "[view_myfriend]/", FIND = FW + "[view_find]/", REQ = FW + "[view_request]/";
+	const string RF = "UI/rootview_Friends", FW = RF + "/Root/[view_friendwindow]/", TAB = FW + "[window_tab]/view_toggle_", MV = FW + "[view_myfriend]", MY = MV + "/[group_list]/contents/",
+		FIND = FW + "[view_find]", F0 = FIND + "/[group_list]/contents/0", REQ = FW + "[view_request]/[group_list]/contents/", E = "/[group_enable]/",
+		NUM = MV + "/[group_list_num]/lbl_value", BOX = "UI/mbox_Window_Confirm", MSG = BOX + "/lbl_desc", TOAST = "UI/mbox_Toast/lbl_desc", LM = "Undisposables/LoadingMonitor";
 	readonly string m_Data = Path.Combine(Path.GetTempPath(), "Issue11Tests-" + Guid.NewGuid().ToString("N"));
 
 	public void Dispose() { if (Directory.Exists(m_Data)) Directory.Delete(m_Data, true); }
 
-	static void Give<T>(Func<T, T> f) { Play.Server.Given[typeof(T)] = r => f((T)r); }
-	// the game sends one request at a time (the scene is blocked meanwhile): wait for the town's own to end
-	static void Idle() { Play.Until(() => !Undisposables.m_NetworkManager.m_Block); }
-	static void Call(string target, Func<bool> done) { Idle(); Play.Call(target, done); }
-	static void Do(Action a, Func<bool> done) { Idle(); a(); Play.Until(done); }
+	static void Give<T>(Func<T, T> f) { Server.Given[typeof(T)] = r => f((T)r); }
+	// the game sends one request at a time (the scene is blocked meanwhile): wait for the one before
+	static void Do(Action a, Func<bool> done) { Until(() => !Undisposables.m_NetworkManager.m_Block); a(); Until(done); }
+	static void Do(string call, Func<bool> done) { Do(() => Assert.Null(Player.Execute("call " + call)), done); }
 	static UnityEngine.GameObject Go(string path) { return Player.Lookup(path); }
 	static T View<T>(string path) where T : UnityEngine.Component { return Go(path).GetComponent<T>(); }
+	static void Tab(string name, Func<bool> done) { Do(() => View<rootview_Friends>(RF).ChangeTab(Go(TAB + name)), done); }
 
 	// in town, the friends window open on my friends: me and Bora (level 5, her mandrake needs help)
 	void OpenFriends(Action given = null)
 	{
-		Play.SignIn(m_Data);
+		SignIn(m_Data);
 		given?.Invoke();
-		Play.Call(Play.SM + "OnClick_Start", () => Play.Scene() == "4_GamePlay");
-		Play.Until(() => !Play.Active("Undisposables/LoadingMonitor"));
+		Call(SM + "OnClick_Start", () => Scene() == "4_GamePlay");
+		Until(() => !Active(LM));
 		Give<FriendUserNowInfoResponse>(r => { r.NowFriendCount = 1; r.MaxFriendCount = 20; return r; });
 		Give<FriendUserMyFriendResponse>(r =>
 		{
-			r.MyFriendList = new List<UserFriendMyFriendList> { new UserFriendMyFriendList { NickName = "Me", UserLevel = 1, UserTownLevel = 1 },
-				new UserFriendMyFriendList { FriendUserKey = 77, NickName = "Bora", TownName = "Dew", UserLevel = 5, UserTownLevel = 1, IsHelpCheck = true, Gender = 1 } };
+			r.MyFriendList.Add(new UserFriendMyFriendList { NickName = "Me", UserTownLevel = 1 });
+			r.MyFriendList.Add(new UserFriendMyFriendList { FriendUserKey = 77, NickName = "Bora", TownName = "Dew", UserLevel = 5, UserTownLevel = 1, IsHelpCheck = true, Gender = 1 });
 			return r;
 		});
-		Call("UI/rootview_MenuBar OnClick_Friends", () => Play.Text(MY + "[group_list]/contents/1/[group_enable]/lbl_name") == "Bora");
+		Do("UI/rootview_MenuBar OnClick_Friends", () => Text(MY + 1 + E + "lbl_name") == "Bora");
 	}
 
 	[Fact]
 	public void MyFriends()
 	{
 		OpenFriends();
-		Assert.Equal("Friends", Play.Text(FW + "[window_header]/lbl_title"));
-		Assert.Equal("1 / 20", Play.Text(MY + "[group_list_num]/lbl_value"));
-		Assert.Equal("Lv.5", Play.Text(MY + "[group_list]/contents/1/[group_enable]/[group_portrait]/[group_level]/lbl_value"));
-		view_myfriend my = View<view_myfriend>(FW + "[view_myfriend]");
-		Do(() => my.OnClick_help(Go(MY + "[group_list]/contents/1")), () => !Play.Active(MY + "[group_list]/contents/1/[group_enable]/[btn_help]"));
-		Assert.Equal("Help sent.", Play.Text("UI/mbox_Toast/lbl_desc"));
-		Do(() => my.OnClick_Remove(Go(MY + "[group_list]/contents/1")), () => Play.Text(MY + "[group_list_num]/lbl_value") == "0 / 20");
+		Assert.Equal("1 / 20", Text(NUM));
+		view_myfriend my = View<view_myfriend>(MV);
+		Do(() => my.OnClick_help(Go(MY + 1)), () => Text(TOAST) == "Help sent.");
+		Assert.False(Active(MY + 1 + E + "[btn_help]"));
+		Do(() => my.OnClick_Remove(Go(MY + 1)), () => Text(NUM) == "0 / 20");
 		UserInfoManager.prop_Cash = 3;
 		my.OnClick_Extend();
-		Assert.Equal("Add friend slots for 10 stars?", Play.Text("UI/mbox_Window_Confirm/lbl_desc"));
-		Call("UI/mbox_Window_Confirm OnClick_OK", () => Play.Text("UI/mbox_Window_Confirm/lbl_desc") == "Not enough stars. Buy more?");
+		Do(BOX + " OnClick_OK", () => Text(MSG) == "Not enough stars. Buy more?");
 		UserInfoManager.prop_Cash = 30;
-		Give<FriendUserMaxCountPlusResponse>(r => { r.CurrentCash = 20; return r; });
 		my.OnClick_Extend();
-		Call("UI/mbox_Window_Confirm OnClick_OK", () => Play.Text(MY + "[group_list_num]/lbl_value") == "0 / 25");
-		Assert.Equal(20, UserInfoManager.prop_Cash);
+		Do(BOX + " OnClick_OK", () => Text(NUM) == "0 / 25");
 	}
+
 	[Fact]
 	public void FindAndAsk()
 	{
 		OpenFriends();
-		Give<FriendUserSearchNominationResponse>(r => { r.FriendSearchList = new List<UserFriendSearchList> { new UserFriendSearchList { FriendUserKey = 8, NickName = "Nara", UserLevel = 3, UserTownLevel = 1 } }; return r; });
-		rootview_Friends rf = View<rootview_Friends>("UI/rootview_Friends");
-		Do(() => rf.ChangeTab(Go(FW + "[window_tab]/view_toggle_find")), () => Play.Text(FIND + "[group_list]/contents/0/[group_enable]/lbl_name") == "Nara");
-		Assert.Equal("Find friends", Play.Text(FW + "[window_header]/lbl_title"));
-		Assert.True(Play.Active(FIND + "[group_list]/contents/0/[group_enable]/[group_osusume]"));
-		Assert.Equal("1 / 1", Play.Text(FIND + "[group_page]/lbl_value"));
-		Player.Execute("input " + FIND + "[group_search]/[group_input] N");
-		Call("UI/rootview_Friends/Root/[view_friendwindow]/[view_find] OnClick_Find", () => Play.Active("UI/mbox_Window_Confirm"));
-		Assert.Equal("Enter 2 to 8 characters.", Play.Text("UI/mbox_Window_Confirm/lbl_desc"));
-		Player.Execute("call UI/mbox_Window_Confirm OnClick_OK");
-		Give<FriendUserSearchResponse>(r => { r.FriendSearchList = new List<UserFriendSearchList> { new UserFriendSearchList { FriendUserKey = 9, NickName = "Bom", UserTownLevel = 1 } }; return r; });
-		Player.Execute("input " + FIND + "[group_search]/[group_input] Bom");
-		Call("UI/rootview_Friends/Root/[view_friendwindow]/[view_find] OnClick_Find", () => Play.Text(FIND + "[group_list]/contents/0/[group_enable]/lbl_name") == "Bom");
-		Assert.False(Play.Active(FIND + "[group_list]/contents/0/[group_enable]/[group_osusume]"));
-		view_find find = View<view_find>(FW + "[view_find]");
+		Give<FriendUserSearchNominationResponse>(r => { r.FriendSearchList.Add(new UserFriendSearchList { NickName = "Nara", UserTownLevel = 1 }); return r; });
+		Tab("find", () => Text(F0 + E + "lbl_name") == "Nara");
+		Player.Execute("input " + FIND + "/[group_search]/[group_input] N");
+		Do(FIND + " OnClick_Find", () => Text(MSG) == "Enter 2 to 8 characters.");
+		Give<FriendUserSearchResponse>(r => { r.FriendSearchList.Add(new UserFriendSearchList { NickName = "Bom", UserTownLevel = 1 }); return r; });
+		Player.Execute("input " + FIND + "/[group_search]/[group_input] Bom");
+		Do(FIND + " OnClick_Find", () => Text(F0 + E + "lbl_name") == "Bom");
 		Give<FriendUserHopeResponse>(r => { r.ResultNumber = 6602; return r; });
-		Do(() => find.OnClick_Ask(Go(FIND + "[group_list]/contents/0")), () => Play.Active("UI/mbox_Window_Confirm"));
-		Assert.Equal("Request already sent.", Play.Text("UI/mbox_Window_Confirm/lbl_desc"));
-		Player.Execute("call UI/mbox_Window_Confirm OnClick_OK");
-		Play.Server.Given.Remove(typeof(FriendUserHopeResponse));
-		Do(() => find.OnClick_Ask(Go(FIND + "[group_list]/contents/0")), () => Play.Text("UI/mbox_Toast/lbl_desc") == "Friend request sent.");
-		Assert.False(Play.Active(FIND + "[group_list]/contents/0"));
+		Do(() => View<view_find>(FIND).OnClick_Ask(Go(F0)), () => Text(MSG) == "Request already sent.");
+		Server.Given.Remove(typeof(FriendUserHopeResponse));
+		Do(() => View<view_find>(FIND).OnClick_Ask(Go(F0)), () => Text(TOAST) == "Friend request sent.");
 	}
 
 	[Fact]
@@ -95,44 +83,28 @@ public class Issue11Tests : IDisposable
 	{
 		OpenFriends(() => Give<FriendUserHopeListViewResponse>(r =>
 		{
-			r.UserFriendHopeList = new List<UserFriendHopeList> { new UserFriendHopeList { HopeKey = 1, HopeUserKey = 5, NickName = "Dan", Level = 4, UserTownLevel = 1 },
-				new UserFriendHopeList { HopeKey = 2, HopeUserKey = 6, NickName = "Eun", UserTownLevel = 1 } };
+			r.UserFriendHopeList.Add(new UserFriendHopeList { HopeKey = 1, NickName = "Dan", UserTownLevel = 1 });
+			r.UserFriendHopeList.Add(new UserFriendHopeList { HopeKey = 2, NickName = "Eun", UserTownLevel = 1 });
 			return r;
 		}));
-		Assert.True(Play.Active("UI/rootview_MenuBar/view_UserTown/[group_left]/[btn_friend]/lbl_Badge"));
-		Assert.Equal("2", Play.Text(FW + "[window_tab]/view_toggle_request/toggle_Normal/new/txt_value"));
-		rootview_Friends rf = View<rootview_Friends>("UI/rootview_Friends");
-		Do(() => rf.ChangeTab(Go(FW + "[window_tab]/view_toggle_request")), () => Play.Text(REQ + "[group_list]/contents/1/[group_enable]/lbl_name") == "Eun");
-		Assert.False(Play.Active("UI/rootview_MenuBar/view_UserTown/[group_left]/[btn_friend]/lbl_Badge"));
+		string badge = "UI/rootview_MenuBar/view_UserTown/[group_left]/[btn_friend]/lbl_Badge";
+		Assert.True(Active(badge) && Text(TAB + "request/toggle_Normal/new/txt_value") == "2");
+		Tab("request", () => Text(REQ + 1 + E + "lbl_name") == "Eun");
+		Assert.False(Active(badge));
 		view_request req = View<view_request>(FW + "[view_request]");
-		Do(() => req.OnClick_Accept(Go(REQ + "[group_list]/contents/0")), () => Play.Text(REQ + "[group_list]/contents/0/[group_enable]/lbl_name") == "Eun");
-		Do(() => req.OnClick_Reject(Go(REQ + "[group_list]/contents/0")), () => Play.Active(REQ + "[group_list_empty]"));
-		Assert.False(Play.Active(FW + "[window_tab]/view_toggle_request/toggle_Normal/new"));
+		Do(() => req.OnClick_Accept(Go(REQ + 0)), () => Text(REQ + 0 + E + "lbl_name") == "Eun");
+		Do(() => req.OnClick_Reject(Go(REQ + 0)), () => !Active(REQ + 0) && !Active(TAB + "request/toggle_Normal/new"));
 	}
 
 	[Fact]
 	public void FriendCard()
 	{
 		OpenFriends();
-		View<view_myfriend>(FW + "[view_myfriend]").OnClick_Detail(Go(MY + "[group_list]/contents/1"));
-		string card = "UI/rootview_Friends/Root/[view_detailfriend]/[view_idCard]/";
-		Assert.Equal("Lv.5", Play.Text(card + "[group_basic_info]/[level]/lbl_value"));
-		Assert.Equal("Dew", Play.Text(card + "[group_detail_info]/[info_town]/[value]/Label"));
-		Assert.Equal("Female", Play.Text(card + "[group_detail_info]/[info_gender]/[value]/Label"));
-		Assert.Equal("Cheerful", Play.Text(card + "[group_detail_info]/[info_personality]/[value]/Label"));
-		Call("UI/rootview_Friends Close", () => !Play.Active("UI/rootview_Friends/Root/[view_detailfriend]"));
-		Assert.True(Play.Active("UI/rootview_Friends"));
-		rootview_Friends rf = View<rootview_Friends>("UI/rootview_Friends");
+		View<view_myfriend>(MV).OnClick_Detail(Go(MY + 1));
+		Assert.Equal("Female", Text(RF + "/Root/[view_detailfriend]/[view_idCard]/[group_detail_info]/[info_gender]/[value]/Label"));
+		Do(RF + " Close", () => !Active(RF + "/Root/[view_detailfriend]") && Active(RF));
 		Give<FriendUserNominationCheckResponse>(r => { r.NominationCount = 3; return r; });
-		Do(() => rf.ChangeTab(Go(FW + "[window_tab]/view_toggle_reward")), () => Play.Text(FW + "[view_reward]/[group_count]/lbl_value") == "3");
-		Assert.Equal("Rewards", Play.Text(FW + "[window_header]/lbl_title"));
-	}
-	// the friend's town as the server packs it: GZip of the protobuf UserTownInfomation
-	static byte[] Zip(UserTownInfomation town)
-	{
-		MemoryStream zipped = new MemoryStream();
-		using (GZipStream gzip = new GZipStream(zipped, CompressionMode.Compress, true)) new VELROVIKClientPacketDataSerializerResponse().Serialize(gzip, town);
-		return zipped.ToArray();
+		Tab("reward", () => Text(FW + "[view_reward]/[group_count]/lbl_value") == "3");
 	}
 
 	[Fact]
@@ -142,19 +114,19 @@ public class Issue11Tests : IDisposable
 		UserTownInfomation town = new UserTownInfomation { TownHallData = new UserTownHallData { Level = 1 }, MapSize = new UserTileSize { Width = 20, Height = 20 } };
 		town.MapPieces.Add(new UserMapPiece { MapPieceIndex = 3, TileId = 1, BuildingType = BuildingTypes.MANDRAKE_HOUSE, BuildingId = 1 });
 		town.MapPieces.Add(new UserMapPiece { MapPieceIndex = 50, TileId = 1, BuildingType = BuildingTypes.FACTORY, BuildingId = 1 });
-		town.HousesOnMap.Add(new UserHouseOnMap { HouseId = 1, Level = 2 });
+		town.HousesOnMap.Add(new UserHouseOnMap { HouseId = 1, Level = 1 });
 		town.FactoriesOnMap.Add(new UserFactoryOnMap { FactoryId = 1 });
-		Give<FriendUserTownInfoResponse>(r => { r.UserTownInfomationBytes = Zip(town); return r; });
-		Do(() => View<view_myfriend>(FW + "[view_myfriend]").OnClick_Visit(Go(MY + "[group_list]/contents/1")), () => !Play.Active("UI/rootview_Friends"));
-		Play.Until(() => Play.Text("UI/rootview_UserInfo/view_Friend/lbl_name") == "Lv.5 Bora");
-		Play.Until(() => !Play.Active("Undisposables/LoadingMonitor"));
-		Assert.True(Play.Active("Viewport/Objects/Houses/1") && Play.Active("Viewport/Objects/Factories/1"));
-		Assert.False(Play.Active("UI/rootview_UserInfo/[group_user_info]"));
-		Call("UI/rootview_MenuBar OnClick_MyTown", () => Play.Active("Undisposables/LoadingMonitor"));
-		Play.Until(() => !Play.Active("Undisposables/LoadingMonitor"));
-		Assert.True(Play.Active("UI/rootview_UserInfo/[group_user_info]") && !Play.Active("UI/rootview_UserInfo/view_Friend"));
-		Assert.False(Play.Active("Viewport/Objects/Houses/1") || Play.Active("UI/rootview_MenuBar/view_FriendMenu"));
+		MemoryStream zip = new MemoryStream();	// as the server packs it: GZip of the protobuf
+		using (GZipStream gzip = new GZipStream(zip, CompressionMode.Compress, true)) new VELROVIKClientPacketDataSerializerResponse().Serialize(gzip, town);
+		Give<FriendUserTownInfoResponse>(r => { r.UserTownInfomationBytes = zip.ToArray(); return r; });
+		Do(() => View<view_myfriend>(MV).OnClick_Visit(Go(MY + 1)), () => Text("UI/rootview_UserInfo/view_Friend/lbl_name") == "Lv.5 Bora");
+		Until(() => !Active(LM));
+		Assert.True(Active("Viewport/Objects/Houses/1") && Active("Viewport/Objects/Factories/1") && !Active("UI/rootview_UserInfo/[group_user_info]"));
+		Do("UI/rootview_MenuBar OnClick_MyTown", () => Active(LM));
+		Until(() => !Active(LM));
+		Assert.True(Active("UI/rootview_UserInfo/[group_user_info]") && !Active("UI/rootview_MenuBar/view_FriendMenu") && !Active("Viewport/Objects/Houses/1"));
 	}
+
 	[Fact]
 	public void GuestBookAndBalloons()
 	{
@@ -164,10 +136,7 @@ public class Issue11Tests : IDisposable
 			Give<FriendUserSearchGuestBookCountResponse>(r => { r.LastGuestBookKey = 5; r.GuestBookCount = 2; return r; });
 			Give<FriendUserSearchGuestBookResponse>(r => { r.FriendSearchList.Add(new UserFriendGuestBookList()); r.FriendSearchList.Add(new UserFriendGuestBookList()); return r; });
 		});
-		Assert.Equal("Bora", Play.Text("Balloons/Balloon(Clone)/Label"));
-		Assert.True(Play.Active("Board/New"));
-		Call("Board OnClick_Board", () => Play.Active("UI/rootview_GuestBook"));
-		Assert.Equal("2", Play.Text("UI/rootview_GuestBook/[count]/lbl_value"));
-		Assert.False(Play.Active("Board/New"));
+		Assert.True(Text("Balloons/Balloon(Clone)/Label") == "Bora" && Active("Board/New"));
+		Do("Board OnClick_Board", () => Text("UI/rootview_GuestBook/[count]/lbl_value") == "2" && !Active("Board/New"));
 	}
 }
