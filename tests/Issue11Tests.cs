@@ -94,6 +94,8 @@ public class Issue11Tests : IDisposable
 		view_request req = View<view_request>(FW + "[view_request]");
 		Do(() => req.OnClick_Accept(Go(REQ + 0)), () => Text(REQ + 0 + E + "lbl_name") == "Eun");
 		Do(() => req.OnClick_Reject(Go(REQ + 0)), () => !Active(REQ + 0) && !Active(TAB + "request/toggle_Normal/new"));
+		req.OnClick_Extend();	// more friend slots from here count on the friends tab
+		Do(BOX + " OnClick_OK", () => Text(NUM) == "1 / 25");
 	}
 
 	[Fact]

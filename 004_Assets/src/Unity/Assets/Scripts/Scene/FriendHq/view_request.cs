@@ -159,7 +159,7 @@ public class view_request : MonoBehaviour
 			UserInfoManager.prop_Cash = packet.Data.CurrentCash;
 			UserInfoManager.Refresh();
 			int friendUserMaxCount = GameSettings.firend_add_plus_count + m_Rootview.m_Count_Max;
-			m_Rootview.SetFriendsCount(rootview_Friends.TAB.REQUEST, m_Rootview.m_Count_Now, friendUserMaxCount);
+			m_Rootview.SetFriendsCount(rootview_Friends.TAB.MYFRIEND, m_Rootview.m_Count_Now, friendUserMaxCount);
 		}
 	}
 
