@@ -36,6 +36,9 @@ public static class Player
 		UnityHost.RegisterScene("3_Character", () => { });
 		UnityHost.RegisterScene("4_GamePlay", () =>
 		{
+			// the scene's scroll bars with the list each one follows (inspector data)
+			foreach (string view in new[] { "UI/rootview_Mailbox/Root/view_Mail/view_Scroll", "UI/rootview_Mailbox/Root/view_Notice/view_Scroll" })
+				ScrollBar(view + "/scrbar_Temp", view + "/List");
 			// the scene's inspector data: the character spines the resource pool dresses
 			GameObject.Find("ObjectsReference").GetComponent<ObjectsReference>().m_list_CharacterSpines =
 				new List<Spine.Unity.SkeletonAnimation> { GameObject.Find("ObjectsReference/Character").GetComponent<Spine.Unity.SkeletonAnimation>() };
@@ -71,6 +74,18 @@ public static class Player
 				new GameObject(name).transform.SetParent(done == null ? null : Lookup(done).transform);
 			done = at;
 		}
+	}
+
+	// a scrview_Infinite as the scene wired it: its own scroll bar, the list's scroll view
+	static void ScrollBar(string path, string list)
+	{
+		Make(path); Make(list);
+		GameObject bar = Lookup(path);
+		bar.SetActive(false);
+		scrview_Infinite infinite = bar.AddComponent<scrview_Infinite>();
+		infinite.m_ScrollBar = bar.GetComponent<UIScrollBar>();
+		infinite.m_ScrollView = Lookup(list).GetComponent<UIScrollView>();
+		bar.SetActive(true);
 	}
 
 	// what the logo scene did: load 1_Update (its builder starts the patch)
@@ -150,7 +165,10 @@ public static class Player
 		switch (words[0])
 		{
 			case "click": UICamera.Click(target); break;
-			case "call": target.SendMessage(words[2].Split(' ')[0], words[2].Contains(" ") ? words[2].Substring(words[2].IndexOf(' ') + 1) : null, SendMessageOptions.RequireReceiver); break;
+			case "call":
+				// an argument that names a scene object is that object (a button's wiring passing a GameObject)
+				string arg = words[2].Contains(" ") ? words[2].Substring(words[2].IndexOf(' ') + 1) : null;
+				target.SendMessage(words[2].Split(' ')[0], arg != null && Lookup(arg) != null ? Lookup(arg) : (object)arg, SendMessageOptions.RequireReceiver); break;
 			case "input": target.GetComponent<UIInput>().value = words.Length > 2 ? words[2] : ""; break;
 			default: return "unknown command " + words[0];
 		}

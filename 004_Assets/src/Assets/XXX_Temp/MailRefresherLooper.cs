@@ -47,7 +47,8 @@ public class MailRefreshLooper : MonoBehaviour
         initialized = false;
         m_Interval_Background = GameSettings.mail_background_update_interval;
         m_Interval_Action = GameSettings.mail_action_update_interval;
-        GetMaxMailCount();
+        StopAllCoroutines();
+        StartCoroutine(RefreshMail());
     }
 
     /// <summary>
