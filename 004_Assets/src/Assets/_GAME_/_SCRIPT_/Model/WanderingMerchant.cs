@@ -155,6 +155,7 @@ public class WanderingMerchant : MonoBehaviour
 
 		m_Rootview.Initialize();
 
+        StopAllCoroutines();
         StartCoroutine(loop_Check());
 	}
 
