@@ -24,8 +24,15 @@ public class Issue9Tests : IDisposable
 			user.TownHall = new UserTownHallData { Level = 1, MakeCoinLeftTime = TimeSpan.FromSeconds(coinLeftSec) };
 			return user;
 		};
+		Play.Server.Given[typeof(UserGameDataResourceInventoryResponse)] = r =>
+		{
+			UserGameDataResourceInventoryResponse inv = (UserGameDataResourceInventoryResponse)r;
+			inv.InvenoryLevel = 1; inv.CurrentItemTotalCount = 11; inv.MaxItemTotalCount = 20;
+			inv.ResourceItems.Add(new UserItem(7, 1, 8)); inv.ResourceItems.Add(new UserItem(8, 2, 3));
+			return inv;
+		};
 		Play.Call(Play.SM + "OnClick_Start", () => Play.Scene() == "4_GamePlay");
-		Play.Until(() => !Play.Active("Undisposables/LoadingMonitor"));
+		Play.Until(() => !Play.Active("Undisposables/LoadingMonitor") && !Undisposables.m_NetworkManager.m_Block);
 	}
 
 	// the town hall's coins: half of lv 1's 10 minutes left shows 05:0x and no loot button; when ready, collecting takes the server's balance
@@ -50,5 +57,47 @@ public class Issue9Tests : IDisposable
 		Play.Call("UI/rootview_TownHall OnClick_Income", () => Play.Text("UI/rootview_UserInfo/[group_coin]/lbl_value") == "400");
 		Play.Until(() => !Play.Active(TH + "[btn_loot]"));
 		Assert.StartsWith("00:09", Play.Text(TH + "lbl_timer"));
+	}
+
+	static T Get<T>(string path) where T : UnityEngine.Component { return Player.Lookup(path).GetComponent<T>(); }
+	static void Answer<T>(Func<T, T> f) { Play.Server.Given[typeof(T)] = r => f((T)r); }
+
+	// the bag: counts per resource; sell 7 of 8 wheat (5 coins, 5 min each), finish now for a star per started 10 minutes left (GameSettings), expand the bag
+	[Fact]
+	public void ResourceBag()
+	{
+		Enter(300);
+		const string BAG = "UI/rootview_Bag/Root/", ROW = BAG + "view_Main/view_ScrollView/scrview_Items/wrapcontent/row0/";
+		Play.Call("UI/rootview_UserInfo onclick_ResourceBag", () => Play.Active(ROW + "1"));
+		Assert.Equal("8", Play.Text(ROW + "1/lbl_Normal_Number"));
+		Assert.Equal("3", Play.Text(ROW + "2/lbl_Normal_Number"));
+		Assert.Equal("11 / 20", Play.Text(BAG + "view_Main/Left_Capacity/lbl_Count"));
+		rootview_Bag bag = Get<rootview_Bag>("UI/rootview_Bag");
+		bag.OnClick_Item(Player.Lookup(ROW + "1"));
+		Assert.Equal("Wheat", Play.Text(BAG + "view_SaleDesk/view_Resource/[window_header]/lbl_title"));
+		bag.OnClick_Sell();
+		Play.Call(BAG + "view_PopUpSell OnClick_Minus", () => Play.Text(BAG + "view_PopUpSell/lbl_Count") == "7");
+		Assert.Equal("35", Play.Text(BAG + "view_PopUpSell/lbl_Price"));
+		Assert.Equal("00:35:00", Play.Text(BAG + "view_PopUpSell/lbl_Time"));
+		Answer<ResourceItemSellRegistResponse>(r => { r.SellResourceItem = new UserSellResourceItem { ResourceItemId = 1, ResourceItemCount = 7, RewardCoin = 35, LeftTime = TimeSpan.FromMinutes(35) }; return r; });
+		Play.Call(BAG + "view_PopUpSell OnClick_Sell", () => Play.Active(BAG + "view_SaleState"));
+		Play.Until(() => Play.Text(BAG + "view_SaleState/[group_state]/btn_Sale/lbl_Price") == "4");
+		Assert.Equal(1, InventoryManager.GetResourceAmount(1));
+
+		Answer<ResourceItemSellCompleteWithCashResponse>(r => { r.ChangedCurrencyList.Add(new UserCost(CostTypes.CASH, 43)); r.ChangedCurrencyList.Add(new UserCost(CostTypes.COIN, 335)); return r; });
+		Play.Call("UI/rootview_Bag OnClick_NowComplete", () => Play.Active("UI/mbox_Window_Confirm"));
+		Play.Call("UI/mbox_Window_Confirm OnClick_OK", () => Play.Text("UI/rootview_UserInfo/[group_star]/lbl_value") == "43");
+		Assert.False(Play.Active(BAG + "view_SaleState"));
+
+		Answer<ResourceItemSellRegistResponse>(r => { r.SellResourceItem = new UserSellResourceItem { ResourceItemId = 2, ResourceItemCount = 1, RewardCoin = 20 }; return r; });
+		Answer<ResourceItemSellCompleteResponse>(r => { r.ChangedCurrency = new UserCost(CostTypes.COIN, 355); return r; });
+		Play.Call(BAG + "view_PopUpSell OnClick_Sell", () => Play.Text(BAG + "view_SaleState/[group_state]/btn_Sale/lbl_Price") == "20");
+		Play.Call("UI/rootview_Bag OnClick_NowComplete", () => Play.Text("UI/rootview_UserInfo/[group_coin]/lbl_value") == "355");
+		Assert.False(Play.Active(BAG + "view_SaleState"));
+
+		Answer<ResourceInventoryUpgradeResponse>(r => { r.ResourceInventoryLevel = 2; r.MaxResourceItemCountCapacity = 30; r.ChangedCurrency = new UserCost(CostTypes.CASH, 33); return r; });
+		Play.Call("UI/rootview_Bag OnClick_ExpandBagConfirm", () => Play.Text(BAG + "view_ExpandBag/lbl_after") == "30");
+		Assert.Equal("10", Play.Text(BAG + "view_ExpandBag/btn_Sale/lbl_Price"));
+		Play.Call(BAG + "view_ExpandBag OnClick_ExpandBag", () => Play.Text(BAG + "view_Main/Left_Capacity/lbl_Count") == "4 / 30");
 	}
 }

@@ -115,7 +115,7 @@ public class rootview_Bag : View
                 m_StateProgress.value = ((1.0f / time) * ((int)time - (int)cTime.TotalSeconds));
                 m_StateResourceTime.text = string.Format("{0:00}:{1:00}:{2:00}", cTime.Hours, cTime.Minutes, cTime.Seconds);
                 m_StateResourcePrice.text =
-                        ShareLogic.GameLogic.GeneralLogic.CalucateNeedCashWithIntervalPerCash(cTime, pricetime).ToString();
+                        ShareLogic.GameLogic.GeneralLogic.CalucateNeedCashWithIntervalPerCash(cTime, TimeSpan.Parse(GameSettings.resource_item_sell_now_time_per_cash)).ToString();
             }
 
             yield return new WaitForSeconds(1.0f);
