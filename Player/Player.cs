@@ -40,6 +40,9 @@ public static class Player
 			GameObject.Find("ObjectsReference").GetComponent<ObjectsReference>().m_list_CharacterSpines =
 				new List<Spine.Unity.SkeletonAnimation> { GameObject.Find("ObjectsReference/Character").GetComponent<Spine.Unity.SkeletonAnimation>() };
 			BuildFromList("4_GamePlay.txt");
+			// each star factory's inspector UID: the number in its name (BasicFactory_N)
+			foreach (BasicFactory factory in GameObject.Find("Viewport/Objects/BasicFactories").GetComponentsInChildren<BasicFactory>())
+				factory.UID = int.Parse(factory.name.Substring("BasicFactory_".Length));
 			GameObject.Find("System/Tools/SceneScheduler").GetComponent<sschd_City>();
 		});
 	}

@@ -20,7 +20,7 @@ public class Issue9Tests : IDisposable
 		Play.Server.Given[typeof(UserGameDataBasicResponseV2)] = r =>
 		{
 			UserGameDataBasicResponseV2 user = (UserGameDataBasicResponseV2)r;
-			user.Coin = 300; user.Cash = 50;
+			user.Coin = 300; user.Level = 3; user.Cash = 50;
 			user.TownHall = new UserTownHallData { Level = 1, MakeCoinLeftTime = TimeSpan.FromSeconds(coinLeftSec) };
 			return user;
 		};
@@ -31,6 +31,7 @@ public class Issue9Tests : IDisposable
 			inv.ResourceItems.Add(new UserItem(7, 1, 8)); inv.ResourceItems.Add(new UserItem(8, 2, 3));
 			return inv;
 		};
+		Answer<UserGameDataBasicFactoryResponse>(r => { r.BasicFactories.Add(new UserBasicFactoryData { BasicFactoryId = 1, Level = 1, CompletedResourceItemCount = 2, MaxMakeStorage = 5, OneOfMakeItemTime = TimeSpan.FromSeconds(10), CurrentCompleteMakeItemLeftTime = TimeSpan.FromHours(1) }); return r; });
 		Play.Call(Play.SM + "OnClick_Start", () => Play.Scene() == "4_GamePlay");
 		Play.Until(() => !Play.Active("Undisposables/LoadingMonitor") && !Undisposables.m_NetworkManager.m_Block);
 	}
@@ -99,5 +100,37 @@ public class Issue9Tests : IDisposable
 		Play.Call("UI/rootview_Bag OnClick_ExpandBagConfirm", () => Play.Text(BAG + "view_ExpandBag/lbl_after") == "30");
 		Assert.Equal("10", Play.Text(BAG + "view_ExpandBag/btn_Sale/lbl_Price"));
 		Play.Call(BAG + "view_ExpandBag OnClick_ExpandBag", () => Play.Text(BAG + "view_Main/Left_Capacity/lbl_Count") == "4 / 30");
+	}
+
+	// star factories: collect the 2 made, open the window, unlock factory 2 (then 1 s a product up to 3), a full bag leads to its expansion;
+	// back from a pause of 1 h 20 s, factory 1 (10 s a product, 1 h to the next) counts 3
+	[Fact]
+	public void BasicFactories()
+	{
+		Enter(300);
+		const string BF = "Viewport/Objects/BasicFactories/BasicFactory_";
+		Assert.Equal("2", Play.Text(BF + "1/ProductComplite/Count"));
+		Answer<BasicFactoryAcquireItemResponse>(r => { r.BasicFactoryId = 1; r.AcquiredResourceItem = new UserItem(7, 1, 2); r.ChangedResourceItem = new UserItem(7, 1, 10); r.CurrentMakeItemLeftTime = TimeSpan.FromHours(1); return r; });
+		Play.Call(BF + "1 Onclick_MainCollider", () => !Play.Active(BF + "1/ProductComplite"));
+		Assert.Equal(10, InventoryManager.GetResourceAmount(1));
+		Play.Call(BF + "1 Onclick_MainCollider", () => Play.Active("UI/rootview_BasicFactory"));
+		Assert.Equal("Mine", Play.Text("UI/rootview_BasicFactory/lbl_name"));
+		Assert.Equal("0", Play.Text("UI/rootview_BasicFactory/[count]/lbl_value"));
+		UnityEngine.GameObject scheduler = Player.Lookup("System/Tools/SceneScheduler");
+		scheduler.SendMessage("OnApplicationPause", true);
+		System.Reflection.FieldInfo paused = typeof(sschd_City).GetField("m_PauseTime", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+		paused.SetValue(scheduler.GetComponent<sschd_City>(), (TimeSpan)paused.GetValue(scheduler.GetComponent<sschd_City>()) - TimeSpan.FromSeconds(3620));
+		scheduler.SendMessage("OnApplicationPause", false);
+		Assert.Equal("3", Play.Text(BF + "1/ProductComplite/Count"));
+
+		Answer<BasicFactoryUpgradeResponse>(r => { r.BasicFactory = new UserBasicFactoryData { BasicFactoryId = 2, Level = 1, MaxMakeStorage = 3, OneOfMakeItemTime = TimeSpan.FromSeconds(1) }; r.ChangedCurrency = new UserCost(CostTypes.COIN, 250); return r; });
+		Play.Call(BF + "2 OnClick_Open", () => UserInfoManager.prop_Coin == 250);
+		Play.Until(() => Play.Text(BF + "2/ProductComplite/Count") == "3" && Get<Spine.Unity.SkeletonAnimation>(BF + "2/BasicFactory").AnimationName == "Ready");
+
+		Answer<BasicFactoryAcquireItemResponse>(r => { r.ResultNumber = 5601; return r; });
+		Answer<ResourceInventoryUpgradeResponse>(r => { r.ResourceInventoryLevel = 2; r.MaxResourceItemCountCapacity = 30; r.ChangedCurrency = new UserCost(CostTypes.CASH, 40); return r; });
+		Play.Call(BF + "2 Onclick_MainCollider", () => Play.Active("UI/mbox_Window_Confirm"));
+		Play.Call("UI/mbox_Window_Confirm OnClick_OK", () => InventoryManager.m_Bag_MaxItemCount == 30);
+		Assert.Equal("40", Play.Text("UI/rootview_UserInfo/[group_star]/lbl_value"));
 	}
 }

@@ -396,6 +396,7 @@ public class NetworkManager : MonoBehaviour
                     case 1022:
                     case 5100:
                     case 5451:
+                    case 5601:
                     case 6210:
                     case 6500:
                         break;
