@@ -40,6 +40,7 @@ public static class Player
 			GameObject.Find("ObjectsReference").GetComponent<ObjectsReference>().m_list_CharacterSpines =
 				new List<Spine.Unity.SkeletonAnimation> { GameObject.Find("ObjectsReference/Character").GetComponent<Spine.Unity.SkeletonAnimation>() };
 			BuildFromList("4_GamePlay.txt");
+			GameObject.Find("Viewport/Map").GetComponent<Map>().Generate(24);	// the map's tiles, made in the editor for the largest town (24x24)
 			GameObject.Find("System/Tools/SceneScheduler").GetComponent<sschd_City>();
 		});
 	}

@@ -1,6 +1,9 @@
 using System;
 using System.IO;
+using UnityEngine;
+using VELROVIK;
 using VELROVIK.ClientServerPacket.ToClient;
+using VELROVIK.ShareDataFormat;
 using Xunit;
 
 // Issue 7's jobs: the town's load chain from Player's 4_GamePlay builder through sschd_City, against the stand-in server.
@@ -18,8 +21,28 @@ public class TownTests : IDisposable
 		Play.Server.Given[typeof(UserGameDataBasicResponseV2)] = r =>
 		{
 			UserGameDataBasicResponseV2 user = (UserGameDataBasicResponseV2)r;
-			user.Level = 2; user.Coin = 300; user.Cash = 7; user.NickName = "Mina";
+			user.Level = 2; user.Coin = 300; user.Cash = 7; user.NickName = "Mina"; user.MapSize = new UserTileSize { Width = 4, Height = 4 };
 			return user;
+		};
+		Play.Server.Given[typeof(UserGameDataMapPieceResponse)] = r =>
+		{
+			UserGameDataMapPieceResponse map = (UserGameDataMapPieceResponse)r;
+			map.MapPieces.Add(new UserMapPiece { MapPieceIndex = 3, TileId = 1 });
+			map.MapPieces.Add(new UserMapPiece { MapPieceIndex = 5, BuildingType = BuildingTypes.MANDRAKE_HOUSE, BuildingId = 1 });
+			map.MapPieces.Add(new UserMapPiece { MapPieceIndex = 9, BuildingType = BuildingTypes.FACTORY, BuildingId = 1 });
+			return map;
+		};
+		Play.Server.Given[typeof(UserGameDataHouseOnMapResponse)] = r =>
+		{
+			UserGameDataHouseOnMapResponse houses = (UserGameDataHouseOnMapResponse)r;
+			houses.HousesOnMap.Add(new UserHouseOnMap { HouseId = 1, Level = 1, Exp = 4 });
+			return houses;
+		};
+		Play.Server.Given[typeof(UserGameDataFactoryOnMapResponse)] = r =>
+		{
+			UserGameDataFactoryOnMapResponse factories = (UserGameDataFactoryOnMapResponse)r;
+			factories.FactoriesOnMap.Add(new UserFactoryOnMap { FactoryId = 1, UnlockWaitingQueueCount = 2 });
+			return factories;
 		};
 		Play.Call(Play.SM + "OnClick_Start", () => Play.Scene() == "4_GamePlay");
 		Play.Until(() => !Play.Active("Undisposables/LoadingMonitor"));
@@ -27,5 +50,9 @@ public class TownTests : IDisposable
 		Assert.Equal("300", Play.Text("UI/rootview_UserInfo/[group_coin]/lbl_value"));
 		Assert.Equal("7", Play.Text("UI/rootview_UserInfo/[group_star]/lbl_value"));
 		Assert.Equal("Mina", Play.Text("UI/rootview_UserInfo/[group_user_info]/lbl_name"));
+		Assert.Equal(1, Player.Lookup("Viewport/Map/Tile_3").GetComponent<TileSet>().prop_UID);
+		Assert.False(Play.Active("Viewport/Map/Tile_16"));
+		Assert.Equal(4, Player.Lookup("Viewport/Objects/Houses/1").GetComponent<House>().m_Info.m_Desirability);
+		Assert.Equal(2, Player.Lookup("Viewport/Objects/Factories/1").GetComponent<Factory>().m_Info.m_QueueSize);
 	}
 }

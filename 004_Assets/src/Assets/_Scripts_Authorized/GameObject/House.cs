@@ -9,7 +9,7 @@ public class House : MonoBehaviour
 {
 	public bool m_IsTownHall;
 	public HouseState m_CurrentState = HouseState.GROWING_UP;
-	public HouseInfo m_Info;
+	public HouseInfo m_Info = new HouseInfo();
 	public Side m_Side;
 	public DateTime m_BuildCompleteTime;
 	public bool m_RequirementMustRefresh;
