@@ -43,6 +43,7 @@ public static class Player
 			// each star factory's inspector UID: the number in its name (BasicFactory_N)
 			foreach (BasicFactory factory in GameObject.Find("Viewport/Objects/BasicFactories").GetComponentsInChildren<BasicFactory>())
 				factory.UID = int.Parse(factory.name.Substring("BasicFactory_".Length));
+			GameObject.Find("Viewport/Map").GetComponent<Map>().Generate(24);	// the map's tiles, made in the editor for the largest town (24x24)
 			GameObject.Find("System/Tools/SceneScheduler").GetComponent<sschd_City>();
 		});
 	}
