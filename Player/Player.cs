@@ -43,6 +43,17 @@ public static class Player
 			// each star factory's inspector UID: the number in its name (BasicFactory_N)
 			foreach (BasicFactory factory in GameObject.Find("Viewport/Objects/BasicFactories").GetComponentsInChildren<BasicFactory>())
 				factory.UID = int.Parse(factory.name.Substring("BasicFactory_".Length));
+			// the collect animation prefabs: the script is on their part Ani (not on the blank root named after it), with its inspector references
+			foreach (string prefab in new[] { "Prefabs/ProductAnimation", "Prefabs/ProductAnimation2" })
+			{
+				GameObject root = (GameObject)Resources.Load(prefab);
+				UnityEngine.Object.DestroyImmediate(root.GetComponent<ProductAnimation>());
+				Transform ani = root.transform.Find("Ani");
+				ProductAnimation animation = ani.GetComponent<ProductAnimation>();
+				animation.ProductImage = ani.Find("ProductImage").gameObject;
+				animation.CollectPosition = ani.Find("CollectPosition").gameObject;
+				animation.CollectTempPos = ani.Find("CollectPosition/CollectTempPos").gameObject;
+			}
 			GameObject.Find("Viewport/Map").GetComponent<Map>().Generate(24);	// the map's tiles, made in the editor for the largest town (24x24)
 			GameObject.Find("System/Tools/SceneScheduler").GetComponent<sschd_City>();
 		});
