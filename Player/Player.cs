@@ -63,7 +63,7 @@ public static class Player
 	// instead of naming) or "PATH : Script" (an object whose script starts with the scene)
 	static void BuildFromList(string file)
 	{
-		foreach (string line in System.IO.File.ReadAllLines(System.IO.Path.Combine(UnityHost.ProjectRoot, "Player", file)))
+		foreach (string line in System.Linq.Enumerable.Distinct(System.IO.File.ReadAllLines(System.IO.Path.Combine(UnityHost.ProjectRoot, "Player", file))))	// a line twice (the list merges as a union) counts once
 		{
 			string[] parts = line.Split(" : ");
 			if (line.Trim().Length == 0 || line.StartsWith("#")) continue;
