@@ -43,6 +43,21 @@ public static class Player
 			GameObject.Find("ObjectsReference").GetComponent<ObjectsReference>().m_list_CharacterSpines =
 				new List<Spine.Unity.SkeletonAnimation> { GameObject.Find("ObjectsReference/Character").GetComponent<Spine.Unity.SkeletonAnimation>() };
 			BuildFromList("4_GamePlay.txt");
+			// each star factory's inspector UID: the number in its name (BasicFactory_N)
+			foreach (BasicFactory factory in GameObject.Find("Viewport/Objects/BasicFactories").GetComponentsInChildren<BasicFactory>())
+				factory.UID = int.Parse(factory.name.Substring("BasicFactory_".Length));
+			// the collect animation prefabs: the script is on their part Ani (not on the blank root named after it), with its inspector references
+			foreach (string prefab in new[] { "Prefabs/ProductAnimation", "Prefabs/ProductAnimation2" })
+			{
+				GameObject root = (GameObject)Resources.Load(prefab);
+				UnityEngine.Object.DestroyImmediate(root.GetComponent<ProductAnimation>());
+				Transform ani = root.transform.Find("Ani");
+				ProductAnimation animation = ani.GetComponent<ProductAnimation>();
+				animation.ProductImage = ani.Find("ProductImage").gameObject;
+				animation.CollectPosition = ani.Find("CollectPosition").gameObject;
+				animation.CollectTempPos = ani.Find("CollectPosition/CollectTempPos").gameObject;
+			}
+			GameObject.Find("Viewport/Map").GetComponent<Map>().Generate(24);	// the map's tiles, made in the editor for the largest town (24x24)
 			GameObject.Find("System/Tools/SceneScheduler").GetComponent<sschd_City>();
 		});
 	}
@@ -51,7 +66,7 @@ public static class Player
 	// instead of naming), "PATH : Script" (an object whose script starts with the scene) or "PATH : hidden" (inactive in the scene)
 	static void BuildFromList(string file)
 	{
-		foreach (string line in System.IO.File.ReadAllLines(System.IO.Path.Combine(UnityHost.ProjectRoot, "Player", file)))
+		foreach (string line in System.Linq.Enumerable.Distinct(System.IO.File.ReadAllLines(System.IO.Path.Combine(UnityHost.ProjectRoot, "Player", file))))	// a line twice (the list merges as a union) counts once
 		{
 			string[] parts = line.Split(" : ");
 			if (line.Trim().Length == 0 || line.StartsWith("#")) continue;
