@@ -17,9 +17,9 @@ public static class TimeToString
 		return string.Format("{0:00}:{1:00}:{2:00}", arg_Sec / 3600, (arg_Sec / 60) % 60, arg_Sec % 60);
 	}
 
-	// time left until arg_End
+	// time left until arg_End, empty once it has passed (rootview_TownHall stops its countdown then)
 	public static string DateTimeToString(DateTime arg_End)
 	{
-		return SecToString((int)(arg_End - DateTime.Now).TotalSeconds);
+		return arg_End <= DateTime.Now ? string.Empty : SecToString((int)(arg_End - DateTime.Now).TotalSeconds);
 	}
 }

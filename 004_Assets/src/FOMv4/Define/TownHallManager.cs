@@ -85,5 +85,6 @@ public static class TownHallManager
 		LoadTownHallInfo();
 		UserInfoManager.Refresh();
 		NewManager.SetNewIcon(NewManager.Type.TOWNHALL, false);
+		ObjectFinder.Seek(GameObject.Find("UI"), "rootview_TownHall").GetComponent<rootview_TownHall>().Refresh();
 	}
 }

@@ -1,0 +1,76 @@
+using System;
+using System.IO;
+using VELROVIK.ClientServerPacket.ToClient;
+using Xunit;
+
+// Issue 10's jobs: town hall, wandering merchant, tavern and treasure hunts, plant book, sudden events.
+[Collection("UnityHost")]
+public class Issue10Tests : IDisposable
+{
+	readonly string m_Data = Path.Combine(Path.GetTempPath(), "Issue10Tests-" + Guid.NewGuid().ToString("N"));
+
+	public void Dispose() { if (Directory.Exists(m_Data)) Directory.Delete(m_Data, true); }
+
+	static void Town(string data)
+	{
+		Play.SignIn(data);
+		Play.Server.Given[typeof(UserGameDataBasicResponseV2)] = r =>
+		{
+			UserGameDataBasicResponseV2 user = (UserGameDataBasicResponseV2)r;
+			user.Level = 2; user.Cash = 50; user.Coin = 900; user.TownHall.Level = 1; user.TownHall.MakeCoinLeftTime = TimeSpan.FromMinutes(5);
+			user.TreasureHall.Level = 1; user.MerchantWandererHouse.Level = 1;
+			return user;
+		};
+		Play.Call(Play.SM + "OnClick_Start", () => Play.Scene() == "4_GamePlay");
+		Play.Until(() => !Play.Active("Undisposables/LoadingMonitor"));
+	}
+
+	// the game ignores a request while another is on its way (NetworkManager.m_Block): wait for the merchant's check to come back
+	static void Idle() { Play.Until(() => !Undisposables.m_NetworkManager.m_Block); }
+
+	const string TH = "UI/rootview_TownHall/Root/";
+
+	[Fact]
+	public void TownHall()
+	{
+		Town(m_Data);
+		Play.Call("Viewport/Objects/Houses/TownHall Onclick_MainCollider", () => Play.Active("UI/rootview_TownHall"));
+		Assert.Equal("Lv.[f2eb7d]1[-]", Play.Text(TH + "view_Title/lbl_Normal_LevelValue"));
+		Assert.Equal("20x20", Play.Text(TH + "view_info/[group_info]/[info_size]/[value]/lbl_value"));
+		Assert.Equal("Lv.2", Play.Text(TH + "view_nextlevel/progress/lbl_level_value"));
+		Play.Server.Given[typeof(TownHallUpgradeStartResponse)] = r =>
+		{
+			TownHallUpgradeStartResponse s = (TownHallUpgradeStartResponse)r;
+			s.UpgradeTownHallLeftTime = TimeSpan.FromMinutes(30);
+			return s;
+		};
+		Play.Call("UI/rootview_TownHall OnClick_UpgradeTownHall", () => Play.Active(TH + "view_upgrade"));
+		Assert.Equal("500", Play.Text(TH + "view_upgrade/view_TownhallInfo/[btn_upgrade]/lbl"));
+		Assert.Equal("4x4", Play.Text(TH + "view_upgrade/view_TownhallInfo/[group_town_size]/[group_value_added]/lbl_value"));
+		Idle();
+		Play.Call(TH + "view_upgrade Onclick_Upgrade", () => Play.Active(TH + "view_upgrade_progress"));
+		Assert.StartsWith("00:29:", Play.Text(TH + "view_upgrade_progress/lbl_time"));
+		Assert.Equal("30", Play.Text(TH + "view_upgrade_progress/[btn_upgrade_now]/lbl"));	// a star per started minute left (upgrade_now_time_per_cash)
+		Play.Server.Given[typeof(TownHallUpgradeCompleteWithCashResponse)] = r =>
+		{
+			TownHallUpgradeCompleteWithCashResponse s = (TownHallUpgradeCompleteWithCashResponse)r;
+			s.TownHallLevel = 2; s.ChangedCurrency = new VELROVIK.ShareDataFormat.UserCost(VELROVIK.CostTypes.CASH, 20);
+			return s;
+		};
+		Idle();
+		Play.Call("UI/rootview_TownHall OnClick_UpgradeTownHall", () => Play.Active("UI/mbox_Window_Confirm"));
+		Play.Call("UI/mbox_Window_Confirm OnClick_OK", () => Play.Text(TH + "view_Title/lbl_Normal_LevelValue") == "Lv.[f2eb7d]2[-]");
+		Assert.False(Play.Active(TH + "view_upgrade_progress"));
+		Assert.Equal("20", Play.Text("UI/rootview_UserInfo/[group_star]/lbl_value"));
+	}
+
+	// the town hall's countdown and speed-up price: a star per started interval, the countdown ends once the time has passed
+	[Fact]
+	public void UpgradeTimes()
+	{
+		Assert.Equal(30, ShareLogic.GameLogic.GeneralLogic.CalucateNeedCashWithIntervalPerCash(1799.5, TimeSpan.FromMinutes(1)));
+		Assert.Equal(0, ShareLogic.GameLogic.GeneralLogic.CalucateNeedCashWithIntervalPerCash(-1, TimeSpan.FromMinutes(1)));
+		Assert.Equal("01:01:05", TimeToString.SecToString(3665));
+		Assert.Equal("", TimeToString.DateTimeToString(DateTime.Now.AddSeconds(-1)));
+	}
+}
