@@ -11,16 +11,15 @@ public class Issue10Tests : IDisposable
 
 	public void Dispose() { if (Directory.Exists(m_Data)) Directory.Delete(m_Data, true); }
 
-	static void Town(string data)
+	static void Give<T>(Func<T, T> answer) { Play.Server.Given[typeof(T)] = r => answer((T)r); }
+
+	// signed in, the test's answers given (SignIn clears them), then into the town
+	static void Town(string data, Action given = null, bool merchantUpgrading = false)
 	{
 		Play.SignIn(data);
-		Play.Server.Given[typeof(UserGameDataBasicResponseV2)] = r =>
-		{
-			UserGameDataBasicResponseV2 user = (UserGameDataBasicResponseV2)r;
-			user.Level = 2; user.Cash = 50; user.Coin = 900; user.TownHall.Level = 1; user.TownHall.MakeCoinLeftTime = TimeSpan.FromMinutes(5);
-			user.TreasureHall.Level = 1; user.MerchantWandererHouse.Level = 1;
-			return user;
-		};
+		given?.Invoke();
+		Give<UserGameDataBasicResponseV2>(user => { user.Level = 2; user.Cash = 50; user.Coin = 900; user.TownHall.Level = 1; user.TownHall.MakeCoinLeftTime = TimeSpan.FromMinutes(5);
+			user.TreasureHall.Level = 1; user.MerchantWandererHouse.Level = 1; user.MerchantWandererHouse.IsUpgrading = merchantUpgrading; return user; });
 		Play.Call(Play.SM + "OnClick_Start", () => Play.Scene() == "4_GamePlay");
 		Play.Until(() => !Play.Active("Undisposables/LoadingMonitor"));
 	}
@@ -38,12 +37,7 @@ public class Issue10Tests : IDisposable
 		Assert.Equal("Lv.[f2eb7d]1[-]", Play.Text(TH + "view_Title/lbl_Normal_LevelValue"));
 		Assert.Equal("20x20", Play.Text(TH + "view_info/[group_info]/[info_size]/[value]/lbl_value"));
 		Assert.Equal("Lv.2", Play.Text(TH + "view_nextlevel/progress/lbl_level_value"));
-		Play.Server.Given[typeof(TownHallUpgradeStartResponse)] = r =>
-		{
-			TownHallUpgradeStartResponse s = (TownHallUpgradeStartResponse)r;
-			s.UpgradeTownHallLeftTime = TimeSpan.FromMinutes(30);
-			return s;
-		};
+		Give<TownHallUpgradeStartResponse>(s => { s.UpgradeTownHallLeftTime = TimeSpan.FromMinutes(30); return s; });
 		Play.Call("UI/rootview_TownHall OnClick_UpgradeTownHall", () => Play.Active(TH + "view_upgrade"));
 		Assert.Equal("500", Play.Text(TH + "view_upgrade/view_TownhallInfo/[btn_upgrade]/lbl"));
 		Assert.Equal("4x4", Play.Text(TH + "view_upgrade/view_TownhallInfo/[group_town_size]/[group_value_added]/lbl_value"));
@@ -51,17 +45,40 @@ public class Issue10Tests : IDisposable
 		Play.Call(TH + "view_upgrade Onclick_Upgrade", () => Play.Active(TH + "view_upgrade_progress"));
 		Assert.StartsWith("00:29:", Play.Text(TH + "view_upgrade_progress/lbl_time"));
 		Assert.Equal("30", Play.Text(TH + "view_upgrade_progress/[btn_upgrade_now]/lbl"));	// a star per started minute left (upgrade_now_time_per_cash)
-		Play.Server.Given[typeof(TownHallUpgradeCompleteWithCashResponse)] = r =>
-		{
-			TownHallUpgradeCompleteWithCashResponse s = (TownHallUpgradeCompleteWithCashResponse)r;
-			s.TownHallLevel = 2; s.ChangedCurrency = new VELROVIK.ShareDataFormat.UserCost(VELROVIK.CostTypes.CASH, 20);
-			return s;
-		};
+		Give<TownHallUpgradeCompleteWithCashResponse>(s => { s.TownHallLevel = 2; s.ChangedCurrency = new VELROVIK.ShareDataFormat.UserCost(VELROVIK.CostTypes.CASH, 20); return s; });
 		Idle();
 		Play.Call("UI/rootview_TownHall OnClick_UpgradeTownHall", () => Play.Active("UI/mbox_Window_Confirm"));
 		Play.Call("UI/mbox_Window_Confirm OnClick_OK", () => Play.Text(TH + "view_Title/lbl_Normal_LevelValue") == "Lv.[f2eb7d]2[-]");
 		Assert.False(Play.Active(TH + "view_upgrade_progress"));
 		Assert.Equal("20", Play.Text("UI/rootview_UserInfo/[group_star]/lbl_value"));
+	}
+
+	const string WM = "Viewport/Objects/Buildings/WanderingMerchant", WMV = "UI/rootview_WanderingMerchant/Root/";
+
+	[Fact]
+	public void WanderingMerchant()
+	{
+		bool come = true;
+		Town(m_Data, () =>
+		{
+		Give<MerchantWandererComingCheckResponse>(c => { c.MerchantWandererComeTime = come ? TimeSpan.Zero : TimeSpan.FromHours(1); return c; });	// zero: he is here
+		Give<MerchantWandererQuestListResponse>(q => { q.MerchantWandererLeftTime = TimeSpan.FromHours(1); q.QuestList.Add(new VELROVIK.ShareDataFormat.UserMerchantWandererQuest { QuestId = 1 }); return q; });
+		Give<MerchantWandererHouseUpgradeCompleteResponse>(u => { u.MerchantWandererHouseLevel = 2; return u; });
+		}, true);
+		Assert.True(Play.Active(WM + "/btn_UpgradeComplete"));
+		Idle();
+		Play.Call(WM + " Onclick_MainCollider", () => !Play.Active(WM + "/btn_UpgradeComplete"));
+		Idle();
+		Play.Call(WM + " Onclick_MainCollider", () => Play.Active(WMV + "view_List/1"));
+		Assert.Equal("I need bread for my trip.", Play.Text(WMV + "view_List/1/lbl_Normal"));
+		Assert.Null(Player.Execute("click " + WMV + "view_List/1"));
+		Assert.Equal("(0/2)", Play.Text(WMV + "innerpopup_MerchantQuestDetail/Root/view_List/Row_0/lbl_Count"));
+		Assert.Equal("100", Play.Text(WMV + "innerpopup_MerchantQuestDetail/Root/view_Reward/Cell_0/lbl_Normal"));
+		Play.Call(WMV + "innerpopup_MerchantQuestDetail Onclick_Complete", () => Play.Text("UI/mbox_Toast/lbl_desc") == "재료가 부족합니다.");
+		come = false;	// he leaves when his time is up
+		UnityEngine.GameObject.Find("Timer").GetComponent<Timer>().Stop("MerchantLeave");
+		Player.Lookup(WM).GetComponent<WanderingMerchant>().prop_MerchantLeaveTime = DateTime.Now;
+		Play.Until(() => !Play.Active(WM + "/Merchant") && !Player.Lookup(WM).GetComponent<WanderingMerchant>().prop_IsOpen);
 	}
 
 	// the town hall's countdown and speed-up price: a star per started interval, the countdown ends once the time has passed

@@ -33,6 +33,8 @@ public class rootview_WanderingMerchant : View
 			if (i >= uids.Count)
 				continue;
 			row.name = uids[i].ToString();
+			row.GetComponent<UIButton>().onClick.Clear();
+			row.GetComponent<UIButton>().onClick.Add(new EventDelegate(delegate { OnClick_Row(row); }));
 			SQLiteQuery qr = LocalDBManager.GetQueryResult(QueryBuilder.Style.SELECT, "MerchantWandererQuestList", string.Format("uid={0}", uids[i]), false, "message");
 			qr.Step();
 			ObjectFinder.Seek(row, "lbl_Normal").GetComponent<UILabel>().text = qr.GetString("message");
