@@ -81,6 +81,20 @@ public class Issue10Tests : IDisposable
 		Play.Until(() => !Play.Active(WM + "/Merchant") && !Player.Lookup(WM).GetComponent<WanderingMerchant>().prop_IsOpen);
 	}
 
+	const string PB = "UI/rootview_PlantBook/Root/";
+
+	[Fact]
+	public void PlantBook()
+	{
+		Town(m_Data, () => Give<UserGameDataHouseOnInventoryResponse>(h => { h.HousesOnInventory.Add(new VELROVIK.ShareDataFormat.UserHouseOnInventory { HouseId = 1, Level = 1 }); return h; }));
+		Play.Call("UI/rootview_MenuBar Open_PlantBook", () => Play.Active(PB + "Container_Mandrake/view_Scroll/row0/1"));
+		Assert.Equal("1 / 2", Play.Text(PB + "[mand_count]/lbl_count"));
+		Assert.Equal("Mandy", Play.Text(PB + "Container_Mandrake/view_Scroll/row0/1/lbl_Nick"));
+		Assert.Equal("icon_mandrake_n", Player.Lookup(PB + "Container_Mandrake/view_Scroll/row0/1/[group_class]/img_icon").GetComponent<UISprite>().spriteName);
+		Assert.Equal("???", Play.Text(PB + "Container_Mandrake/view_Scroll/row0/2/lbl_Nick"));	// not owned yet
+		Assert.True(Play.Active(PB + "Container_Mandrake/view_Scroll/row0/2/img_Empty"));
+	}
+
 	// the town hall's countdown and speed-up price: a star per started interval, the countdown ends once the time has passed
 	[Fact]
 	public void UpgradeTimes()
