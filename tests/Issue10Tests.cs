@@ -14,12 +14,12 @@ public class Issue10Tests : IDisposable
 	static void Give<T>(Func<T, T> answer) { Play.Server.Given[typeof(T)] = r => answer((T)r); }
 
 	// signed in, the test's answers given (SignIn clears them), then into the town
-	static void Town(string data, Action given = null, bool merchantUpgrading = false)
+	static void Town(string data, Action given = null, bool upgrading = false)
 	{
 		Play.SignIn(data);
 		given?.Invoke();
 		Give<UserGameDataBasicResponseV2>(user => { user.Level = 2; user.Cash = 50; user.Coin = 900; user.TownHall.Level = 1; user.TownHall.MakeCoinLeftTime = TimeSpan.FromMinutes(5);
-			user.TreasureHall.Level = 1; user.MerchantWandererHouse.Level = 1; user.MerchantWandererHouse.IsUpgrading = merchantUpgrading; return user; });
+			user.TreasureHall.Level = 1; user.MerchantWandererHouse.Level = 1; user.MerchantWandererHouse.IsUpgrading = user.TreasureHall.IsUpgrading = upgrading; return user; });
 		Play.Call(Play.SM + "OnClick_Start", () => Play.Scene() == "4_GamePlay");
 		Play.Until(() => !Play.Active("Undisposables/LoadingMonitor"));
 	}
@@ -93,6 +93,42 @@ public class Issue10Tests : IDisposable
 		Assert.Equal("icon_mandrake_n", Player.Lookup(PB + "Container_Mandrake/view_Scroll/row0/1/[group_class]/img_icon").GetComponent<UISprite>().spriteName);
 		Assert.Equal("???", Play.Text(PB + "Container_Mandrake/view_Scroll/row0/2/lbl_Nick"));	// not owned yet
 		Assert.True(Play.Active(PB + "Container_Mandrake/view_Scroll/row0/2/img_Empty"));
+	}
+
+	const string TV = "Viewport/Objects/Buildings/Tavern", TR = "UI/rootview_Treasure/Root/";
+
+	[Fact]
+	public void Treasure()
+	{
+		Town(m_Data, () =>
+		{
+			Give<UserGameDataHouseOnInventoryResponse>(h => { h.HousesOnInventory.Add(new VELROVIK.ShareDataFormat.UserHouseOnInventory { HouseId = 1, Level = 1 }); return h; });
+			Give<UserGameDataTreasureRunningListResponse>(t =>
+			{
+				VELROVIK.ShareDataFormat.UserRunningTreasure run = new VELROVIK.ShareDataFormat.UserRunningTreasure { TreasureUid = 1, TreasureHouseIdList = { 1 } };
+				run.TreasureCheckPointList.Add(new VELROVIK.ShareDataFormat.UserRunningTreasure.UserTreasureCheckPoint { TreasureRewardSlot = new VELROVIK.ShareDataFormat.UserRewardSlot { RewardType = VELROVIK.RewardTypes.RESOURCE, ItemId = 2, ItemCount = 30 } });
+				t.RunningTreasureList.Add(run); return t;
+			});
+			Give<UserGameDataResourceInventoryResponse>(b => { b.MaxItemTotalCount = 50; b.InvenoryLevel = 1; return b; });	// room in the bags for the finds
+			Give<UserGameDataDecoOnInventoryResponse>(d => { d.MaxDecoInventorySlot = 9; return d; });
+			Give<UserGameDataTileOnInventoryResponse>(d => { d.MaxTileInventorySlot = 9; return d; });
+			Give<TreasureHallUpgradeCompleteResponse>(u => { u.TreasureHall.Level = 2; return u; });
+			Give<TreasureEventListResponse>(e => { e.TreasureEventStateList.Add(new VELROVIK.ShareDataFormat.UserTreasureEventState { TreasureUid = 1, MaxRepeatCount = 3, EventLeftTime = TimeSpan.FromHours(1) }); return e; });
+		}, true);
+		TreasureInfo well = TreasureManager.GetInfoByUid(1);
+		Assert.Equal(TreasureState.COMPLETED, well.m_State);	// came back while the game was away
+		Assert.True(Play.Active(TV + "/btn_UpgradeComplete"));
+		Idle();
+		Play.Call(TV + " Onclick_MainCollider", () => !Play.Active(TV + "/btn_UpgradeComplete"));
+		Idle();
+		Play.Call(TV + " Onclick_MainCollider", () => Play.Text(TR + "ctl_Window_Request/lbl_Normal_Name") == "Kon");
+		Assert.True(well.m_IsEvent);
+		Player.Lookup("UI/rootview_Treasure").GetComponent<rootview_Treasure>().Onclick_SelectInfo(well);	// its spot on the map
+		Assert.Equal("Old well", Play.Text(TR + "view_Tamhum_Complete/[group_title]/lbl_desc"));
+		Assert.Equal("30", Play.Text(TR + "view_Tamhum_Complete/[group_reward]/[reward_list]/0/[value]/lbl_value"));
+		Idle();
+		Play.Call(TR + "view_Tamhum_Complete Onpopup_RetrieveExplore", () => well.m_State == TreasureState.AVAILABLE);
+		Assert.False(Play.Active(TR + "view_Tamhum_Complete"));
 	}
 
 	// the town hall's countdown and speed-up price: a star per started interval, the countdown ends once the time has passed
