@@ -1,137 +1,130 @@
 using System;
 using System.IO;
+using UnityEngine;
 using VELROVIK.ClientServerPacket.ToClient;
+using VELROVIK.ShareDataFormat;
 using Xunit;
 
-// Issue 10's jobs: town hall, wandering merchant, tavern and treasure hunts, plant book, sudden events.
+// Issue 10's jobs: town hall, wandering merchant, tavern and treasure hunts, plant book.
 [Collection("UnityHost")]
 public class Issue10Tests : IDisposable
 {
 	readonly string m_Data = Path.Combine(Path.GetTempPath(), "Issue10Tests-" + Guid.NewGuid().ToString("N"));
-
 	public void Dispose() { if (Directory.Exists(m_Data)) Directory.Delete(m_Data, true); }
 
 	static void Give<T>(Func<T, T> answer) { Play.Server.Given[typeof(T)] = r => answer((T)r); }
+	static string T(string p) { return Play.Text(p); }
+	static bool On(string p) { return Play.Active(p); }
+	static GameObject L(string p) { return Player.Lookup(p); }
+	// the game drops a request while another is on its way (NetworkManager.m_Block): wait for the merchant's check to come back
+	static void C(string target, Func<bool> done) { Play.Until(() => !Undisposables.m_NetworkManager.m_Block); Play.Call(target, done); }
 
 	// signed in, the test's answers given (SignIn clears them), then into the town
-	static void Town(string data, Action given = null, bool upgrading = false)
+	void Town(Action given = null, bool upgrading = false)
 	{
-		Play.SignIn(data);
+		Play.SignIn(m_Data);
 		given?.Invoke();
-		Give<UserGameDataBasicResponseV2>(user => { user.Level = 2; user.Cash = 50; user.Coin = 900; user.TownHall.Level = 1; user.TownHall.MakeCoinLeftTime = TimeSpan.FromMinutes(5);
-			user.TreasureHall.Level = 1; user.MerchantWandererHouse.Level = 1; user.MerchantWandererHouse.IsUpgrading = user.TreasureHall.IsUpgrading = upgrading; return user; });
+		Give<UserGameDataBasicResponseV2>(u => { u.Level = 2; u.Cash = 50; u.Coin = 900; u.TownHall.Level = u.TreasureHall.Level = u.MerchantWandererHouse.Level = 1;
+			u.TownHall.MakeCoinLeftTime = TimeSpan.FromMinutes(5); u.MerchantWandererHouse.IsUpgrading = u.TreasureHall.IsUpgrading = upgrading; return u; });
 		Play.Call(Play.SM + "OnClick_Start", () => Play.Scene() == "4_GamePlay");
-		Play.Until(() => !Play.Active("Undisposables/LoadingMonitor"));
+		Play.Until(() => !On("Undisposables/LoadingMonitor"));
 	}
 
-	// the game ignores a request while another is on its way (NetworkManager.m_Block): wait for the merchant's check to come back
-	static void Idle() { Play.Until(() => !Undisposables.m_NetworkManager.m_Block); }
-
-	const string TH = "UI/rootview_TownHall/Root/";
+	const string TH = "UI/rootview_TownHall/Root/", WM = "Viewport/Objects/Buildings/WanderingMerchant", WMV = "UI/rootview_WanderingMerchant/Root/",
+		PB = "UI/rootview_PlantBook/Root/Container_Mandrake/view_Scroll/row0/", TV = "Viewport/Objects/Buildings/Tavern", TR = "UI/rootview_Treasure/Root/";
 
 	[Fact]
 	public void TownHall()
 	{
-		Town(m_Data);
-		Play.Call("Viewport/Objects/Houses/TownHall Onclick_MainCollider", () => Play.Active("UI/rootview_TownHall"));
-		Assert.Equal("Lv.[f2eb7d]1[-]", Play.Text(TH + "view_Title/lbl_Normal_LevelValue"));
-		Assert.Equal("20x20", Play.Text(TH + "view_info/[group_info]/[info_size]/[value]/lbl_value"));
-		Assert.Equal("Lv.2", Play.Text(TH + "view_nextlevel/progress/lbl_level_value"));
+		Town();
+		C("Viewport/Objects/Houses/TownHall Onclick_MainCollider", () => T(TH + "view_Title/lbl_Normal_LevelValue") == "Lv.[f2eb7d]1[-]");
+		Assert.Equal("20x20 Lv.2", T(TH + "view_info/[group_info]/[info_size]/[value]/lbl_value") + " " + T(TH + "view_nextlevel/progress/lbl_level_value"));
+		C("UI/rootview_TownHall OnClick_UpgradeTownHall", () => On(TH + "view_upgrade"));
+		Assert.Equal("500 4x4", T(TH + "view_upgrade/view_TownhallInfo/[btn_upgrade]/lbl") + " " + T(TH + "view_upgrade/view_TownhallInfo/[group_town_size]/[group_value_added]/lbl_value"));
 		Give<TownHallUpgradeStartResponse>(s => { s.UpgradeTownHallLeftTime = TimeSpan.FromMinutes(30); return s; });
-		Play.Call("UI/rootview_TownHall OnClick_UpgradeTownHall", () => Play.Active(TH + "view_upgrade"));
-		Assert.Equal("500", Play.Text(TH + "view_upgrade/view_TownhallInfo/[btn_upgrade]/lbl"));
-		Assert.Equal("4x4", Play.Text(TH + "view_upgrade/view_TownhallInfo/[group_town_size]/[group_value_added]/lbl_value"));
-		Idle();
-		Play.Call(TH + "view_upgrade Onclick_Upgrade", () => Play.Active(TH + "view_upgrade_progress"));
-		Assert.StartsWith("00:29:", Play.Text(TH + "view_upgrade_progress/lbl_time"));
-		Assert.Equal("30", Play.Text(TH + "view_upgrade_progress/[btn_upgrade_now]/lbl"));	// a star per started minute left (upgrade_now_time_per_cash)
-		Give<TownHallUpgradeCompleteWithCashResponse>(s => { s.TownHallLevel = 2; s.ChangedCurrency = new VELROVIK.ShareDataFormat.UserCost(VELROVIK.CostTypes.CASH, 20); return s; });
-		Idle();
-		Play.Call("UI/rootview_TownHall OnClick_UpgradeTownHall", () => Play.Active("UI/mbox_Window_Confirm"));
-		Play.Call("UI/mbox_Window_Confirm OnClick_OK", () => Play.Text(TH + "view_Title/lbl_Normal_LevelValue") == "Lv.[f2eb7d]2[-]");
-		Assert.False(Play.Active(TH + "view_upgrade_progress"));
-		Assert.Equal("20", Play.Text("UI/rootview_UserInfo/[group_star]/lbl_value"));
+		C(TH + "view_upgrade Onclick_Upgrade", () => On(TH + "view_upgrade_progress"));
+		Assert.StartsWith("00:29:", T(TH + "view_upgrade_progress/lbl_time"));
+		Assert.Equal("30", T(TH + "view_upgrade_progress/[btn_upgrade_now]/lbl"));	// a star per started minute left (upgrade_now_time_per_cash)
+		Give<TownHallUpgradeCompleteWithCashResponse>(s => { s.TownHallLevel = 2; s.ChangedCurrency = new UserCost(VELROVIK.CostTypes.CASH, 20); return s; });
+		C("UI/rootview_TownHall OnClick_UpgradeTownHall", () => On("UI/mbox_Window_Confirm"));
+		C("UI/mbox_Window_Confirm OnClick_OK", () => T(TH + "view_Title/lbl_Normal_LevelValue") == "Lv.[f2eb7d]2[-]");
+		Assert.False(On(TH + "view_upgrade_progress"));
+		Assert.Equal("20", T("UI/rootview_UserInfo/[group_star]/lbl_value"));
 	}
-
-	const string WM = "Viewport/Objects/Buildings/WanderingMerchant", WMV = "UI/rootview_WanderingMerchant/Root/";
 
 	[Fact]
 	public void WanderingMerchant()
 	{
 		bool come = true;
-		Town(m_Data, () =>
+		Town(() =>
 		{
-		Give<MerchantWandererComingCheckResponse>(c => { c.MerchantWandererComeTime = come ? TimeSpan.Zero : TimeSpan.FromHours(1); return c; });	// zero: he is here
-		Give<MerchantWandererQuestListResponse>(q => { q.MerchantWandererLeftTime = TimeSpan.FromHours(1); q.QuestList.Add(new VELROVIK.ShareDataFormat.UserMerchantWandererQuest { QuestId = 1 }); return q; });
-		Give<MerchantWandererHouseUpgradeCompleteResponse>(u => { u.MerchantWandererHouseLevel = 2; return u; });
+			Give<MerchantWandererComingCheckResponse>(c => { c.MerchantWandererComeTime = come ? TimeSpan.Zero : TimeSpan.FromHours(1); return c; });	// zero: he is here
+			Give<MerchantWandererQuestListResponse>(q => { q.MerchantWandererLeftTime = TimeSpan.FromHours(1); q.QuestList.Add(new UserMerchantWandererQuest { QuestId = 1 }); return q; });
+			Give<MerchantWandererHouseUpgradeCompleteResponse>(u => { u.MerchantWandererHouseLevel = 2; return u; });
 		}, true);
-		Assert.True(Play.Active(WM + "/btn_UpgradeComplete"));
-		Idle();
-		Play.Call(WM + " Onclick_MainCollider", () => !Play.Active(WM + "/btn_UpgradeComplete"));
-		Idle();
-		Play.Call(WM + " Onclick_MainCollider", () => Play.Active(WMV + "view_List/1"));
-		Assert.Equal("I need bread for my trip.", Play.Text(WMV + "view_List/1/lbl_Normal"));
+		Assert.True(On(WM + "/btn_UpgradeComplete"));
+		C(WM + " Onclick_MainCollider", () => !On(WM + "/btn_UpgradeComplete"));
+		C(WM + " Onclick_MainCollider", () => T(WMV + "view_List/1/lbl_Normal") == "I need bread for my trip.");
 		Assert.Null(Player.Execute("click " + WMV + "view_List/1"));
-		Assert.Equal("(0/2)", Play.Text(WMV + "innerpopup_MerchantQuestDetail/Root/view_List/Row_0/lbl_Count"));
-		Assert.Equal("100", Play.Text(WMV + "innerpopup_MerchantQuestDetail/Root/view_Reward/Cell_0/lbl_Normal"));
-		Play.Call(WMV + "innerpopup_MerchantQuestDetail Onclick_Complete", () => Play.Text("UI/mbox_Toast/lbl_desc") == "재료가 부족합니다.");
-		come = false;	// he leaves when his time is up
-		UnityEngine.GameObject.Find("Timer").GetComponent<Timer>().Stop("MerchantLeave");
-		Player.Lookup(WM).GetComponent<WanderingMerchant>().prop_MerchantLeaveTime = DateTime.Now;
-		Play.Until(() => !Play.Active(WM + "/Merchant") && !Player.Lookup(WM).GetComponent<WanderingMerchant>().prop_IsOpen);
+		Assert.Equal("(0/2) 100", T(WMV + "innerpopup_MerchantQuestDetail/Root/view_List/Row_0/lbl_Count") + " " + T(WMV + "innerpopup_MerchantQuestDetail/Root/view_Reward/Cell_0/lbl_Normal"));
+		C(WMV + "innerpopup_MerchantQuestDetail Onclick_Complete", () => T("UI/mbox_Toast/lbl_desc") == "재료가 부족합니다.");
+		come = false;	// his time is up
+		L("Timer").GetComponent<Timer>().Stop("MerchantLeave");
+		L(WM).GetComponent<WanderingMerchant>().prop_MerchantLeaveTime = DateTime.Now;
+		Play.Until(() => !On(WM + "/Merchant") && !L(WM).GetComponent<WanderingMerchant>().prop_IsOpen);
 	}
 
-	const string PB = "UI/rootview_PlantBook/Root/";
+	static void House1() { Give<UserGameDataHouseOnInventoryResponse>(h => { h.HousesOnInventory.Add(new UserHouseOnInventory { HouseId = 1, Level = 1 }); return h; }); }
 
 	[Fact]
 	public void PlantBook()
 	{
-		Town(m_Data, () => Give<UserGameDataHouseOnInventoryResponse>(h => { h.HousesOnInventory.Add(new VELROVIK.ShareDataFormat.UserHouseOnInventory { HouseId = 1, Level = 1 }); return h; }));
-		Play.Call("UI/rootview_MenuBar Open_PlantBook", () => Play.Active(PB + "Container_Mandrake/view_Scroll/row0/1"));
-		Assert.Equal("1 / 2", Play.Text(PB + "[mand_count]/lbl_count"));
-		Assert.Equal("Mandy", Play.Text(PB + "Container_Mandrake/view_Scroll/row0/1/lbl_Nick"));
-		Assert.Equal("icon_mandrake_n", Player.Lookup(PB + "Container_Mandrake/view_Scroll/row0/1/[group_class]/img_icon").GetComponent<UISprite>().spriteName);
-		Assert.Equal("???", Play.Text(PB + "Container_Mandrake/view_Scroll/row0/2/lbl_Nick"));	// not owned yet
-		Assert.True(Play.Active(PB + "Container_Mandrake/view_Scroll/row0/2/img_Empty"));
+		Town(House1);
+		C("UI/rootview_MenuBar Open_PlantBook", () => T(PB + "1/lbl_Nick") == "Mandy");
+		Assert.Equal("1 / 2", T("UI/rootview_PlantBook/Root/[mand_count]/lbl_count"));
+		Assert.Equal("icon_mandrake_n", L(PB + "1/[group_class]/img_icon").GetComponent<UISprite>().spriteName);
+		Assert.Equal("???", T(PB + "2/lbl_Nick"));	// not owned yet
+		Assert.True(On(PB + "2/img_Empty"));
 	}
-
-	const string TV = "Viewport/Objects/Buildings/Tavern", TR = "UI/rootview_Treasure/Root/";
 
 	[Fact]
 	public void Treasure()
 	{
-		Town(m_Data, () =>
+		Town(() =>
 		{
-			Give<UserGameDataHouseOnInventoryResponse>(h => { h.HousesOnInventory.Add(new VELROVIK.ShareDataFormat.UserHouseOnInventory { HouseId = 1, Level = 1 }); return h; });
-			Give<UserGameDataTreasureRunningListResponse>(t =>
-			{
-				VELROVIK.ShareDataFormat.UserRunningTreasure run = new VELROVIK.ShareDataFormat.UserRunningTreasure { TreasureUid = 1, TreasureHouseIdList = { 1 } };
-				run.TreasureCheckPointList.Add(new VELROVIK.ShareDataFormat.UserRunningTreasure.UserTreasureCheckPoint { TreasureRewardSlot = new VELROVIK.ShareDataFormat.UserRewardSlot { RewardType = VELROVIK.RewardTypes.RESOURCE, ItemId = 2, ItemCount = 30 } });
-				t.RunningTreasureList.Add(run); return t;
-			});
-			Give<UserGameDataResourceInventoryResponse>(b => { b.MaxItemTotalCount = 50; b.InvenoryLevel = 1; return b; });	// room in the bags for the finds
+			House1();
+			UserRunningTreasure run = new UserRunningTreasure { TreasureUid = 1, TreasureHouseIdList = { 1 } };
+			run.TreasureCheckPointList.Add(new UserRunningTreasure.UserTreasureCheckPoint { TreasureRewardSlot = new UserRewardSlot { RewardType = VELROVIK.RewardTypes.RESOURCE, ItemId = 2, ItemCount = 30 } });
+			Give<UserGameDataTreasureRunningListResponse>(t => { t.RunningTreasureList.Add(run); return t; });
+			Give<UserGameDataResourceInventoryResponse>(b => { b.MaxItemTotalCount = 50; b.InvenoryLevel = 1; b.ResourceItems.Add(new UserItem(1, 1, 2)); return b; });	// room in the bags
 			Give<UserGameDataDecoOnInventoryResponse>(d => { d.MaxDecoInventorySlot = 9; return d; });
 			Give<UserGameDataTileOnInventoryResponse>(d => { d.MaxTileInventorySlot = 9; return d; });
 			Give<TreasureHallUpgradeCompleteResponse>(u => { u.TreasureHall.Level = 2; return u; });
-			Give<TreasureEventListResponse>(e => { e.TreasureEventStateList.Add(new VELROVIK.ShareDataFormat.UserTreasureEventState { TreasureUid = 1, MaxRepeatCount = 3, EventLeftTime = TimeSpan.FromHours(1) }); return e; });
+			Give<TreasureEventListResponse>(e => { e.TreasureEventStateList.Add(new UserTreasureEventState { TreasureUid = 1, MaxRepeatCount = 3, EventLeftTime = TimeSpan.FromHours(1) }); return e; });
+			Give<TreasureStartResponse>(t => { t.UserRunningTreasure = new UserRunningTreasure { TreasureUid = 1, CompleteLeftTime = TimeSpan.FromMinutes(10) }; return t; });
 		}, true);
 		TreasureInfo well = TreasureManager.GetInfoByUid(1);
-		Assert.Equal(TreasureState.COMPLETED, well.m_State);	// came back while the game was away
-		Assert.True(Play.Active(TV + "/btn_UpgradeComplete"));
-		Idle();
-		Play.Call(TV + " Onclick_MainCollider", () => !Play.Active(TV + "/btn_UpgradeComplete"));
-		Idle();
-		Play.Call(TV + " Onclick_MainCollider", () => Play.Text(TR + "ctl_Window_Request/lbl_Normal_Name") == "Kon");
+		Assert.Equal(TreasureState.COMPLETED, well.m_State);	// ended while the game was off
+		Assert.True(On(TV + "/btn_UpgradeComplete"));
+		C(TV + " Onclick_MainCollider", () => !On(TV + "/btn_UpgradeComplete"));
+		C(TV + " Onclick_MainCollider", () => T(TR + "ctl_Window_Request/lbl_Normal_Name") == "Kon");
 		Assert.True(well.m_IsEvent);
-		Player.Lookup("UI/rootview_Treasure").GetComponent<rootview_Treasure>().Onclick_SelectInfo(well);	// its spot on the map
-		Assert.Equal("Old well", Play.Text(TR + "view_Tamhum_Complete/[group_title]/lbl_desc"));
-		Assert.Equal("30", Play.Text(TR + "view_Tamhum_Complete/[group_reward]/[reward_list]/0/[value]/lbl_value"));
-		Idle();
-		Play.Call(TR + "view_Tamhum_Complete Onpopup_RetrieveExplore", () => well.m_State == TreasureState.AVAILABLE);
-		Assert.False(Play.Active(TR + "view_Tamhum_Complete"));
+		rootview_Treasure hall = L("UI/rootview_Treasure").GetComponent<rootview_Treasure>();
+		hall.Onclick_SelectInfo(well);	// its spot on the map
+		Assert.Equal("Old well 30", T(TR + "view_Tamhum_Complete/[group_title]/lbl_desc") + " " + T(TR + "view_Tamhum_Complete/[group_reward]/[reward_list]/0/[value]/lbl_value"));
+		C(TR + "view_Tamhum_Complete Onpopup_RetrieveExplore", () => well.m_State == TreasureState.AVAILABLE && !On(TR + "view_Tamhum_Complete"));
+		// back from the hunt, the mandrake can go again: choose it and start
+		hall.Onclick_SelectInfo(well);
+		C(TR + "view_Area Onclick_MandSelector", () => T(TR + "view_Area/[group_add_member]/[window]/[selected_num]/lbl_value") == "0/1");
+		L(TR + "view_Area/[group_add_member]").GetComponent<innerpopup_MandSelector>().Onclick_Unit(L(TR + "view_Area/[group_add_member]/[window]/scrview/view_List/row0/u0"));
+		C(TR + "view_Area/[group_add_member] Onclick_Select", () => well.m_MandArray.Count == 1);
+		C(TR + "view_Area Onclick_StartExplore", () => On("UI/mbox_Window_Confirm"));
+		C("UI/mbox_Window_Confirm OnClick_OK", () => well.m_State == TreasureState.EXPLORING);
+		Assert.StartsWith("00:09:", T(TR + "view_Tamhum_Detail/[group_time]/lbl_time_value"));
+		Assert.Equal("10", T(TR + "view_Tamhum_Detail/[btn_complete_now]/lbl_value"));	// a star per started minute left
 	}
 
-	// the town hall's countdown and speed-up price: a star per started interval, the countdown ends once the time has passed
+	// the countdowns and speed-up prices: a star per started interval; a countdown ends once its time has passed
 	[Fact]
 	public void UpgradeTimes()
 	{

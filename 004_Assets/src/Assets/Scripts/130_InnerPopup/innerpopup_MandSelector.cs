@@ -90,7 +90,7 @@ public class innerpopup_MandSelector : MonoBehaviour
             m_List.transform.GetChild(i).gameObject.SetActive(i < m_Count);
         }
 
-        m_List.GetComponent<UIWrapContent>().minIndex   = m_Count;
+        m_List.GetComponent<UIWrapContent>().minIndex   = 1 - m_Count;
         m_List.GetComponent<UIWrapContent>().onInitializeItem = UpdateCell;
         m_List.GetComponent<UIWrapContent>().SortAlphabetically();
 
