@@ -24,7 +24,7 @@ public class Issue10Tests : IDisposable
 	{
 		Play.SignIn(m_Data);
 		given?.Invoke();
-		Give<UserGameDataBasicResponseV2>(u => { u.Level = 2; u.Cash = 50; u.Coin = 900; u.TownHall.Level = u.TreasureHall.Level = u.MerchantWandererHouse.Level = 1;
+		Give<UserGameDataBasicResponseV2>(u => { u.Level = 2; u.NickName = "Mina"; u.Cash = 50; u.Coin = 900; u.TownHall.Level = u.TreasureHall.Level = u.MerchantWandererHouse.Level = 1;
 			u.TownHall.MakeCoinLeftTime = TimeSpan.FromMinutes(5); u.MerchantWandererHouse.IsUpgrading = u.TreasureHall.IsUpgrading = upgrading; return u; });
 		Play.Call(Play.SM + "OnClick_Start", () => Play.Scene() == "4_GamePlay");
 		Play.Until(() => !On("Undisposables/LoadingMonitor"));
@@ -116,6 +116,19 @@ public class Issue10Tests : IDisposable
 		C(TR + "view_Area Onclick_StartExplore", () => On("UI/mbox_Window_Confirm"));
 		C("UI/mbox_Window_Confirm OnClick_OK", () => well.m_State == TreasureState.EXPLORING);
 		Assert.Equal("10", T(TR + "view_Tamhum_Detail/[btn_complete_now]/lbl_value"));	// a star per started minute left
+	}
+
+	// the HUD's sudden event button (a mandrake's event registered there) opens the event: its dialogue, then its choice
+	[Fact]
+	public void SuddenEvent()
+	{
+		Town();
+		L("UI/rootview_UserInfo/[group_SuddenEvent]").GetComponent<view_SuddenEvent>().Regist(1);
+		C("UI/rootview_UserInfo OnClick_SuddenEvent", () => T("UI/rootview_Dialog/Root/lbl_desc") == "Welcome to town, Mina!");
+		Assert.True(MandTalkManager.GetSuddenEventOpened(1));
+		C("UI/rootview_Dialog OnClick_Next", () => T("UI/rootview_Dialog/Root/view_Choice/Button_0/Label") == "Show me the costumes.");
+		L("UI/rootview_Dialog/Root/view_Choice").GetComponent<view_Choice>().OnClick_Select(L("UI/rootview_Dialog/Root/view_Choice/Button_0"));
+		Assert.Equal("Pick any costume you like.", T("UI/rootview_Dialog/Root/lbl_desc"));
 	}
 
 	// the countdowns and speed-up prices: a star per started interval; a countdown ends once its time has passed

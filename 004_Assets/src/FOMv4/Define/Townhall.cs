@@ -13,6 +13,7 @@ public class Townhall : House
 	{
 		m_IsTownHall = true;
 		m_CurrentState = HouseState.NORMAL;
+		m_Info = new HouseInfo();	// no house of the Houses table
 	}
 
 	public void Onclick_MainCollider()
