@@ -81,6 +81,9 @@ public class Issue10Tests : IDisposable
 		C("UI/rootview_MenuBar Open_PlantBook", () => T(PB + "1/lbl_Nick") == "Mandy");
 		Assert.Equal("1 / 2", T("UI/rootview_PlantBook/Root/[mand_count]/lbl_count"));
 		Assert.True(T(PB + "2/lbl_Nick") == "???" && On(PB + "2/img_Empty"));	// not owned yet
+		L("UI/rootview_PlantBook").GetComponent<rootview_PlantBook>().OnClickTab(L("UI/rootview_PlantBook/Root/[window_tab]/view_toggle_01"));	// the illustrations
+		Play.Until(() => T("UI/rootview_PlantBook/Root/Container_Illust/view_Scroll/row0/5/lbl_Job") == "Town");
+		Assert.Equal("0 / 5", T("UI/rootview_PlantBook/Root/[illust_count]/lbl_count"));
 	}
 
 	[Fact]

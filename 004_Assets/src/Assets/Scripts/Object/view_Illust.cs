@@ -18,6 +18,7 @@ public class view_Illust : MonoBehaviour {
 		q.Step();
 
 		Total = q.GetInteger("count");
+		m_wcontent_This = GetComponent<UIWrapContent>();
 
 		//connect with initializing function
 		m_wcontent_This.onInitializeItem = CreateIllust;
