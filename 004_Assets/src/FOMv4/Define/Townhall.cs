@@ -14,6 +14,7 @@ public class Townhall : House
 		m_IsTownHall = true;
 		m_Info = new HouseInfo();	// the scene held the town hall's (empty) info
 		m_CurrentState = HouseState.NORMAL;
+		m_Info = new HouseInfo();	// no house of the Houses table
 	}
 
 	public void Onclick_MainCollider()
