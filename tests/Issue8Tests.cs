@@ -15,7 +15,7 @@ public class Issue8Tests : IDisposable
 
 	public void Dispose() { if (Directory.Exists(m_Data)) Directory.Delete(m_Data, true); }
 	static void Given<T>(Func<T, T> f) { Play.Server.Given[typeof(T)] = r => f((T)r); }
-	static void Do(string call, Func<bool> done) { Assert.Null(Player.Execute("call " + call)); Play.Until(done); }
+	static void Do(string call, Func<bool> done) { Play.Call(call, done); }
 	static UserHouseIncreaseExp Exp() { return new UserHouseIncreaseExp { HouseLevelupReward = new RewardNormalTypeResultUnit { AcquireRewardSlot = new UserRewardSlot() } }; }
 
 	// level 2, 300 coins, 20 stars, bags with room; with a house: house 1 (level 1, 5 exp) and two eco tiles, 3 desserts
