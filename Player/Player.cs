@@ -41,12 +41,16 @@ public static class Player
 				new List<Spine.Unity.SkeletonAnimation> { GameObject.Find("ObjectsReference/Character").GetComponent<Spine.Unity.SkeletonAnimation>() };
 			BuildFromList("4_GamePlay.txt");
 			GameObject.Find("Viewport/Map").GetComponent<Map>().Generate(24);	// the map's tiles, made in the editor for the largest town (24x24)
+			foreach (string window in new[] { "UI/rootview_Store/Root/view_SlotBase", "UI/rootview_Inventory/Root/view_SlotBase" })
+				LinkScrollBar(window, window + "/view_SlotContainer");
+			LinkScrollBar("UI/rootview_Mailbox/Root/view_Mail/view_Scroll/scrbar_Temp", "UI/rootview_Mailbox/Root/view_Mail/view_Scroll");
+			LinkScrollBar("UI/rootview_Mailbox/Root/view_Notice/view_Scroll/scrbar_Temp", "UI/rootview_Mailbox/Root/view_Notice/view_Scroll");
 			GameObject.Find("System/Tools/SceneScheduler").GetComponent<sschd_City>();
 		});
 	}
 
 	// the scene objects a list beside Player names, a line each: "PATH" (made bare, e.g. children a window counts
-	// instead of naming) or "PATH : Script" (an object whose script starts with the scene)
+	// instead of naming), "PATH : Script" (an object whose script starts with the scene) or "PATH : hidden" (inactive in the scene)
 	static void BuildFromList(string file)
 	{
 		foreach (string line in System.IO.File.ReadAllLines(System.IO.Path.Combine(UnityHost.ProjectRoot, "Player", file)))
@@ -54,9 +58,19 @@ public static class Player
 			string[] parts = line.Split(" : ");
 			if (line.Trim().Length == 0 || line.StartsWith("#")) continue;
 			Make(parts[0].Trim());
-			if (parts.Length > 1)
+			if (parts.Length > 1 && parts[1].Trim() == "hidden")
+				Lookup(parts[0].Trim()).SetActive(false);
+			else if (parts.Length > 1)
 				Lookup(parts[0].Trim()).AddComponent(Type.GetType(parts[1].Trim() + ", Assembly-CSharp"));
 		}
+	}
+
+	// a scroll bar's inspector links: its UIScrollBar and the scroll view it follows
+	static void LinkScrollBar(string bar, string view)
+	{
+		scrview_Infinite infinite = GameObject.Find(bar).GetComponent<scrview_Infinite>();
+		infinite.m_ScrollBar = infinite.GetComponent<UIScrollBar>();
+		infinite.m_ScrollView = GameObject.Find(view).GetComponent<UIScrollView>();
 	}
 
 	// a scene object by its path, made bare (the scripts named like its parts are added when first asked for)

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using VELROVIK;
 using VELROVIK.ClientServerPacket.ToClient;
@@ -54,5 +55,27 @@ public class TownTests : IDisposable
 		Assert.False(Play.Active("Viewport/Map/Tile_16"));
 		Assert.Equal(4, Player.Lookup("Viewport/Objects/Houses/1").GetComponent<House>().m_Info.m_Desirability);
 		Assert.Equal(2, Player.Lookup("Viewport/Objects/Factories/1").GetComponent<Factory>().m_Info.m_QueueSize);
+	}
+
+	// no request on the way (NetworkManager takes one at a time; the loading indicator blocks the screen until its answer)
+	static bool Idle() { return !Undisposables.m_NetworkManager.m_Block && !Play.Active("Undisposables/LoadingIndicator"); }
+
+	// each menu bar button (rootview_MenuBar's handler) opens its window; the window's close handler closes it
+	[Fact]
+	public void MenuBarOpensAndClosesWindows()
+	{
+		Play.EnterTown(m_Data);
+		foreach (string[] b in new[] { new[] { "OnClick_Store", "rootview_Store", "Hide" }, new[] { "OnClick_Inventory", "rootview_Inventory", "Hide" },
+			new[] { "OnClick_ResourceBag", "rootview_Bag", "Hide" }, new[] { "OnClick_Gacha", "rootview_Gacha", "Close" }, new[] { "onclick_Option", "rootview_Option", "Hide" },
+			new[] { "OnClick_Mail", "rootview_Mailbox", "Onclick_Close" }, new[] { "OnClick_Friends", "rootview_Friends", "Hide" }, new[] { "Open_PlantBook", "rootview_PlantBook", "Hide" },
+			new[] { "Open_FriendWindow", "rootview_UserWindow", "Close" }, new[] { "onclick_EditMode", "rootview_MapEditor", "Hide" } })
+		{
+			Assert.False(Play.Active("UI/" + b[1]));
+			MethodInfo open = typeof(rootview_MenuBar).GetMethod(b[0]);	// the button's wiring (onclick_EditMode takes its default)
+			open.Invoke(Player.Lookup("UI/rootview_MenuBar").GetComponent<rootview_MenuBar>(), Array.ConvertAll(open.GetParameters(), p => p.DefaultValue));
+			Play.Until(() => Play.Active("UI/" + b[1]) && Idle());
+			Play.Call("UI/" + b[1] + " " + b[2], () => !Play.Active("UI/" + b[1]) && Idle());
+			Assert.True(Play.Active("UI/rootview_MenuBar"));
+		}
 	}
 }

@@ -19,6 +19,7 @@ public class view_Mandrake : MonoBehaviour
 	{
 		m_AssetManager = ObjectFinder.Seek("AssetBundleManager").GetComponent<AssetBundleManager>();
 		m_ResourcePool = Undisposables.m_ResourcePool;
+		m_wcontent_This = GetComponent<UIWrapContent>();
 		
 		SQLiteQuery qrMandrakeData = LocalDBManager.GetQueryResult(QueryBuilder.Style.SELECT,"Mandrake_PlantBook","1=1",false,new string[]{"count(uid) count"});
 		qrMandrakeData.Step();

@@ -32,6 +32,7 @@ public class rootview_MapEditor : View
 	{
 		ChangeMapEditMode(MapEditMode.EDIT_DISABLED);
 		prop_Contents.Hide();
+		MapManager.Show_MainUI(true);	// the menu bar that edit mode hid
 		GameObject.Find("rootview_MenuBar").GetComponent<rootview_MenuBar>().LaunchMapEditor(false);
 		base.Hide();
 	}
