@@ -41,6 +41,8 @@ public static class Player
 				new List<Spine.Unity.SkeletonAnimation> { GameObject.Find("ObjectsReference/Character").GetComponent<Spine.Unity.SkeletonAnimation>() };
 			BuildFromList("4_GamePlay.txt");
 			GameObject.Find("Viewport/Map").GetComponent<Map>().Generate(24);	// the map's tiles, made in the editor for the largest town (24x24)
+			for (int i = 1; i <= 4; i++)	// the basic factories' ids (inspector data); child 1 is the building's spine
+				GameObject.Find("Viewport/Objects/BasicFactories/BasicFactory_" + i).GetComponent<BasicFactory>().UID = i;
 			foreach (string window in new[] { "UI/rootview_Store/Root/view_SlotBase", "UI/rootview_Inventory/Root/view_SlotBase" })
 				LinkScrollBar(window, window + "/view_SlotContainer");
 			LinkScrollBar("UI/rootview_Mailbox/Root/view_Mail/view_Scroll/scrbar_Temp", "UI/rootview_Mailbox/Root/view_Mail/view_Scroll");

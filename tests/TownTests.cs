@@ -78,4 +78,48 @@ public class TownTests : IDisposable
 			Assert.True(Play.Active("UI/rootview_MenuBar"));
 		}
 	}
+
+	// ReturnMyTown (cam_Main's train home) runs the town's load chain again: the server's new data shows;
+	// after a pause the basic factories count what they made meanwhile, at once on resume
+	[Fact]
+	public void ReturnMyTownAndResume()
+	{
+		Play.SignIn(m_Data);
+		Play.Server.Given[typeof(UserGameDataBasicFactoryResponse)] = r =>
+		{
+			UserGameDataBasicFactoryResponse basic = (UserGameDataBasicFactoryResponse)r;
+			basic.BasicFactories.Add(new UserBasicFactoryData { BasicFactoryId = 2, Level = 1, MaxMakeStorage = 50,
+				OneOfMakeItemTime = TimeSpan.FromSeconds(1), CurrentCompleteMakeItemLeftTime = TimeSpan.FromSeconds(1) });
+			return basic;
+		};
+		Play.Call(Play.SM + "OnClick_Start", () => Play.Scene() == "4_GamePlay");
+		Play.Until(() => !Play.Active("Undisposables/LoadingMonitor"));
+		BasicFactory mine = Player.Lookup("Viewport/Objects/BasicFactories/BasicFactory_2").GetComponent<BasicFactory>();
+		GameObject scheduler = Player.Lookup("System/Tools/SceneScheduler");
+		scheduler.SendMessage("OnApplicationPause", true);
+		int before = mine.m_BasicFactory.CompletedResourceItemCount;
+		System.Threading.Thread.Sleep(3500);
+		scheduler.SendMessage("OnApplicationPause", false);
+		Assert.True(mine.m_BasicFactory.CompletedResourceItemCount >= before + 3);
+
+		Play.Server.Given[typeof(UserGameDataBasicResponseV2)] = r =>
+		{
+			UserGameDataBasicResponseV2 user = (UserGameDataBasicResponseV2)r;
+			user.Level = 3; user.Coin = 900; user.MapSize = new UserTileSize { Width = 2, Height = 2 };
+			return user;
+		};
+		Play.Server.Given[typeof(UserGameDataMapPieceResponse)] = r =>
+		{
+			UserGameDataMapPieceResponse map = (UserGameDataMapPieceResponse)r;
+			map.MapPieces.Add(new UserMapPiece { MapPieceIndex = 1, TileId = 2 });
+			return map;
+		};
+		Play.Until(Idle);
+		Play.Call("System/Tools/SceneScheduler ReturnMyTown", () => Play.Active("Undisposables/LoadingMonitor"));
+		Play.Until(() => !Play.Active("Undisposables/LoadingMonitor"));
+		Assert.Equal("3", Play.Text("UI/rootview_UserInfo/[group_user_info]/[level]/lbl_value"));
+		Assert.Equal("900", Play.Text("UI/rootview_UserInfo/[group_coin]/lbl_value"));
+		Assert.Equal(2, Player.Lookup("Viewport/Map/Tile_1").GetComponent<TileSet>().prop_UID);
+		Assert.False(Play.Active("Viewport/Map/Tile_4"));
+	}
 }

@@ -44,6 +44,7 @@ public class MailRefreshLooper : MonoBehaviour
 	public void Initialize(Executor arg_Executor)
     {
         m_Executor = arg_Executor;
+        initialized = false;    // again when returning home: the new executor goes on after this check
         m_Interval_Background = GameSettings.mail_background_update_interval;
         m_Interval_Action = GameSettings.mail_action_update_interval;
         GetMaxMailCount();

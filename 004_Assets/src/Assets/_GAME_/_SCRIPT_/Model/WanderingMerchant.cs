@@ -146,6 +146,7 @@ public class WanderingMerchant : MonoBehaviour
 	public void Initialize(Executor arg_Executor)
 	{
 		m_Executor = arg_Executor;
+		m_Initialized = false;	// again when returning home: this step of the new executor goes on once the check answers
 		m_Merchant = ObjectFinder.Seek(gameObject, "Merchant").GetComponent<Merchant>();
 		m_Rootview = ObjectFinder.Seek(GameObject.Find("UI"), "rootview_WanderingMerchant").GetComponent<rootview_WanderingMerchant>();
 
@@ -154,6 +155,7 @@ public class WanderingMerchant : MonoBehaviour
 
 		m_Rootview.Initialize();
 
+        StopAllCoroutines();
         StartCoroutine(loop_Check());
 	}
 
