@@ -11,45 +11,44 @@ using Xunit;
 [Collection("UnityHost")]
 public class TownTests : IDisposable
 {
+	const string LEVEL = "UI/rootview_UserInfo/[group_user_info]/[level]/lbl_value", COIN = "UI/rootview_UserInfo/[group_coin]/lbl_value", CASH = "UI/rootview_UserInfo/[group_star]/lbl_value";
 	readonly string m_Data = Path.Combine(Path.GetTempPath(), "TownTests-" + Guid.NewGuid().ToString("N"));
 
 	public void Dispose() { if (Directory.Exists(m_Data)) Directory.Delete(m_Data, true); }
 
+	static void Give<T>(Func<T, T> answer) { Play.Server.Given[typeof(T)] = r => answer((T)r); }
+
+	// no request on the way (NetworkManager takes one at a time; the loading indicator blocks the screen until its answer)
+	static bool Idle() { return !Undisposables.m_NetworkManager.m_Block && !Play.Active("Undisposables/LoadingIndicator"); }
+
+	// signed in, the server's answers given, then the town's load chain to its end
+	void Enter(Action given)
+	{
+		Play.SignIn(m_Data);
+		given();
+		Play.Call(Play.SM + "OnClick_Start", () => Play.Scene() == "4_GamePlay");
+		Play.Until(() => !Play.Active("Undisposables/LoadingMonitor"));
+	}
+
 	[Fact]
 	public void EnterMyTown()
 	{
-		Play.SignIn(m_Data);
-		Play.Server.Given[typeof(UserGameDataBasicResponseV2)] = r =>
+		Enter(() =>
 		{
-			UserGameDataBasicResponseV2 user = (UserGameDataBasicResponseV2)r;
-			user.Level = 2; user.Coin = 300; user.Cash = 7; user.NickName = "Mina"; user.MapSize = new UserTileSize { Width = 4, Height = 4 };
-			return user;
-		};
-		Play.Server.Given[typeof(UserGameDataMapPieceResponse)] = r =>
-		{
-			UserGameDataMapPieceResponse map = (UserGameDataMapPieceResponse)r;
-			map.MapPieces.Add(new UserMapPiece { MapPieceIndex = 3, TileId = 1 });
-			map.MapPieces.Add(new UserMapPiece { MapPieceIndex = 5, BuildingType = BuildingTypes.MANDRAKE_HOUSE, BuildingId = 1 });
-			map.MapPieces.Add(new UserMapPiece { MapPieceIndex = 9, BuildingType = BuildingTypes.FACTORY, BuildingId = 1 });
-			return map;
-		};
-		Play.Server.Given[typeof(UserGameDataHouseOnMapResponse)] = r =>
-		{
-			UserGameDataHouseOnMapResponse houses = (UserGameDataHouseOnMapResponse)r;
-			houses.HousesOnMap.Add(new UserHouseOnMap { HouseId = 1, Level = 1, Exp = 4 });
-			return houses;
-		};
-		Play.Server.Given[typeof(UserGameDataFactoryOnMapResponse)] = r =>
-		{
-			UserGameDataFactoryOnMapResponse factories = (UserGameDataFactoryOnMapResponse)r;
-			factories.FactoriesOnMap.Add(new UserFactoryOnMap { FactoryId = 1, UnlockWaitingQueueCount = 2 });
-			return factories;
-		};
-		Play.Call(Play.SM + "OnClick_Start", () => Play.Scene() == "4_GamePlay");
-		Play.Until(() => !Play.Active("Undisposables/LoadingMonitor"));
-		Assert.Equal("2", Play.Text("UI/rootview_UserInfo/[group_user_info]/[level]/lbl_value"));
-		Assert.Equal("300", Play.Text("UI/rootview_UserInfo/[group_coin]/lbl_value"));
-		Assert.Equal("7", Play.Text("UI/rootview_UserInfo/[group_star]/lbl_value"));
+			Give<UserGameDataBasicResponseV2>(u => { u.Level = 2; u.Coin = 300; u.Cash = 7; u.NickName = "Mina"; u.MapSize = new UserTileSize { Width = 4, Height = 4 }; return u; });
+			Give<UserGameDataMapPieceResponse>(m =>
+			{
+				m.MapPieces.Add(new UserMapPiece { MapPieceIndex = 3, TileId = 1 });
+				m.MapPieces.Add(new UserMapPiece { MapPieceIndex = 5, BuildingType = BuildingTypes.MANDRAKE_HOUSE, BuildingId = 1 });
+				m.MapPieces.Add(new UserMapPiece { MapPieceIndex = 9, BuildingType = BuildingTypes.FACTORY, BuildingId = 1 });
+				return m;
+			});
+			Give<UserGameDataHouseOnMapResponse>(h => { h.HousesOnMap.Add(new UserHouseOnMap { HouseId = 1, Level = 1, Exp = 4 }); return h; });
+			Give<UserGameDataFactoryOnMapResponse>(f => { f.FactoriesOnMap.Add(new UserFactoryOnMap { FactoryId = 1, UnlockWaitingQueueCount = 2 }); return f; });
+		});
+		Assert.Equal("2", Play.Text(LEVEL));
+		Assert.Equal("300", Play.Text(COIN));
+		Assert.Equal("7", Play.Text(CASH));
 		Assert.Equal("Mina", Play.Text("UI/rootview_UserInfo/[group_user_info]/lbl_name"));
 		Assert.Equal(1, Player.Lookup("Viewport/Map/Tile_3").GetComponent<TileSet>().prop_UID);
 		Assert.False(Play.Active("Viewport/Map/Tile_16"));
@@ -57,43 +56,36 @@ public class TownTests : IDisposable
 		Assert.Equal(2, Player.Lookup("Viewport/Objects/Factories/1").GetComponent<Factory>().m_Info.m_QueueSize);
 	}
 
-	// no request on the way (NetworkManager takes one at a time; the loading indicator blocks the screen until its answer)
-	static bool Idle() { return !Undisposables.m_NetworkManager.m_Block && !Play.Active("Undisposables/LoadingIndicator"); }
-
 	// each menu bar button (rootview_MenuBar's handler) opens its window; the window's close handler closes it
 	[Fact]
 	public void MenuBarOpensAndClosesWindows()
 	{
 		Play.EnterTown(m_Data);
-		foreach (string[] b in new[] { new[] { "OnClick_Store", "rootview_Store", "Hide" }, new[] { "OnClick_Inventory", "rootview_Inventory", "Hide" },
-			new[] { "OnClick_ResourceBag", "rootview_Bag", "Hide" }, new[] { "OnClick_Gacha", "rootview_Gacha", "Close" }, new[] { "onclick_Option", "rootview_Option", "Hide" },
-			new[] { "OnClick_Mail", "rootview_Mailbox", "Onclick_Close" }, new[] { "OnClick_Friends", "rootview_Friends", "Hide" }, new[] { "Open_PlantBook", "rootview_PlantBook", "Hide" },
-			new[] { "Open_FriendWindow", "rootview_UserWindow", "Close" }, new[] { "onclick_EditMode", "rootview_MapEditor", "Hide" } })
+		foreach (string b in new[] { "OnClick_Store rootview_Store Hide", "OnClick_Inventory rootview_Inventory Hide", "OnClick_ResourceBag rootview_Bag Hide",
+			"OnClick_Gacha rootview_Gacha Close", "onclick_Option rootview_Option Hide", "OnClick_Mail rootview_Mailbox Onclick_Close", "OnClick_Friends rootview_Friends Hide",
+			"Open_PlantBook rootview_PlantBook Hide", "Open_FriendWindow rootview_UserWindow Close", "onclick_EditMode rootview_MapEditor Hide" })
 		{
-			Assert.False(Play.Active("UI/" + b[1]));
-			MethodInfo open = typeof(rootview_MenuBar).GetMethod(b[0]);	// the button's wiring (onclick_EditMode takes its default)
+			string[] w = b.Split(' ');
+			Assert.False(Play.Active("UI/" + w[1]));
+			MethodInfo open = typeof(rootview_MenuBar).GetMethod(w[0]);	// the button's wiring (onclick_EditMode takes its default)
 			open.Invoke(Player.Lookup("UI/rootview_MenuBar").GetComponent<rootview_MenuBar>(), Array.ConvertAll(open.GetParameters(), p => p.DefaultValue));
-			Play.Until(() => Play.Active("UI/" + b[1]) && Idle());
-			Play.Call("UI/" + b[1] + " " + b[2], () => !Play.Active("UI/" + b[1]) && Idle());
+			Play.Until(() => Play.Active("UI/" + w[1]) && Idle());
+			Play.Call("UI/" + w[1] + " " + w[2], () => !Play.Active("UI/" + w[1]) && Idle());
 			Assert.True(Play.Active("UI/rootview_MenuBar"));
 		}
 	}
 
-	// ReturnMyTown (cam_Main's train home) runs the town's load chain again: the server's new data shows;
-	// after a pause the basic factories count what they made meanwhile, at once on resume
+	// after a pause the basic factories count what they made meanwhile, at once on resume;
+	// ReturnMyTown (cam_Main's train home) runs the town's load chain again: the server's new data shows
 	[Fact]
 	public void ReturnMyTownAndResume()
 	{
-		Play.SignIn(m_Data);
-		Play.Server.Given[typeof(UserGameDataBasicFactoryResponse)] = r =>
+		Enter(() => Give<UserGameDataBasicFactoryResponse>(f =>
 		{
-			UserGameDataBasicFactoryResponse basic = (UserGameDataBasicFactoryResponse)r;
-			basic.BasicFactories.Add(new UserBasicFactoryData { BasicFactoryId = 2, Level = 1, MaxMakeStorage = 50,
+			f.BasicFactories.Add(new UserBasicFactoryData { BasicFactoryId = 2, Level = 1, MaxMakeStorage = 50,
 				OneOfMakeItemTime = TimeSpan.FromSeconds(1), CurrentCompleteMakeItemLeftTime = TimeSpan.FromSeconds(1) });
-			return basic;
-		};
-		Play.Call(Play.SM + "OnClick_Start", () => Play.Scene() == "4_GamePlay");
-		Play.Until(() => !Play.Active("Undisposables/LoadingMonitor"));
+			return f;
+		}));
 		BasicFactory mine = Player.Lookup("Viewport/Objects/BasicFactories/BasicFactory_2").GetComponent<BasicFactory>();
 		GameObject scheduler = Player.Lookup("System/Tools/SceneScheduler");
 		scheduler.SendMessage("OnApplicationPause", true);
@@ -102,24 +94,39 @@ public class TownTests : IDisposable
 		scheduler.SendMessage("OnApplicationPause", false);
 		Assert.True(mine.m_BasicFactory.CompletedResourceItemCount >= before + 3);
 
-		Play.Server.Given[typeof(UserGameDataBasicResponseV2)] = r =>
-		{
-			UserGameDataBasicResponseV2 user = (UserGameDataBasicResponseV2)r;
-			user.Level = 3; user.Coin = 900; user.MapSize = new UserTileSize { Width = 2, Height = 2 };
-			return user;
-		};
-		Play.Server.Given[typeof(UserGameDataMapPieceResponse)] = r =>
-		{
-			UserGameDataMapPieceResponse map = (UserGameDataMapPieceResponse)r;
-			map.MapPieces.Add(new UserMapPiece { MapPieceIndex = 1, TileId = 2 });
-			return map;
-		};
+		Give<UserGameDataBasicResponseV2>(u => { u.Level = 3; u.Coin = 900; u.MapSize = new UserTileSize { Width = 2, Height = 2 }; return u; });
+		Give<UserGameDataMapPieceResponse>(m => { m.MapPieces.Add(new UserMapPiece { MapPieceIndex = 1, TileId = 2 }); return m; });
 		Play.Until(Idle);
 		Play.Call("System/Tools/SceneScheduler ReturnMyTown", () => Play.Active("Undisposables/LoadingMonitor"));
 		Play.Until(() => !Play.Active("Undisposables/LoadingMonitor"));
-		Assert.Equal("3", Play.Text("UI/rootview_UserInfo/[group_user_info]/[level]/lbl_value"));
-		Assert.Equal("900", Play.Text("UI/rootview_UserInfo/[group_coin]/lbl_value"));
+		Assert.Equal("3", Play.Text(LEVEL));
+		Assert.Equal("900", Play.Text(COIN));
 		Assert.Equal(2, Player.Lookup("Viewport/Map/Tile_1").GetComponent<TileSet>().prop_UID);
 		Assert.False(Play.Active("Viewport/Map/Tile_4"));
+	}
+
+	// a response that changes level and currencies (a quest's completion) refreshes the HUD (UserInfoManager.Refresh)
+	[Fact]
+	public void LevelAndCurrencyRefresh()
+	{
+		Enter(() =>
+		{
+			Give<UserGameDataDecoOnInventoryResponse>(d => { d.MaxDecoInventorySlot = 9; return d; });
+			Give<UserGameDataTileOnInventoryResponse>(t => { t.MaxTileInventorySlot = 9; return t; });
+		});
+		Give<NormalQuestCompleteResponse>(q =>
+		{
+			q.UserCharacterIncreaseExp = new UserCharacterIncreaseExp { IsChangedLevel = true, CharacterLevel = 3, CharacterExp = 310 };
+			q.UserHouseIncreaseExp = new UserHouseIncreaseExp { HouseOnMap = new UserHouseOnMap(), HouseLevelupReward = new RewardNormalTypeResultUnit { AcquireRewardSlot = new UserRewardSlot() } };
+			q.CurrentCoin = 1345; q.CurrentCash = 12;
+			return q;
+		});
+		bool levelUp = false;
+		Play.Until(Idle);
+		model_NormalQuest.CompleteQuest(new Quest { m_uid = 1, m_uid_Mandrake = 1 }, up => levelUp = up);	// the quest window's complete button
+		Play.Until(() => Play.Text(LEVEL) == "3");
+		Assert.True(levelUp);
+		Assert.Equal("1,345", Play.Text(COIN));
+		Assert.Equal("12", Play.Text(CASH));
 	}
 }
