@@ -11,14 +11,14 @@ using Xunit;
 [Collection("UnityHost")]
 public class TownTests : IDisposable
 {
-	const string LEVEL = "UI/rootview_UserInfo/[group_user_info]/[level]/lbl_value", COIN = "UI/rootview_UserInfo/[group_coin]/lbl_value", CASH = "UI/rootview_UserInfo/[group_star]/lbl_value";
+	const string HUD = "UI/rootview_UserInfo/", LEVEL = HUD + "[group_user_info]/[level]/lbl_value", COIN = HUD + "[group_coin]/lbl_value", CASH = HUD + "[group_star]/lbl_value";
 	readonly string m_Data = Path.Combine(Path.GetTempPath(), "TownTests-" + Guid.NewGuid().ToString("N"));
 
 	public void Dispose() { if (Directory.Exists(m_Data)) Directory.Delete(m_Data, true); }
 
 	static void Give<T>(Func<T, T> answer) { Play.Server.Given[typeof(T)] = r => answer((T)r); }
 
-	// no request on the way (NetworkManager takes one at a time; the loading indicator blocks the screen until its answer)
+	// no request on the way (NetworkManager sends one at a time; the loading indicator blocks the screen meanwhile)
 	static bool Idle() { return !Undisposables.m_NetworkManager.m_Block && !Play.Active("Undisposables/LoadingIndicator"); }
 
 	// signed in, the server's answers given, then the town's load chain to its end
@@ -46,10 +46,7 @@ public class TownTests : IDisposable
 			Give<UserGameDataHouseOnMapResponse>(h => { h.HousesOnMap.Add(new UserHouseOnMap { HouseId = 1, Level = 1, Exp = 4 }); return h; });
 			Give<UserGameDataFactoryOnMapResponse>(f => { f.FactoriesOnMap.Add(new UserFactoryOnMap { FactoryId = 1, UnlockWaitingQueueCount = 2 }); return f; });
 		});
-		Assert.Equal("2", Play.Text(LEVEL));
-		Assert.Equal("300", Play.Text(COIN));
-		Assert.Equal("7", Play.Text(CASH));
-		Assert.Equal("Mina", Play.Text("UI/rootview_UserInfo/[group_user_info]/lbl_name"));
+		Assert.Equal("2 300 7 Mina", Play.Text(LEVEL) + " " + Play.Text(COIN) + " " + Play.Text(CASH) + " " + Play.Text(HUD + "[group_user_info]/lbl_name"));
 		Assert.Equal(1, Player.Lookup("Viewport/Map/Tile_3").GetComponent<TileSet>().prop_UID);
 		Assert.False(Play.Active("Viewport/Map/Tile_16"));
 		Assert.Equal(4, Player.Lookup("Viewport/Objects/Houses/1").GetComponent<House>().m_Info.m_Desirability);
@@ -99,8 +96,7 @@ public class TownTests : IDisposable
 		Play.Until(Idle);
 		Play.Call("System/Tools/SceneScheduler ReturnMyTown", () => Play.Active("Undisposables/LoadingMonitor"));
 		Play.Until(() => !Play.Active("Undisposables/LoadingMonitor"));
-		Assert.Equal("3", Play.Text(LEVEL));
-		Assert.Equal("900", Play.Text(COIN));
+		Assert.Equal("3 900", Play.Text(LEVEL) + " " + Play.Text(COIN));
 		Assert.Equal(2, Player.Lookup("Viewport/Map/Tile_1").GetComponent<TileSet>().prop_UID);
 		Assert.False(Play.Active("Viewport/Map/Tile_4"));
 	}
@@ -117,7 +113,7 @@ public class TownTests : IDisposable
 		Give<NormalQuestCompleteResponse>(q =>
 		{
 			q.UserCharacterIncreaseExp = new UserCharacterIncreaseExp { IsChangedLevel = true, CharacterLevel = 3, CharacterExp = 310 };
-			q.UserHouseIncreaseExp = new UserHouseIncreaseExp { HouseOnMap = new UserHouseOnMap(), HouseLevelupReward = new RewardNormalTypeResultUnit { AcquireRewardSlot = new UserRewardSlot() } };
+			q.UserHouseIncreaseExp = new UserHouseIncreaseExp { HouseLevelupReward = new RewardNormalTypeResultUnit { AcquireRewardSlot = new UserRewardSlot() } };
 			q.CurrentCoin = 1345; q.CurrentCash = 12;
 			return q;
 		});
@@ -126,7 +122,6 @@ public class TownTests : IDisposable
 		model_NormalQuest.CompleteQuest(new Quest { m_uid = 1, m_uid_Mandrake = 1 }, up => levelUp = up);	// the quest window's complete button
 		Play.Until(() => Play.Text(LEVEL) == "3");
 		Assert.True(levelUp);
-		Assert.Equal("1,345", Play.Text(COIN));
-		Assert.Equal("12", Play.Text(CASH));
+		Assert.Equal("1,345 12", Play.Text(COIN) + " " + Play.Text(CASH));
 	}
 }
