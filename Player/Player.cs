@@ -58,6 +58,12 @@ public static class Player
 				animation.CollectTempPos = ani.Find("CollectPosition/CollectTempPos").gameObject;
 			}
 			GameObject.Find("Viewport/Map").GetComponent<Map>().Generate(24);	// the map's tiles, made in the editor for the largest town (24x24)
+			for (int i = 1; i <= 4; i++)	// the basic factories' ids (inspector data); child 1 is the building's spine
+				GameObject.Find("Viewport/Objects/BasicFactories/BasicFactory_" + i).GetComponent<BasicFactory>().UID = i;
+			foreach (string window in new[] { "UI/rootview_Store/Root/view_SlotBase", "UI/rootview_Inventory/Root/view_SlotBase" })
+				LinkScrollBar(window, window + "/view_SlotContainer");
+			LinkScrollBar("UI/rootview_Mailbox/Root/view_Mail/view_Scroll/scrbar_Temp", "UI/rootview_Mailbox/Root/view_Mail/view_Scroll");
+			LinkScrollBar("UI/rootview_Mailbox/Root/view_Notice/view_Scroll/scrbar_Temp", "UI/rootview_Mailbox/Root/view_Notice/view_Scroll");
 			GameObject.Find("System/Tools/SceneScheduler").GetComponent<sschd_City>();
 		});
 	}
@@ -76,6 +82,14 @@ public static class Player
 			else if (parts.Length > 1)
 				Lookup(parts[0].Trim()).AddComponent(Type.GetType(parts[1].Trim() + ", Assembly-CSharp"));
 		}
+	}
+
+	// a scroll bar's inspector links: its UIScrollBar and the scroll view it follows
+	static void LinkScrollBar(string bar, string view)
+	{
+		scrview_Infinite infinite = GameObject.Find(bar).GetComponent<scrview_Infinite>();
+		infinite.m_ScrollBar = infinite.GetComponent<UIScrollBar>();
+		infinite.m_ScrollView = GameObject.Find(view).GetComponent<UIScrollView>();
 	}
 
 	// a scene object by its path, made bare (the scripts named like its parts are added when first asked for)
