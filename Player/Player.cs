@@ -43,9 +43,6 @@ public static class Player
 			GameObject.Find("ObjectsReference").GetComponent<ObjectsReference>().m_list_CharacterSpines =
 				new List<Spine.Unity.SkeletonAnimation> { GameObject.Find("ObjectsReference/Character").GetComponent<Spine.Unity.SkeletonAnimation>() };
 			BuildFromList("4_GamePlay.txt");
-			// each star factory's inspector UID: the number in its name (BasicFactory_N)
-			foreach (BasicFactory factory in GameObject.Find("Viewport/Objects/BasicFactories").GetComponentsInChildren<BasicFactory>())
-				factory.UID = int.Parse(factory.name.Substring("BasicFactory_".Length));
 			// the collect animation prefabs: the script is on their part Ani (not on the blank root named after it), with its inspector references
 			foreach (string prefab in new[] { "Prefabs/ProductAnimation", "Prefabs/ProductAnimation2" })
 			{
@@ -61,9 +58,7 @@ public static class Player
 			for (int i = 1; i <= 4; i++)	// the basic factories' ids (inspector data); child 1 is the building's spine
 				GameObject.Find("Viewport/Objects/BasicFactories/BasicFactory_" + i).GetComponent<BasicFactory>().UID = i;
 			foreach (string window in new[] { "UI/rootview_Store/Root/view_SlotBase", "UI/rootview_Inventory/Root/view_SlotBase" })
-				LinkScrollBar(window, window + "/view_SlotContainer");
-			LinkScrollBar("UI/rootview_Mailbox/Root/view_Mail/view_Scroll/scrbar_Temp", "UI/rootview_Mailbox/Root/view_Mail/view_Scroll");
-			LinkScrollBar("UI/rootview_Mailbox/Root/view_Notice/view_Scroll/scrbar_Temp", "UI/rootview_Mailbox/Root/view_Notice/view_Scroll");
+				ScrollBar(window, window + "/view_SlotContainer");
 			GameObject.Find("System/Tools/SceneScheduler").GetComponent<sschd_City>();
 		});
 	}
@@ -82,14 +77,6 @@ public static class Player
 			else if (parts.Length > 1)
 				Lookup(parts[0].Trim()).AddComponent(Type.GetType(parts[1].Trim() + ", Assembly-CSharp"));
 		}
-	}
-
-	// a scroll bar's inspector links: its UIScrollBar and the scroll view it follows
-	static void LinkScrollBar(string bar, string view)
-	{
-		scrview_Infinite infinite = GameObject.Find(bar).GetComponent<scrview_Infinite>();
-		infinite.m_ScrollBar = infinite.GetComponent<UIScrollBar>();
-		infinite.m_ScrollView = GameObject.Find(view).GetComponent<UIScrollView>();
 	}
 
 	// a scene object by its path, made bare (the scripts named like its parts are added when first asked for)

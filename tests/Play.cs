@@ -38,6 +38,7 @@ public static class Play
 		ObjectFinder.ClearObjectLookupTable();
 		UnityHost.DataPath = data;
 		LocalDBManager.m_LoadCompleted = false;
+		UserInfoManager.m_MandList.Clear();	// static game state a new start of the program has empty
 		Player.Start();
 	}
 

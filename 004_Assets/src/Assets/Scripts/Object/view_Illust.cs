@@ -31,6 +31,7 @@ public class view_Illust : MonoBehaviour {
 
 	public void OpenIllust()
 	{
+		m_wcontent_This = GetComponent<UIWrapContent>();	// the tab may open before Start ran (the window was hidden)
 		//connect with initializing function
 		m_wcontent_This.onInitializeItem = CreateIllust;
 	}
