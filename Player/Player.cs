@@ -40,6 +40,8 @@ public static class Player
 			GameObject.Find("ObjectsReference").GetComponent<ObjectsReference>().m_list_CharacterSpines =
 				new List<Spine.Unity.SkeletonAnimation> { GameObject.Find("ObjectsReference/Character").GetComponent<Spine.Unity.SkeletonAnimation>() };
 			BuildFromList("4_GamePlay.txt");
+			GameObject.Find("Viewport/Map").GetComponent<Map>().Generate(24);	// the map's tiles, made in the editor for the largest town (24x24)
+			BuildingPrefab("Prefabs/Deco");
 			GameObject.Find("System/Tools/SceneScheduler").GetComponent<sschd_City>();
 		});
 	}
@@ -56,6 +58,27 @@ public static class Player
 			if (parts.Length > 1)
 				Lookup(parts[0].Trim()).AddComponent(Type.GetType(parts[1].Trim() + ", Assembly-CSharp"));
 		}
+	}
+
+	// a map object's prefab (Deco): its land collider (a tile's box for 1x1; the other colliders of other layers, off) and its
+	// region checker, a unit per tile of a 4x4 region at the tile's place, whose conflict box ignores the building's own land
+	static void BuildingPrefab(string path)
+	{
+		GameObject prefab = (GameObject)Resources.Load(path);
+		if (prefab.transform.childCount > 0) return;
+		BoxCollider2D land = ObjectFinder.Seek(prefab, "LandCollider").GetComponent<BoxCollider2D>();
+		land.transform.localScale = new Vector3(Map.m_TileWidth / 50f, Map.m_TileHeight / 50f, 1f);
+		foreach (string other in new[] { "PathCollider", "MainCollider_colorized" })
+			ObjectFinder.Seek(prefab, other).GetComponent<BoxCollider2D>().enabled = false;
+		for (int y = 0; y < 4; y++)
+			for (int x = 0; x < 4; x++)
+			{
+				GameObject spr = ObjectFinder.Seek(prefab, "RegionChecker", string.Format("spr_{0}_{1}", x, y));
+				spr.transform.localPosition = new Vector3((x - y) * Map.m_TileWidth, (x + y) * Map.m_TileHeight, 0f);
+				GameObject conflict = ObjectFinder.Seek(spr, "obj_Conflict");
+				conflict.GetComponent<BoxCollider2D>().size = new Vector2(Map.m_TileWidth, Map.m_TileHeight);
+				conflict.GetComponent<collider_RegionCheckerUnit>().m_MyCollider = land;
+			}
 	}
 
 	// a scene object by its path, made bare (the scripts named like its parts are added when first asked for)

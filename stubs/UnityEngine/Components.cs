@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: built-in components (renderers, colliders, camera, animator, audio, particles).
-// No rendering, physics or sound: they hold their values.
+// No rendering or sound: they hold their values (UnityHost steps 2D triggers between box colliders).
 using System.Linq;
 
 namespace UnityEngine

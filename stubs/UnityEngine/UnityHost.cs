@@ -54,6 +54,7 @@ namespace UnityEngine
 			SceneManager.LoadPending();
 			MonoBehaviour[] live = Behaviours();
 			foreach (MonoBehaviour b in live) if (!b.m_Started && b.isActiveAndEnabled) { b.m_Started = true; Call(b, "Start"); }
+			Triggers();
 			foreach (MonoBehaviour b in live) if (b.m_Started && b.isActiveAndEnabled) Call(b, "Update");
 			foreach (var i in s_Invokes.ToArray())
 			{
@@ -74,6 +75,31 @@ namespace UnityEngine
 			MouseButtonsDown.Clear();
 			KeysDown.Clear();
 		}
+		// 2D triggers: enabled box colliders of active objects, axis-aligned (position + offset, size times the object's own
+		// scale; no rotation), that start or stop overlapping send OnTriggerEnter2D / OnTriggerExit2D to both objects
+		static readonly HashSet<(BoxCollider2D, BoxCollider2D)> s_Touching = new HashSet<(BoxCollider2D, BoxCollider2D)>();
+		static void Triggers()
+		{
+			BoxCollider2D[] boxes = s_Scene.Where(g => g.activeInHierarchy).SelectMany(g => g.m_Components).OfType<BoxCollider2D>().Where(c => c.enabled).ToArray();
+			var now = new HashSet<(BoxCollider2D, BoxCollider2D)>();
+			foreach (BoxCollider2D a in boxes.Where(c => c.gameObject.m_Components.OfType<MonoBehaviour>().Any(m => m.GetType().GetMethod("OnTriggerEnter2D", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null)))
+				foreach (BoxCollider2D b in boxes)
+					if (a != b && Overlap(a, b)) now.Add(a.GetHashCode() < b.GetHashCode() ? (a, b) : (b, a));
+			foreach (var p in now.Where(p => !s_Touching.Contains(p)).ToArray()) Touch(p, "OnTriggerEnter2D");
+			foreach (var p in s_Touching.Where(p => !now.Contains(p)).ToArray()) Touch(p, "OnTriggerExit2D");
+			s_Touching.Clear();
+			s_Touching.UnionWith(now);
+		}
+		static void Touch((BoxCollider2D, BoxCollider2D) p, string message)
+		{
+			if (p.Item1 && p.Item2) { p.Item1.gameObject.SendMessage(message, p.Item2, SendMessageOptions.DontRequireReceiver); p.Item2.gameObject.SendMessage(message, p.Item1, SendMessageOptions.DontRequireReceiver); }
+		}
+		static bool Overlap(BoxCollider2D a, BoxCollider2D b)
+		{
+			Vector3 sa = a.transform.localScale, sb = b.transform.localScale, pa = a.transform.position, pb = b.transform.position;
+			return Math.Abs(pa.x + a.offset.x * sa.x - pb.x - b.offset.x * sb.x) * 2 < Math.Abs(a.size.x * sa.x) + Math.Abs(b.size.x * sb.x)
+				&& Math.Abs(pa.y + a.offset.y * sa.y - pb.y - b.offset.y * sb.y) * 2 < Math.Abs(a.size.y * sa.y) + Math.Abs(b.size.y * sb.y);
+		}
 		public static void RunFrames(int count, float deltaTime = 1f / 30f) { for (int i = 0; i < count; i++) Frame(deltaTime); }
 
 		/// <summary>The scene's root objects (DontDestroyOnLoad ones too), for the host to walk with Transform.GetChild.</summary>
@@ -88,6 +114,7 @@ namespace UnityEngine
 			s_Coroutines.Clear();
 			s_Invokes.Clear();
 			s_Destroys.Clear();
+			s_Touching.Clear();
 			SceneManager.Reset();
 			QuitRequested = false;
 		}

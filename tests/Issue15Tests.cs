@@ -1,0 +1,67 @@
+using System;
+using System.IO;
+using UnityEngine;
+using VELROVIK;
+using VELROVIK.ClientServerPacket.ToClient;
+using VELROVIK.ShareDataFormat;
+using Xunit;
+
+// Issue 15's jobs: editing the town (map editor) from Player's 4_GamePlay builder, against the stand-in server.
+[Collection("UnityHost")]
+public class Issue15Tests : IDisposable
+{
+	readonly string m_Data = Path.Combine(Path.GetTempPath(), "Issue15Tests-" + Guid.NewGuid().ToString("N"));
+
+	public void Dispose() { if (Directory.Exists(m_Data)) Directory.Delete(m_Data, true); }
+
+	// a 6x6 town with flower pots (deco 1) on tiles 5 and 6
+	void Town()
+	{
+		Play.SignIn(m_Data);
+		Play.Server.Given[typeof(UserGameDataBasicResponseV2)] = r =>
+		{
+			UserGameDataBasicResponseV2 user = (UserGameDataBasicResponseV2)r;
+			user.Level = 2; user.Coin = 300; user.MapSize = new UserTileSize { Width = 6, Height = 6 };
+			return user;
+		};
+		Play.Server.Given[typeof(UserGameDataMapPieceResponse)] = r =>
+		{
+			UserGameDataMapPieceResponse map = (UserGameDataMapPieceResponse)r;
+			foreach (int index in new[] { 5, 6 })
+				map.MapPieces.Add(new UserMapPiece { MapPieceIndex = index, BuildingType = BuildingTypes.DECO, BuildingId = 1 });
+			return map;
+		};
+		Play.Call(Play.SM + "OnClick_Start", () => Play.Scene() == "4_GamePlay");
+		Play.Until(() => !Play.Active("Undisposables/LoadingMonitor"));
+	}
+
+	static bool Idle() { return !Undisposables.m_NetworkManager.m_Block; }
+
+	// drag by whole tiles (x, y: tile steps of 38 x 19), let go, OK
+	static void Drop(Deco deco, float x, float y)
+	{
+		deco.ondrag_handler_Move(new Vector2(x * Map.m_TileWidth, y * Map.m_TileHeight));
+		deco.onpress_handler_Move(false);
+		Player.Frames(2);
+		deco.onclick_handler_OK();
+		Play.Until(Idle);
+	}
+
+	// long-press a deco: the editor picks it up; a taken tile or off the map refuses it, a free tile takes it (DecoMoveOnMap)
+	[Fact]
+	public void MapEditorMovesADeco()
+	{
+		Town();
+		Deco deco = Player.Lookup("Viewport/Objects/Decoes/6").GetComponent<Deco>();
+		deco.Onfull_Gauge();
+		Play.Until(() => Play.Active("UI/rootview_MapEditor") && deco.m_go_RegionChecker.activeSelf);
+		Drop(deco, 1, 1);	// onto tile 5
+		Assert.Equal("6", deco.name);
+		Drop(deco, 20, 0);	// off the map
+		Assert.Equal("6", deco.name);
+		Drop(deco, -22, 0);	// tile 7
+		Assert.Equal("7", deco.name);
+		Assert.Equal(7, deco.prop_MapIndex);
+		Assert.False(deco.m_go_RegionChecker.activeSelf);
+	}
+}
