@@ -53,8 +53,8 @@ public class Issue15Tests : IDisposable
 	{
 		Town();
 		Deco deco = Player.Lookup("Viewport/Objects/Decoes/6").GetComponent<Deco>();
-		deco.Onfull_Gauge();
-		Play.Until(() => Play.Active("UI/rootview_MapEditor") && deco.m_go_RegionChecker.activeSelf);
+		Pick(deco);
+		Assert.True(Play.Active("UI/rootview_MapEditor"));
 		Drop(deco, 1, 1);	// onto tile 5
 		Assert.Equal("6", deco.name);
 		Drop(deco, 20, 0);	// off the map
@@ -63,5 +63,28 @@ public class Issue15Tests : IDisposable
 		Assert.Equal("7", deco.name);
 		Assert.Equal(7, deco.prop_MapIndex);
 		Assert.False(deco.m_go_RegionChecker.activeSelf);
+		Pick(deco);	// rotate and drag, then cancel: back as it stood
+		deco.onclick_handler_Rotate();
+		deco.ondrag_handler_Move(new Vector2(38, 19));
+		deco.onclick_handler_Cancel();
+		Assert.False(deco.prop_Flipped);
+		Assert.Equal(deco.GetPosition(7), (Vector2)deco.transform.localPosition);
+		Pick(deco);	// into the inventory (DecoInsertToInventoryFromMap)
+		deco.onclick_handler_Inventory();
+		Play.Call("UI/mbox_Window_Confirm OnClick_OK", () => !deco && Idle());
+		Assert.Equal(1, InventoryManager.GetObjectAmount(ItemCategory.DECO, 1));
+		Deco other = Player.Lookup("Viewport/Objects/Decoes/5").GetComponent<Deco>();
+		Pick(other);	// sold from the map for its price (DecoSellFromMap): the balance the server sends
+		Play.Server.Given[typeof(DecoSellFromMapResponse)] = r => { DecoSellFromMapResponse sold = (DecoSellFromMapResponse)r; sold.ChangedCurrency = new UserCost { CostType = CostTypes.COIN, Cost = 310 }; return sold; };
+		other.onclick_handler_Sell();
+		Assert.Equal("10", Play.Text("UI/mbox_Window_Confirm/[cost]/lbl_value"));
+		Play.Call("UI/mbox_Window_Confirm OnClick_OK", () => !other && Idle());
+		Assert.Equal("310", Play.Text("UI/rootview_UserInfo/[group_coin]/lbl_value"));
+	}
+
+	static void Pick(Deco deco)
+	{
+		deco.Onfull_Gauge();
+		Play.Until(() => deco.m_go_RegionChecker.activeSelf);
 	}
 }
