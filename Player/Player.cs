@@ -47,7 +47,7 @@ public static class Player
 	}
 
 	// the scene objects a list beside Player names, a line each: "PATH" (made bare, e.g. children a window counts
-	// instead of naming) or "PATH : Script" (an object whose script starts with the scene)
+	// instead of naming), "PATH : Script" (an object whose script starts with the scene) or "PATH : hidden" (inactive in the scene)
 	static void BuildFromList(string file)
 	{
 		foreach (string line in System.IO.File.ReadAllLines(System.IO.Path.Combine(UnityHost.ProjectRoot, "Player", file)))
@@ -55,7 +55,9 @@ public static class Player
 			string[] parts = line.Split(" : ");
 			if (line.Trim().Length == 0 || line.StartsWith("#")) continue;
 			Make(parts[0].Trim());
-			if (parts.Length > 1)
+			if (parts.Length > 1 && parts[1].Trim() == "hidden")
+				Lookup(parts[0].Trim()).SetActive(false);
+			else if (parts.Length > 1)
 				Lookup(parts[0].Trim()).AddComponent(Type.GetType(parts[1].Trim() + ", Assembly-CSharp"));
 		}
 	}

@@ -69,10 +69,8 @@ public class Issue15Tests : IDisposable
 		deco.onclick_handler_Cancel();
 		Assert.False(deco.prop_Flipped);
 		Assert.Equal(deco.GetPosition(7), (Vector2)deco.transform.localPosition);
-		Pick(deco);	// into the inventory (DecoInsertToInventoryFromMap)
-		deco.onclick_handler_Inventory();
-		Play.Call("UI/mbox_Window_Confirm OnClick_OK", () => !deco && Idle());
-		Assert.Equal(1, InventoryManager.GetObjectAmount(ItemCategory.DECO, 1));
+		Store(deco);	// into the inventory (DecoInsertToInventoryFromMap)
+		Assert.Contains(InventoryManager.m_list_DecoInfo, d => d.m_UID == 1);
 		Deco other = Player.Lookup("Viewport/Objects/Decoes/5").GetComponent<Deco>();
 		Pick(other);	// sold from the map for its price (DecoSellFromMap): the balance the server sends
 		Play.Server.Given[typeof(DecoSellFromMapResponse)] = r => { DecoSellFromMapResponse sold = (DecoSellFromMapResponse)r; sold.ChangedCurrency = new UserCost { CostType = CostTypes.COIN, Cost = 310 }; return sold; };
@@ -82,9 +80,51 @@ public class Issue15Tests : IDisposable
 		Assert.Equal("310", Play.Text("UI/rootview_UserInfo/[group_coin]/lbl_value"));
 	}
 
+	// a deco stored from the map is in the editor's deco list; tapped, it is made to place: OK builds it there (DecoBuildOnMapFromInventory)
+	[Fact]
+	public void InventoryPlacesADeco()
+	{
+		Town();
+		Deco deco = Player.Lookup("Viewport/Objects/Decoes/6").GetComponent<Deco>();
+		Store(deco);
+		Player.Lookup(EDIT + "[group_tab]").GetComponent<view_MapEditorTab>().Onclick_Change("[btn_deco]");
+		Play.Call(EDIT + "[group_list] OnEnd_Animation", () => Play.Active(EDIT + "[group_list]/[list_deco]/[list]/0"));	// the list's hide animation ends
+		Assert.Equal("Flower pot", Play.Text(EDIT + "[group_list]/[list_deco]/[list]/0/[name]/lbl_name"));
+		Assert.Equal("1", Play.Text(EDIT + "[group_list]/[list_deco]/[list]/0/[count]/lbl_value"));
+		MapEditor_UnitController unit = Player.Lookup(EDIT + "[group_list]/[list_deco]/[list]/0").GetComponent<MapEditor_UnitController>();
+		unit.OnPress(true);
+		unit.OnPress(false);
+		Deco made = Player.Lookup("Viewport/Objects/Decoes/Deco(Clone)").GetComponent<Deco>();
+		Play.Server.Given[typeof(DecoBuildOnMapFromInventoryResponse)] = r =>
+		{
+			DecoBuildOnMapFromInventoryResponse built = (DecoBuildOnMapFromInventoryResponse)r;
+			built.UsedDecoItem = new UserItem { Id = 1, Count = 1, StorageSlotKey = 3 };
+			return built;
+		};
+		Drop(made, 0, 0);
+		Assert.DoesNotContain(InventoryManager.m_list_DecoInfo, d => d.m_UID == 1);
+		Assert.Equal(made.GetMapIndex().ToString(), made.name);
+	}
+
+	const string EDIT = "UI/rootview_MapEditor/view_Contents/view_bot/[group_inven]/[group_mode_object]/";
+
+	// the server's answer: the inventory's deco row after it
+	static void Store(Deco deco)
+	{
+		Play.Server.Given[typeof(DecoInsertToInventoryFromMapResponse)] = r =>
+		{
+			DecoInsertToInventoryFromMapResponse stored = (DecoInsertToInventoryFromMapResponse)r;
+			stored.ChangedDecoItem = new UserItem { Id = 1, Count = 1, StorageSlotKey = 3 };
+			return stored;
+		};
+		Pick(deco);
+		deco.onclick_handler_Inventory();
+		Play.Call("UI/mbox_Window_Confirm OnClick_OK", () => !deco && Idle());
+	}
+
 	static void Pick(Deco deco)
 	{
 		deco.Onfull_Gauge();
-		Play.Until(() => deco.m_go_RegionChecker.activeSelf);
+		Play.Until(() => deco.m_go_RegionChecker.activeSelf && Idle());
 	}
 }
