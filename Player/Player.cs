@@ -42,6 +42,7 @@ public static class Player
 			BuildFromList("4_GamePlay.txt");
 			GameObject.Find("Viewport/Map").GetComponent<Map>().Generate(24);	// the map's tiles, made in the editor for the largest town (24x24)
 			BuildingPrefab("Prefabs/Deco");
+			LinkScrollBar("UI/rootview_Store/Root/view_SlotBase", "UI/rootview_Store/Root/view_SlotBase/view_SlotContainer");
 			GameObject.Find("System/Tools/SceneScheduler").GetComponent<sschd_City>();
 		});
 	}
@@ -60,6 +61,17 @@ public static class Player
 			else if (parts.Length > 1)
 				Lookup(parts[0].Trim()).AddComponent(Type.GetType(parts[1].Trim() + ", Assembly-CSharp"));
 		}
+	}
+
+	// a scroll bar's inspector links: its UIScrollBar and the scroll view it follows
+	static void LinkScrollBar(string bar, string view)
+	{
+		GameObject go = GameObject.Find(bar);
+		go.SetActive(false);
+		scrview_Infinite infinite = go.GetComponent<scrview_Infinite>();
+		infinite.m_ScrollBar = infinite.GetComponent<UIScrollBar>();
+		infinite.m_ScrollView = GameObject.Find(view).GetComponent<UIScrollView>();
+		go.SetActive(true);
 	}
 
 	// a map object's prefab (Deco): its land collider (a tile's box for 1x1; the other colliders of other layers, off) and its

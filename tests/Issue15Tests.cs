@@ -14,7 +14,7 @@ public class Issue15Tests : IDisposable
 
 	public void Dispose() { if (Directory.Exists(m_Data)) Directory.Delete(m_Data, true); }
 
-	// a 6x6 town with flower pots (deco 1) on tiles 5 and 6
+	// a 6x6 town with flower pots (deco 1) on tiles 5 and 6, deco set 1 unlocked
 	void Town()
 	{
 		Play.SignIn(m_Data);
@@ -31,6 +31,7 @@ public class Issue15Tests : IDisposable
 				map.MapPieces.Add(new UserMapPiece { MapPieceIndex = index, BuildingType = BuildingTypes.DECO, BuildingId = 1 });
 			return map;
 		};
+		Play.Server.Given[typeof(UserGameDataShopUnlockBookResponse)] = r => { ((UserGameDataShopUnlockBookResponse)r).DecoSetUnlockBook.Add(1); return r; };
 		Play.Call(Play.SM + "OnClick_Start", () => Play.Scene() == "4_GamePlay");
 		Play.Until(() => !Play.Active("Undisposables/LoadingMonitor"));
 	}
@@ -106,6 +107,61 @@ public class Issue15Tests : IDisposable
 		Assert.Equal(made.GetMapIndex().ToString(), made.name);
 	}
 
+	// the store's deco tab lists the sets (set 2 locked); set 1 bought is placed on the map for its price (DecoBuildOnMapFromShop),
+	// the HUD shows the balance; set 2 unlocks (DecoUnlock) and costs more than the coins: the store says so, nothing is bought
+	[Fact]
+	public void StoreSellsADeco()
+	{
+		Town();
+		Play.Server.Given[typeof(DecoBuildOnMapFromShopResponse)] = r =>
+		{
+			DecoBuildOnMapFromShopResponse bought = (DecoBuildOnMapFromShopResponse)r;
+			bought.ChangedCurrency = new UserCost { CostType = CostTypes.COIN, Cost = 280 };
+			return bought;
+		};
+		DecoTab();
+		Assert.Equal("Fountains", Play.Text(CELL + "1/view_Deco/lbl_name"));
+		Assert.False(Play.Active(CELL + "0/view_Deco/[locked]"));
+		Assert.True(Play.Active(CELL + "1/view_Deco/[locked]"));
+		Install(0, "Garden");
+		Assert.Equal("Flower pot", Play.Text(BOT + "[group_object]/lbl_name"));
+		Assert.Equal("20", Play.Text(BOT + "[group_object]/[cost]/lbl_value"));
+		Deco bought = Player.Lookup("Viewport/Objects/Decoes/Deco(Clone)").GetComponent<Deco>();
+		Drop(bought, 0, 0);
+		Assert.Equal(bought.GetMapIndex().ToString(), bought.name);
+		Assert.Equal("280", Play.Text("UI/rootview_UserInfo/[group_coin]/lbl_value"));
+		Play.Server.Given[typeof(DecoUnlockResponse)] = r =>
+		{
+			DecoUnlockResponse unlocked = (DecoUnlockResponse)r;
+			unlocked.UnlockedDecoSetId = 2; unlocked.ChangedCurrency = new UserCost { CostType = CostTypes.COIN, Cost = 280 };
+			return unlocked;
+		};
+		DecoTab();
+		Play.Call("UI/rootview_Store onclick_UnLock " + CELL + "1/view_Deco/btn_show", () => !Play.Active(CELL + "1/view_Deco/[locked]"));
+		Install(1, "Fountains");
+		Deco fountain = Player.Lookup("Viewport/Objects/Decoes/Deco(Clone)").GetComponent<Deco>();
+		Drop(fountain, 1, -1);	// beside the one bought
+		Assert.Equal(TextConvertor.Load(24), Play.Text("UI/mbox_Window_Confirm/lbl_desc"));
+		Assert.Equal("Deco(Clone)", fountain.name);
+		Assert.Equal("280", Play.Text("UI/rootview_UserInfo/[group_coin]/lbl_value"));
+	}
+
+	static void DecoTab()
+	{
+		Play.Call("UI/rootview_MenuBar OnClick_Store", () => Play.Active("UI/rootview_Store"));
+		Player.Lookup(STORE + "view_Tabs/view_toggle_Deco/toggle_Normal").GetComponent<UIToggle>().value = true;
+		Play.Call("UI/rootview_Store onclick_ChangeTab " + STORE + "view_Tabs/view_toggle_Deco/toggle_Normal", () => Play.Text(CELL + "0/view_Deco/lbl_name") == "Garden");
+	}
+
+	// a set's popup, its install button, the confirm: the map editor with the set's first deco to place
+	static void Install(int arg_Cell, string arg_Set)
+	{
+		Play.Call("UI/rootview_Store onclick_Show " + CELL + arg_Cell + "/view_Deco/btn_show", () => Play.Text(STORE + "view_SetPopup/[window_header]/lbl_title") == arg_Set);
+		Play.Call("UI/rootview_Store onclick_InstallDeco " + STORE + "view_SetPopup/[btn_install]", () => Play.Active("UI/mbox_Window_Confirm"));
+		Play.Call("UI/mbox_Window_Confirm OnClick_OK", () => Play.Active("UI/rootview_MapEditor") && Idle());
+	}
+
+	const string STORE = "UI/rootview_Store/Root/", CELL = STORE + "view_SlotBase/view_SlotContainer/view_Contents/", BOT = "UI/rootview_MapEditor/view_Contents/view_bot/[group_store]/";
 	const string EDIT = "UI/rootview_MapEditor/view_Contents/view_bot/[group_inven]/[group_mode_object]/";
 
 	// the server's answer: the inventory's deco row after it

@@ -212,3 +212,5 @@ INSERT INTO CashShop_RecordType VALUES (1,'cash','First purchase','Double stars 
 
 CREATE TABLE CashShop_InAppProducts_Google(cash_shop_product_uid INTEGER, cash_shop_product_table_type TEXT, iap_id TEXT);
 INSERT INTO CashShop_InAppProducts_Google VALUES (1,'NORMAL','velrovik.star.10'),(3,'NORMAL','velrovik.pack.starter'),(1,'RECORD','velrovik.first.20');
+INSERT INTO DecoSets VALUES (2,'Fountains','LV>=1','LV>=1','LV>=1');
+INSERT INTO Decos VALUES (2,2,'Fountain','1_2',500,'coin',250,'coin',NULL,'1x1','LV>=1','LV>=1','LV>=1');

@@ -13,6 +13,13 @@ public class catresolver_store_Deco : catresolver_Store
 	protected override AssetResourcePool.AtlasType prop_AtlasType { get { return AssetResourcePool.AtlasType.DECO; } }
 	protected override System.Collections.Generic.List<int> prop_Unlocked { get { return InventoryManager.m_listUnlock_DecoSet; } }
 
+	// the deco bought is made on the map to place: OK there buys it (bh_deco_SearchingGround, DecoBuildOnMapFromShop)
+	public override void Purchase(GameObject arg_Sender)
+	{
+		base.Purchase(arg_Sender);
+		ObjectFinder.Seek(GameObject.Find("UI"), "rootview_MapEditor").GetComponent<rootview_MapEditor>().InstallObject(Category.DECO, arg_Sender.GetComponent<tag_Item>().m_uid, InstallType.FROM_STORE);
+	}
+
 	public override void UnLock(GameObject arg_Sender)
 	{
 		DecoUnlockRequest request = new DecoUnlockRequest();
