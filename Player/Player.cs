@@ -42,6 +42,7 @@ public static class Player
 			BuildFromList("4_GamePlay.txt");
 			GameObject.Find("Viewport/Map").GetComponent<Map>().Generate(24);	// the map's tiles, made in the editor for the largest town (24x24)
 			BuildingPrefab("Prefabs/Deco");
+			BuildingPrefab("Prefabs/Seed");
 			LinkScrollBar("UI/rootview_Store/Root/view_SlotBase", "UI/rootview_Store/Root/view_SlotBase/view_SlotContainer");
 			GameObject.Find("System/Tools/SceneScheduler").GetComponent<sschd_City>();
 		});
@@ -74,13 +75,14 @@ public static class Player
 		go.SetActive(true);
 	}
 
-	// a map object's prefab (Deco): its land collider (a tile's box for 1x1; the other colliders of other layers, off) and its
+	// a map object's prefab (Deco, Seed: a house): its land collider (a tile's box for 1x1; the other colliders of other layers, off) and its
 	// region checker, a unit per tile of a 4x4 region at the tile's place, whose conflict box ignores the building's own land
 	static void BuildingPrefab(string path)
 	{
 		GameObject prefab = (GameObject)Resources.Load(path);
 		if (prefab.transform.childCount > 0) return;
 		BoxCollider2D land = ObjectFinder.Seek(prefab, "LandCollider").GetComponent<BoxCollider2D>();
+		land.size = new Vector2(50f, 50f);
 		land.transform.localScale = new Vector3(Map.m_TileWidth / 50f, Map.m_TileHeight / 50f, 1f);
 		foreach (string other in new[] { "PathCollider", "MainCollider_colorized" })
 			ObjectFinder.Seek(prefab, other).GetComponent<BoxCollider2D>().enabled = false;

@@ -39,12 +39,13 @@ public class Issue15Tests : IDisposable
 	static void Pick(Deco deco) { deco.Onfull_Gauge(); Play.Until(() => deco.m_go_RegionChecker.activeSelf && Idle()); }
 
 	// drag by whole tiles (steps of 38 x 19), let go, OK
-	static void Drop(Deco deco, float x, float y)
+	static void Drop(Deco deco, float x, float y) { Drop(deco.ondrag_handler_Move, deco.onpress_handler_Move, deco.onclick_handler_OK, x, y); }
+	static void Drop(Action<Vector2> drag, Action<bool> press, Action ok, float x, float y)
 	{
-		deco.ondrag_handler_Move(new Vector2(x * Map.m_TileWidth, y * Map.m_TileHeight));
-		deco.onpress_handler_Move(false);
+		drag(new Vector2(x * Map.m_TileWidth, y * Map.m_TileHeight));
+		press(false);
 		Player.Frames(2);
-		deco.onclick_handler_OK();
+		ok();
 		Play.Until(Idle);
 	}
 
@@ -105,6 +106,24 @@ public class Issue15Tests : IDisposable
 		Drop(made, 0, 0);
 		Assert.DoesNotContain(InventoryManager.m_list_DecoInfo, d => d.m_UID == 1);
 		Assert.Equal(made.GetMapIndex().ToString(), made.name);
+	}
+
+	// a stored house tapped in the editor's house list is made to place: off the map refused, OK builds it (HouseBuildOnMapFromInventory)
+	[Fact]
+	public void InventoryPlacesAHouse()
+	{
+		Town();
+		InventoryManager.AddItem(ItemCategory.HOUSE, 1, 1, new HouseInfo { HouseId = 1, Level = 1 });
+		Player.Lookup("UI/rootview_MenuBar").GetComponent<rootview_MenuBar>().onclick_EditMode();
+		Player.Lookup("UI/rootview_MapEditor/view_Contents").GetComponent<view_Contents>().GenerateItem(BuildingType.HOUSE, 1);
+		House house = Player.Lookup("Viewport/Objects/Houses/Seed(Clone)").GetComponent<House>();
+		Give<HouseBuildOnMapFromInventoryResponse>(b => { b.HouseOnMap = new UserHouseOnMap { HouseId = 1, Level = 1 }; return b; });
+		Drop(house.ondrag_handler_Move, house.onpress_handler_Move, house.onclick_handler_OK, 20, 0);
+		Assert.True(house);
+		Drop(house.ondrag_handler_Move, house.onpress_handler_Move, house.onclick_handler_OK, -22, -4);	// tiles 7, 8, 14, 15
+		Assert.False(house);
+		Assert.Equal(1, Player.Lookup("Viewport/Objects/Houses/1").GetComponent<House>().m_Info.Level);
+		Assert.Empty(InventoryManager.m_list_HouseInfo);
 	}
 
 	// the store's deco tab, set 2 locked; set 1's deco bought and placed (DecoBuildOnMapFromShop), the HUD shows the balance;

@@ -95,6 +95,11 @@ public class Building : MonoBehaviour
 	// snap onto the nearest tile of the isometric grid (38 x 19, x/38 and y/19 of the same parity)
 	public void Reposition()
 	{
+		Reposition(transform);
+	}
+
+	public static void Reposition(Transform transform)
+	{
 		Vector3 origin = GetMap().transform.position - new Vector3(0f, Map.m_TileHeight, 0f);	// a building stands half a tile below its tile (GetPosition)
 		Vector3 local = transform.position - origin;
 		int kx = Mathf.RoundToInt(local.x / Map.m_TileWidth);

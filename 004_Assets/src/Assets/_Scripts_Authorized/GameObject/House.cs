@@ -2,14 +2,18 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Spine.Unity;
+using OwlLibForUnity.Network.Packet;
+using VELROVIK;
 using VELROVIK.ShareDataFormat;
+using VELROVIK.ClientServerPacket.ToServer;
+using VELROVIK.ClientServerPacket.ToClient;
 
 // a mandrake house on the map (Viewport/Objects/Houses/<house uid>); the town hall is a House too (m_IsTownHall)
 public class House : MonoBehaviour
 {
 	public bool m_IsTownHall;
 	public HouseState m_CurrentState = HouseState.GROWING_UP;
-	public HouseInfo m_Info;
+	public HouseInfo m_Info = new HouseInfo();
 	public Side m_Side;
 	public DateTime m_BuildCompleteTime;
 	public bool m_RequirementMustRefresh;
@@ -128,14 +132,68 @@ public class House : MonoBehaviour
 			ObjectFinder.Seek(GameObject.Find("UI"), "rootview_Upgrade").GetComponent<rootview_Upgrade>().Show(this);
 	}
 
-	// map editor handler buttons: the house goes back where it stood
+	bool m_Placing;	// taken out of the inventory (rootview_MapEditor.InstallObject): OK builds it where it stands
+
+	public void Place(int arg_HouseId)
+	{
+		m_Placing = true;
+		Initialize(arg_HouseId);
+		ObjectFinder.Seek(gameObject, "Handler").GetComponent<Handler>().Show(Handler.HandlerType.INVENTORY, BuildingType.HOUSE);
+		ObjectFinder.Seek(gameObject, "RegionChecker").GetComponent<RegionChecker>().Show(true);
+	}
+
+	public void ondrag_handler_Move(Vector2 arg_Delta)
+	{
+		if (m_Placing)
+			transform.position += (Vector3)(arg_Delta / GameObject.Find("cam_Main").GetComponent<tk2dCamera>().ZoomFactor);
+	}
+
+	public void onpress_handler_Move(bool arg_IsDown)
+	{
+		if (m_Placing && !arg_IsDown)
+			Building.Reposition(transform);
+	}
+
+	// map editor handler buttons: a house from the inventory is built (HouseBuildOnMapFromInventory), one of the map goes back where it stood
 	public void onclick_handler_OK()
 	{
+		RegionChecker region = ObjectFinder.Seek(gameObject, "RegionChecker").GetComponent<RegionChecker>();
+		if (!m_Placing || !region.CanBuildNow())
+		{
+			if (!m_Placing) onclick_handler_Cancel();
+			return;
+		}
+		HouseBuildOnMapFromInventoryRequest request = new HouseBuildOnMapFromInventoryRequest();
+		request.TransactionSerial = Undisposables.m_NetworkManager.prop_TransactionSerial;
+		request.HouseId = m_Info.HouseId;
+		request.MapIndex = region.GetTileIndex(m_Width, m_Height);
+		request.IsReverse = m_Side == Side.FLIPPED;
+		Undisposables.m_NetworkManager.Send<HouseBuildOnMapFromInventoryRequest, HouseBuildOnMapFromInventoryResponse>(request, response_HouseBuildOnMapFromInventoryResponse);
+	}
+
+	// the house stands on the map as the town's load makes them; this one to place goes
+	void response_HouseBuildOnMapFromInventoryResponse(BinaryPacket<HouseBuildOnMapFromInventoryResponse> packet)
+	{
+		if (packet.Data.ResultNumber != 0)
+			return;
+		Undisposables.m_NetworkManager.prop_TransactionSerial = packet.Data.TransactionSerial;
+		InventoryManager.RemoveItem(ItemCategory.HOUSE, packet.Data.HouseId, 1);
+		gameObject.SetActive(false);
+		Map map = GameObject.Find("Map").GetComponent<Map>();
+		map.CreateBuilding(BuildingTypes.MANDRAKE_HOUSE, packet.Data.MapIndex, packet.Data.HouseId, packet.Data.IsReverse);
+		map.SetHouseInfo(packet.Data.HouseOnMap);
+		m_Placing = false;
 		onclick_handler_Cancel();
 	}
 
 	public void onclick_handler_Cancel()
 	{
+		if (m_Placing || !gameObject.activeSelf)
+		{
+			ObjectFinder.Seek(GameObject.Find("UI"), "rootview_MapEditor").GetComponent<rootview_MapEditor>().RestoreSelectedObject();
+			Destroy(gameObject);
+			return;
+		}
 		ObjectFinder.Seek(gameObject, "Handler").SetActive(false);
 		ObjectFinder.Seek(gameObject, "RegionChecker").SetActive(false);
 		ObjectFinder.Seek(GameObject.Find("UI"), "rootview_MapEditor").GetComponent<rootview_MapEditor>().SelectObject(false, null);

@@ -83,6 +83,14 @@ public class rootview_MapEditor : View
 			building.transform.SetParent(ObjectFinder.Seek(GameObject.Find("Viewport"), "Map").transform.parent);
 			prop_SelectedTileUid = arg_Uid;
 			break;
+		case Category.HOUSE:
+			House house = ((GameObject)Instantiate(Resources.Load("Prefabs/Seed"))).GetComponent<House>();
+			house.transform.SetParent(ObjectFinder.Seek(go_Objects, "Houses").transform);
+			house.transform.position = GameObject.Find("cam_Main").transform.position;
+			Building.Reposition(house.transform);
+			house.Place(arg_Uid);
+			SelectObject(true, house.gameObject);
+			return;
 		default:
 			DebugHelper.Log("[rootview_MapEditor] InstallObject {0} : placed through the store", arg_Category);
 			return;
