@@ -43,6 +43,7 @@ public static class Player
 			GameObject.Find("Viewport/Map").GetComponent<Map>().Generate(24);	// the map's tiles, made in the editor for the largest town (24x24)
 			BuildingPrefab("Prefabs/Deco");
 			BuildingPrefab("Prefabs/Seed");
+			BuildingPrefab("Prefabs/Seed_Factory");
 			LinkScrollBar("UI/rootview_Store/Root/view_SlotBase", "UI/rootview_Store/Root/view_SlotBase/view_SlotContainer");
 			GameObject.Find("System/Tools/SceneScheduler").GetComponent<sschd_City>();
 		});
@@ -75,7 +76,7 @@ public static class Player
 		go.SetActive(true);
 	}
 
-	// a map object's prefab (Deco, Seed: a house): its land collider (a tile's box for 1x1; the other colliders of other layers, off) and its
+	// a map object's prefab (Deco, Seed: a house, Seed_Factory): its land collider (a tile's box for 1x1; the other colliders of other layers, off) and its
 	// region checker, a unit per tile of a 4x4 region at the tile's place, whose conflict box ignores the building's own land
 	static void BuildingPrefab(string path)
 	{

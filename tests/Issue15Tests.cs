@@ -108,9 +108,10 @@ public class Issue15Tests : IDisposable
 		Assert.Equal(made.GetMapIndex().ToString(), made.name);
 	}
 
-	// a stored house tapped in the editor's house list is made to place: off the map refused, OK builds it (HouseBuildOnMapFromInventory)
+	// a stored house, then a factory, tapped in the editor's lists, made to place: off the map or on the house refused,
+	// OK builds it (House/FactoryBuildOnMapFromInventory)
 	[Fact]
-	public void InventoryPlacesAHouse()
+	public void InventoryPlacesAHouseAndAFactory()
 	{
 		Town();
 		InventoryManager.AddItem(ItemCategory.HOUSE, 1, 1, new HouseInfo { HouseId = 1, Level = 1 });
@@ -124,6 +125,16 @@ public class Issue15Tests : IDisposable
 		Assert.False(house);
 		Assert.Equal(1, Player.Lookup("Viewport/Objects/Houses/1").GetComponent<House>().m_Info.Level);
 		Assert.Empty(InventoryManager.m_list_HouseInfo);
+		InventoryManager.AddItem(ItemCategory.FACTORY, 1, 1, new FactoryInfo { m_UID = 1 });
+		Player.Lookup("UI/rootview_MapEditor/view_Contents").GetComponent<view_Contents>().GenerateItem(BuildingType.FACTORY, 1);
+		Factory factory = Player.Lookup("Viewport/Objects/Factories/Seed_Factory(Clone)").GetComponent<Factory>();
+		Give<FactoryBuildOnMapFromInventoryResponse>(b => { b.FactoryOnMap = new UserFactoryOnMap { FactoryId = 1, UnlockWaitingQueueCount = 2 }; return b; });
+		Drop(factory.ondrag_handler_Move, factory.onpress_handler_Move, factory.onclick_handler_OK, -2, -4);	// onto the house
+		Assert.True(factory);
+		Drop(factory.ondrag_handler_Move, factory.onpress_handler_Move, factory.onclick_handler_OK, 4, -2);	// tiles 10, 17, 18, 26
+		Assert.False(factory);
+		Assert.Equal(2, Player.Lookup("Viewport/Objects/Factories/1").GetComponent<Factory>().m_Info.m_QueueSize);
+		Assert.Empty(InventoryManager.m_list_FactoryInfo);
 	}
 
 	// the store's deco tab, set 2 locked; set 1's deco bought and placed (DecoBuildOnMapFromShop), the HUD shows the balance;

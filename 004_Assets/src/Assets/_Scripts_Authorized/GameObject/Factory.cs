@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using OwlLibForUnity.Network.Packet;
+using VELROVIK;
 using VELROVIK.ShareDataFormat;
 using VELROVIK.ClientServerPacket.ToServer;
 using VELROVIK.ClientServerPacket.ToClient;
@@ -187,6 +188,64 @@ public class Factory : MonoBehaviour
 		ObjectFinder.Seek(gameObject, "Handler").GetComponent<Handler>().Show(Handler.HandlerType.MAP, BuildingType.FACTORY);
 		editor.SelectObject(true, gameObject);
 		GameObject.Find("rootview_MenuBar").GetComponent<rootview_MenuBar>().LaunchMapEditor(true);
+	}
+
+	bool m_Placing;	// taken out of the inventory (rootview_MapEditor.InstallObject): OK builds it where it stands
+
+	public void Place(int arg_Uid)
+	{
+		m_Placing = true;
+		Initialize(arg_Uid);
+		ObjectFinder.Seek(gameObject, "Handler").GetComponent<Handler>().Show(Handler.HandlerType.INVENTORY, BuildingType.FACTORY);
+		ObjectFinder.Seek(gameObject, "RegionChecker").GetComponent<RegionChecker>().Show(true);
+	}
+
+	public void ondrag_handler_Move(Vector2 arg_Delta)
+	{
+		if (m_Placing)
+			transform.position += (Vector3)(arg_Delta / GameObject.Find("cam_Main").GetComponent<tk2dCamera>().ZoomFactor);
+	}
+
+	public void onpress_handler_Move(bool arg_IsDown)
+	{
+		if (m_Placing && !arg_IsDown)
+			Building.Reposition(transform);
+	}
+
+	// map editor handler buttons: a factory from the inventory is built (FactoryBuildOnMapFromInventory)
+	public void onclick_handler_OK()
+	{
+		RegionChecker region = ObjectFinder.Seek(gameObject, "RegionChecker").GetComponent<RegionChecker>();
+		if (!m_Placing || !region.CanBuildNow())
+			return;
+		FactoryBuildOnMapFromInventoryRequest request = new FactoryBuildOnMapFromInventoryRequest();
+		request.TransactionSerial = Undisposables.m_NetworkManager.prop_TransactionSerial;
+		request.FactoryId = m_Info.m_UID;
+		request.MapIndex = region.GetTileIndex(m_Width, m_Height);
+		request.IsReverse = m_Flipped;
+		Undisposables.m_NetworkManager.Send<FactoryBuildOnMapFromInventoryRequest, FactoryBuildOnMapFromInventoryResponse>(request, response_FactoryBuildOnMapFromInventoryResponse);
+	}
+
+	// the factory stands on the map as the town's load makes them; this one to place goes
+	void response_FactoryBuildOnMapFromInventoryResponse(BinaryPacket<FactoryBuildOnMapFromInventoryResponse> packet)
+	{
+		if (packet.Data.ResultNumber != 0)
+			return;
+		Undisposables.m_NetworkManager.prop_TransactionSerial = packet.Data.TransactionSerial;
+		InventoryManager.RemoveItem(ItemCategory.FACTORY, packet.Data.FactoryId, 1);
+		transform.SetParent(null);
+		Map map = GameObject.Find("Map").GetComponent<Map>();
+		map.CreateBuilding(BuildingTypes.FACTORY, packet.Data.MapIndex, packet.Data.FactoryId, packet.Data.IsReverse);
+		map.SetFactoryInfo(packet.Data.FactoryOnMap);
+		onclick_handler_Cancel();
+	}
+
+	public void onclick_handler_Cancel()
+	{
+		if (!m_Placing)
+			return;
+		ObjectFinder.Seek(GameObject.Find("UI"), "rootview_MapEditor").GetComponent<rootview_MapEditor>().RestoreSelectedObject();
+		Destroy(gameObject);
 	}
 
 	// tapped: its production window

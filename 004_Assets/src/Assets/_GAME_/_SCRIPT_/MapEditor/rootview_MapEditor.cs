@@ -84,12 +84,16 @@ public class rootview_MapEditor : View
 			prop_SelectedTileUid = arg_Uid;
 			break;
 		case Category.HOUSE:
-			House house = ((GameObject)Instantiate(Resources.Load("Prefabs/Seed"))).GetComponent<House>();
-			house.transform.SetParent(ObjectFinder.Seek(go_Objects, "Houses").transform);
-			house.transform.position = GameObject.Find("cam_Main").transform.position;
-			Building.Reposition(house.transform);
-			house.Place(arg_Uid);
-			SelectObject(true, house.gameObject);
+		case Category.FACTORY:
+			GameObject go = (GameObject)Instantiate(Resources.Load(arg_Category == Category.HOUSE ? "Prefabs/Seed" : "Prefabs/Seed_Factory"));
+			go.transform.SetParent(ObjectFinder.Seek(go_Objects, arg_Category == Category.HOUSE ? "Houses" : "Factories").transform);
+			go.transform.position = GameObject.Find("cam_Main").transform.position;
+			Building.Reposition(go.transform);
+			if (arg_Category == Category.HOUSE)
+				go.GetComponent<House>().Place(arg_Uid);
+			else
+				go.GetComponent<Factory>().Place(arg_Uid);
+			SelectObject(true, go);
 			return;
 		default:
 			DebugHelper.Log("[rootview_MapEditor] InstallObject {0} : placed through the store", arg_Category);
