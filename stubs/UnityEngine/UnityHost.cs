@@ -76,7 +76,7 @@ namespace UnityEngine
 			KeysDown.Clear();
 		}
 		// 2D triggers: enabled box colliders of active objects, axis-aligned (position + offset, size times the object's own
-		// scale; no rotation), that start or stop overlapping send OnTriggerEnter2D / OnTriggerExit2D to both objects
+		// scale; no rotation), that start or stop overlapping (also by going away) send OnTriggerEnter2D / OnTriggerExit2D to both objects
 		static readonly HashSet<(BoxCollider2D, BoxCollider2D)> s_Touching = new HashSet<(BoxCollider2D, BoxCollider2D)>();
 		static void Triggers()
 		{
@@ -92,7 +92,8 @@ namespace UnityEngine
 		}
 		static void Touch((BoxCollider2D, BoxCollider2D) p, string message)
 		{
-			if (p.Item1 && p.Item2) { p.Item1.gameObject.SendMessage(message, p.Item2, SendMessageOptions.DontRequireReceiver); p.Item2.gameObject.SendMessage(message, p.Item1, SendMessageOptions.DontRequireReceiver); }
+			if (p.Item1) p.Item1.gameObject.SendMessage(message, p.Item2, SendMessageOptions.DontRequireReceiver);
+			if (p.Item2) p.Item2.gameObject.SendMessage(message, p.Item1, SendMessageOptions.DontRequireReceiver);
 		}
 		static bool Overlap(BoxCollider2D a, BoxCollider2D b)
 		{
