@@ -125,13 +125,22 @@ public class Issue15Tests : IDisposable
 		Assert.False(house);
 		Assert.Equal(1, Player.Lookup("Viewport/Objects/Houses/1").GetComponent<House>().m_Info.Level);
 		Assert.Empty(InventoryManager.m_list_HouseInfo);
+		House built = Player.Lookup("Viewport/Objects/Houses/1").GetComponent<House>();
+		Vector3 at = built.transform.position;
+		built.Onfull_Gauge();	// moved on the map: onto the deco refused, cancel puts it back, a free place takes it (HouseMoveOnMap)
+		Drop(built.ondrag_handler_Move, built.onpress_handler_Move, built.onclick_handler_OK, 2, 0);
+		built.onclick_handler_Cancel();
+		Assert.Equal(at, built.transform.position);
+		built.Onfull_Gauge();
+		Drop(built.ondrag_handler_Move, built.onpress_handler_Move, built.onclick_handler_OK, 0, -2);
+		Assert.Equal(at.y - 38, built.transform.position.y);
 		InventoryManager.AddItem(ItemCategory.FACTORY, 1, 1, new FactoryInfo { m_UID = 1 });
 		Player.Lookup("UI/rootview_MapEditor/view_Contents").GetComponent<view_Contents>().GenerateItem(BuildingType.FACTORY, 1);
 		Factory factory = Player.Lookup("Viewport/Objects/Factories/Seed_Factory(Clone)").GetComponent<Factory>();
 		Give<FactoryBuildOnMapFromInventoryResponse>(b => { b.FactoryOnMap = new UserFactoryOnMap { FactoryId = 1, UnlockWaitingQueueCount = 2 }; return b; });
-		Drop(factory.ondrag_handler_Move, factory.onpress_handler_Move, factory.onclick_handler_OK, -2, -4);	// onto the house
+		Drop(factory.ondrag_handler_Move, factory.onpress_handler_Move, factory.onclick_handler_OK, -2, -6);	// onto the house
 		Assert.True(factory);
-		Drop(factory.ondrag_handler_Move, factory.onpress_handler_Move, factory.onclick_handler_OK, 4, -2);	// tiles 10, 17, 18, 26
+		Drop(factory.ondrag_handler_Move, factory.onpress_handler_Move, factory.onclick_handler_OK, 4, 0);	// free tiles
 		Assert.False(factory);
 		Assert.Equal(2, Player.Lookup("Viewport/Objects/Factories/1").GetComponent<Factory>().m_Info.m_QueueSize);
 		Assert.Empty(InventoryManager.m_list_FactoryInfo);

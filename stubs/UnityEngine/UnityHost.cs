@@ -76,15 +76,18 @@ namespace UnityEngine
 			KeysDown.Clear();
 		}
 		// 2D triggers: enabled box colliders of active objects, axis-aligned (position + offset, size times the object's own
-		// scale; no rotation), that start or stop overlapping (also by going away) send OnTriggerEnter2D / OnTriggerExit2D to both objects
+		// scale; no rotation), that start or stop overlapping (also by going away) send OnTriggerEnter2D / OnTriggerExit2D to both objects;
+		// two objects that both receive triggers do not touch (the game keeps such checkers on a layer of their own)
 		static readonly HashSet<(BoxCollider2D, BoxCollider2D)> s_Touching = new HashSet<(BoxCollider2D, BoxCollider2D)>();
 		static void Triggers()
 		{
 			BoxCollider2D[] boxes = s_Scene.Where(g => g.activeInHierarchy).SelectMany(g => g.m_Components).OfType<BoxCollider2D>().Where(c => c.enabled).ToArray();
 			var now = new HashSet<(BoxCollider2D, BoxCollider2D)>();
-			foreach (BoxCollider2D a in boxes.Where(c => c.gameObject.m_Components.OfType<MonoBehaviour>().Any(m => m.GetType().GetMethod("OnTriggerEnter2D", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null)))
-				foreach (BoxCollider2D b in boxes)
-					if (a != b && Overlap(a, b)) now.Add(a.GetHashCode() < b.GetHashCode() ? (a, b) : (b, a));
+			BoxCollider2D[] receivers = boxes.Where(c => c.gameObject.m_Components.OfType<MonoBehaviour>().Any(m => m.GetType().GetMethod("OnTriggerEnter2D", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null)).ToArray();
+			BoxCollider2D[] others = boxes.Except(receivers).ToArray();
+			foreach (BoxCollider2D a in receivers)
+				foreach (BoxCollider2D b in others)
+					if (Overlap(a, b)) now.Add(a.GetHashCode() < b.GetHashCode() ? (a, b) : (b, a));
 			foreach (var p in now.Where(p => !s_Touching.Contains(p)).ToArray()) Touch(p, "OnTriggerEnter2D");
 			foreach (var p in s_Touching.Where(p => !now.Contains(p)).ToArray()) Touch(p, "OnTriggerExit2D");
 			s_Touching.Clear();

@@ -117,6 +117,9 @@ public class House : MonoBehaviour
 		ObjectFinder.Seek(gameObject, "Handler").GetComponent<Handler>().Show(Handler.HandlerType.MAP, m_IsTownHall ? BuildingType.TOWNHALL : BuildingType.HOUSE);
 		editor.SelectObject(true, gameObject);
 		ObjectFinder.Seek(gameObject, "RegionChecker").GetComponent<RegionChecker>().Show(true);
+		m_Moving = true;
+		m_OriginPos = transform.position;
+		m_MapIndex = ObjectFinder.Seek(gameObject, "RegionChecker").GetComponent<RegionChecker>().GetTileIndex(m_Width, m_Height);
 		GameObject.Find("rootview_MenuBar").GetComponent<rootview_MenuBar>().LaunchMapEditor(true);
 	}
 
@@ -133,6 +136,9 @@ public class House : MonoBehaviour
 	}
 
 	bool m_Placing;	// taken out of the inventory (rootview_MapEditor.InstallObject): OK builds it where it stands
+	bool m_Moving;	// picked up in the map editor: OK moves it here (HouseMoveOnMap), Cancel puts it back
+	Vector3 m_OriginPos;
+	int m_MapIndex = -1;
 
 	public void Place(int arg_HouseId)
 	{
@@ -144,13 +150,13 @@ public class House : MonoBehaviour
 
 	public void ondrag_handler_Move(Vector2 arg_Delta)
 	{
-		if (m_Placing)
+		if (m_Placing || m_Moving)
 			transform.position += (Vector3)(arg_Delta / GameObject.Find("cam_Main").GetComponent<tk2dCamera>().ZoomFactor);
 	}
 
 	public void onpress_handler_Move(bool arg_IsDown)
 	{
-		if (m_Placing && !arg_IsDown)
+		if ((m_Placing || m_Moving) && !arg_IsDown)
 			Building.Reposition(transform);
 	}
 
@@ -158,9 +164,19 @@ public class House : MonoBehaviour
 	public void onclick_handler_OK()
 	{
 		RegionChecker region = ObjectFinder.Seek(gameObject, "RegionChecker").GetComponent<RegionChecker>();
-		if (!m_Placing || !region.CanBuildNow())
+		if (!m_Placing && !m_Moving)
+			onclick_handler_Cancel();
+		if (!(m_Placing || m_Moving) || !region.CanBuildNow())
+			return;
+		if (m_Moving)
 		{
-			if (!m_Placing) onclick_handler_Cancel();
+			HouseMoveOnMapRequest move = new HouseMoveOnMapRequest();
+			move.TransactionSerial = Undisposables.m_NetworkManager.prop_TransactionSerial;
+			move.HouseId = m_Info.HouseId;
+			move.IsReverse = m_Side == Side.FLIPPED;
+			move.PrevMapIndex = m_MapIndex;
+			move.ChangedMapIndex = region.GetTileIndex(m_Width, m_Height);
+			Undisposables.m_NetworkManager.Send<HouseMoveOnMapRequest, HouseMoveOnMapResponse>(move, response_HouseMoveOnMapResponse);
 			return;
 		}
 		HouseBuildOnMapFromInventoryRequest request = new HouseBuildOnMapFromInventoryRequest();
@@ -186,8 +202,20 @@ public class House : MonoBehaviour
 		onclick_handler_Cancel();
 	}
 
+	void response_HouseMoveOnMapResponse(BinaryPacket<HouseMoveOnMapResponse> packet)
+	{
+		if (packet.Data.ResultNumber != 0)
+			return;
+		Undisposables.m_NetworkManager.prop_TransactionSerial = packet.Data.TransactionSerial;
+		m_OriginPos = transform.position;
+		onclick_handler_Cancel();
+	}
+
 	public void onclick_handler_Cancel()
 	{
+		if (m_Moving)
+			transform.position = m_OriginPos;
+		m_Moving = false;
 		if (m_Placing || !gameObject.activeSelf)
 		{
 			ObjectFinder.Seek(GameObject.Find("UI"), "rootview_MapEditor").GetComponent<rootview_MapEditor>().RestoreSelectedObject();
