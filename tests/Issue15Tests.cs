@@ -38,14 +38,14 @@ public class Issue15Tests : IDisposable
 	// long press: the map editor picks the deco up
 	static void Pick(Deco deco) { deco.Onfull_Gauge(); Play.Until(() => deco.m_go_RegionChecker.activeSelf && Idle()); }
 
-	// drag by whole tiles (steps of 38 x 19), let go, OK
-	static void Drop(Deco deco, float x, float y) { Drop(deco.ondrag_handler_Move, deco.onpress_handler_Move, deco.onclick_handler_OK, x, y); }
-	static void Drop(Action<Vector2> drag, Action<bool> press, Action ok, float x, float y)
+	// drag by whole tiles (steps of 38 x 19), let go, OK (the object's own handler methods)
+	static void Drop(MonoBehaviour b, float x, float y)
 	{
-		drag(new Vector2(x * Map.m_TileWidth, y * Map.m_TileHeight));
-		press(false);
+		Action<string, object> call = (m, a) => b.GetType().GetMethod(m).Invoke(b, a == null ? null : new[] { a });
+		call("ondrag_handler_Move", new Vector2(x * Map.m_TileWidth, y * Map.m_TileHeight));
+		call("onpress_handler_Move", false);
 		Player.Frames(2);
-		ok();
+		call("onclick_handler_OK", null);
 		Play.Until(Idle);
 	}
 
@@ -108,39 +108,39 @@ public class Issue15Tests : IDisposable
 		Assert.Equal(made.GetMapIndex().ToString(), made.name);
 	}
 
-	// a stored house, then a factory, tapped in the editor's lists, made to place: off the map or on the house refused,
-	// OK builds it (House/FactoryBuildOnMapFromInventory)
+	// a stored house, then a factory, made to place: off the map or on the house refused, OK builds it (House/FactoryBuildOnMapFromInventory)
 	[Fact]
 	public void InventoryPlacesAHouseAndAFactory()
 	{
 		Town();
 		InventoryManager.AddItem(ItemCategory.HOUSE, 1, 1, new HouseInfo { HouseId = 1, Level = 1 });
 		Player.Lookup("UI/rootview_MenuBar").GetComponent<rootview_MenuBar>().onclick_EditMode();
-		Player.Lookup("UI/rootview_MapEditor/view_Contents").GetComponent<view_Contents>().GenerateItem(BuildingType.HOUSE, 1);
+		view_Contents contents = Player.Lookup("UI/rootview_MapEditor/view_Contents").GetComponent<view_Contents>();
+		contents.GenerateItem(BuildingType.HOUSE, 1);	// a tap on a cell of the house list
 		House house = Player.Lookup("Viewport/Objects/Houses/Seed(Clone)").GetComponent<House>();
 		Give<HouseBuildOnMapFromInventoryResponse>(b => { b.HouseOnMap = new UserHouseOnMap { HouseId = 1, Level = 1 }; return b; });
-		Drop(house.ondrag_handler_Move, house.onpress_handler_Move, house.onclick_handler_OK, 20, 0);
+		Drop(house, 20, 0);
 		Assert.True(house);
-		Drop(house.ondrag_handler_Move, house.onpress_handler_Move, house.onclick_handler_OK, -22, -4);	// tiles 7, 8, 14, 15
+		Drop(house, -22, -4);	// tiles 7, 8, 14, 15
 		Assert.False(house);
-		Assert.Equal(1, Player.Lookup("Viewport/Objects/Houses/1").GetComponent<House>().m_Info.Level);
-		Assert.Empty(InventoryManager.m_list_HouseInfo);
 		House built = Player.Lookup("Viewport/Objects/Houses/1").GetComponent<House>();
+		Assert.Equal(1, built.m_Info.Level);
+		Assert.Empty(InventoryManager.m_list_HouseInfo);
 		Vector3 at = built.transform.position;
 		built.Onfull_Gauge();	// moved on the map: onto the deco refused, cancel puts it back, a free place takes it (HouseMoveOnMap)
-		Drop(built.ondrag_handler_Move, built.onpress_handler_Move, built.onclick_handler_OK, 2, 0);
+		Drop(built, 2, 0);
 		built.onclick_handler_Cancel();
 		Assert.Equal(at, built.transform.position);
 		built.Onfull_Gauge();
-		Drop(built.ondrag_handler_Move, built.onpress_handler_Move, built.onclick_handler_OK, 0, -2);
+		Drop(built, 0, -2);
 		Assert.Equal(at.y - 38, built.transform.position.y);
 		InventoryManager.AddItem(ItemCategory.FACTORY, 1, 1, new FactoryInfo { m_UID = 1 });
-		Player.Lookup("UI/rootview_MapEditor/view_Contents").GetComponent<view_Contents>().GenerateItem(BuildingType.FACTORY, 1);
+		contents.GenerateItem(BuildingType.FACTORY, 1);
 		Factory factory = Player.Lookup("Viewport/Objects/Factories/Seed_Factory(Clone)").GetComponent<Factory>();
 		Give<FactoryBuildOnMapFromInventoryResponse>(b => { b.FactoryOnMap = new UserFactoryOnMap { FactoryId = 1, UnlockWaitingQueueCount = 2 }; return b; });
-		Drop(factory.ondrag_handler_Move, factory.onpress_handler_Move, factory.onclick_handler_OK, -2, -6);	// onto the house
+		Drop(factory, -2, -6);	// onto the house
 		Assert.True(factory);
-		Drop(factory.ondrag_handler_Move, factory.onpress_handler_Move, factory.onclick_handler_OK, 4, 0);	// free tiles
+		Drop(factory, 4, 0);	// free tiles
 		Assert.False(factory);
 		Assert.Equal(2, Player.Lookup("Viewport/Objects/Factories/1").GetComponent<Factory>().m_Info.m_QueueSize);
 		Assert.Empty(InventoryManager.m_list_FactoryInfo);
