@@ -144,6 +144,11 @@ public class Issue15Tests : IDisposable
 		Assert.False(factory);
 		Assert.Equal(2, Player.Lookup("Viewport/Objects/Factories/1").GetComponent<Factory>().m_Info.m_QueueSize);
 		Assert.Empty(InventoryManager.m_list_FactoryInfo);
+		Give<HouseInsertToInventoryFromMapResponse>(i => { i.HouseOnInventory = new UserHouseOnInventory { RewardType = RewardTypes.HOUSE, HouseId = 1, Level = 1 }; return i; });
+		built.Onfull_Gauge();	// back into the inventory (HouseInsertToInventoryFromMap)
+		built.onclick_handler_Inventory();
+		Play.Call(OK, () => !built && Idle());
+		Assert.Contains(InventoryManager.m_list_HouseInfo, h => h.HouseId == 1);
 	}
 
 	// the store's deco tab, set 2 locked; set 1's deco bought and placed (DecoBuildOnMapFromShop), the HUD shows the balance;

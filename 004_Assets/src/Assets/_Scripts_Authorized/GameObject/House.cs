@@ -202,6 +202,31 @@ public class House : MonoBehaviour
 		onclick_handler_Cancel();
 	}
 
+	// the handler's inventory button, confirmed: back into the inventory (HouseInsertToInventoryFromMap)
+	public void onclick_handler_Inventory()
+	{
+		List<mbox_Window_Confirm.OnEndDelegate> callbacks = new List<mbox_Window_Confirm.OnEndDelegate>();
+		callbacks.Add(() => {
+			HouseInsertToInventoryFromMapRequest request = new HouseInsertToInventoryFromMapRequest();
+			request.TransactionSerial = Undisposables.m_NetworkManager.prop_TransactionSerial;
+			request.HouseId = m_Info.HouseId;
+			request.MapIndex = m_MapIndex;
+			Undisposables.m_NetworkManager.Send<HouseInsertToInventoryFromMapRequest, HouseInsertToInventoryFromMapResponse>(request, response_HouseInsertToInventoryFromMapResponse);
+		});
+		callbacks.Add(() => { });
+		MessageBoxManager.ShowMessageBox(MessageBoxManager.Type.CONFIRM, "보관함에 넣으실래요?", callbacks);
+	}
+
+	void response_HouseInsertToInventoryFromMapResponse(BinaryPacket<HouseInsertToInventoryFromMapResponse> packet)
+	{
+		if (packet.Data.ResultNumber != 0)
+			return;
+		Undisposables.m_NetworkManager.prop_TransactionSerial = packet.Data.TransactionSerial;
+		InventoryManager.AddItem(packet.Data.HouseOnInventory);
+		onclick_handler_Cancel();
+		Destroy(gameObject);
+	}
+
 	void response_HouseMoveOnMapResponse(BinaryPacket<HouseMoveOnMapResponse> packet)
 	{
 		if (packet.Data.ResultNumber != 0)
