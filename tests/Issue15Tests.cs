@@ -144,6 +144,16 @@ public class Issue15Tests : IDisposable
 		Assert.False(factory);
 		Assert.Equal(2, Player.Lookup("Viewport/Objects/Factories/1").GetComponent<Factory>().m_Info.m_QueueSize);
 		Assert.Empty(InventoryManager.m_list_FactoryInfo);
+		Factory placed = Player.Lookup("Viewport/Objects/Factories/1").GetComponent<Factory>();
+		Vector3 was = placed.transform.position;
+		placed.Onfull_Gauge();	// moved (FactoryMoveOnMap), then into the inventory (FactoryInsertToInventoryFromMap)
+		Drop(placed, 0, -2);
+		Assert.Equal(was.y - 38, placed.transform.position.y);
+		Give<FactoryInsertToInventoryFromMapResponse>(i => { i.FactoryOnInventory = new UserFactoryOnInventory { FactoryId = 1, UnlockWaitQueueCount = 2 }; return i; });
+		placed.Onfull_Gauge();
+		placed.onclick_handler_Inventory();
+		Play.Call(OK, () => !placed && Idle());
+		Assert.Equal(2, InventoryManager.m_list_FactoryInfo.Find(f => f.m_UID == 1).m_QueueSize);
 		Give<HouseInsertToInventoryFromMapResponse>(i => { i.HouseOnInventory = new UserHouseOnInventory { RewardType = RewardTypes.HOUSE, HouseId = 1, Level = 1 }; return i; });
 		built.Onfull_Gauge();	// back into the inventory (HouseInsertToInventoryFromMap)
 		built.onclick_handler_Inventory();

@@ -187,10 +187,17 @@ public class Factory : MonoBehaviour
 		editor.Show();
 		ObjectFinder.Seek(gameObject, "Handler").GetComponent<Handler>().Show(Handler.HandlerType.MAP, BuildingType.FACTORY);
 		editor.SelectObject(true, gameObject);
+		ObjectFinder.Seek(gameObject, "RegionChecker").GetComponent<RegionChecker>().Show(true);
+		m_Moving = true;
+		m_OriginPos = transform.position;
+		m_MapIndex = ObjectFinder.Seek(gameObject, "RegionChecker").GetComponent<RegionChecker>().GetTileIndex(m_Width, m_Height);
 		GameObject.Find("rootview_MenuBar").GetComponent<rootview_MenuBar>().LaunchMapEditor(true);
 	}
 
 	bool m_Placing;	// taken out of the inventory (rootview_MapEditor.InstallObject): OK builds it where it stands
+	bool m_Moving;	// picked up in the map editor: OK moves it here (FactoryMoveOnMap), Cancel puts it back
+	Vector3 m_OriginPos;
+	int m_MapIndex = -1;
 
 	public void Place(int arg_Uid)
 	{
@@ -202,13 +209,13 @@ public class Factory : MonoBehaviour
 
 	public void ondrag_handler_Move(Vector2 arg_Delta)
 	{
-		if (m_Placing)
+		if (m_Placing || m_Moving)
 			transform.position += (Vector3)(arg_Delta / GameObject.Find("cam_Main").GetComponent<tk2dCamera>().ZoomFactor);
 	}
 
 	public void onpress_handler_Move(bool arg_IsDown)
 	{
-		if (m_Placing && !arg_IsDown)
+		if ((m_Placing || m_Moving) && !arg_IsDown)
 			Building.Reposition(transform);
 	}
 
@@ -216,8 +223,19 @@ public class Factory : MonoBehaviour
 	public void onclick_handler_OK()
 	{
 		RegionChecker region = ObjectFinder.Seek(gameObject, "RegionChecker").GetComponent<RegionChecker>();
-		if (!m_Placing || !region.CanBuildNow())
+		if (!(m_Placing || m_Moving) || !region.CanBuildNow())
 			return;
+		if (m_Moving)
+		{
+			FactoryMoveOnMapRequest move = new FactoryMoveOnMapRequest();
+			move.TransactionSerial = Undisposables.m_NetworkManager.prop_TransactionSerial;
+			move.FactoryId = m_Info.m_UID;
+			move.IsReverse = m_Flipped;
+			move.PrevMapIndex = m_MapIndex;
+			move.ChangedMapIndex = region.GetTileIndex(m_Width, m_Height);
+			Undisposables.m_NetworkManager.Send<FactoryMoveOnMapRequest, FactoryMoveOnMapResponse>(move, response_FactoryMoveOnMapResponse);
+			return;
+		}
 		FactoryBuildOnMapFromInventoryRequest request = new FactoryBuildOnMapFromInventoryRequest();
 		request.TransactionSerial = Undisposables.m_NetworkManager.prop_TransactionSerial;
 		request.FactoryId = m_Info.m_UID;
@@ -240,12 +258,56 @@ public class Factory : MonoBehaviour
 		onclick_handler_Cancel();
 	}
 
+	void response_FactoryMoveOnMapResponse(BinaryPacket<FactoryMoveOnMapResponse> packet)
+	{
+		if (packet.Data.ResultNumber != 0)
+			return;
+		Undisposables.m_NetworkManager.prop_TransactionSerial = packet.Data.TransactionSerial;
+		m_OriginPos = transform.position;
+		onclick_handler_Cancel();
+	}
+
+	// the handler's inventory button, confirmed: back into the inventory (FactoryInsertToInventoryFromMap)
+	public void onclick_handler_Inventory()
+	{
+		List<mbox_Window_Confirm.OnEndDelegate> callbacks = new List<mbox_Window_Confirm.OnEndDelegate>();
+		callbacks.Add(() => {
+			FactoryInsertToInventoryFromMapRequest request = new FactoryInsertToInventoryFromMapRequest();
+			request.TransactionSerial = Undisposables.m_NetworkManager.prop_TransactionSerial;
+			request.FactoryId = m_Info.m_UID;
+			request.MapIndex = m_MapIndex;
+			Undisposables.m_NetworkManager.Send<FactoryInsertToInventoryFromMapRequest, FactoryInsertToInventoryFromMapResponse>(request, response_FactoryInsertToInventoryFromMapResponse);
+		});
+		callbacks.Add(() => { });
+		MessageBoxManager.ShowMessageBox(MessageBoxManager.Type.CONFIRM, "보관함에 넣으실래요?", callbacks);
+	}
+
+	void response_FactoryInsertToInventoryFromMapResponse(BinaryPacket<FactoryInsertToInventoryFromMapResponse> packet)
+	{
+		if (packet.Data.ResultNumber != 0)
+			return;
+		Undisposables.m_NetworkManager.prop_TransactionSerial = packet.Data.TransactionSerial;
+		UserFactoryOnInventory stored = packet.Data.FactoryOnInventory;
+		InventoryManager.AddItem(ItemCategory.FACTORY, stored.FactoryId, 1, new FactoryInfo { m_UID = stored.FactoryId, m_StorageSlotKey = stored.StorageSlotKey, m_QueueSize = stored.UnlockWaitQueueCount });
+		onclick_handler_Cancel();
+		Destroy(gameObject);
+	}
+
 	public void onclick_handler_Cancel()
 	{
-		if (!m_Placing)
+		rootview_MapEditor editor = ObjectFinder.Seek(GameObject.Find("UI"), "rootview_MapEditor").GetComponent<rootview_MapEditor>();
+		if (m_Placing)
+		{
+			editor.RestoreSelectedObject();
+			Destroy(gameObject);
 			return;
-		ObjectFinder.Seek(GameObject.Find("UI"), "rootview_MapEditor").GetComponent<rootview_MapEditor>().RestoreSelectedObject();
-		Destroy(gameObject);
+		}
+		if (m_Moving)
+			transform.position = m_OriginPos;
+		m_Moving = false;
+		ObjectFinder.Seek(gameObject, "Handler").SetActive(false);
+		ObjectFinder.Seek(gameObject, "RegionChecker").SetActive(false);
+		editor.SelectObject(false, null);
 	}
 
 	// tapped: its production window
