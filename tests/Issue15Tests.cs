@@ -162,9 +162,9 @@ public class Issue15Tests : IDisposable
 	}
 
 	// the store's deco tab, set 2 locked; set 1's deco bought and placed (DecoBuildOnMapFromShop), the HUD shows the balance;
-	// set 2 unlocks (DecoUnlock), its deco costs more than the coins: said so, not bought
+	// set 2 unlocks (DecoUnlock), its deco costs more than the coins: said so, not bought; a factory bought and placed
 	[Fact]
-	public void StoreSellsADeco()
+	public void StoreSellsDecosAndAFactory()
 	{
 		Town();
 		DecoTab();
@@ -186,6 +186,16 @@ public class Issue15Tests : IDisposable
 		Drop(fountain, 1, -1);	// beside the one bought
 		Assert.Equal(TextConvertor.Load(24), Play.Text("UI/mbox_Window_Confirm/lbl_desc"));
 		Assert.Equal("Deco(Clone)", fountain.name);
+		Play.Call("UI/rootview_MenuBar OnClick_Store", () => Play.Active("UI/rootview_Store"));	// a factory: its item selector, bought and placed (FactoryBuildOnMapFromShop)
+		Player.Lookup(STORE + "view_Tabs/view_toggle_Factory/toggle_Normal").GetComponent<UIToggle>().value = true;
+		Play.Call("UI/rootview_Store onclick_ChangeTab " + STORE + "view_Tabs/view_toggle_Factory/toggle_Normal", () => Play.Text(CELL + "0/view_Factory/lbl_name") == "Bakery");
+		Play.Call("UI/rootview_Store onclick_Show " + CELL + "0/view_Factory/btn_show", () => Play.Active(STORE + "view_ItemSelector"));
+		Play.Call("UI/rootview_Store/Root/view_ItemSelector onclick_Purchase " + CELL + "0/view_Factory/btn_show", () => Play.Active("UI/rootview_MapEditor") && Idle());
+		Assert.Equal("200", Play.Text(EDIT + "[group_store]/[group_object]/[cost]/lbl_value"));
+		Give<FactoryBuildOnMapFromShopResponse>(b => { b.ChangedCurrency = new UserCost { CostType = CostTypes.COIN, Cost = 80 }; return b; });
+		Drop(Player.Lookup("Viewport/Objects/Factories/Seed_Factory(Clone)").GetComponent<Factory>(), 2, -6);
+		Assert.True(Play.Active("Viewport/Objects/Factories/1"));
+		Assert.Equal("80", Play.Text(COIN));
 	}
 
 	static void DecoTab()

@@ -236,6 +236,20 @@ public class Factory : MonoBehaviour
 			Undisposables.m_NetworkManager.Send<FactoryMoveOnMapRequest, FactoryMoveOnMapResponse>(move, response_FactoryMoveOnMapResponse);
 			return;
 		}
+		if (ObjectFinder.Seek(GameObject.Find("UI"), "rootview_MapEditor").GetComponent<rootview_MapEditor>().prop_CallerForInstalling == InstallType.FROM_STORE)
+		{
+			if (!UserInfoManager.CheckCurrencyEnough(DBWrapper.GetFactoryPriceType(m_Info.m_UID), DBWrapper.GetFactoryPrice(m_Info.m_UID)))
+				return;
+			FactoryBuildOnMapFromShopRequest buy = new FactoryBuildOnMapFromShopRequest();
+			buy.TransactionSerial = Undisposables.m_NetworkManager.prop_TransactionSerial;
+			buy.FactoryId = m_Info.m_UID;
+			buy.MapIndex = region.GetTileIndex(m_Width, m_Height);
+			buy.IsReverse = m_Flipped;
+			buy.CurrentCoin = UserInfoManager.prop_Coin;
+			buy.CurrentCash = UserInfoManager.prop_Cash;
+			Undisposables.m_NetworkManager.Send<FactoryBuildOnMapFromShopRequest, FactoryBuildOnMapFromShopResponse>(buy, response_FactoryBuildOnMapFromShopResponse);
+			return;
+		}
 		FactoryBuildOnMapFromInventoryRequest request = new FactoryBuildOnMapFromInventoryRequest();
 		request.TransactionSerial = Undisposables.m_NetworkManager.prop_TransactionSerial;
 		request.FactoryId = m_Info.m_UID;
@@ -251,10 +265,24 @@ public class Factory : MonoBehaviour
 			return;
 		Undisposables.m_NetworkManager.prop_TransactionSerial = packet.Data.TransactionSerial;
 		InventoryManager.RemoveItem(ItemCategory.FACTORY, packet.Data.FactoryId, 1);
+		Built(packet.Data.MapIndex, packet.Data.FactoryId, packet.Data.IsReverse, packet.Data.FactoryOnMap);
+	}
+
+	void response_FactoryBuildOnMapFromShopResponse(BinaryPacket<FactoryBuildOnMapFromShopResponse> packet)
+	{
+		if (packet.Data.ResultNumber != 0)
+			return;
+		Undisposables.m_NetworkManager.prop_TransactionSerial = packet.Data.TransactionSerial;
+		bh_deco_Normal.SetCurrency(packet.Data.ChangedCurrency);
+		Built(packet.Data.MapIndex, packet.Data.FactoryId, packet.Data.IsReverse, packet.Data.FactoryOnMap);
+	}
+
+	void Built(int arg_MapIndex, int arg_FactoryId, bool arg_Reverse, UserFactoryOnMap arg_OnMap)
+	{
 		transform.SetParent(null);
 		Map map = GameObject.Find("Map").GetComponent<Map>();
-		map.CreateBuilding(BuildingTypes.FACTORY, packet.Data.MapIndex, packet.Data.FactoryId, packet.Data.IsReverse);
-		map.SetFactoryInfo(packet.Data.FactoryOnMap);
+		map.CreateBuilding(BuildingTypes.FACTORY, arg_MapIndex, arg_FactoryId, arg_Reverse);
+		map.SetFactoryInfo(arg_OnMap);
 		onclick_handler_Cancel();
 	}
 
