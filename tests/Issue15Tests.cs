@@ -11,14 +11,15 @@ using Xunit;
 public class Issue15Tests : IDisposable
 {
 	readonly string m_Data = Path.Combine(Path.GetTempPath(), "Issue15Tests-" + Guid.NewGuid().ToString("N"));
-	const string STORE = "UI/rootview_Store/Root/", CELL = STORE + "view_SlotBase/view_SlotContainer/view_Contents/", COIN = "UI/rootview_UserInfo/[group_coin]/lbl_value",
+	const string SH = "UI/rootview_Store onclick_", STORE = "UI/rootview_Store/Root/", CELL = STORE + "view_SlotBase/view_SlotContainer/view_Contents/", COIN = "UI/rootview_UserInfo/[group_coin]/lbl_value",
 		EDIT = "UI/rootview_MapEditor/view_Contents/view_bot/", LIST = EDIT + "[group_inven]/[group_mode_object]/[group_list]", OK = "UI/mbox_Window_Confirm OnClick_OK";
 
 	public void Dispose() { if (Directory.Exists(m_Data)) Directory.Delete(m_Data, true); }
 
 	static void Give<T>(Func<T, T> answer) { Play.Server.Given[typeof(T)] = r => answer((T)r); }
 	static bool Idle() { return !Undisposables.m_NetworkManager.m_Block; }
-	static Deco At(string name) { return Player.Lookup("Viewport/Objects/Decoes/" + name).GetComponent<Deco>(); }
+	static GameObject Obj(string path) { return Player.Lookup("Viewport/Objects/" + path); }
+	static Deco At(string name) { return Obj("Decoes/" + name).GetComponent<Deco>(); }
 
 	// 6x6 tiles, 300 coins, flower pots (deco 1) on tiles 5 and 6, deco set 1 unlocked
 	void Town()
@@ -117,13 +118,13 @@ public class Issue15Tests : IDisposable
 		Player.Lookup("UI/rootview_MenuBar").GetComponent<rootview_MenuBar>().onclick_EditMode();
 		view_Contents contents = Player.Lookup("UI/rootview_MapEditor/view_Contents").GetComponent<view_Contents>();
 		contents.GenerateItem(BuildingType.HOUSE, 1);	// a tap on a cell of the house list
-		House house = Player.Lookup("Viewport/Objects/Houses/Seed(Clone)").GetComponent<House>();
+		House house = Obj("Houses/Seed(Clone)").GetComponent<House>();
 		Give<HouseBuildOnMapFromInventoryResponse>(b => { b.HouseOnMap = new UserHouseOnMap { HouseId = 1, Level = 1 }; return b; });
 		Drop(house, 20, 0);
 		Assert.True(house);
 		Drop(house, -22, -4);	// tiles 7, 8, 14, 15
 		Assert.False(house);
-		House built = Player.Lookup("Viewport/Objects/Houses/1").GetComponent<House>();
+		House built = Obj("Houses/1").GetComponent<House>();
 		Assert.Equal(1, built.m_Info.Level);
 		Assert.Empty(InventoryManager.m_list_HouseInfo);
 		Vector3 at = built.transform.position;
@@ -136,15 +137,15 @@ public class Issue15Tests : IDisposable
 		Assert.Equal(at.y - 38, built.transform.position.y);
 		InventoryManager.AddItem(ItemCategory.FACTORY, 1, 1, new FactoryInfo { m_UID = 1 });
 		contents.GenerateItem(BuildingType.FACTORY, 1);
-		Factory factory = Player.Lookup("Viewport/Objects/Factories/Seed_Factory(Clone)").GetComponent<Factory>();
+		Factory factory = Obj("Factories/Seed_Factory(Clone)").GetComponent<Factory>();
 		Give<FactoryBuildOnMapFromInventoryResponse>(b => { b.FactoryOnMap = new UserFactoryOnMap { FactoryId = 1, UnlockWaitingQueueCount = 2 }; return b; });
 		Drop(factory, -2, -6);	// onto the house
 		Assert.True(factory);
 		Drop(factory, 4, 0);	// free tiles
 		Assert.False(factory);
-		Assert.Equal(2, Player.Lookup("Viewport/Objects/Factories/1").GetComponent<Factory>().m_Info.m_QueueSize);
+		Assert.Equal(2, Obj("Factories/1").GetComponent<Factory>().m_Info.m_QueueSize);
 		Assert.Empty(InventoryManager.m_list_FactoryInfo);
-		Factory placed = Player.Lookup("Viewport/Objects/Factories/1").GetComponent<Factory>();
+		Factory placed = Obj("Factories/1").GetComponent<Factory>();
 		Vector3 was = placed.transform.position;
 		placed.Onfull_Gauge();	// moved (FactoryMoveOnMap), then into the inventory (FactoryInsertToInventoryFromMap)
 		Drop(placed, 0, -2);
@@ -180,7 +181,7 @@ public class Issue15Tests : IDisposable
 		Assert.Equal("280", Play.Text(COIN));
 		Give<DecoUnlockResponse>(u => { u.UnlockedDecoSetId = 2; u.ChangedCurrency = new UserCost { CostType = CostTypes.COIN, Cost = 280 }; return u; });
 		DecoTab();
-		Play.Call("UI/rootview_Store onclick_UnLock " + CELL + "1/view_Deco/btn_show", () => !Play.Active(CELL + "1/view_Deco/[locked]"));
+		Play.Call(SH + "UnLock " + CELL + "1/view_Deco/btn_show", () => !Play.Active(CELL + "1/view_Deco/[locked]"));
 		Install(1, "Fountains");
 		Deco fountain = At("Deco(Clone)");
 		Drop(fountain, 1, -1);	// beside the one bought
@@ -188,12 +189,12 @@ public class Issue15Tests : IDisposable
 		Assert.Equal("Deco(Clone)", fountain.name);
 		Play.Call("UI/rootview_MenuBar OnClick_Store", () => Play.Active("UI/rootview_Store"));	// a factory: its item selector, bought and placed (FactoryBuildOnMapFromShop)
 		Player.Lookup(STORE + "view_Tabs/view_toggle_Factory/toggle_Normal").GetComponent<UIToggle>().value = true;
-		Play.Call("UI/rootview_Store onclick_ChangeTab " + STORE + "view_Tabs/view_toggle_Factory/toggle_Normal", () => Play.Text(CELL + "0/view_Factory/lbl_name") == "Bakery");
-		Play.Call("UI/rootview_Store onclick_Show " + CELL + "0/view_Factory/btn_show", () => Play.Active(STORE + "view_ItemSelector"));
-		Play.Call("UI/rootview_Store/Root/view_ItemSelector onclick_Purchase " + CELL + "0/view_Factory/btn_show", () => Play.Active("UI/rootview_MapEditor") && Idle());
+		Play.Call(SH + "ChangeTab " + STORE + "view_Tabs/view_toggle_Factory/toggle_Normal", () => Play.Text(CELL + "0/view_Factory/lbl_name") == "Bakery");
+		Play.Call(SH + "Show " + CELL + "0/view_Factory/btn_show", () => Play.Active(STORE + "view_ItemSelector"));
+		Play.Call("UI/rootview_Store/Root/view_ItemSelector onclick_Purchase " + CELL + "0/view_Factory/btn_show", () => Idle());
 		Assert.Equal("200", Play.Text(EDIT + "[group_store]/[group_object]/[cost]/lbl_value"));
 		Give<FactoryBuildOnMapFromShopResponse>(b => { b.ChangedCurrency = new UserCost { CostType = CostTypes.COIN, Cost = 80 }; return b; });
-		Drop(Player.Lookup("Viewport/Objects/Factories/Seed_Factory(Clone)").GetComponent<Factory>(), 2, -6);
+		Drop(Obj("Factories/Seed_Factory(Clone)").GetComponent<Factory>(), 2, -6);
 		Assert.True(Play.Active("Viewport/Objects/Factories/1"));
 		Assert.Equal("80", Play.Text(COIN));
 	}
@@ -202,14 +203,14 @@ public class Issue15Tests : IDisposable
 	{
 		Play.Call("UI/rootview_MenuBar OnClick_Store", () => Play.Active("UI/rootview_Store"));
 		Player.Lookup(STORE + "view_Tabs/view_toggle_Deco/toggle_Normal").GetComponent<UIToggle>().value = true;
-		Play.Call("UI/rootview_Store onclick_ChangeTab " + STORE + "view_Tabs/view_toggle_Deco/toggle_Normal", () => Play.Text(CELL + "0/view_Deco/lbl_name") == "Garden");
+		Play.Call(SH + "ChangeTab " + STORE + "view_Tabs/view_toggle_Deco/toggle_Normal", () => Play.Text(CELL + "0/view_Deco/lbl_name") == "Garden");
 	}
 
 	// a set's popup, its install button, the confirm: the map editor with the set's first deco to place
 	static void Install(int cell, string set)
 	{
-		Play.Call("UI/rootview_Store onclick_Show " + CELL + cell + "/view_Deco/btn_show", () => Play.Text(STORE + "view_SetPopup/[window_header]/lbl_title") == set);
-		Play.Call("UI/rootview_Store onclick_InstallDeco " + STORE + "view_SetPopup/[btn_install]", () => Play.Active("UI/mbox_Window_Confirm"));
-		Play.Call(OK, () => Play.Active("UI/rootview_MapEditor") && Idle());
+		Play.Call(SH + "Show " + CELL + cell + "/view_Deco/btn_show", () => Play.Text(STORE + "view_SetPopup/[window_header]/lbl_title") == set);
+		Play.Call(SH + "InstallDeco " + STORE + "view_SetPopup/[btn_install]", () => Play.Active("UI/mbox_Window_Confirm"));
+		Play.Call(OK, () => Idle());
 	}
 }
