@@ -59,6 +59,9 @@ public static class Player
 				GameObject.Find("Viewport/Objects/BasicFactories/BasicFactory_" + i).GetComponent<BasicFactory>().UID = i;
 			foreach (string window in new[] { "UI/rootview_Store/Root/view_SlotBase", "UI/rootview_Inventory/Root/view_SlotBase" })
 				ScrollBar(window, window + "/view_SlotContainer");
+			BuildingPrefab("Prefabs/Deco");
+			BuildingPrefab("Prefabs/Seed");
+			BuildingPrefab("Prefabs/Seed_Factory");
 			GameObject.Find("System/Tools/SceneScheduler").GetComponent<sschd_City>();
 		});
 	}
@@ -77,6 +80,30 @@ public static class Player
 			else if (parts.Length > 1)
 				Lookup(parts[0].Trim()).AddComponent(Type.GetType(parts[1].Trim() + ", Assembly-CSharp"));
 		}
+	}
+
+	// a scroll bar's inspector links: its UIScrollBar and the scroll view it follows
+
+	// a map object's prefab (Deco, Seed: a house, Seed_Factory): its land collider (a tile's box for 1x1; the other colliders of other layers, off) and its
+	// region checker, a unit per tile of a 4x4 region at the tile's place, whose conflict box ignores the building's own land
+	static void BuildingPrefab(string path)
+	{
+		GameObject prefab = (GameObject)Resources.Load(path);
+		if (prefab.transform.childCount > 0) return;
+		BoxCollider2D land = ObjectFinder.Seek(prefab, "LandCollider").GetComponent<BoxCollider2D>();
+		land.size = new Vector2(50f, 50f);
+		land.transform.localScale = new Vector3(Map.m_TileWidth / 50f, Map.m_TileHeight / 50f, 1f);
+		foreach (string other in new[] { "PathCollider", "MainCollider_colorized" })
+			ObjectFinder.Seek(prefab, other).GetComponent<BoxCollider2D>().enabled = false;
+		for (int y = 0; y < 4; y++)
+			for (int x = 0; x < 4; x++)
+			{
+				GameObject spr = ObjectFinder.Seek(prefab, "RegionChecker", string.Format("spr_{0}_{1}", x, y));
+				spr.transform.localPosition = new Vector3((x - y) * Map.m_TileWidth, (x + y) * Map.m_TileHeight, 0f);
+				GameObject conflict = ObjectFinder.Seek(spr, "obj_Conflict");
+				conflict.GetComponent<BoxCollider2D>().size = new Vector2(Map.m_TileWidth, Map.m_TileHeight);
+				conflict.GetComponent<collider_RegionCheckerUnit>().m_MyCollider = land;
+			}
 	}
 
 	// a scene object by its path, made bare (the scripts named like its parts are added when first asked for)

@@ -230,3 +230,5 @@ INSERT INTO QuestList VALUES (4,2,NULL,'A toast for Rosy','Reach level 1.','No',
  'GreaterEqualThan(Lv(),1)',NULL,NULL,NULL,NULL,20,10,0,NULL,'1,3,0');
 INSERT INTO Dialog_String1 VALUES (3,0,'N','Cheers, {username}!',NULL);
 INSERT INTO TileSets VALUES (2,'Brick road','2_1','lv>=3','LV>=1','LV>=1');
+INSERT INTO DecoSets VALUES (2,'Fountains','LV>=1','LV>=1','LV>=1');
+INSERT INTO Decos VALUES (2,2,'Fountain','1_2',500,'coin',250,'coin',NULL,'1x1','LV>=1','LV>=1','LV>=1');

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using OwlLibForUnity.Network.Packet;
+using VELROVIK;
 using VELROVIK.ShareDataFormat;
 using VELROVIK.ClientServerPacket.ToServer;
 using VELROVIK.ClientServerPacket.ToClient;
@@ -186,7 +187,155 @@ public class Factory : MonoBehaviour
 		editor.Show();
 		ObjectFinder.Seek(gameObject, "Handler").GetComponent<Handler>().Show(Handler.HandlerType.MAP, BuildingType.FACTORY);
 		editor.SelectObject(true, gameObject);
+		ObjectFinder.Seek(gameObject, "RegionChecker").GetComponent<RegionChecker>().Show(true);
+		m_Moving = true;
+		m_OriginPos = transform.position;
+		m_MapIndex = ObjectFinder.Seek(gameObject, "RegionChecker").GetComponent<RegionChecker>().GetTileIndex(m_Width, m_Height);
 		GameObject.Find("rootview_MenuBar").GetComponent<rootview_MenuBar>().LaunchMapEditor(true);
+	}
+
+	bool m_Placing;	// taken out of the inventory (rootview_MapEditor.InstallObject): OK builds it where it stands
+	bool m_Moving;	// picked up in the map editor: OK moves it here (FactoryMoveOnMap), Cancel puts it back
+	Vector3 m_OriginPos;
+	int m_MapIndex = -1;
+
+	public void Place(int arg_Uid)
+	{
+		m_Placing = true;
+		Initialize(arg_Uid);
+		ObjectFinder.Seek(gameObject, "Handler").GetComponent<Handler>().Show(Handler.HandlerType.INVENTORY, BuildingType.FACTORY);
+		ObjectFinder.Seek(gameObject, "RegionChecker").GetComponent<RegionChecker>().Show(true);
+	}
+
+	public void ondrag_handler_Move(Vector2 arg_Delta)
+	{
+		if (m_Placing || m_Moving)
+			transform.position += (Vector3)(arg_Delta / GameObject.Find("cam_Main").GetComponent<tk2dCamera>().ZoomFactor);
+	}
+
+	public void onpress_handler_Move(bool arg_IsDown)
+	{
+		if ((m_Placing || m_Moving) && !arg_IsDown)
+			Building.Reposition(transform);
+	}
+
+	// map editor handler buttons: a factory from the inventory is built (FactoryBuildOnMapFromInventory)
+	public void onclick_handler_OK()
+	{
+		RegionChecker region = ObjectFinder.Seek(gameObject, "RegionChecker").GetComponent<RegionChecker>();
+		if (!(m_Placing || m_Moving) || !region.CanBuildNow())
+			return;
+		if (m_Moving)
+		{
+			FactoryMoveOnMapRequest move = new FactoryMoveOnMapRequest();
+			move.TransactionSerial = Undisposables.m_NetworkManager.prop_TransactionSerial;
+			move.FactoryId = m_Info.m_UID;
+			move.IsReverse = m_Flipped;
+			move.PrevMapIndex = m_MapIndex;
+			move.ChangedMapIndex = region.GetTileIndex(m_Width, m_Height);
+			Undisposables.m_NetworkManager.Send<FactoryMoveOnMapRequest, FactoryMoveOnMapResponse>(move, response_FactoryMoveOnMapResponse);
+			return;
+		}
+		if (ObjectFinder.Seek(GameObject.Find("UI"), "rootview_MapEditor").GetComponent<rootview_MapEditor>().prop_CallerForInstalling == InstallType.FROM_STORE)
+		{
+			if (!UserInfoManager.CheckCurrencyEnough(DBWrapper.GetFactoryPriceType(m_Info.m_UID), DBWrapper.GetFactoryPrice(m_Info.m_UID)))
+				return;
+			FactoryBuildOnMapFromShopRequest buy = new FactoryBuildOnMapFromShopRequest();
+			buy.TransactionSerial = Undisposables.m_NetworkManager.prop_TransactionSerial;
+			buy.FactoryId = m_Info.m_UID;
+			buy.MapIndex = region.GetTileIndex(m_Width, m_Height);
+			buy.IsReverse = m_Flipped;
+			buy.CurrentCoin = UserInfoManager.prop_Coin;
+			buy.CurrentCash = UserInfoManager.prop_Cash;
+			Undisposables.m_NetworkManager.Send<FactoryBuildOnMapFromShopRequest, FactoryBuildOnMapFromShopResponse>(buy, response_FactoryBuildOnMapFromShopResponse);
+			return;
+		}
+		FactoryBuildOnMapFromInventoryRequest request = new FactoryBuildOnMapFromInventoryRequest();
+		request.TransactionSerial = Undisposables.m_NetworkManager.prop_TransactionSerial;
+		request.FactoryId = m_Info.m_UID;
+		request.MapIndex = region.GetTileIndex(m_Width, m_Height);
+		request.IsReverse = m_Flipped;
+		Undisposables.m_NetworkManager.Send<FactoryBuildOnMapFromInventoryRequest, FactoryBuildOnMapFromInventoryResponse>(request, response_FactoryBuildOnMapFromInventoryResponse);
+	}
+
+	// the factory stands on the map as the town's load makes them; this one to place goes
+	void response_FactoryBuildOnMapFromInventoryResponse(BinaryPacket<FactoryBuildOnMapFromInventoryResponse> packet)
+	{
+		if (packet.Data.ResultNumber != 0)
+			return;
+		Undisposables.m_NetworkManager.prop_TransactionSerial = packet.Data.TransactionSerial;
+		InventoryManager.RemoveItem(ItemCategory.FACTORY, packet.Data.FactoryId, 1);
+		Built(packet.Data.MapIndex, packet.Data.FactoryId, packet.Data.IsReverse, packet.Data.FactoryOnMap);
+	}
+
+	void response_FactoryBuildOnMapFromShopResponse(BinaryPacket<FactoryBuildOnMapFromShopResponse> packet)
+	{
+		if (packet.Data.ResultNumber != 0)
+			return;
+		Undisposables.m_NetworkManager.prop_TransactionSerial = packet.Data.TransactionSerial;
+		bh_deco_Normal.SetCurrency(packet.Data.ChangedCurrency);
+		Built(packet.Data.MapIndex, packet.Data.FactoryId, packet.Data.IsReverse, packet.Data.FactoryOnMap);
+	}
+
+	void Built(int arg_MapIndex, int arg_FactoryId, bool arg_Reverse, UserFactoryOnMap arg_OnMap)
+	{
+		transform.SetParent(null);
+		Map map = GameObject.Find("Map").GetComponent<Map>();
+		map.CreateBuilding(BuildingTypes.FACTORY, arg_MapIndex, arg_FactoryId, arg_Reverse);
+		map.SetFactoryInfo(arg_OnMap);
+		onclick_handler_Cancel();
+	}
+
+	void response_FactoryMoveOnMapResponse(BinaryPacket<FactoryMoveOnMapResponse> packet)
+	{
+		if (packet.Data.ResultNumber != 0)
+			return;
+		Undisposables.m_NetworkManager.prop_TransactionSerial = packet.Data.TransactionSerial;
+		m_OriginPos = transform.position;
+		onclick_handler_Cancel();
+	}
+
+	// the handler's inventory button, confirmed: back into the inventory (FactoryInsertToInventoryFromMap)
+	public void onclick_handler_Inventory()
+	{
+		List<mbox_Window_Confirm.OnEndDelegate> callbacks = new List<mbox_Window_Confirm.OnEndDelegate>();
+		callbacks.Add(() => {
+			FactoryInsertToInventoryFromMapRequest request = new FactoryInsertToInventoryFromMapRequest();
+			request.TransactionSerial = Undisposables.m_NetworkManager.prop_TransactionSerial;
+			request.FactoryId = m_Info.m_UID;
+			request.MapIndex = m_MapIndex;
+			Undisposables.m_NetworkManager.Send<FactoryInsertToInventoryFromMapRequest, FactoryInsertToInventoryFromMapResponse>(request, response_FactoryInsertToInventoryFromMapResponse);
+		});
+		callbacks.Add(() => { });
+		MessageBoxManager.ShowMessageBox(MessageBoxManager.Type.CONFIRM, "보관함에 넣으실래요?", callbacks);
+	}
+
+	void response_FactoryInsertToInventoryFromMapResponse(BinaryPacket<FactoryInsertToInventoryFromMapResponse> packet)
+	{
+		if (packet.Data.ResultNumber != 0)
+			return;
+		Undisposables.m_NetworkManager.prop_TransactionSerial = packet.Data.TransactionSerial;
+		UserFactoryOnInventory stored = packet.Data.FactoryOnInventory;
+		InventoryManager.AddItem(ItemCategory.FACTORY, stored.FactoryId, 1, new FactoryInfo { m_UID = stored.FactoryId, m_StorageSlotKey = stored.StorageSlotKey, m_QueueSize = stored.UnlockWaitQueueCount });
+		onclick_handler_Cancel();
+		Destroy(gameObject);
+	}
+
+	public void onclick_handler_Cancel()
+	{
+		rootview_MapEditor editor = ObjectFinder.Seek(GameObject.Find("UI"), "rootview_MapEditor").GetComponent<rootview_MapEditor>();
+		if (m_Placing)
+		{
+			editor.RestoreSelectedObject();
+			Destroy(gameObject);
+			return;
+		}
+		if (m_Moving)
+			transform.position = m_OriginPos;
+		m_Moving = false;
+		ObjectFinder.Seek(gameObject, "Handler").SetActive(false);
+		ObjectFinder.Seek(gameObject, "RegionChecker").SetActive(false);
+		editor.SelectObject(false, null);
 	}
 
 	// tapped: its production window

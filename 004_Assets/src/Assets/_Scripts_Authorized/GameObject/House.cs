@@ -2,7 +2,11 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Spine.Unity;
+using OwlLibForUnity.Network.Packet;
+using VELROVIK;
 using VELROVIK.ShareDataFormat;
+using VELROVIK.ClientServerPacket.ToServer;
+using VELROVIK.ClientServerPacket.ToClient;
 
 // a mandrake house on the map (Viewport/Objects/Houses/<house uid>); the town hall is a House too (m_IsTownHall)
 public class House : MonoBehaviour
@@ -117,6 +121,9 @@ public class House : MonoBehaviour
 		ObjectFinder.Seek(gameObject, "Handler").GetComponent<Handler>().Show(Handler.HandlerType.MAP, m_IsTownHall ? BuildingType.TOWNHALL : BuildingType.HOUSE);
 		editor.SelectObject(true, gameObject);
 		ObjectFinder.Seek(gameObject, "RegionChecker").GetComponent<RegionChecker>().Show(true);
+		m_Moving = true;
+		m_OriginPos = transform.position;
+		m_MapIndex = ObjectFinder.Seek(gameObject, "RegionChecker").GetComponent<RegionChecker>().GetTileIndex(m_Width, m_Height);
 		GameObject.Find("rootview_MenuBar").GetComponent<rootview_MenuBar>().LaunchMapEditor(true);
 	}
 
@@ -132,14 +139,118 @@ public class House : MonoBehaviour
 			ObjectFinder.Seek(GameObject.Find("UI"), "rootview_Upgrade").GetComponent<rootview_Upgrade>().Show(this);
 	}
 
-	// map editor handler buttons: the house goes back where it stood
+	bool m_Placing;	// taken out of the inventory (rootview_MapEditor.InstallObject): OK builds it where it stands
+	bool m_Moving;	// picked up in the map editor: OK moves it here (HouseMoveOnMap), Cancel puts it back
+	Vector3 m_OriginPos;
+	int m_MapIndex = -1;
+
+	public void Place(int arg_HouseId)
+	{
+		m_Placing = true;
+		Initialize(arg_HouseId);
+		ObjectFinder.Seek(gameObject, "Handler").GetComponent<Handler>().Show(Handler.HandlerType.INVENTORY, BuildingType.HOUSE);
+		ObjectFinder.Seek(gameObject, "RegionChecker").GetComponent<RegionChecker>().Show(true);
+	}
+
+	public void ondrag_handler_Move(Vector2 arg_Delta)
+	{
+		if (m_Placing || m_Moving)
+			transform.position += (Vector3)(arg_Delta / GameObject.Find("cam_Main").GetComponent<tk2dCamera>().ZoomFactor);
+	}
+
+	public void onpress_handler_Move(bool arg_IsDown)
+	{
+		if ((m_Placing || m_Moving) && !arg_IsDown)
+			Building.Reposition(transform);
+	}
+
+	// map editor handler buttons: a house from the inventory is built (HouseBuildOnMapFromInventory), one of the map goes back where it stood
 	public void onclick_handler_OK()
 	{
+		RegionChecker region = ObjectFinder.Seek(gameObject, "RegionChecker").GetComponent<RegionChecker>();
+		if (!m_Placing && !m_Moving)
+			onclick_handler_Cancel();
+		if (!(m_Placing || m_Moving) || !region.CanBuildNow())
+			return;
+		if (m_Moving)
+		{
+			HouseMoveOnMapRequest move = new HouseMoveOnMapRequest();
+			move.TransactionSerial = Undisposables.m_NetworkManager.prop_TransactionSerial;
+			move.HouseId = m_Info.HouseId;
+			move.IsReverse = m_Side == Side.FLIPPED;
+			move.PrevMapIndex = m_MapIndex;
+			move.ChangedMapIndex = region.GetTileIndex(m_Width, m_Height);
+			Undisposables.m_NetworkManager.Send<HouseMoveOnMapRequest, HouseMoveOnMapResponse>(move, response_HouseMoveOnMapResponse);
+			return;
+		}
+		HouseBuildOnMapFromInventoryRequest request = new HouseBuildOnMapFromInventoryRequest();
+		request.TransactionSerial = Undisposables.m_NetworkManager.prop_TransactionSerial;
+		request.HouseId = m_Info.HouseId;
+		request.MapIndex = region.GetTileIndex(m_Width, m_Height);
+		request.IsReverse = m_Side == Side.FLIPPED;
+		Undisposables.m_NetworkManager.Send<HouseBuildOnMapFromInventoryRequest, HouseBuildOnMapFromInventoryResponse>(request, response_HouseBuildOnMapFromInventoryResponse);
+	}
+
+	// the house stands on the map as the town's load makes them; this one to place goes
+	void response_HouseBuildOnMapFromInventoryResponse(BinaryPacket<HouseBuildOnMapFromInventoryResponse> packet)
+	{
+		if (packet.Data.ResultNumber != 0)
+			return;
+		Undisposables.m_NetworkManager.prop_TransactionSerial = packet.Data.TransactionSerial;
+		InventoryManager.RemoveItem(ItemCategory.HOUSE, packet.Data.HouseId, 1);
+		gameObject.SetActive(false);
+		Map map = GameObject.Find("Map").GetComponent<Map>();
+		map.CreateBuilding(BuildingTypes.MANDRAKE_HOUSE, packet.Data.MapIndex, packet.Data.HouseId, packet.Data.IsReverse);
+		map.SetHouseInfo(packet.Data.HouseOnMap);
+		m_Placing = false;
+		onclick_handler_Cancel();
+	}
+
+	// the handler's inventory button, confirmed: back into the inventory (HouseInsertToInventoryFromMap)
+	public void onclick_handler_Inventory()
+	{
+		List<mbox_Window_Confirm.OnEndDelegate> callbacks = new List<mbox_Window_Confirm.OnEndDelegate>();
+		callbacks.Add(() => {
+			HouseInsertToInventoryFromMapRequest request = new HouseInsertToInventoryFromMapRequest();
+			request.TransactionSerial = Undisposables.m_NetworkManager.prop_TransactionSerial;
+			request.HouseId = m_Info.HouseId;
+			request.MapIndex = m_MapIndex;
+			Undisposables.m_NetworkManager.Send<HouseInsertToInventoryFromMapRequest, HouseInsertToInventoryFromMapResponse>(request, response_HouseInsertToInventoryFromMapResponse);
+		});
+		callbacks.Add(() => { });
+		MessageBoxManager.ShowMessageBox(MessageBoxManager.Type.CONFIRM, "보관함에 넣으실래요?", callbacks);
+	}
+
+	void response_HouseInsertToInventoryFromMapResponse(BinaryPacket<HouseInsertToInventoryFromMapResponse> packet)
+	{
+		if (packet.Data.ResultNumber != 0)
+			return;
+		Undisposables.m_NetworkManager.prop_TransactionSerial = packet.Data.TransactionSerial;
+		InventoryManager.AddItem(packet.Data.HouseOnInventory);
+		onclick_handler_Cancel();
+		Destroy(gameObject);
+	}
+
+	void response_HouseMoveOnMapResponse(BinaryPacket<HouseMoveOnMapResponse> packet)
+	{
+		if (packet.Data.ResultNumber != 0)
+			return;
+		Undisposables.m_NetworkManager.prop_TransactionSerial = packet.Data.TransactionSerial;
+		m_OriginPos = transform.position;
 		onclick_handler_Cancel();
 	}
 
 	public void onclick_handler_Cancel()
 	{
+		if (m_Moving)
+			transform.position = m_OriginPos;
+		m_Moving = false;
+		if (m_Placing || !gameObject.activeSelf)
+		{
+			ObjectFinder.Seek(GameObject.Find("UI"), "rootview_MapEditor").GetComponent<rootview_MapEditor>().RestoreSelectedObject();
+			Destroy(gameObject);
+			return;
+		}
 		ObjectFinder.Seek(gameObject, "Handler").SetActive(false);
 		ObjectFinder.Seek(gameObject, "RegionChecker").SetActive(false);
 		ObjectFinder.Seek(GameObject.Find("UI"), "rootview_MapEditor").GetComponent<rootview_MapEditor>().SelectObject(false, null);

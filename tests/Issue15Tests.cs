@@ -1,0 +1,216 @@
+using System;
+using System.IO;
+using UnityEngine;
+using VELROVIK;
+using VELROVIK.ClientServerPacket.ToClient;
+using VELROVIK.ShareDataFormat;
+using Xunit;
+
+// Issue 15's jobs: editing the town (store, map editor's inventory, map editor) from Player's 4_GamePlay builder.
+[Collection("UnityHost")]
+public class Issue15Tests : IDisposable
+{
+	readonly string m_Data = Path.Combine(Path.GetTempPath(), "Issue15Tests-" + Guid.NewGuid().ToString("N"));
+	const string SH = "UI/rootview_Store onclick_", STORE = "UI/rootview_Store/Root/", CELL = STORE + "view_SlotBase/view_SlotContainer/view_Contents/", COIN = "UI/rootview_UserInfo/[group_coin]/lbl_value",
+		EDIT = "UI/rootview_MapEditor/view_Contents/view_bot/", LIST = EDIT + "[group_inven]/[group_mode_object]/[group_list]", OK = "UI/mbox_Window_Confirm OnClick_OK";
+
+	public void Dispose() { if (Directory.Exists(m_Data)) Directory.Delete(m_Data, true); }
+
+	static void Give<T>(Func<T, T> answer) { Play.Server.Given[typeof(T)] = r => answer((T)r); }
+	static bool Idle() { return !Undisposables.m_NetworkManager.m_Block; }
+	static GameObject Obj(string path) { return Player.Lookup("Viewport/Objects/" + path); }
+	static Deco At(string name) { return Obj("Decoes/" + name).GetComponent<Deco>(); }
+
+	// 6x6 tiles, 300 coins, flower pots (deco 1) on tiles 5 and 6, deco set 1 unlocked
+	void Town()
+	{
+		Play.SignIn(m_Data);
+		Give<UserGameDataBasicResponseV2>(u => { u.Level = 2; u.Coin = 300; u.MapSize = new UserTileSize { Width = 6, Height = 6 }; return u; });
+		Give<UserGameDataMapPieceResponse>(m =>
+		{
+			foreach (int index in new[] { 5, 6 }) m.MapPieces.Add(new UserMapPiece { MapPieceIndex = index, BuildingType = BuildingTypes.DECO, BuildingId = 1 });
+			return m;
+		});
+		Give<UserGameDataShopUnlockBookResponse>(b => { b.DecoSetUnlockBook.Add(1); return b; });
+		Play.Call(Play.SM + "OnClick_Start", () => Play.Scene() == "4_GamePlay");
+		Play.Until(() => !Play.Active("Undisposables/LoadingMonitor"));
+	}
+
+	// long press: the map editor picks the deco up
+	static void Pick(Deco deco) { deco.Onfull_Gauge(); Play.Until(() => deco.m_go_RegionChecker.activeSelf && Idle()); }
+
+	// drag by whole tiles (steps of 38 x 19), let go, OK (the object's own handler methods)
+	static void Drop(MonoBehaviour b, float x, float y)
+	{
+		Action<string, object> call = (m, a) => b.GetType().GetMethod(m).Invoke(b, a == null ? null : new[] { a });
+		call("ondrag_handler_Move", new Vector2(x * Map.m_TileWidth, y * Map.m_TileHeight));
+		call("onpress_handler_Move", false);
+		Player.Frames(2);
+		call("onclick_handler_OK", null);
+		Play.Until(Idle);
+	}
+
+	// into the inventory (DecoInsertToInventoryFromMap)
+	static void Store(Deco deco)
+	{
+		Give<DecoInsertToInventoryFromMapResponse>(s => { s.ChangedDecoItem = new UserItem { Id = 1, Count = 1, StorageSlotKey = 3 }; return s; });
+		Pick(deco);
+		deco.onclick_handler_Inventory();
+		Play.Call(OK, () => !deco && Idle());
+	}
+
+	// a taken tile or off the map refuses the deco, a free tile takes it (DecoMoveOnMap); rotate+cancel; store one, sell one (DecoSellFromMap)
+	[Fact]
+	public void MapEditorMovesADeco()
+	{
+		Town();
+		Deco deco = At("6"), other = At("5");
+		Pick(deco);
+		Drop(deco, 1, 1);	// onto tile 5
+		Assert.Equal("6", deco.name);
+		Drop(deco, 20, 0);	// off the map
+		Assert.Equal("6", deco.name);
+		Drop(deco, -22, 0);	// tile 7
+		Assert.Equal("7", deco.name);
+		Assert.False(deco.m_go_RegionChecker.activeSelf);
+		Pick(deco);
+		deco.onclick_handler_Rotate();
+		deco.ondrag_handler_Move(new Vector2(38, 19));
+		deco.onclick_handler_Cancel();
+		Assert.False(deco.prop_Flipped);
+		Assert.Equal(deco.GetPosition(7), (Vector2)deco.transform.localPosition);
+		Store(deco);
+		Assert.Contains(InventoryManager.m_list_DecoInfo, d => d.m_UID == 1);
+		Pick(other);
+		Give<DecoSellFromMapResponse>(s => { s.ChangedCurrency = new UserCost { CostType = CostTypes.COIN, Cost = 310 }; return s; });
+		other.onclick_handler_Sell();
+		Assert.Equal("10", Play.Text("UI/mbox_Window_Confirm/[cost]/lbl_value"));
+		Play.Call(OK, () => !other && Idle());
+		Assert.Equal("310", Play.Text(COIN));
+	}
+
+	// a stored deco is in the editor's deco list; tapped, it is made to place: OK builds it (DecoBuildOnMapFromInventory)
+	[Fact]
+	public void InventoryPlacesADeco()
+	{
+		Town();
+		Store(At("6"));
+		Player.Lookup(EDIT + "[group_inven]/[group_mode_object]/[group_tab]").GetComponent<view_MapEditorTab>().Onclick_Change("[btn_deco]");
+		Play.Call(LIST + " OnEnd_Animation", () => Play.Active(LIST + "/[list_deco]/[list]/0"));	// the list's hide animation ends
+		Assert.Equal("Flower pot", Play.Text(LIST + "/[list_deco]/[list]/0/[name]/lbl_name"));
+		Assert.Equal("1", Play.Text(LIST + "/[list_deco]/[list]/0/[count]/lbl_value"));
+		MapEditor_UnitController unit = Player.Lookup(LIST + "/[list_deco]/[list]/0").GetComponent<MapEditor_UnitController>();
+		unit.OnPress(true);
+		unit.OnPress(false);
+		Deco made = At("Deco(Clone)");
+		Give<DecoBuildOnMapFromInventoryResponse>(b => { b.UsedDecoItem = new UserItem { Id = 1, Count = 1, StorageSlotKey = 3 }; return b; });
+		Drop(made, 0, 0);
+		Assert.DoesNotContain(InventoryManager.m_list_DecoInfo, d => d.m_UID == 1);
+		Assert.Equal(made.GetMapIndex().ToString(), made.name);
+	}
+
+	// a stored house, then a factory, made to place: off the map or on the house refused, OK builds it (House/FactoryBuildOnMapFromInventory)
+	[Fact]
+	public void InventoryPlacesAHouseAndAFactory()
+	{
+		Town();
+		InventoryManager.AddItem(ItemCategory.HOUSE, 1, 1, new HouseInfo { HouseId = 1, Level = 1 });
+		Player.Lookup("UI/rootview_MenuBar").GetComponent<rootview_MenuBar>().onclick_EditMode();
+		view_Contents contents = Player.Lookup("UI/rootview_MapEditor/view_Contents").GetComponent<view_Contents>();
+		contents.GenerateItem(BuildingType.HOUSE, 1);	// a tap on a cell of the house list
+		House house = Obj("Houses/Seed(Clone)").GetComponent<House>();
+		Give<HouseBuildOnMapFromInventoryResponse>(b => { b.HouseOnMap = new UserHouseOnMap { HouseId = 1, Level = 1 }; return b; });
+		Drop(house, 20, 0);
+		Assert.True(house);
+		Drop(house, -22, -4);	// tiles 7, 8, 14, 15
+		Assert.False(house);
+		House built = Obj("Houses/1").GetComponent<House>();
+		Assert.Equal(1, built.m_Info.Level);
+		Assert.Empty(InventoryManager.m_list_HouseInfo);
+		Vector3 at = built.transform.position;
+		built.Onfull_Gauge();	// moved on the map: onto the deco refused, cancel puts it back, a free place takes it (HouseMoveOnMap)
+		Drop(built, 2, 0);
+		built.onclick_handler_Cancel();
+		Assert.Equal(at, built.transform.position);
+		built.Onfull_Gauge();
+		Drop(built, 0, -2);
+		Assert.Equal(at.y - 38, built.transform.position.y);
+		InventoryManager.AddItem(ItemCategory.FACTORY, 1, 1, new FactoryInfo { m_UID = 1 });
+		contents.GenerateItem(BuildingType.FACTORY, 1);
+		Factory factory = Obj("Factories/Seed_Factory(Clone)").GetComponent<Factory>();
+		Give<FactoryBuildOnMapFromInventoryResponse>(b => { b.FactoryOnMap = new UserFactoryOnMap { FactoryId = 1, UnlockWaitingQueueCount = 2 }; return b; });
+		Drop(factory, -2, -6);	// onto the house
+		Assert.True(factory);
+		Drop(factory, 4, 0);	// free tiles
+		Assert.False(factory);
+		Assert.Equal(2, Obj("Factories/1").GetComponent<Factory>().m_Info.m_QueueSize);
+		Assert.Empty(InventoryManager.m_list_FactoryInfo);
+		Factory placed = Obj("Factories/1").GetComponent<Factory>();
+		Vector3 was = placed.transform.position;
+		placed.Onfull_Gauge();	// moved (FactoryMoveOnMap), then into the inventory (FactoryInsertToInventoryFromMap)
+		Drop(placed, 0, -2);
+		Assert.Equal(was.y - 38, placed.transform.position.y);
+		Give<FactoryInsertToInventoryFromMapResponse>(i => { i.FactoryOnInventory = new UserFactoryOnInventory { FactoryId = 1, UnlockWaitQueueCount = 2 }; return i; });
+		placed.Onfull_Gauge();
+		placed.onclick_handler_Inventory();
+		Play.Call(OK, () => !placed && Idle());
+		Assert.Equal(2, InventoryManager.m_list_FactoryInfo.Find(f => f.m_UID == 1).m_QueueSize);
+		Give<HouseInsertToInventoryFromMapResponse>(i => { i.HouseOnInventory = new UserHouseOnInventory { RewardType = RewardTypes.HOUSE, HouseId = 1, Level = 1 }; return i; });
+		built.Onfull_Gauge();	// back into the inventory (HouseInsertToInventoryFromMap)
+		built.onclick_handler_Inventory();
+		Play.Call(OK, () => !built && Idle());
+		Assert.Contains(InventoryManager.m_list_HouseInfo, h => h.HouseId == 1);
+	}
+
+	// the store's deco tab, set 2 locked; set 1's deco bought and placed (DecoBuildOnMapFromShop), the HUD shows the balance;
+	// set 2 unlocks (DecoUnlock), its deco costs more than the coins: said so, not bought; a factory bought and placed
+	[Fact]
+	public void StoreSellsDecosAndAFactory()
+	{
+		Town();
+		DecoTab();
+		Assert.False(Play.Active(CELL + "0/view_Deco/[locked]"));
+		Assert.True(Play.Active(CELL + "1/view_Deco/[locked]"));
+		Install(0, "Garden");
+		Assert.Equal("Flower pot", Play.Text(EDIT + "[group_store]/[group_object]/lbl_name"));
+		Assert.Equal("20", Play.Text(EDIT + "[group_store]/[group_object]/[cost]/lbl_value"));
+		Deco bought = At("Deco(Clone)");
+		Give<DecoBuildOnMapFromShopResponse>(b => { b.ChangedCurrency = new UserCost { CostType = CostTypes.COIN, Cost = 280 }; return b; });
+		Drop(bought, 0, 0);
+		Assert.Equal(bought.GetMapIndex().ToString(), bought.name);
+		Assert.Equal("280", Play.Text(COIN));
+		Give<DecoUnlockResponse>(u => { u.UnlockedDecoSetId = 2; u.ChangedCurrency = new UserCost { CostType = CostTypes.COIN, Cost = 280 }; return u; });
+		DecoTab();
+		Play.Call(SH + "UnLock " + CELL + "1/view_Deco/btn_show", () => !Play.Active(CELL + "1/view_Deco/[locked]"));
+		Install(1, "Fountains");
+		Deco fountain = At("Deco(Clone)");
+		Drop(fountain, 1, -1);	// beside the one bought
+		Assert.Equal(TextConvertor.Load(24), Play.Text("UI/mbox_Window_Confirm/lbl_desc"));
+		Assert.Equal("Deco(Clone)", fountain.name);
+		Play.Call("UI/rootview_MenuBar OnClick_Store", () => Play.Active("UI/rootview_Store"));	// a factory: its item selector, bought and placed (FactoryBuildOnMapFromShop)
+		Player.Lookup(STORE + "view_Tabs/view_toggle_Factory/toggle_Normal").GetComponent<UIToggle>().value = true;
+		Play.Call(SH + "ChangeTab " + STORE + "view_Tabs/view_toggle_Factory/toggle_Normal", () => Play.Text(CELL + "0/view_Factory/lbl_name") == "Bakery");
+		Play.Call(SH + "Show " + CELL + "0/view_Factory/btn_show", () => Play.Active(STORE + "view_ItemSelector"));
+		Play.Call("UI/rootview_Store/Root/view_ItemSelector onclick_Purchase " + CELL + "0/view_Factory/btn_show", () => Idle());
+		Assert.Equal("200", Play.Text(EDIT + "[group_store]/[group_object]/[cost]/lbl_value"));
+		Give<FactoryBuildOnMapFromShopResponse>(b => { b.ChangedCurrency = new UserCost { CostType = CostTypes.COIN, Cost = 80 }; return b; });
+		Drop(Obj("Factories/Seed_Factory(Clone)").GetComponent<Factory>(), 2, -6);
+		Assert.True(Play.Active("Viewport/Objects/Factories/1"));
+		Assert.Equal("80", Play.Text(COIN));
+	}
+
+	static void DecoTab()
+	{
+		Play.Call("UI/rootview_MenuBar OnClick_Store", () => Play.Active("UI/rootview_Store"));
+		Player.Lookup(STORE + "view_Tabs/view_toggle_Deco/toggle_Normal").GetComponent<UIToggle>().value = true;
+		Play.Call(SH + "ChangeTab " + STORE + "view_Tabs/view_toggle_Deco/toggle_Normal", () => Play.Text(CELL + "0/view_Deco/lbl_name") == "Garden");
+	}
+
+	// a set's popup, its install button, the confirm: the map editor with the set's first deco to place
+	static void Install(int cell, string set)
+	{
+		Play.Call(SH + "Show " + CELL + cell + "/view_Deco/btn_show", () => Play.Text(STORE + "view_SetPopup/[window_header]/lbl_title") == set);
+		Play.Call(SH + "InstallDeco " + STORE + "view_SetPopup/[btn_install]", () => Play.Active("UI/mbox_Window_Confirm"));
+		Play.Call(OK, () => Idle());
+	}
+}
