@@ -31,17 +31,13 @@ public class EventDelegate
 	public delegate void Callback();
 
 	Callback m_Callback;
-	MonoBehaviour m_Target;
-	string m_MethodName;
 
 	public EventDelegate(Callback call) { m_Callback = call; }
-	public EventDelegate(MonoBehaviour target, string methodName) { m_Target = target; m_MethodName = methodName; }
 
 	public bool Execute()
 	{
-		if (m_Callback != null) m_Callback();
-		else if (m_Target != null) m_Target.SendMessage(m_MethodName, SendMessageOptions.DontRequireReceiver);
-		else return false;
+		if (m_Callback == null) return false;
+		m_Callback();
 		return true;
 	}
 
@@ -66,7 +62,6 @@ public class UIButton : MonoBehaviour
 
 public class UIToggle : MonoBehaviour
 {
-	public List<EventDelegate> onChange = new List<EventDelegate>();
 	bool m_Value;
 
 	public bool value { get { return m_Value; } set { Set(value); } }
@@ -75,7 +70,6 @@ public class UIToggle : MonoBehaviour
 	{
 		if (m_Value == state) return;
 		m_Value = state;
-		EventDelegate.Execute(onChange);
 	}
 
 	void OnClick()

@@ -1,10 +1,8 @@
-// Stand-in for NGUI's tweens (UITweener, TweenAlpha, TweenPosition): a tween finishes at once, sets its end value and fires onFinished.
-using System.Collections.Generic;
+// Stand-in for NGUI's tweens (UITweener, TweenAlpha, TweenPosition): a tween finishes at once, sets its end value.
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
-	public List<EventDelegate> onFinished = new List<EventDelegate>();
 	bool m_Forward = true;
 
 	public void PlayForward() { Play(true); }
@@ -15,7 +13,6 @@ public abstract class UITweener : MonoBehaviour
 		m_Forward = forward;
 		OnUpdate(forward ? 1f : 0f);
 		enabled = false;
-		EventDelegate.Execute(onFinished);
 	}
 
 	public void ResetToBeginning() { OnUpdate(m_Forward ? 0f : 1f); }
