@@ -11,7 +11,7 @@ using Xunit;
 [Collection("UnityHost")]
 public class Issue12Tests : IDisposable
 {
-	const string BOX = "UI/rootview_Mailbox", CELL = BOX + "/Root/view_Mail/view_Scroll/List/Contents/";
+	const string BOX = "UI/rootview_Mailbox", CELL = BOX + "/Root/view_Mail/view_Scroll/List/Contents/", NOTICE = BOX + "/Root/view_Notice/view_Scroll/List/Contents/";
 	const long BIG = 1234567890123456789;
 	readonly string m_Data = Path.Combine(Path.GetTempPath(), "Issue12Tests-" + Guid.NewGuid().ToString("N"));
 
@@ -72,7 +72,6 @@ public class Issue12Tests : IDisposable
 	[Fact]
 	public void NoticesInTheMailbox()
 	{
-		const string NOTICE = BOX + "/Root/view_Notice/view_Scroll/List/Contents/";
 		Play.SignIn(m_Data);
 		Play.Server.Given[typeof(SystemNoticeResponse)] = r =>
 		{
@@ -82,10 +81,15 @@ public class Issue12Tests : IDisposable
 			return n;
 		};
 		Enter();
-		Play.Call("UI/rootview_MenuBar OnClick_Mail", () => Play.Active(BOX + "/Root/view_Mail"));
-		Player.Lookup(BOX).GetComponent<rootview_Mailbox>().Onchange_Toggle(Player.Lookup(BOX + "/Root/view_Tabs/view_toggle_Notice/toggle_Normal"));
+		NoticeTab();
 		Assert.Equal("Festival 2026.12.01 Cafe", Texts(NOTICE, "0/view_New/view_Message/lbl_Normal", "0/view_New/view_Message/date/name_txt", "1/view_Old/view_Message/lbl_Normal"));
 		Play.Call(NOTICE + "1 Onclick_Show", () => UnityHost.OpenedUrls.Contains("http://cafe.example"));
+	}
+
+	static void NoticeTab()
+	{
+		Play.Call("UI/rootview_MenuBar OnClick_Mail", () => Play.Active(BOX + "/Root/view_Mail"));
+		Player.Lookup(BOX).GetComponent<rootview_Mailbox>().Onchange_Toggle(Player.Lookup(BOX + "/Root/view_Tabs/view_toggle_Notice/toggle_Normal"));
 	}
 
 	[Fact]
@@ -107,5 +111,18 @@ public class Issue12Tests : IDisposable
 		Assert.Equal(coins + 100, UserInfoManager.prop_Coin);
 		Assert.Equal("12 4", Texts(DAILY, "lbl_month", "[group_list]/day_4/lbl_day"));
 		Assert.True(Play.Active(DAILY + "[group_list]/day_3/icon_check") && !Play.Active(DAILY + "[group_list]/day_4/icon_check"));
+	}
+
+	[Fact]
+	public void NoticeImageFromTheResourceServer()
+	{
+		Play.SignIn(m_Data);
+		Play.Server.Given[typeof(SystemNoticeResponse)] = r => { SystemNoticeResponse n = (SystemNoticeResponse)r; n.NoticeList.Add(new SystemNotice { NoticeKey = 3, OpenParameter = "notice_1" }); return n; };
+		Enter();
+		Play.Until(() => !Play.Active("UI/rootview_Notice"));	// the images fetched
+		NoticeTab();
+		Func<Texture> image = () => Player.Lookup("UI/rootview_Notice/view_Notice/texture_Content")?.GetComponent<UITexture>().mainTexture;
+		Play.Call(NOTICE + "0 Onclick_Show", () => image() != null);
+		Assert.Equal(8, image().width);	// the server's 8x4 placeholder, not a blank 700x400
 	}
 }

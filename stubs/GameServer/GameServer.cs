@@ -41,6 +41,7 @@ public class GameServer
 	readonly Dictionary<string, Account> m_Benders = new Dictionary<string, Account>();
 	readonly Dictionary<long, Account> m_Accounts = new Dictionary<long, Account>();
 	readonly string m_Root;
+	readonly string m_ResPath;	//DevSettings 의 리소스 서버 경로 (www 폴더)
 	public int TcpPort;
 	public int HttpPort;
 	// what a test gives the answers of a response type (none unless a test sets it)
@@ -83,6 +84,8 @@ public class GameServer
 		m_Root = AppContext.BaseDirectory;
 		while (!File.Exists(Path.Combine(m_Root, "VELROVIK.slnx")))
 			m_Root = Path.GetDirectoryName(m_Root);
+		//www = m_url_resserver_Private 의 경로; rootview_Notice 는 그 두 단계 위의 Notice 를 읽는다 (www/Notice)
+		m_ResPath = new Uri(System.Text.Json.JsonDocument.Parse(File.ReadAllText(Path.Combine(m_Root, "004_Assets/src/Assets/Resources/DevSettings/DevSettings.json"))).RootElement.GetProperty("m_url_resserver_Private").GetString()).AbsolutePath.Trim('/') + "/";
 	}
 
 	//요청 frame 하나에 응답 frame 하나
@@ -120,6 +123,8 @@ public class GameServer
 	void Serve(HttpListenerContext context)
 	{
 		string path = context.Request.Url.AbsolutePath.Trim('/');
+		if (path.StartsWith(m_ResPath))
+			path = path.Substring(m_ResPath.Length);
 		string file = Path.Combine(m_Root, "stubs/GameServer/www", path);
 		byte[] data = null;
 		int packetId;
