@@ -62,6 +62,10 @@ public static class Player
 			BuildingPrefab("Prefabs/Deco");
 			BuildingPrefab("Prefabs/Seed");
 			BuildingPrefab("Prefabs/Seed_Factory");
+			view_MandrakeDetail detail = (view_MandrakeDetail)Inspector("Prefabs/view_MandrakeDetail", typeof(view_MandrakeDetail));	// the plant book's mandrake detail:
+			detail.m_Story.SetActive(false);	// its story hidden, the rank's five stars
+			for (int i = 0; i < 5; i++) ObjectFinder.Seek(detail.m_Rank, "star" + i);
+			Inspector("Prefabs/view_CutinDetail", typeof(view_IllustDetail));	// its illustration viewer
 			GameObject.Find("System/Tools/SceneScheduler").GetComponent<sschd_City>();
 		});
 	}
@@ -104,6 +108,20 @@ public static class Player
 				conflict.GetComponent<BoxCollider2D>().size = new Vector2(Map.m_TileWidth, Map.m_TileHeight);
 				conflict.GetComponent<collider_RegionCheckerUnit>().m_MyCollider = land;
 			}
+	}
+
+	// a window prefab's script with its inspector references: a part named after each field (m_ dropped)
+	static Component Inspector(string path, Type script)
+	{
+		GameObject prefab = (GameObject)Resources.Load(path);
+		Component c = prefab.GetComponent(script);
+		foreach (System.Reflection.FieldInfo f in script.GetFields())
+			if (f.GetValue(c) == null && !f.IsDefined(typeof(HideInInspector), false) && (f.FieldType == typeof(GameObject) || f.FieldType.IsSubclassOf(typeof(Component))))
+			{
+				GameObject part = ObjectFinder.Seek(prefab, f.Name.Replace("m_", ""));
+				f.SetValue(c, f.FieldType == typeof(GameObject) ? part : part.GetComponent(f.FieldType));
+			}
+		return c;
 	}
 
 	// a scene object by its path, made bare (the scripts named like its parts are added when first asked for)

@@ -142,4 +142,18 @@ public class Issue10Tests : IDisposable
 		Assert.Equal("01:01:05", TimeToString.SecToString(3665));
 		Assert.Equal("", TimeToString.DateTimeToString(DateTime.Now.AddSeconds(-1)));
 	}
+	// a mandrake's detail from its plant book cell: level, story, its illustration in the viewer
+	[Fact]
+	public void MandrakeDetail()
+	{
+		const string MD = "UI/rootview_PlantBook/view_MandrakeDetail(Clone)", ID = "UI/rootview_PlantBook/view_CutinDetail(Clone)";
+		Town(() => Give<UserGameDataHouseOnInventoryResponse>(h => { h.HousesOnInventory.Add(new UserHouseOnInventory { HouseId = 2, Level = 1 }); return h; }));
+		C("UI/rootview_MenuBar Open_PlantBook", () => T(PB + "2/lbl_Nick") == "Rosy");
+		C(PB.Replace("/row0/", " OnClickMandrake ") + PB + "2", () => T(MD + "/CharName") == "Lv1 Rosy");
+		Assert.True(!On("UI/rootview_PlantBook/Root") && T(MD + "/Lovable") == "0/30" && On(MD + "/BtnStory"));	// a grade 3 mandrake has its story
+		C(MD + " StoryOpen", () => T(MD + "/Story/scrview_Context/lbl_Normal") == "Rosy grew up beside the old well.");
+		C(MD + " OnClickMandrake", () => On(ID + "/Imgae") && !On(MD));
+		Assert.Equal("[67a3d6]Illust by[-] Velro", T(ID + "/Illust"));
+		C(ID + " Close", () => On(MD) && !On(ID));
+	}
 }
