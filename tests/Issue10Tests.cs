@@ -25,7 +25,7 @@ public class Issue10Tests : IDisposable
 		Play.SignIn(m_Data);
 		given?.Invoke();
 		Give<UserGameDataBasicResponseV2>(u => { u.Level = 2; u.NickName = "Mina"; u.Cash = 50; u.Coin = 900; u.TownHall.Level = u.TreasureHall.Level = u.MerchantWandererHouse.Level = 1;
-			u.TownHall.MakeCoinLeftTime = TimeSpan.FromMinutes(5); u.MerchantWandererHouse.IsUpgrading = u.TreasureHall.IsUpgrading = upgrading; return u; });
+			u.TownHall.MakeCoinLeftTime = TimeSpan.FromMinutes(5); u.MapSize = new UserTileSize { Width = 4, Height = 4 }; u.MerchantWandererHouse.IsUpgrading = u.TreasureHall.IsUpgrading = upgrading; return u; });
 		Play.Call(Play.SM + "OnClick_Start", () => Play.Scene() == "4_GamePlay");
 		Play.Until(() => !On("Undisposables/LoadingMonitor"));
 	}
@@ -121,12 +121,21 @@ public class Issue10Tests : IDisposable
 		Assert.Equal("10", T(TR + "view_Tamhum_Detail/[btn_complete_now]/lbl_value"));	// a star per started minute left
 	}
 
-	// the HUD's sudden event button (a mandrake's event registered there) opens the event: its dialogue, then its choice
+	// a mandrake whose house stands on the map walks in town; when something changes (the mine's products collected) it finds its
+	// sudden event, the HUD's button shows it, and it opens: its dialogue, then its choice
 	[Fact]
 	public void SuddenEvent()
 	{
-		Town();
-		L("UI/rootview_UserInfo/[group_SuddenEvent]").GetComponent<view_SuddenEvent>().Regist(1);
+		Town(() =>
+		{
+			Give<UserGameDataMapPieceResponse>(m => { m.MapPieces.Add(new UserMapPiece { MapPieceIndex = 5, BuildingType = VELROVIK.BuildingTypes.MANDRAKE_HOUSE, BuildingId = 1 }); return m; });
+			Give<UserGameDataHouseOnMapResponse>(h => { h.HousesOnMap.Add(new UserHouseOnMap { HouseId = 1, Level = 1 }); return h; });
+			Give<UserGameDataResourceInventoryResponse>(b => { b.MaxItemTotalCount = 20; return b; });
+			Give<UserGameDataBasicFactoryResponse>(f => { f.BasicFactories.Add(new UserBasicFactoryData { BasicFactoryId = 1, CompletedResourceItemCount = 2, MaxMakeStorage = 5, CurrentCompleteMakeItemLeftTime = TimeSpan.FromHours(1) }); return f; });
+			Give<BasicFactoryAcquireItemResponse>(a => { a.BasicFactoryId = 1; a.AcquiredResourceItem = new UserItem(1, 1, 2); a.ChangedResourceItem = new UserItem(1, 1, 2); return a; });
+		});
+		Assert.True(L("Viewport/Objects/Characters/Mandrakes/Mandrake_1") != null && !On("UI/rootview_UserInfo/[group_SuddenEvent]"));
+		C("Viewport/Objects/BasicFactories/BasicFactory_1 Onclick_MainCollider", () => On("UI/rootview_UserInfo/[group_SuddenEvent]"));
 		C("UI/rootview_UserInfo OnClick_SuddenEvent", () => T("UI/rootview_Dialog/Root/lbl_desc") == "Welcome to town, Mina!");
 		Assert.True(MandTalkManager.GetSuddenEventOpened(1));
 		C("UI/rootview_Dialog OnClick_Next", () => T("UI/rootview_Dialog/Root/view_Choice/Button_0/Label") == "Show me the costumes.");

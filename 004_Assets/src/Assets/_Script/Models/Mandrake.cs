@@ -17,6 +17,18 @@ public class Mandrake : Character
 		base.Start();
 		SpineHelper.ChangeMandrakeAvatar(m_Ani, m_UID);
 		ChangeAnimation(Animation.STAND);
+		MandTalkManager.RegisterReader(FindSuddenTalk);	// at each refresh it looks for its sudden event
+	}
+
+	void FindSuddenTalk()
+	{
+		MandTalkManager.GetProperSuddenTalk(m_UID);
+	}
+
+	protected override void OnDestroy()
+	{
+		base.OnDestroy();
+		MandTalkManager.UnregisterReader(FindSuddenTalk);
 	}
 
 	public override void ChangeAnimation(Animation arg_Ani)

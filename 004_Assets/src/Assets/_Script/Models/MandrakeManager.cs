@@ -27,13 +27,19 @@ public static class MandrakeManager
 		return re;
 	}
 
-	// one walker per mandrake whose house stands on the map
+	// one walker per mandrake whose house stands on the map (also for houses loaded after Initialize)
 	public static void CreateWalkers()
 	{
 		GameObject go_Mandrakes = ObjectFinder.Seek(GameObject.Find("Objects"), "Characters", "Mandrakes");
+		foreach (House house in GetHousesOnMap())
+			if (GetMandrakeInfoByHouseId(house.m_Info.HouseId) == null)
+				m_list_MandInfo.Add(new MandrakeInfo(dbwrapper_House.GetMandrakeId(house.m_Info.HouseId)));
+		List<string> made = new List<string>();
+		foreach (Transform t in go_Mandrakes.transform)
+			made.Add(t.name);
 		foreach (MandrakeInfo info in m_list_MandInfo)
 		{
-			if (!info.m_Enabled)
+			if (!info.m_Enabled || made.Contains(string.Format("Mandrake_{0}", info.m_Uid)))
 				continue;
 			GameObject go = new GameObject(string.Format("Mandrake_{0}", info.m_Uid));
 			go.transform.parent = go_Mandrakes.transform;

@@ -513,6 +513,7 @@ public class sschd_City : MonoBehaviour
 
             for (int i = 0; i < packet.Data.HousesOnMap.Count; i++)
                 _Map.SetHouseInfo(packet.Data.HousesOnMap[i]);
+            MandrakeManager.CreateWalkers();
         }
         else
         {
