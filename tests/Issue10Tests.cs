@@ -164,5 +164,6 @@ public class Issue10Tests : IDisposable
 		C(MD + " OnClickMandrake", () => On(ID + "/Imgae") && !On(MD));
 		Assert.Equal("[67a3d6]Illust by[-] Velro", T(ID + "/Illust"));
 		C(ID + " Close", () => On(MD) && !On(ID));
+		C(MD + " Close", () => On("UI/rootview_PlantBook/Root") && !On(MD));
 	}
 }
