@@ -62,6 +62,7 @@ public static class Player
 			BuildingPrefab("Prefabs/Deco");
 			BuildingPrefab("Prefabs/Seed");
 			BuildingPrefab("Prefabs/Seed_Factory");
+			BuildingPrefab("Prefabs/Tile");
 			GameObject.Find("System/Tools/SceneScheduler").GetComponent<sschd_City>();
 		});
 	}
@@ -84,7 +85,7 @@ public static class Player
 
 	// a scroll bar's inspector links: its UIScrollBar and the scroll view it follows
 
-	// a map object's prefab (Deco, Seed: a house, Seed_Factory): its land collider (a tile's box for 1x1; the other colliders of other layers, off) and its
+	// a map object's prefab (Deco, Seed: a house, Seed_Factory, Tile): its land collider (a tile's box for 1x1; the other colliders of other layers, off) and its
 	// region checker, a unit per tile of a 4x4 region at the tile's place, whose conflict box ignores the building's own land
 	static void BuildingPrefab(string path)
 	{

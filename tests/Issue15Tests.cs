@@ -22,16 +22,17 @@ public class Issue15Tests : IDisposable
 	static Deco At(string name) { return Obj("Decoes/" + name).GetComponent<Deco>(); }
 
 	// 6x6 tiles, 300 coins, flower pots (deco 1) on tiles 5 and 6, deco set 1 unlocked
-	void Town()
+	void Town(params int[] tiles)
 	{
 		Play.SignIn(m_Data);
 		Give<UserGameDataBasicResponseV2>(u => { u.Level = 2; u.Coin = 300; u.MapSize = new UserTileSize { Width = 6, Height = 6 }; return u; });
 		Give<UserGameDataMapPieceResponse>(m =>
 		{
 			foreach (int index in new[] { 5, 6 }) m.MapPieces.Add(new UserMapPiece { MapPieceIndex = index, BuildingType = BuildingTypes.DECO, BuildingId = 1 });
+			foreach (int index in tiles) m.MapPieces.Add(new UserMapPiece { MapPieceIndex = index, TileId = 1 });
 			return m;
 		});
-		Give<UserGameDataShopUnlockBookResponse>(b => { b.DecoSetUnlockBook.Add(1); return b; });
+		Give<UserGameDataShopUnlockBookResponse>(b => { b.DecoSetUnlockBook.Add(1); b.TileSetUnlockBook.Add(1); return b; });
 		Play.Call(Play.SM + "OnClick_Start", () => Play.Scene() == "4_GamePlay");
 		Play.Until(() => !Play.Active("Undisposables/LoadingMonitor"));
 	}
@@ -212,5 +213,78 @@ public class Issue15Tests : IDisposable
 		Play.Call(SH + "Show " + CELL + cell + "/view_Deco/btn_show", () => Play.Text(STORE + "view_SetPopup/[window_header]/lbl_title") == set);
 		Play.Call(SH + "InstallDeco " + STORE + "view_SetPopup/[btn_install]", () => Play.Active("UI/mbox_Window_Confirm"));
 		Play.Call(OK, () => Idle());
+	}
+
+	// the store's tile tab, set 2 locked; set 1's popup, its tile list with prices: tile 1 bought and placed (TileBuildOnMapFromShop), the HUD shows the balance
+	[Fact]
+	public void StoreSellsATile()
+	{
+		Town();
+		Play.Call("UI/rootview_MenuBar OnClick_Store", () => Play.Active("UI/rootview_Store"));
+		Player.Lookup(STORE + "view_Tabs/view_toggle_Tile/toggle_Normal").GetComponent<UIToggle>().value = true;
+		Play.Call(SH + "ChangeTab " + STORE + "view_Tabs/view_toggle_Tile/toggle_Normal", () => Play.Text(CELL + "0/view_Tile/lbl_name") == "Stone road");
+		Assert.False(Play.Active(CELL + "0/view_Tile/[locked]"));
+		Assert.True(Play.Active(CELL + "1/view_Tile/[locked]"));
+		Play.Call(SH + "Show " + CELL + "0/view_Tile/btn_show", () => Play.Text(STORE + "view_SetPopup/[window_header]/lbl_title") == "Stone road");
+		Play.Call(SH + "InstallTile " + STORE + "view_SetPopup/[btn_install]", () => Play.Active("UI/mbox_Window_Confirm"));
+		Play.Call(OK, () => Idle());
+		Assert.Equal("Stone road", Play.Text(EDIT + "[group_store]/[group_tile]/lbl_name"));
+		string right = "UI/rootview_MapEditor/view_Contents/view_right/[group_store]/[list]/";
+		Assert.Equal("10", Play.Text(right + "1/[value]/[store]/lbl_value"));
+		MapEditor_UnitController unit = Player.Lookup(right + "1").GetComponent<MapEditor_UnitController>();
+		unit.OnPress(true);
+		unit.OnPress(false);
+		Tile tile = Player.Lookup("Viewport/Tile(Clone)").GetComponent<Tile>();
+		Assert.Equal(2, tile.prop_UID);
+		Give<TileBuildOnMapFromShopResponse>(b => { b.ChangedCurrency = new UserCost { CostType = CostTypes.COIN, Cost = 290 }; return b; });
+		Drop(tile, 0, 0);
+		Assert.Equal(2, Player.Lookup("Viewport/Map").GetComponent<Map>().GetTileUID(0));
+		Assert.Equal(1, tile.GetMapIndex());	// the next one to place beside it
+		Assert.Equal("290", Play.Text(COIN));
+	}
+
+	// tile mode: a road tile tapped is picked up; onto the deco or off the map refused, a free tile takes it (TileMoveOnMap); stored (TileInsertToInventoryFromMap); another sold (TileSellFromMap)
+	[Fact]
+	public void MapEditorMovesATile()
+	{
+		Town(12, 20);
+		Map map = Player.Lookup("Viewport/Map").GetComponent<Map>();
+		TileMode();
+		Tile tile = PickTile(12);
+		Assert.Equal(0, map.GetTileUID(12));
+		Drop(tile, 1, 3);	// onto the deco on tile 5
+		Drop(tile, 20, 0);
+		Assert.True(tile);
+		Give<TileMoveOnMapResponse>(r => { r.TileId = 1; return r; });
+		Drop(tile, -22, -2);	// tile 13
+		Assert.False(tile);
+		Assert.Equal(1, map.GetTileUID(13));
+		tile = PickTile(13);
+		Give<TileInsertToInventoryFromMapResponse>(r => { r.ChangedTileItem = new UserItem { Id = 1, Count = 1, StorageSlotKey = 4 }; return r; });
+		tile.onclick_handler_Inventory();
+		Play.Call(OK, () => !tile && Idle());
+		Assert.Equal(0, map.GetTileUID(13));
+		Assert.Contains(InventoryManager.m_list_TileInfo, t => t.m_UID == 1);
+		tile = PickTile(20);
+		Give<TileSellFromMapResponse>(r => { r.ChangedCurrency = new UserCost { CostType = CostTypes.COIN, Cost = 305 }; return r; });
+		tile.onclick_handler_Sell();
+		Assert.Equal("5", Play.Text("UI/mbox_Window_Confirm/[cost]/lbl_value"));
+		Play.Call(OK, () => !tile && Idle());
+		Assert.Equal(0, map.GetTileUID(20));
+		Assert.Equal("305", Play.Text(COIN));
+	}
+
+	// the editor's tile mode, once the object list's hide animation ends
+	static void TileMode()
+	{
+		Player.Lookup("UI/rootview_MenuBar").GetComponent<rootview_MenuBar>().onclick_EditMode();
+		Play.Call("UI/rootview_MapEditor/view_Contents ChangeToTileMode", Idle);
+		Play.Call(LIST + " OnEnd_Animation", () => Play.Active(EDIT + "[group_inven]/[group_mode_tile]/[group_list]"));
+	}
+
+	static Tile PickTile(int index)
+	{
+		Player.Lookup("Viewport/Map/Tile_" + index).GetComponent<TileSet>().onclick_Selected();
+		return Player.Lookup("Viewport/Tile(Clone)").GetComponent<Tile>();
 	}
 }

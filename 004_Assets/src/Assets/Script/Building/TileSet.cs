@@ -32,7 +32,7 @@ public class TileSet : MonoBehaviour {
 	}
 
 	public int GetMapIndex() {
-		Vector2 pos = (Vector2)(transform.position + new Vector3(0, 19, 0));
+		Vector2 pos = (Vector2)transform.localPosition;
 		
 		int index = ObjectFinder.Seek (GameObject.Find ("Viewport"), "Map").GetComponent<Map>().GetTileIndexByPosition(pos);
 

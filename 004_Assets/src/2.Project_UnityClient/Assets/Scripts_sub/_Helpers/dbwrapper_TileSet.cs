@@ -48,9 +48,10 @@ public class dbwrapper_TileSet
 		return t_Value;
 	}
 
-	public static string[] GetConditionString(int arg_SetId)
+	// the conditions of the set of this tile (the store's and the inventory's install buttons carry a tile uid)
+	public static string[] GetConditionString(int arg_Uid)
 	{
-		SQLiteQuery t_Query = LocalDBManager.GetQueryResult(QueryBuilder.Style.SELECT, "TileSets", string.Format("uid={0}", arg_SetId), false, "condition1", "condition2", "condition3");
+		SQLiteQuery t_Query = LocalDBManager.GetQueryResult(QueryBuilder.Style.SELECT, "TileSets", string.Format("uid={0}", GetSetID(arg_Uid)), false, "condition1", "condition2", "condition3");
 		t_Query.Step();
 		string[] t_Result = ConditionChecker.GetConditionStrings(t_Query);
 		t_Query.Release();

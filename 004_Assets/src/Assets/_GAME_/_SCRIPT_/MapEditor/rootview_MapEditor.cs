@@ -60,9 +60,12 @@ public class rootview_MapEditor : View
 			prop_Contents.RefreshObj();
 	}
 
-	// the object taken from the inventory was not placed: it stays in the inventory
+	// the object taken from the inventory was not placed: it stays in the inventory; a tile picked up from the map goes back
 	public void RestoreSelectedObject()
 	{
+		Tile tile = m_go_SelectedTile != null && m_go_SelectedObject != null ? m_go_SelectedObject.GetComponent<Tile>() : null;
+		if (tile != null && tile.prop_MapIndex >= 0)
+			GameObject.Find("Map").GetComponent<Map>().SetTileUID(tile.prop_MapIndex, tile.prop_UID, tile.prop_FlippedBeforeChanged);
 		SelectObject(false, null);
 		prop_Contents.RefreshTile();
 	}
@@ -109,17 +112,23 @@ public class rootview_MapEditor : View
 		SelectObject(true, building.gameObject);
 	}
 
-	// a tile of the map tapped in tile mode
+	// a tile of the map tapped in tile mode: picked up as a Tile that knows its map index (bh_tile_SearchingGround moves, stores or sells it)
 	public void SelectTile(GameObject arg_Tile)
 	{
 		m_go_SelectedTile = arg_Tile;
 		TileSet tileSet = arg_Tile.GetComponent<TileSet>();
-		if (prop_CallerForInstalling != InstallType.FROM_STORE)
-			prop_SelectedTileUid = tileSet.prop_UID;
+		prop_SelectedTileUid = tileSet.prop_UID;
 		prop_SelectedTileMapIndex = tileSet.GetMapIndex();
-		GameObject go_Handler = ObjectFinder.Seek(gameObject, "handler_Tile");
-		go_Handler.SetActive(true);
-		go_Handler.GetComponent<handler_Tile>().Initialize(arg_Tile);
+		Map map = GameObject.Find("Map").GetComponent<Map>();
+		InstallObject(Category.TILE, tileSet.prop_UID, InstallType.FROM_INVENTORY);
+		Tile tile = m_go_SelectedObject.GetComponent<Tile>();
+		tile.prop_MapIndex = prop_SelectedTileMapIndex;
+		if (map.GetTileFlipped(tile.prop_MapIndex))
+			tile.Rotate();
+		tile.m_FlippedBeforeChanged = tile.prop_Flipped;
+		tile.transform.position = tile.GetPosition(tile.prop_MapIndex);
+		tile.m_go_Handler.GetComponent<Handler>().Show(Handler.HandlerType.MAP, BuildingType.TILE);
+		map.SetTileUID(tile.prop_MapIndex, 0);
 	}
 
 	public void DeselectTile()
