@@ -21,7 +21,7 @@ public class Issue15Tests : IDisposable
 	static GameObject Obj(string path) { return Player.Lookup("Viewport/Objects/" + path); }
 	static Deco At(string name) { return Obj("Decoes/" + name).GetComponent<Deco>(); }
 
-	// 6x6 tiles, 300 coins, flower pots (deco 1) on tiles 5 and 6, deco set 1 unlocked
+	// 6x6 tiles, 300 coins, flower pots (deco 1) on tiles 5 and 6, road tiles (tile 1) on these, deco set 1 and tile set 1 unlocked
 	void Town(params int[] tiles)
 	{
 		Play.SignIn(m_Data);
@@ -169,7 +169,7 @@ public class Issue15Tests : IDisposable
 	public void StoreSellsDecosAndAFactory()
 	{
 		Town();
-		DecoTab();
+		StoreTab();
 		Assert.False(Play.Active(CELL + "0/view_Deco/[locked]"));
 		Assert.True(Play.Active(CELL + "1/view_Deco/[locked]"));
 		Install(0, "Garden");
@@ -181,7 +181,7 @@ public class Issue15Tests : IDisposable
 		Assert.Equal(bought.GetMapIndex().ToString(), bought.name);
 		Assert.Equal("280", Play.Text(COIN));
 		Give<DecoUnlockResponse>(u => { u.UnlockedDecoSetId = 2; u.ChangedCurrency = new UserCost { CostType = CostTypes.COIN, Cost = 280 }; return u; });
-		DecoTab();
+		StoreTab();
 		Play.Call(SH + "UnLock " + CELL + "1/view_Deco/btn_show", () => !Play.Active(CELL + "1/view_Deco/[locked]"));
 		Install(1, "Fountains");
 		Deco fountain = At("Deco(Clone)");
@@ -200,11 +200,12 @@ public class Issue15Tests : IDisposable
 		Assert.Equal("80", Play.Text(COIN));
 	}
 
-	static void DecoTab()
+	// the store open at a tab, its first cell showing this name
+	static void StoreTab(string tab = "Deco", string first = "Garden")
 	{
 		Play.Call("UI/rootview_MenuBar OnClick_Store", () => Play.Active("UI/rootview_Store"));
-		Player.Lookup(STORE + "view_Tabs/view_toggle_Deco/toggle_Normal").GetComponent<UIToggle>().value = true;
-		Play.Call(SH + "ChangeTab " + STORE + "view_Tabs/view_toggle_Deco/toggle_Normal", () => Play.Text(CELL + "0/view_Deco/lbl_name") == "Garden");
+		Player.Lookup(STORE + "view_Tabs/view_toggle_" + tab + "/toggle_Normal").GetComponent<UIToggle>().value = true;
+		Play.Call(SH + "ChangeTab " + STORE + "view_Tabs/view_toggle_" + tab + "/toggle_Normal", () => Play.Text(CELL + "0/view_" + tab + "/lbl_name") == first);
 	}
 
 	// a set's popup, its install button, the confirm: the map editor with the set's first deco to place
@@ -215,14 +216,13 @@ public class Issue15Tests : IDisposable
 		Play.Call(OK, () => Idle());
 	}
 
-	// the store's tile tab, set 2 locked; set 1's popup, its tile list with prices: tile 1 bought and placed (TileBuildOnMapFromShop), the HUD shows the balance
+	// the store's tile tab, set 2 locked; set 1's popup, its tile list with prices: tile 2 bought and placed (TileBuildOnMapFromShop), the HUD shows the balance;
+	// set 2 unlocks (TileUnlock), its install asks for a higher level
 	[Fact]
 	public void StoreSellsATile()
 	{
 		Town();
-		Play.Call("UI/rootview_MenuBar OnClick_Store", () => Play.Active("UI/rootview_Store"));
-		Player.Lookup(STORE + "view_Tabs/view_toggle_Tile/toggle_Normal").GetComponent<UIToggle>().value = true;
-		Play.Call(SH + "ChangeTab " + STORE + "view_Tabs/view_toggle_Tile/toggle_Normal", () => Play.Text(CELL + "0/view_Tile/lbl_name") == "Stone road");
+		StoreTab("Tile", "Stone road");
 		Assert.False(Play.Active(CELL + "0/view_Tile/[locked]"));
 		Assert.True(Play.Active(CELL + "1/view_Tile/[locked]"));
 		Play.Call(SH + "Show " + CELL + "0/view_Tile/btn_show", () => Play.Text(STORE + "view_SetPopup/[window_header]/lbl_title") == "Stone road");
@@ -241,9 +241,16 @@ public class Issue15Tests : IDisposable
 		Assert.Equal(2, Player.Lookup("Viewport/Map").GetComponent<Map>().GetTileUID(0));
 		Assert.Equal(1, tile.GetMapIndex());	// the next one to place beside it
 		Assert.Equal("290", Play.Text(COIN));
+		tile.onclick_handler_Cancel();
+		Give<TileUnlockResponse>(u => { u.UnlockedTileSetId = 2; u.ChangedCurrency = new UserCost { CostType = CostTypes.COIN, Cost = 250 }; return u; });
+		StoreTab("Tile", "Stone road");
+		Play.Call(SH + "UnLock " + CELL + "1/view_Tile/btn_show", () => !Play.Active(CELL + "1/view_Tile/[locked]"));
+		Assert.Equal("250", Play.Text(COIN));
+		Play.Call(SH + "Show " + CELL + "1/view_Tile/btn_show", () => Play.Text(STORE + "view_SetPopup/[window_header]/lbl_title") == "Brick road");
+		Play.Call(SH + "InstallTile " + STORE + "view_SetPopup/[btn_install]", () => Play.Text("UI/mbox_Window_Confirm/lbl_desc") == "Insufficient condition");	// level 3 and up
 	}
 
-	// tile mode: a road tile tapped is picked up; onto the deco or off the map refused, a free tile takes it (TileMoveOnMap); stored (TileInsertToInventoryFromMap); another sold (TileSellFromMap)
+	// tile mode: a road tile tapped is picked up, rotated, cancelled; onto the deco or off the map refused, a free tile takes it (TileMoveOnMap); stored (TileInsertToInventoryFromMap); another sold (TileSellFromMap)
 	[Fact]
 	public void MapEditorMovesATile()
 	{
@@ -252,6 +259,11 @@ public class Issue15Tests : IDisposable
 		TileMode();
 		Tile tile = PickTile(12);
 		Assert.Equal(0, map.GetTileUID(12));
+		tile.onclick_handler_Rotate();
+		tile.onclick_handler_Cancel();	// back on its tile as it was
+		Assert.Equal(1, map.GetTileUID(12));
+		Assert.False(map.GetTileFlipped(12));
+		tile = PickTile(12);
 		Drop(tile, 1, 3);	// onto the deco on tile 5
 		Drop(tile, 20, 0);
 		Assert.True(tile);
@@ -274,6 +286,34 @@ public class Issue15Tests : IDisposable
 		Assert.Equal("305", Play.Text(COIN));
 	}
 
+	// a stored tile: tile mode lists its set, the set its tiles with the count; tapped, it is made to place: OK builds it (TileBuildOnMapFromInventory)
+	[Fact]
+	public void InventoryPlacesATile()
+	{
+		UnityHost.LogReceived += (m, t) => { if (t == LogType.Exception || t == LogType.Error) File.AppendAllText("/tmp/i15a_log.txt", m + "\n"); };
+		Town();
+		InventoryManager.AddItem(ItemCategory.TILE, 1, 1, 4);
+		TileMode();
+		string sets = EDIT + "[group_inven]/[group_mode_tile]/[group_list]/[list]/0", tiles = "UI/rootview_MapEditor/view_Contents/view_right/[group_inven]/[list]/0";
+		Assert.Equal("Stone road", Play.Text(sets + "/[name]/lbl_name"));
+		Tap(sets);
+		Assert.Equal("1", Play.Text(tiles + "/[value]/[inven]/lbl_value"));
+		Tap(tiles);
+		Tile tile = Player.Lookup("Viewport/Tile(Clone)").GetComponent<Tile>();
+		Give<TileBuildOnMapFromInventoryResponse>(b => { b.UsedTileItem = new UserItem { Id = 1, Count = 1, StorageSlotKey = 4 }; return b; });
+		Drop(tile, 0, 0);
+		Assert.False(tile);
+		Assert.Equal(1, Player.Lookup("Viewport/Map").GetComponent<Map>().GetTileUID(0));
+		Assert.Empty(InventoryManager.m_list_TileInfo);
+	}
+
+	static void Tap(string cell)
+	{
+		MapEditor_UnitController unit = Player.Lookup(cell).GetComponent<MapEditor_UnitController>();
+		unit.OnPress(true);
+		unit.OnPress(false);
+	}
+
 	// the editor's tile mode, once the object list's hide animation ends
 	static void TileMode()
 	{
@@ -284,6 +324,7 @@ public class Issue15Tests : IDisposable
 
 	static Tile PickTile(int index)
 	{
+		Player.Frames(1);
 		Player.Lookup("Viewport/Map/Tile_" + index).GetComponent<TileSet>().onclick_Selected();
 		return Player.Lookup("Viewport/Tile(Clone)").GetComponent<Tile>();
 	}

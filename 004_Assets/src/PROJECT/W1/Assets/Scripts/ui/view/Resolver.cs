@@ -77,4 +77,20 @@ public abstract class resolver_itemselector_Inven : Resolver
 		prop_MapEditor.Show();
 		prop_MapEditor.InstallObject(prop_Category, m_Uid, InstallType.FROM_INVENTORY);
 	}
+
+	// one piece sold back (decos, tiles): the item the request carries, and its answer: out of the inventory, the balance, closed
+	protected VELROVIK.ShareDataFormat.UserItem prop_SellItem
+	{
+		get { return new VELROVIK.ShareDataFormat.UserItem { Id = m_Uid, Count = 1, StorageSlotKey = InventoryManager.GetObjectStorageSlotKey((ItemCategory)prop_Category, m_Uid) }; }
+	}
+
+	protected void Sold(int arg_ResultNumber, long arg_TransactionSerial, VELROVIK.ShareDataFormat.UserItem arg_Item, VELROVIK.ShareDataFormat.UserCost arg_Changed)
+	{
+		if (arg_ResultNumber != 0)
+			return;
+		Undisposables.m_NetworkManager.prop_TransactionSerial = arg_TransactionSerial;
+		InventoryManager.RemoveItem((ItemCategory)prop_Category, arg_Item.Id, arg_Item.Count);
+		bh_deco_Normal.SetCurrency(arg_Changed);
+		Close();
+	}
 }
