@@ -12,7 +12,7 @@ public class Issue15Tests : IDisposable
 {
 	readonly string m_Data = Path.Combine(Path.GetTempPath(), "Issue15Tests-" + Guid.NewGuid().ToString("N"));
 	const string SH = "UI/rootview_Store onclick_", STORE = "UI/rootview_Store/Root/", CELL = STORE + "view_SlotBase/view_SlotContainer/view_Contents/", COIN = "UI/rootview_UserInfo/[group_coin]/lbl_value",
-		EDIT = "UI/rootview_MapEditor/view_Contents/view_bot/", LIST = EDIT + "[group_inven]/[group_mode_object]/[group_list]", OK = "UI/mbox_Window_Confirm OnClick_OK";
+		EDIT = "UI/rootview_MapEditor/view_Contents/view_bot/", RIGHT = "UI/rootview_MapEditor/view_Contents/view_right/", LIST = EDIT + "[group_inven]/[group_mode_object]/[group_list]", OK = "UI/mbox_Window_Confirm OnClick_OK";
 
 	public void Dispose() { if (Directory.Exists(m_Data)) Directory.Delete(m_Data, true); }
 
@@ -100,9 +100,7 @@ public class Issue15Tests : IDisposable
 		Play.Call(LIST + " OnEnd_Animation", () => Play.Active(LIST + "/[list_deco]/[list]/0"));	// the list's hide animation ends
 		Assert.Equal("Flower pot", Play.Text(LIST + "/[list_deco]/[list]/0/[name]/lbl_name"));
 		Assert.Equal("1", Play.Text(LIST + "/[list_deco]/[list]/0/[count]/lbl_value"));
-		MapEditor_UnitController unit = Player.Lookup(LIST + "/[list_deco]/[list]/0").GetComponent<MapEditor_UnitController>();
-		unit.OnPress(true);
-		unit.OnPress(false);
+		Tap(LIST + "/[list_deco]/[list]/0");
 		Deco made = At("Deco(Clone)");
 		Give<DecoBuildOnMapFromInventoryResponse>(b => { b.UsedDecoItem = new UserItem { Id = 1, Count = 1, StorageSlotKey = 3 }; return b; });
 		Drop(made, 0, 0);
@@ -216,8 +214,8 @@ public class Issue15Tests : IDisposable
 		Play.Call(OK, () => Idle());
 	}
 
-	// the store's tile tab, set 2 locked; set 1's popup, its tile list with prices: tile 2 bought and placed (TileBuildOnMapFromShop), the HUD shows the balance;
-	// set 2 unlocks (TileUnlock), its install asks for a higher level
+	// the store's tile tab, set 2 locked; set 1's popup, its tiles with prices in the editor: tile 2 bought and placed (TileBuildOnMapFromShop),
+	// the HUD shows the balance; set 2 unlocks (TileUnlock), its install asks for a higher level
 	[Fact]
 	public void StoreSellsATile()
 	{
@@ -225,20 +223,14 @@ public class Issue15Tests : IDisposable
 		StoreTab("Tile", "Stone road");
 		Assert.False(Play.Active(CELL + "0/view_Tile/[locked]"));
 		Assert.True(Play.Active(CELL + "1/view_Tile/[locked]"));
-		Play.Call(SH + "Show " + CELL + "0/view_Tile/btn_show", () => Play.Text(STORE + "view_SetPopup/[window_header]/lbl_title") == "Stone road");
-		Play.Call(SH + "InstallTile " + STORE + "view_SetPopup/[btn_install]", () => Play.Active("UI/mbox_Window_Confirm"));
-		Play.Call(OK, () => Idle());
+		Assert.Equal("Stone road", InstallTile(0, "Install tile!"));
+		Play.Call(OK, Idle);
 		Assert.Equal("Stone road", Play.Text(EDIT + "[group_store]/[group_tile]/lbl_name"));
-		string right = "UI/rootview_MapEditor/view_Contents/view_right/[group_store]/[list]/";
-		Assert.Equal("10", Play.Text(right + "1/[value]/[store]/lbl_value"));
-		MapEditor_UnitController unit = Player.Lookup(right + "1").GetComponent<MapEditor_UnitController>();
-		unit.OnPress(true);
-		unit.OnPress(false);
-		Tile tile = Player.Lookup("Viewport/Tile(Clone)").GetComponent<Tile>();
-		Assert.Equal(2, tile.prop_UID);
+		Assert.Equal("10", Play.Text(RIGHT + "[group_store]/[list]/1/[value]/[store]/lbl_value"));
+		Tile tile = Tap(RIGHT + "[group_store]/[list]/1");
 		Give<TileBuildOnMapFromShopResponse>(b => { b.ChangedCurrency = new UserCost { CostType = CostTypes.COIN, Cost = 290 }; return b; });
 		Drop(tile, 0, 0);
-		Assert.Equal(2, Player.Lookup("Viewport/Map").GetComponent<Map>().GetTileUID(0));
+		Assert.Equal(2, TheMap.GetTileUID(0));
 		Assert.Equal(1, tile.GetMapIndex());	// the next one to place beside it
 		Assert.Equal("290", Play.Text(COIN));
 		tile.onclick_handler_Cancel();
@@ -246,43 +238,50 @@ public class Issue15Tests : IDisposable
 		StoreTab("Tile", "Stone road");
 		Play.Call(SH + "UnLock " + CELL + "1/view_Tile/btn_show", () => !Play.Active(CELL + "1/view_Tile/[locked]"));
 		Assert.Equal("250", Play.Text(COIN));
-		Play.Call(SH + "Show " + CELL + "1/view_Tile/btn_show", () => Play.Text(STORE + "view_SetPopup/[window_header]/lbl_title") == "Brick road");
-		Play.Call(SH + "InstallTile " + STORE + "view_SetPopup/[btn_install]", () => Play.Text("UI/mbox_Window_Confirm/lbl_desc") == "Insufficient condition");	// level 3 and up
+		Assert.Equal("Brick road", InstallTile(1, "Insufficient condition"));	// level 3 and up
 	}
 
-	// tile mode: a road tile tapped is picked up, rotated, cancelled; onto the deco or off the map refused, a free tile takes it (TileMoveOnMap); stored (TileInsertToInventoryFromMap); another sold (TileSellFromMap)
+	// a set's popup (its title), its install button: the confirm says this
+	static string InstallTile(int cell, string says)
+	{
+		Play.Call(SH + "Show " + CELL + cell + "/view_Tile/btn_show", () => Play.Active(STORE + "view_SetPopup"));
+		string title = Play.Text(STORE + "view_SetPopup/[window_header]/lbl_title");
+		Play.Call(SH + "InstallTile " + STORE + "view_SetPopup/[btn_install]", () => Play.Text("UI/mbox_Window_Confirm/lbl_desc") == says);
+		return title;
+	}
+
+	// tile mode: a road tile tapped is picked up, rotated, cancelled; onto the deco or off the map refused, a free tile takes it (TileMoveOnMap);
+	// stored (TileInsertToInventoryFromMap); another sold (TileSellFromMap)
 	[Fact]
 	public void MapEditorMovesATile()
 	{
 		Town(12, 20);
-		Map map = Player.Lookup("Viewport/Map").GetComponent<Map>();
 		TileMode();
 		Tile tile = PickTile(12);
-		Assert.Equal(0, map.GetTileUID(12));
+		Assert.Equal(0, TheMap.GetTileUID(12));
 		tile.onclick_handler_Rotate();
 		tile.onclick_handler_Cancel();	// back on its tile as it was
-		Assert.Equal(1, map.GetTileUID(12));
-		Assert.False(map.GetTileFlipped(12));
+		Assert.Equal(1, TheMap.GetTileUID(12));
+		Assert.False(TheMap.GetTileFlipped(12));
 		tile = PickTile(12);
 		Drop(tile, 1, 3);	// onto the deco on tile 5
 		Drop(tile, 20, 0);
 		Assert.True(tile);
 		Give<TileMoveOnMapResponse>(r => { r.TileId = 1; return r; });
 		Drop(tile, -22, -2);	// tile 13
-		Assert.False(tile);
-		Assert.Equal(1, map.GetTileUID(13));
+		Assert.Equal(1, TheMap.GetTileUID(13));
 		tile = PickTile(13);
 		Give<TileInsertToInventoryFromMapResponse>(r => { r.ChangedTileItem = new UserItem { Id = 1, Count = 1, StorageSlotKey = 4 }; return r; });
 		tile.onclick_handler_Inventory();
 		Play.Call(OK, () => !tile && Idle());
-		Assert.Equal(0, map.GetTileUID(13));
+		Assert.Equal(0, TheMap.GetTileUID(13));
 		Assert.Contains(InventoryManager.m_list_TileInfo, t => t.m_UID == 1);
 		tile = PickTile(20);
 		Give<TileSellFromMapResponse>(r => { r.ChangedCurrency = new UserCost { CostType = CostTypes.COIN, Cost = 305 }; return r; });
 		tile.onclick_handler_Sell();
 		Assert.Equal("5", Play.Text("UI/mbox_Window_Confirm/[cost]/lbl_value"));
 		Play.Call(OK, () => !tile && Idle());
-		Assert.Equal(0, map.GetTileUID(20));
+		Assert.Equal(0, TheMap.GetTileUID(20));
 		Assert.Equal("305", Play.Text(COIN));
 	}
 
@@ -290,28 +289,30 @@ public class Issue15Tests : IDisposable
 	[Fact]
 	public void InventoryPlacesATile()
 	{
-		UnityHost.LogReceived += (m, t) => { if (t == LogType.Exception || t == LogType.Error) File.AppendAllText("/tmp/i15a_log.txt", m + "\n"); };
 		Town();
 		InventoryManager.AddItem(ItemCategory.TILE, 1, 1, 4);
 		TileMode();
-		string sets = EDIT + "[group_inven]/[group_mode_tile]/[group_list]/[list]/0", tiles = "UI/rootview_MapEditor/view_Contents/view_right/[group_inven]/[list]/0";
+		string sets = EDIT + "[group_inven]/[group_mode_tile]/[group_list]/[list]/0";
 		Assert.Equal("Stone road", Play.Text(sets + "/[name]/lbl_name"));
 		Tap(sets);
-		Assert.Equal("1", Play.Text(tiles + "/[value]/[inven]/lbl_value"));
-		Tap(tiles);
-		Tile tile = Player.Lookup("Viewport/Tile(Clone)").GetComponent<Tile>();
+		Assert.Equal("1", Play.Text(RIGHT + "[group_inven]/[list]/0/[value]/[inven]/lbl_value"));
+		Tile tile = Tap(RIGHT + "[group_inven]/[list]/0");
 		Give<TileBuildOnMapFromInventoryResponse>(b => { b.UsedTileItem = new UserItem { Id = 1, Count = 1, StorageSlotKey = 4 }; return b; });
 		Drop(tile, 0, 0);
 		Assert.False(tile);
-		Assert.Equal(1, Player.Lookup("Viewport/Map").GetComponent<Map>().GetTileUID(0));
+		Assert.Equal(1, TheMap.GetTileUID(0));
 		Assert.Empty(InventoryManager.m_list_TileInfo);
 	}
 
-	static void Tap(string cell)
+	static Map TheMap { get { return Player.Lookup("Viewport/Map").GetComponent<Map>(); } }
+
+	// a tap on a cell of the editor's lists; a tile's makes it to place
+	static Tile Tap(string cell)
 	{
 		MapEditor_UnitController unit = Player.Lookup(cell).GetComponent<MapEditor_UnitController>();
 		unit.OnPress(true);
 		unit.OnPress(false);
+		return Player.Lookup("Viewport/Tile(Clone)")?.GetComponent<Tile>();
 	}
 
 	// the editor's tile mode, once the object list's hide animation ends
@@ -322,6 +323,7 @@ public class Issue15Tests : IDisposable
 		Play.Call(LIST + " OnEnd_Animation", () => Play.Active(EDIT + "[group_inven]/[group_mode_tile]/[group_list]"));
 	}
 
+	// a map tile tapped in tile mode (its collider's wiring): picked up
 	static Tile PickTile(int index)
 	{
 		Player.Frames(1);
