@@ -12,7 +12,7 @@ public class Issue15Tests : IDisposable
 {
 	readonly string m_Data = Path.Combine(Path.GetTempPath(), "Issue15Tests-" + Guid.NewGuid().ToString("N"));
 	const string SH = "UI/rootview_Store onclick_", STORE = "UI/rootview_Store/Root/", CELL = STORE + "view_SlotBase/view_SlotContainer/view_Contents/", COIN = "UI/rootview_UserInfo/[group_coin]/lbl_value",
-		EDIT = "UI/rootview_MapEditor/view_Contents/view_bot/", LIST = EDIT + "[group_inven]/[group_mode_object]/[group_list]", OK = "UI/mbox_Window_Confirm OnClick_OK";
+		EDIT = "UI/rootview_MapEditor/view_Contents/view_bot/", RIGHT = "UI/rootview_MapEditor/view_Contents/view_right/", LIST = EDIT + "[group_inven]/[group_mode_object]/[group_list]", OK = "UI/mbox_Window_Confirm OnClick_OK";
 
 	public void Dispose() { if (Directory.Exists(m_Data)) Directory.Delete(m_Data, true); }
 
@@ -21,17 +21,18 @@ public class Issue15Tests : IDisposable
 	static GameObject Obj(string path) { return Player.Lookup("Viewport/Objects/" + path); }
 	static Deco At(string name) { return Obj("Decoes/" + name).GetComponent<Deco>(); }
 
-	// 6x6 tiles, 300 coins, flower pots (deco 1) on tiles 5 and 6, deco set 1 unlocked
-	void Town()
+	// 6x6 tiles, 300 coins, flower pots (deco 1) on tiles 5 and 6, road tiles (tile 1) on these, deco set 1 and tile set 1 unlocked
+	void Town(params int[] tiles)
 	{
 		Play.SignIn(m_Data);
 		Give<UserGameDataBasicResponseV2>(u => { u.Level = 2; u.Coin = 300; u.MapSize = new UserTileSize { Width = 6, Height = 6 }; return u; });
 		Give<UserGameDataMapPieceResponse>(m =>
 		{
 			foreach (int index in new[] { 5, 6 }) m.MapPieces.Add(new UserMapPiece { MapPieceIndex = index, BuildingType = BuildingTypes.DECO, BuildingId = 1 });
+			foreach (int index in tiles) m.MapPieces.Add(new UserMapPiece { MapPieceIndex = index, TileId = 1 });
 			return m;
 		});
-		Give<UserGameDataShopUnlockBookResponse>(b => { b.DecoSetUnlockBook.Add(1); return b; });
+		Give<UserGameDataShopUnlockBookResponse>(b => { b.DecoSetUnlockBook.Add(1); b.TileSetUnlockBook.Add(1); return b; });
 		Play.Call(Play.SM + "OnClick_Start", () => Play.Scene() == "4_GamePlay");
 		Play.Until(() => !Play.Active("Undisposables/LoadingMonitor"));
 	}
@@ -99,9 +100,7 @@ public class Issue15Tests : IDisposable
 		Play.Call(LIST + " OnEnd_Animation", () => Play.Active(LIST + "/[list_deco]/[list]/0"));	// the list's hide animation ends
 		Assert.Equal("Flower pot", Play.Text(LIST + "/[list_deco]/[list]/0/[name]/lbl_name"));
 		Assert.Equal("1", Play.Text(LIST + "/[list_deco]/[list]/0/[count]/lbl_value"));
-		MapEditor_UnitController unit = Player.Lookup(LIST + "/[list_deco]/[list]/0").GetComponent<MapEditor_UnitController>();
-		unit.OnPress(true);
-		unit.OnPress(false);
+		Tap(LIST + "/[list_deco]/[list]/0");
 		Deco made = At("Deco(Clone)");
 		Give<DecoBuildOnMapFromInventoryResponse>(b => { b.UsedDecoItem = new UserItem { Id = 1, Count = 1, StorageSlotKey = 3 }; return b; });
 		Drop(made, 0, 0);
@@ -168,7 +167,7 @@ public class Issue15Tests : IDisposable
 	public void StoreSellsDecosAndAFactory()
 	{
 		Town();
-		DecoTab();
+		StoreTab();
 		Assert.False(Play.Active(CELL + "0/view_Deco/[locked]"));
 		Assert.True(Play.Active(CELL + "1/view_Deco/[locked]"));
 		Install(0, "Garden");
@@ -180,7 +179,7 @@ public class Issue15Tests : IDisposable
 		Assert.Equal(bought.GetMapIndex().ToString(), bought.name);
 		Assert.Equal("280", Play.Text(COIN));
 		Give<DecoUnlockResponse>(u => { u.UnlockedDecoSetId = 2; u.ChangedCurrency = new UserCost { CostType = CostTypes.COIN, Cost = 280 }; return u; });
-		DecoTab();
+		StoreTab();
 		Play.Call(SH + "UnLock " + CELL + "1/view_Deco/btn_show", () => !Play.Active(CELL + "1/view_Deco/[locked]"));
 		Install(1, "Fountains");
 		Deco fountain = At("Deco(Clone)");
@@ -199,11 +198,12 @@ public class Issue15Tests : IDisposable
 		Assert.Equal("80", Play.Text(COIN));
 	}
 
-	static void DecoTab()
+	// the store open at a tab, its first cell showing this name
+	static void StoreTab(string tab = "Deco", string first = "Garden")
 	{
 		Play.Call("UI/rootview_MenuBar OnClick_Store", () => Play.Active("UI/rootview_Store"));
-		Player.Lookup(STORE + "view_Tabs/view_toggle_Deco/toggle_Normal").GetComponent<UIToggle>().value = true;
-		Play.Call(SH + "ChangeTab " + STORE + "view_Tabs/view_toggle_Deco/toggle_Normal", () => Play.Text(CELL + "0/view_Deco/lbl_name") == "Garden");
+		Player.Lookup(STORE + "view_Tabs/view_toggle_" + tab + "/toggle_Normal").GetComponent<UIToggle>().value = true;
+		Play.Call(SH + "ChangeTab " + STORE + "view_Tabs/view_toggle_" + tab + "/toggle_Normal", () => Play.Text(CELL + "0/view_" + tab + "/lbl_name") == first);
 	}
 
 	// a set's popup, its install button, the confirm: the map editor with the set's first deco to place
@@ -212,5 +212,122 @@ public class Issue15Tests : IDisposable
 		Play.Call(SH + "Show " + CELL + cell + "/view_Deco/btn_show", () => Play.Text(STORE + "view_SetPopup/[window_header]/lbl_title") == set);
 		Play.Call(SH + "InstallDeco " + STORE + "view_SetPopup/[btn_install]", () => Play.Active("UI/mbox_Window_Confirm"));
 		Play.Call(OK, () => Idle());
+	}
+
+	// the store's tile tab, set 2 locked; set 1's popup, its tiles with prices in the editor: tile 2 bought and placed (TileBuildOnMapFromShop),
+	// the HUD shows the balance; set 2 unlocks (TileUnlock), its install asks for a higher level
+	[Fact]
+	public void StoreSellsATile()
+	{
+		Town();
+		StoreTab("Tile", "Stone road");
+		Assert.False(Play.Active(CELL + "0/view_Tile/[locked]"));
+		Assert.True(Play.Active(CELL + "1/view_Tile/[locked]"));
+		Assert.Equal("Stone road", InstallTile(0, "Install tile!"));
+		Play.Call(OK, Idle);
+		Assert.Equal("Stone road", Play.Text(EDIT + "[group_store]/[group_tile]/lbl_name"));
+		Assert.Equal("10", Play.Text(RIGHT + "[group_store]/[list]/1/[value]/[store]/lbl_value"));
+		Tile tile = Tap(RIGHT + "[group_store]/[list]/1");
+		Give<TileBuildOnMapFromShopResponse>(b => { b.ChangedCurrency = new UserCost { CostType = CostTypes.COIN, Cost = 290 }; return b; });
+		Drop(tile, 0, 0);
+		Assert.Equal(2, TheMap.GetTileUID(0));
+		Assert.Equal(1, tile.GetMapIndex());	// the next one to place beside it
+		Assert.Equal("290", Play.Text(COIN));
+		tile.onclick_handler_Cancel();
+		Give<TileUnlockResponse>(u => { u.UnlockedTileSetId = 2; u.ChangedCurrency = new UserCost { CostType = CostTypes.COIN, Cost = 250 }; return u; });
+		StoreTab("Tile", "Stone road");
+		Play.Call(SH + "UnLock " + CELL + "1/view_Tile/btn_show", () => !Play.Active(CELL + "1/view_Tile/[locked]"));
+		Assert.Equal("250", Play.Text(COIN));
+		Assert.Equal("Brick road", InstallTile(1, "Insufficient condition"));	// level 3 and up
+	}
+
+	// a set's popup (its title), its install button: the confirm says this
+	static string InstallTile(int cell, string says)
+	{
+		Play.Call(SH + "Show " + CELL + cell + "/view_Tile/btn_show", () => Play.Active(STORE + "view_SetPopup"));
+		string title = Play.Text(STORE + "view_SetPopup/[window_header]/lbl_title");
+		Play.Call(SH + "InstallTile " + STORE + "view_SetPopup/[btn_install]", () => Play.Text("UI/mbox_Window_Confirm/lbl_desc") == says);
+		return title;
+	}
+
+	// tile mode: a road tile tapped is picked up, rotated, cancelled; onto the deco or off the map refused, a free tile takes it (TileMoveOnMap);
+	// stored (TileInsertToInventoryFromMap); another sold (TileSellFromMap)
+	[Fact]
+	public void MapEditorMovesATile()
+	{
+		Town(12, 20);
+		TileMode();
+		Tile tile = PickTile(12);
+		Assert.Equal(0, TheMap.GetTileUID(12));
+		tile.onclick_handler_Rotate();
+		tile.onclick_handler_Cancel();	// back on its tile as it was
+		Assert.Equal(1, TheMap.GetTileUID(12));
+		Assert.False(TheMap.GetTileFlipped(12));
+		tile = PickTile(12);
+		Drop(tile, 1, 3);	// onto the deco on tile 5
+		Drop(tile, 20, 0);
+		Assert.True(tile);
+		Give<TileMoveOnMapResponse>(r => { r.TileId = 1; return r; });
+		Drop(tile, -22, -2);	// tile 13
+		Assert.Equal(1, TheMap.GetTileUID(13));
+		tile = PickTile(13);
+		Give<TileInsertToInventoryFromMapResponse>(r => { r.ChangedTileItem = new UserItem { Id = 1, Count = 1, StorageSlotKey = 4 }; return r; });
+		tile.onclick_handler_Inventory();
+		Play.Call(OK, () => !tile && Idle());
+		Assert.Equal(0, TheMap.GetTileUID(13));
+		Assert.Contains(InventoryManager.m_list_TileInfo, t => t.m_UID == 1);
+		tile = PickTile(20);
+		Give<TileSellFromMapResponse>(r => { r.ChangedCurrency = new UserCost { CostType = CostTypes.COIN, Cost = 305 }; return r; });
+		tile.onclick_handler_Sell();
+		Assert.Equal("5", Play.Text("UI/mbox_Window_Confirm/[cost]/lbl_value"));
+		Play.Call(OK, () => !tile && Idle());
+		Assert.Equal(0, TheMap.GetTileUID(20));
+		Assert.Equal("305", Play.Text(COIN));
+	}
+
+	// a stored tile: tile mode lists its set, the set its tiles with the count; tapped, it is made to place: OK builds it (TileBuildOnMapFromInventory)
+	[Fact]
+	public void InventoryPlacesATile()
+	{
+		Town();
+		InventoryManager.AddItem(ItemCategory.TILE, 1, 1, 4);
+		TileMode();
+		string sets = EDIT + "[group_inven]/[group_mode_tile]/[group_list]/[list]/0";
+		Assert.Equal("Stone road", Play.Text(sets + "/[name]/lbl_name"));
+		Tap(sets);
+		Assert.Equal("1", Play.Text(RIGHT + "[group_inven]/[list]/0/[value]/[inven]/lbl_value"));
+		Tile tile = Tap(RIGHT + "[group_inven]/[list]/0");
+		Give<TileBuildOnMapFromInventoryResponse>(b => { b.UsedTileItem = new UserItem { Id = 1, Count = 1, StorageSlotKey = 4 }; return b; });
+		Drop(tile, 0, 0);
+		Assert.False(tile);
+		Assert.Equal(1, TheMap.GetTileUID(0));
+		Assert.Empty(InventoryManager.m_list_TileInfo);
+	}
+
+	static Map TheMap { get { return Player.Lookup("Viewport/Map").GetComponent<Map>(); } }
+
+	// a tap on a cell of the editor's lists; a tile's makes it to place
+	static Tile Tap(string cell)
+	{
+		MapEditor_UnitController unit = Player.Lookup(cell).GetComponent<MapEditor_UnitController>();
+		unit.OnPress(true);
+		unit.OnPress(false);
+		return Player.Lookup("Viewport/Tile(Clone)")?.GetComponent<Tile>();
+	}
+
+	// the editor's tile mode, once the object list's hide animation ends
+	static void TileMode()
+	{
+		Player.Lookup("UI/rootview_MenuBar").GetComponent<rootview_MenuBar>().onclick_EditMode();
+		Play.Call("UI/rootview_MapEditor/view_Contents ChangeToTileMode", Idle);
+		Play.Call(LIST + " OnEnd_Animation", () => Play.Active(EDIT + "[group_inven]/[group_mode_tile]/[group_list]"));
+	}
+
+	// a map tile tapped in tile mode (its collider's wiring): picked up
+	static Tile PickTile(int index)
+	{
+		Player.Frames(1);
+		Player.Lookup("Viewport/Map/Tile_" + index).GetComponent<TileSet>().onclick_Selected();
+		return Player.Lookup("Viewport/Tile(Clone)").GetComponent<Tile>();
 	}
 }
