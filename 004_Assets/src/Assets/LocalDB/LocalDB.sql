@@ -232,3 +232,4 @@ INSERT INTO Dialog_String1 VALUES (3,0,'N','Cheers, {username}!',NULL);
 INSERT INTO TileSets VALUES (2,'Brick road','2_1','lv>=3','LV>=1','LV>=1');
 INSERT INTO DecoSets VALUES (2,'Fountains','LV>=1','LV>=1','LV>=1');
 INSERT INTO Decos VALUES (2,2,'Fountain','1_2',500,'coin',250,'coin',NULL,'1x1','LV>=1','LV>=1','LV>=1');
+INSERT INTO GameSettings VALUES ('build_now_time_per_cash','00:10:00');

@@ -9,8 +9,9 @@ public class Townhall : House
 {
 	Action m_OnIncome;
 
-	void Awake()
+	new void Awake()
 	{
+		base.Awake();
 		m_IsTownHall = true;
 		m_Info = new HouseInfo();	// the scene held the town hall's (empty) info
 		m_CurrentState = HouseState.NORMAL;

@@ -1,7 +1,11 @@
+using System;
 using System.Collections.Generic;
 using UnityEngine;
+using ShareLogic.GameLogic;
+using VELROVIK;
+using VELROVIK.ShareDataFormat;
 
-// a placeable map object (Deco, Tile): size in tiles, map index, flip, and one behaviour per BuildingState
+// a placeable map object (Deco, Tile, House, Factory): size in tiles, map index, flip, and one behaviour per BuildingState
 public class Building : MonoBehaviour
 {
 	public struct TileSize { public int m_Width; public int m_Height; }
@@ -107,5 +111,123 @@ public class Building : MonoBehaviour
 		if (((kx + ky) & 1) != 0)
 			ky += local.y / Map.m_TileHeight > ky ? 1 : -1;
 		transform.position = origin + new Vector3(kx * Map.m_TileWidth, ky * Map.m_TileHeight, local.z);
+	}
+
+	// House and Factory: one taken out of the inventory or the store to place (Place: OK builds it where it stands, Cancel drops it),
+	// or picked up on the map (PickUp: OK moves it there, Cancel puts it back); under construction until m_BuildCompleteTime
+	protected bool m_Placing;
+	protected bool m_Moving;
+	public DateTime m_BuildCompleteTime;
+
+	protected static rootview_MapEditor prop_MapEditor { get { return ObjectFinder.Seek(GameObject.Find("UI"), "rootview_MapEditor").GetComponent<rootview_MapEditor>(); } }
+
+	protected void Place(int arg_UID, BuildingType arg_Type)
+	{
+		m_Placing = true;
+		Initialize(arg_UID);
+		m_go_Handler.GetComponent<Handler>().Show(Handler.HandlerType.INVENTORY, arg_Type);
+		m_go_RegionChecker.GetComponent<RegionChecker>().Show(true);
+	}
+
+	// held long: the map editor with it picked up
+	protected void PickUp(BuildingType arg_Type)
+	{
+		ObjectFinder.Seek(gameObject, "gauge_ChangeToEditMode").SetActive(false);
+		prop_MapEditor.Show();
+		m_go_Handler.GetComponent<Handler>().Show(Handler.HandlerType.MAP, arg_Type);
+		prop_MapEditor.SelectObject(true, gameObject);
+		m_go_RegionChecker.GetComponent<RegionChecker>().Show(true);
+		m_Moving = true;
+		m_OriginPos = transform.position;
+		m_MapIndex = GetMapIndex();
+		GameObject.Find("rootview_MenuBar").GetComponent<rootview_MenuBar>().LaunchMapEditor(true);
+	}
+
+	// the handler's move button: dragged, let go on the nearest tile
+	protected void Drag(Vector2 arg_Delta)
+	{
+		if (m_Placing || m_Moving)
+			transform.position += (Vector3)(arg_Delta / GameObject.Find("cam_Main").GetComponent<tk2dCamera>().ZoomFactor);
+	}
+
+	protected void Drop(bool arg_IsDown)
+	{
+		if ((m_Placing || m_Moving) && !arg_IsDown)
+			Reposition();
+	}
+
+	// OK on a free place: the move (from m_MapIndex to here) or the build of one to place (here)
+	protected void Confirm(Action<int, int> arg_Move, Action<int> arg_Build)
+	{
+		if (!(m_Placing || m_Moving) || !m_go_RegionChecker.GetComponent<RegionChecker>().CanBuildNow())
+			return;
+		if (m_Moving)
+			arg_Move(m_MapIndex, GetMapIndex());
+		else
+			arg_Build(GetMapIndex());
+	}
+
+	// the move was taken: it stays here
+	protected void Moved()
+	{
+		m_OriginPos = transform.position;
+		PutBack();
+	}
+
+	// Cancel: one to place (or one built and put aside) goes, one picked up goes back where it stood
+	protected void PutBack()
+	{
+		if (m_Moving)
+			transform.position = m_OriginPos;
+		m_Moving = false;
+		if (m_Placing || !gameObject.activeSelf)
+		{
+			prop_MapEditor.RestoreSelectedObject();
+			Destroy(gameObject);
+			return;
+		}
+		m_go_Handler.SetActive(false);
+		m_go_RegionChecker.SetActive(false);
+		prop_MapEditor.SelectObject(false, null);
+	}
+
+	// the handler's inventory button: asked first
+	protected void AskToStore(mbox_Window_Confirm.OnEndDelegate arg_Store)
+	{
+		List<mbox_Window_Confirm.OnEndDelegate> callbacks = new List<mbox_Window_Confirm.OnEndDelegate>();
+		callbacks.Add(arg_Store);
+		callbacks.Add(() => { });
+		MessageBoxManager.ShowMessageBox(MessageBoxManager.Type.CONFIRM, "보관함에 넣으실래요?", callbacks);
+	}
+
+	// under construction (arg_IsBuildState): BuildComplete when its time comes
+	protected void Construct(bool arg_IsBuildState)
+	{
+		CancelInvoke("Constructed");
+		if (arg_IsBuildState)
+			Invoke("Constructed", (float)Math.Max(0, (m_BuildCompleteTime - DateTime.Now).TotalSeconds));
+	}
+
+	// its time is up: told once the town's load is over
+	void Constructed()
+	{
+		if (GameObject.Find("Undisposables").Seek("LoadingMonitor").activeSelf)
+			Invoke("Constructed", 1f);
+		else
+			BuildComplete();
+	}
+
+	protected virtual void BuildComplete() { }
+
+	// tapped while being built: done now for stars (one a GameSettings build_now_time_per_cash of the time left), asked first
+	protected void AskToCompleteNow(Action<UserCost> arg_Complete)
+	{
+		int price = GeneralLogic.CalucateNeedCashWithIntervalPerCash(m_BuildCompleteTime - DateTime.Now, TimeSpan.Parse(GameSettings.build_now_time_per_cash));
+		if (!UserInfoManager.CheckCurrencyEnough(CostType.CASH, price))
+			return;
+		List<mbox_Window_Confirm.OnEndDelegate> callbacks = new List<mbox_Window_Confirm.OnEndDelegate>();
+		callbacks.Add(() => arg_Complete(new UserCost(CostTypes.CASH, price)));
+		callbacks.Add(() => { });
+		MessageBoxManager.ShowResourceConfirmBox(CostType.CASH, TextConvertor.Load(18), price, callbacks);
 	}
 }

@@ -8,22 +8,19 @@ using VELROVIK.ClientServerPacket.ToServer;
 using VELROVIK.ClientServerPacket.ToClient;
 
 // a workshop on the map (Viewport/Objects/Factories/<uid>): its queue of products in the making, and the finished ones (child Products)
-public class Factory : MonoBehaviour
+public class Factory : Building
 {
 	public HouseState m_CurrentState = HouseState.GROWING_UP;
 	public FactoryInfo m_Info = new FactoryInfo();
-	public DateTime m_BuildCompleteTime;
-	[HideInInspector] public GameObject m_go_AniClip;
 
 	public struct QueueItem { public int m_Uid; public DateTime m_EndTime; }
 	public List<QueueItem> m_list_Queue = new List<QueueItem>();	// the front m_CompleteCount are done (waiting under Products)
 	public int m_CompleteCount;
-	bool m_Flipped;
-	int m_Width = 2, m_Height = 2;
 
-	void Awake()
+	new void Awake()
 	{
-		m_go_AniClip = ObjectFinder.Seek(gameObject, "AniClip");
+		base.Awake();
+		m_TileSize.m_Width = m_TileSize.m_Height = 2;
 	}
 
 	void Update()
@@ -32,10 +29,10 @@ public class Factory : MonoBehaviour
 			ProduceComplete();
 	}
 
-	public void Initialize(int arg_Uid, bool arg_LoadAsset = true)
+	public override void Initialize(int arg_Uid, bool arg_LoadAsset = true)
 	{
 		m_Info.m_UID = arg_Uid;
-		ObjectFinder.Seek(gameObject, "RegionChecker").GetComponent<RegionChecker>().SetSize(m_Width, m_Height);
+		m_go_RegionChecker.GetComponent<RegionChecker>().SetSize(m_TileSize.m_Width, m_TileSize.m_Height);
 	}
 
 	public void Load(FactoryInfo arg_Info, bool arg_IsBuildState)
@@ -44,17 +41,7 @@ public class Factory : MonoBehaviour
 		m_CurrentState = arg_IsBuildState ? HouseState.GROWING_UP : HouseState.NORMAL;
 		m_list_Queue.Clear();
 		m_CompleteCount = 0;
-	}
-
-	public Vector2 GetPosition(int arg_MapIndex)
-	{
-		return ObjectFinder.Seek(gameObject, "RegionChecker").GetComponent<RegionChecker>().GetBuildingPosition(arg_MapIndex, m_Width, m_Height, m_Flipped);
-	}
-
-	public void Rotate()
-	{
-		m_Flipped = !m_Flipped;
-		m_go_AniClip.transform.localScale = new Vector3(-m_go_AniClip.transform.localScale.x, 1f, 1f);
+		Construct(arg_IsBuildState);
 	}
 
 	public void TintBuilding(bool arg_Tint)
@@ -182,68 +169,48 @@ public class Factory : MonoBehaviour
 	// held long: the map editor with this factory picked up
 	public void Onfull_Gauge()
 	{
-		ObjectFinder.Seek(gameObject, "gauge_ChangeToEditMode").SetActive(false);
-		rootview_MapEditor editor = ObjectFinder.Seek(GameObject.Find("UI"), "rootview_MapEditor").GetComponent<rootview_MapEditor>();
-		editor.Show();
-		ObjectFinder.Seek(gameObject, "Handler").GetComponent<Handler>().Show(Handler.HandlerType.MAP, BuildingType.FACTORY);
-		editor.SelectObject(true, gameObject);
-		ObjectFinder.Seek(gameObject, "RegionChecker").GetComponent<RegionChecker>().Show(true);
-		m_Moving = true;
-		m_OriginPos = transform.position;
-		m_MapIndex = ObjectFinder.Seek(gameObject, "RegionChecker").GetComponent<RegionChecker>().GetTileIndex(m_Width, m_Height);
-		GameObject.Find("rootview_MenuBar").GetComponent<rootview_MenuBar>().LaunchMapEditor(true);
+		PickUp(BuildingType.FACTORY);
 	}
-
-	bool m_Placing;	// taken out of the inventory (rootview_MapEditor.InstallObject): OK builds it where it stands
-	bool m_Moving;	// picked up in the map editor: OK moves it here (FactoryMoveOnMap), Cancel puts it back
-	Vector3 m_OriginPos;
-	int m_MapIndex = -1;
 
 	public void Place(int arg_Uid)
 	{
-		m_Placing = true;
-		Initialize(arg_Uid);
-		ObjectFinder.Seek(gameObject, "Handler").GetComponent<Handler>().Show(Handler.HandlerType.INVENTORY, BuildingType.FACTORY);
-		ObjectFinder.Seek(gameObject, "RegionChecker").GetComponent<RegionChecker>().Show(true);
+		Place(arg_Uid, BuildingType.FACTORY);
 	}
 
 	public void ondrag_handler_Move(Vector2 arg_Delta)
 	{
-		if (m_Placing || m_Moving)
-			transform.position += (Vector3)(arg_Delta / GameObject.Find("cam_Main").GetComponent<tk2dCamera>().ZoomFactor);
+		Drag(arg_Delta);
 	}
 
 	public void onpress_handler_Move(bool arg_IsDown)
 	{
-		if ((m_Placing || m_Moving) && !arg_IsDown)
-			Building.Reposition(transform);
+		Drop(arg_IsDown);
 	}
 
 	// map editor handler buttons: a factory from the inventory is built (FactoryBuildOnMapFromInventory)
 	public void onclick_handler_OK()
 	{
-		RegionChecker region = ObjectFinder.Seek(gameObject, "RegionChecker").GetComponent<RegionChecker>();
-		if (!(m_Placing || m_Moving) || !region.CanBuildNow())
-			return;
-		if (m_Moving)
-		{
+		Confirm((arg_From, arg_To) => {
 			FactoryMoveOnMapRequest move = new FactoryMoveOnMapRequest();
 			move.TransactionSerial = Undisposables.m_NetworkManager.prop_TransactionSerial;
 			move.FactoryId = m_Info.m_UID;
 			move.IsReverse = m_Flipped;
-			move.PrevMapIndex = m_MapIndex;
-			move.ChangedMapIndex = region.GetTileIndex(m_Width, m_Height);
+			move.PrevMapIndex = arg_From;
+			move.ChangedMapIndex = arg_To;
 			Undisposables.m_NetworkManager.Send<FactoryMoveOnMapRequest, FactoryMoveOnMapResponse>(move, response_FactoryMoveOnMapResponse);
-			return;
-		}
-		if (ObjectFinder.Seek(GameObject.Find("UI"), "rootview_MapEditor").GetComponent<rootview_MapEditor>().prop_CallerForInstalling == InstallType.FROM_STORE)
+		}, Build);
+	}
+
+	void Build(int arg_MapIndex)
+	{
+		if (prop_MapEditor.prop_CallerForInstalling == InstallType.FROM_STORE)
 		{
 			if (!UserInfoManager.CheckCurrencyEnough(DBWrapper.GetFactoryPriceType(m_Info.m_UID), DBWrapper.GetFactoryPrice(m_Info.m_UID)))
 				return;
 			FactoryBuildOnMapFromShopRequest buy = new FactoryBuildOnMapFromShopRequest();
 			buy.TransactionSerial = Undisposables.m_NetworkManager.prop_TransactionSerial;
 			buy.FactoryId = m_Info.m_UID;
-			buy.MapIndex = region.GetTileIndex(m_Width, m_Height);
+			buy.MapIndex = arg_MapIndex;
 			buy.IsReverse = m_Flipped;
 			buy.CurrentCoin = UserInfoManager.prop_Coin;
 			buy.CurrentCash = UserInfoManager.prop_Cash;
@@ -253,7 +220,7 @@ public class Factory : MonoBehaviour
 		FactoryBuildOnMapFromInventoryRequest request = new FactoryBuildOnMapFromInventoryRequest();
 		request.TransactionSerial = Undisposables.m_NetworkManager.prop_TransactionSerial;
 		request.FactoryId = m_Info.m_UID;
-		request.MapIndex = region.GetTileIndex(m_Width, m_Height);
+		request.MapIndex = arg_MapIndex;
 		request.IsReverse = m_Flipped;
 		Undisposables.m_NetworkManager.Send<FactoryBuildOnMapFromInventoryRequest, FactoryBuildOnMapFromInventoryResponse>(request, response_FactoryBuildOnMapFromInventoryResponse);
 	}
@@ -291,23 +258,19 @@ public class Factory : MonoBehaviour
 		if (packet.Data.ResultNumber != 0)
 			return;
 		Undisposables.m_NetworkManager.prop_TransactionSerial = packet.Data.TransactionSerial;
-		m_OriginPos = transform.position;
-		onclick_handler_Cancel();
+		Moved();
 	}
 
 	// the handler's inventory button, confirmed: back into the inventory (FactoryInsertToInventoryFromMap)
 	public void onclick_handler_Inventory()
 	{
-		List<mbox_Window_Confirm.OnEndDelegate> callbacks = new List<mbox_Window_Confirm.OnEndDelegate>();
-		callbacks.Add(() => {
+		AskToStore(() => {
 			FactoryInsertToInventoryFromMapRequest request = new FactoryInsertToInventoryFromMapRequest();
 			request.TransactionSerial = Undisposables.m_NetworkManager.prop_TransactionSerial;
 			request.FactoryId = m_Info.m_UID;
 			request.MapIndex = m_MapIndex;
 			Undisposables.m_NetworkManager.Send<FactoryInsertToInventoryFromMapRequest, FactoryInsertToInventoryFromMapResponse>(request, response_FactoryInsertToInventoryFromMapResponse);
 		});
-		callbacks.Add(() => { });
-		MessageBoxManager.ShowMessageBox(MessageBoxManager.Type.CONFIRM, "보관함에 넣으실래요?", callbacks);
 	}
 
 	void response_FactoryInsertToInventoryFromMapResponse(BinaryPacket<FactoryInsertToInventoryFromMapResponse> packet)
@@ -323,26 +286,59 @@ public class Factory : MonoBehaviour
 
 	public void onclick_handler_Cancel()
 	{
-		rootview_MapEditor editor = ObjectFinder.Seek(GameObject.Find("UI"), "rootview_MapEditor").GetComponent<rootview_MapEditor>();
-		if (m_Placing)
-		{
-			editor.RestoreSelectedObject();
-			Destroy(gameObject);
-			return;
-		}
-		if (m_Moving)
-			transform.position = m_OriginPos;
-		m_Moving = false;
-		ObjectFinder.Seek(gameObject, "Handler").SetActive(false);
-		ObjectFinder.Seek(gameObject, "RegionChecker").SetActive(false);
-		editor.SelectObject(false, null);
+		PutBack();
 	}
 
-	// tapped: its production window
+	// tapped: its production window; while being built, done now for stars
 	public void OnClick_MainCollider()
 	{
-		if (SystemStatus.IsEditMode() || m_CurrentState != HouseState.NORMAL)
+		if (SystemStatus.IsEditMode())
 			return;
-		ObjectFinder.Seek(GameObject.Find("UI"), "rootview_Factory").GetComponent<rootview_Factory>().Show(this);
+		if (m_CurrentState == HouseState.NORMAL)
+			ObjectFinder.Seek(GameObject.Find("UI"), "rootview_Factory").GetComponent<rootview_Factory>().Show(this);
+		else
+			AskToCompleteNow((arg_Cost) => {
+				FactoryBuildCompleteWithCashRequest request = new FactoryBuildCompleteWithCashRequest();
+				request.TransactionSerial = Undisposables.m_NetworkManager.prop_TransactionSerial;
+				request.FactoryId = m_Info.m_UID;
+				request.CurrentCoin = UserInfoManager.prop_Coin;
+				request.CurrentCash = UserInfoManager.prop_Cash;
+				request.UseCost = arg_Cost;
+				Undisposables.m_NetworkManager.Send<FactoryBuildCompleteWithCashRequest, FactoryBuildCompleteWithCashResponse>(request, response_FactoryBuildCompleteWithCashResponse);
+			});
+	}
+
+	// its building time is up (Construct)
+	protected override void BuildComplete()
+	{
+		FactoryBuildCompleteRequest request = new FactoryBuildCompleteRequest();
+		request.FactoryId = m_Info.m_UID;
+		Undisposables.m_NetworkManager.Regist<FactoryBuildCompleteRequest, FactoryBuildCompleteResponse>(request, response_FactoryBuildCompleteResponse);
+	}
+
+	void response_FactoryBuildCompleteResponse(BinaryPacket<FactoryBuildCompleteResponse> packet)
+	{
+		if (packet.Data.ResultNumber != 0)
+			return;
+		Undisposables.m_NetworkManager.prop_TransactionSerial = packet.Data.TransactionSerial;
+		Completed(packet.Data.ChangedFactoryOnMap);
+	}
+
+	void response_FactoryBuildCompleteWithCashResponse(BinaryPacket<FactoryBuildCompleteWithCashResponse> packet)
+	{
+		if (packet.Data.ResultNumber != 0)
+			return;
+		Undisposables.m_NetworkManager.prop_TransactionSerial = packet.Data.TransactionSerial;
+		bh_deco_Normal.SetCurrency(packet.Data.ChangedCurrency);
+		Completed(packet.Data.ChangedFactoryOnMap);
+	}
+
+	// built: the factory as the map's are (its look too), and what it opens
+	void Completed(UserFactoryOnMap arg_OnMap)
+	{
+		Map map = GameObject.Find("Map").GetComponent<Map>();
+		map.SetFactoryInfo(arg_OnMap);
+		map.LoadObjectAsset();
+		ObjectFinder.Seek(GameObject.Find("UI"), "rootview_EnabledContents").GetComponent<rootview_EnabledContents>().FactoryBuildComplete(arg_OnMap.FactoryId);
 	}
 }

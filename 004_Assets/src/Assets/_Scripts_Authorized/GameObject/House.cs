@@ -9,32 +9,36 @@ using VELROVIK.ClientServerPacket.ToServer;
 using VELROVIK.ClientServerPacket.ToClient;
 
 // a mandrake house on the map (Viewport/Objects/Houses/<house uid>); the town hall is a House too (m_IsTownHall)
-public class House : MonoBehaviour
+public class House : Building
 {
 	public bool m_IsTownHall;
 	public HouseState m_CurrentState = HouseState.GROWING_UP;
 	public HouseInfo m_Info = new HouseInfo();
-	public Side m_Side;
-	public DateTime m_BuildCompleteTime;
+	public Side m_Side { get { return m_Flipped ? Side.FLIPPED : Side.NORMAL; } }
 	public bool m_RequirementMustRefresh;
 	public List<UserItem> m_QuestRequirements = new List<UserItem>();
 	public string prop_TimeStamp { get; set; }	// set by the gardener that tends it
 
 	int m_Tag;	// quest condition tag of the running request
-	int m_Width = 2, m_Height = 2;
 
-	public void Initialize(int arg_HouseId)
+	protected new void Awake()
+	{
+		base.Awake();
+		m_TileSize.m_Width = m_TileSize.m_Height = 2;
+	}
+
+	public override void Initialize(int arg_HouseId, bool arg_LoadAsset = true)
 	{
 		m_Info = new HouseInfo();
 		m_Info.HouseId = arg_HouseId;
 		SQLiteQuery qr = dbwrapper_House.GetQR_HouseInfo(arg_HouseId, "size");
 		if (qr.Step() && !string.IsNullOrEmpty(qr.GetString("size")))
 		{
-			m_Width = int.Parse(qr.GetString("size").Split('x')[0]);
-			m_Height = int.Parse(qr.GetString("size").Split('x')[1]);
+			m_TileSize.m_Width = int.Parse(qr.GetString("size").Split('x')[0]);
+			m_TileSize.m_Height = int.Parse(qr.GetString("size").Split('x')[1]);
 		}
 		qr.Release();
-		ObjectFinder.Seek(gameObject, "RegionChecker").GetComponent<RegionChecker>().SetSize(m_Width, m_Height);
+		m_go_RegionChecker.GetComponent<RegionChecker>().SetSize(m_TileSize.m_Width, m_TileSize.m_Height);
 	}
 
 	// arg_IsBuildState: still being built (a tent until then)
@@ -43,6 +47,7 @@ public class House : MonoBehaviour
 		m_Info = arg_Info;
 		m_CurrentState = arg_IsBuildState ? HouseState.GROWING_UP : HouseState.NORMAL;
 		SortBuilding();
+		Construct(arg_IsBuildState);
 	}
 
 	public void SetTag(int arg_Tag)
@@ -50,22 +55,10 @@ public class House : MonoBehaviour
 		m_Tag = arg_Tag;
 	}
 
-	public Vector2 GetPosition(int arg_MapIndex)
-	{
-		return ObjectFinder.Seek(gameObject, "RegionChecker").GetComponent<RegionChecker>().GetBuildingPosition(arg_MapIndex, m_Width, m_Height, m_Side == Side.FLIPPED);
-	}
-
 	// centre of the building's collider, from its position
 	public Vector2 GetCenter()
 	{
 		return ObjectFinder.Seek(gameObject, "LandCollider").GetComponent<BoxCollider2D>().offset;
-	}
-
-	public void Rotate()
-	{
-		m_Side = m_Side == Side.FLIPPED ? default(Side) : Side.FLIPPED;
-		Transform ani = ObjectFinder.Seek(gameObject, "AniClip").transform;
-		ani.localScale = new Vector3(-ani.localScale.x, ani.localScale.y, ani.localScale.z);
 	}
 
 	// in front of what stands behind it (same rule as Deco)
@@ -115,16 +108,7 @@ public class House : MonoBehaviour
 	// held long: into the map editor with this house picked up
 	public void Onfull_Gauge()
 	{
-		ObjectFinder.Seek(gameObject, "gauge_ChangeToEditMode").SetActive(false);
-		rootview_MapEditor editor = ObjectFinder.Seek(GameObject.Find("UI"), "rootview_MapEditor").GetComponent<rootview_MapEditor>();
-		editor.Show();
-		ObjectFinder.Seek(gameObject, "Handler").GetComponent<Handler>().Show(Handler.HandlerType.MAP, m_IsTownHall ? BuildingType.TOWNHALL : BuildingType.HOUSE);
-		editor.SelectObject(true, gameObject);
-		ObjectFinder.Seek(gameObject, "RegionChecker").GetComponent<RegionChecker>().Show(true);
-		m_Moving = true;
-		m_OriginPos = transform.position;
-		m_MapIndex = ObjectFinder.Seek(gameObject, "RegionChecker").GetComponent<RegionChecker>().GetTileIndex(m_Width, m_Height);
-		GameObject.Find("rootview_MenuBar").GetComponent<rootview_MenuBar>().LaunchMapEditor(true);
+		PickUp(m_IsTownHall ? BuildingType.TOWNHALL : BuildingType.HOUSE);
 	}
 
 	// tapped: in the map editor it is picked up, otherwise its interior opens
@@ -137,58 +121,88 @@ public class House : MonoBehaviour
 		}
 		if (m_CurrentState == HouseState.NORMAL && !m_IsTownHall)
 			ObjectFinder.Seek(GameObject.Find("UI"), "rootview_Upgrade").GetComponent<rootview_Upgrade>().Show(this);
+		else if (m_CurrentState == HouseState.GROWING_UP)
+			AskToCompleteNow((arg_Cost) => {
+				HouseBuildCompleteWithCashRequest request = new HouseBuildCompleteWithCashRequest();
+				request.TransactionSerial = Undisposables.m_NetworkManager.prop_TransactionSerial;
+				request.HouseId = m_Info.HouseId;
+				request.CurrentCoin = UserInfoManager.prop_Coin;
+				request.CurrentCash = UserInfoManager.prop_Cash;
+				request.UseCost = arg_Cost;
+				Undisposables.m_NetworkManager.Send<HouseBuildCompleteWithCashRequest, HouseBuildCompleteWithCashResponse>(request, response_HouseBuildCompleteWithCashResponse);
+			});
 	}
 
-	bool m_Placing;	// taken out of the inventory (rootview_MapEditor.InstallObject): OK builds it where it stands
-	bool m_Moving;	// picked up in the map editor: OK moves it here (HouseMoveOnMap), Cancel puts it back
-	Vector3 m_OriginPos;
-	int m_MapIndex = -1;
+	// its building time is up (Construct)
+	protected override void BuildComplete()
+	{
+		HouseBuildCompleteRequest request = new HouseBuildCompleteRequest();
+		request.HouseId = m_Info.HouseId;
+		Undisposables.m_NetworkManager.Regist<HouseBuildCompleteRequest, HouseBuildCompleteResponse>(request, response_HouseBuildCompleteResponse);
+	}
+
+	void response_HouseBuildCompleteResponse(BinaryPacket<HouseBuildCompleteResponse> packet)
+	{
+		if (packet.Data.ResultNumber != 0)
+			return;
+		Undisposables.m_NetworkManager.prop_TransactionSerial = packet.Data.TransactionSerial;
+		Built(packet.Data.ChangedHouseOnMap);
+	}
+
+	void response_HouseBuildCompleteWithCashResponse(BinaryPacket<HouseBuildCompleteWithCashResponse> packet)
+	{
+		if (packet.Data.ResultNumber != 0)
+			return;
+		Undisposables.m_NetworkManager.prop_TransactionSerial = packet.Data.TransactionSerial;
+		bh_deco_Normal.SetCurrency(packet.Data.ChangedCurrency);
+		Built(packet.Data.ChangedHouseOnMap);
+	}
+
+	// built: the house as the map's are (its look too), and what its mandrake opens
+	void Built(UserHouseOnMap arg_OnMap)
+	{
+		Map map = GameObject.Find("Map").GetComponent<Map>();
+		map.SetHouseInfo(arg_OnMap);
+		map.LoadObjectAsset();
+		ObjectFinder.Seek(GameObject.Find("UI"), "rootview_EnabledContents").GetComponent<rootview_EnabledContents>().MandBuildComplete(arg_OnMap.HouseId);
+	}
 
 	public void Place(int arg_HouseId)
 	{
-		m_Placing = true;
-		Initialize(arg_HouseId);
-		ObjectFinder.Seek(gameObject, "Handler").GetComponent<Handler>().Show(Handler.HandlerType.INVENTORY, BuildingType.HOUSE);
-		ObjectFinder.Seek(gameObject, "RegionChecker").GetComponent<RegionChecker>().Show(true);
+		Place(arg_HouseId, BuildingType.HOUSE);
 	}
 
 	public void ondrag_handler_Move(Vector2 arg_Delta)
 	{
-		if (m_Placing || m_Moving)
-			transform.position += (Vector3)(arg_Delta / GameObject.Find("cam_Main").GetComponent<tk2dCamera>().ZoomFactor);
+		Drag(arg_Delta);
 	}
 
 	public void onpress_handler_Move(bool arg_IsDown)
 	{
-		if ((m_Placing || m_Moving) && !arg_IsDown)
-			Building.Reposition(transform);
+		Drop(arg_IsDown);
 	}
 
 	// map editor handler buttons: a house from the inventory is built (HouseBuildOnMapFromInventory), one of the map goes back where it stood
 	public void onclick_handler_OK()
 	{
-		RegionChecker region = ObjectFinder.Seek(gameObject, "RegionChecker").GetComponent<RegionChecker>();
 		if (!m_Placing && !m_Moving)
 			onclick_handler_Cancel();
-		if (!(m_Placing || m_Moving) || !region.CanBuildNow())
-			return;
-		if (m_Moving)
-		{
+		Confirm((arg_From, arg_To) => {
 			HouseMoveOnMapRequest move = new HouseMoveOnMapRequest();
 			move.TransactionSerial = Undisposables.m_NetworkManager.prop_TransactionSerial;
 			move.HouseId = m_Info.HouseId;
-			move.IsReverse = m_Side == Side.FLIPPED;
-			move.PrevMapIndex = m_MapIndex;
-			move.ChangedMapIndex = region.GetTileIndex(m_Width, m_Height);
+			move.IsReverse = m_Flipped;
+			move.PrevMapIndex = arg_From;
+			move.ChangedMapIndex = arg_To;
 			Undisposables.m_NetworkManager.Send<HouseMoveOnMapRequest, HouseMoveOnMapResponse>(move, response_HouseMoveOnMapResponse);
-			return;
-		}
-		HouseBuildOnMapFromInventoryRequest request = new HouseBuildOnMapFromInventoryRequest();
-		request.TransactionSerial = Undisposables.m_NetworkManager.prop_TransactionSerial;
-		request.HouseId = m_Info.HouseId;
-		request.MapIndex = region.GetTileIndex(m_Width, m_Height);
-		request.IsReverse = m_Side == Side.FLIPPED;
-		Undisposables.m_NetworkManager.Send<HouseBuildOnMapFromInventoryRequest, HouseBuildOnMapFromInventoryResponse>(request, response_HouseBuildOnMapFromInventoryResponse);
+		}, (arg_At) => {
+			HouseBuildOnMapFromInventoryRequest request = new HouseBuildOnMapFromInventoryRequest();
+			request.TransactionSerial = Undisposables.m_NetworkManager.prop_TransactionSerial;
+			request.HouseId = m_Info.HouseId;
+			request.MapIndex = arg_At;
+			request.IsReverse = m_Flipped;
+			Undisposables.m_NetworkManager.Send<HouseBuildOnMapFromInventoryRequest, HouseBuildOnMapFromInventoryResponse>(request, response_HouseBuildOnMapFromInventoryResponse);
+		});
 	}
 
 	// the house stands on the map as the town's load makes them; this one to place goes
@@ -209,16 +223,13 @@ public class House : MonoBehaviour
 	// the handler's inventory button, confirmed: back into the inventory (HouseInsertToInventoryFromMap)
 	public void onclick_handler_Inventory()
 	{
-		List<mbox_Window_Confirm.OnEndDelegate> callbacks = new List<mbox_Window_Confirm.OnEndDelegate>();
-		callbacks.Add(() => {
+		AskToStore(() => {
 			HouseInsertToInventoryFromMapRequest request = new HouseInsertToInventoryFromMapRequest();
 			request.TransactionSerial = Undisposables.m_NetworkManager.prop_TransactionSerial;
 			request.HouseId = m_Info.HouseId;
 			request.MapIndex = m_MapIndex;
 			Undisposables.m_NetworkManager.Send<HouseInsertToInventoryFromMapRequest, HouseInsertToInventoryFromMapResponse>(request, response_HouseInsertToInventoryFromMapResponse);
 		});
-		callbacks.Add(() => { });
-		MessageBoxManager.ShowMessageBox(MessageBoxManager.Type.CONFIRM, "보관함에 넣으실래요?", callbacks);
 	}
 
 	void response_HouseInsertToInventoryFromMapResponse(BinaryPacket<HouseInsertToInventoryFromMapResponse> packet)
@@ -236,23 +247,11 @@ public class House : MonoBehaviour
 		if (packet.Data.ResultNumber != 0)
 			return;
 		Undisposables.m_NetworkManager.prop_TransactionSerial = packet.Data.TransactionSerial;
-		m_OriginPos = transform.position;
-		onclick_handler_Cancel();
+		Moved();
 	}
 
 	public void onclick_handler_Cancel()
 	{
-		if (m_Moving)
-			transform.position = m_OriginPos;
-		m_Moving = false;
-		if (m_Placing || !gameObject.activeSelf)
-		{
-			ObjectFinder.Seek(GameObject.Find("UI"), "rootview_MapEditor").GetComponent<rootview_MapEditor>().RestoreSelectedObject();
-			Destroy(gameObject);
-			return;
-		}
-		ObjectFinder.Seek(gameObject, "Handler").SetActive(false);
-		ObjectFinder.Seek(gameObject, "RegionChecker").SetActive(false);
-		ObjectFinder.Seek(GameObject.Find("UI"), "rootview_MapEditor").GetComponent<rootview_MapEditor>().SelectObject(false, null);
+		PutBack();
 	}
 }

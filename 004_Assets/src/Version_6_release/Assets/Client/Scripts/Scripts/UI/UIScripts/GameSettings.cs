@@ -28,6 +28,7 @@ public static class GameSettings
 	public static int dessert_normal_percent;
 	public static int dessert_rare_percent;
 	public static string resource_item_sell_now_time_per_cash = "00:00:00";
+	public static string build_now_time_per_cash = "00:00:00";
 
 	public static void Initialize()
 	{

@@ -1,0 +1,54 @@
+using System;
+using System.IO;
+using UnityEngine;
+using VELROVIK;
+using VELROVIK.ClientServerPacket.ToClient;
+using VELROVIK.ShareDataFormat;
+using Xunit;
+
+// Issue 15's building completion and the inventory window (rootview_Inventory), from Player's 4_GamePlay builder.
+[Collection("UnityHost")]
+public class Issue15BuildTests : IDisposable
+{
+	readonly string m_Data = Path.Combine(Path.GetTempPath(), "Issue15BuildTests-" + Guid.NewGuid().ToString("N"));
+	const string OBJ = "Viewport/Objects/", OK = "UI/mbox_Window_Confirm OnClick_OK";
+
+	public void Dispose() { if (Directory.Exists(m_Data)) Directory.Delete(m_Data, true); }
+
+	static void Give<T>(Func<T, T> answer) { Play.Server.Given[typeof(T)] = r => answer((T)r); }
+	static bool Idle() { return !Undisposables.m_NetworkManager.m_Block; }
+
+	// 6x6 tiles, 7 stars; a house (1) and a factory (1) under construction, the house's time up, the factory's in an hour
+	void Town()
+	{
+		Play.SignIn(m_Data);
+		Give<UserGameDataBasicResponseV2>(u => { u.Level = 2; u.Cash = 7; u.MapSize = new UserTileSize { Width = 6, Height = 6 }; return u; });
+		Give<UserGameDataMapPieceResponse>(m =>
+		{
+			m.MapPieces.Add(new UserMapPiece { MapPieceIndex = 7, BuildingType = BuildingTypes.MANDRAKE_HOUSE, BuildingId = 1 });
+			m.MapPieces.Add(new UserMapPiece { MapPieceIndex = 21, BuildingType = BuildingTypes.FACTORY, BuildingId = 1 });
+			return m;
+		});
+		Give<UserGameDataHouseOnMapResponse>(h => { h.HousesOnMap.Add(new UserHouseOnMap { HouseId = 1, Level = 1, IsBuildState = true }); return h; });
+		Give<UserGameDataFactoryOnMapResponse>(f => { f.FactoriesOnMap.Add(new UserFactoryOnMap { FactoryId = 1, IsBuildState = true, BuildCompleteLeftTime = TimeSpan.FromHours(1) }); return f; });
+		Give<HouseBuildCompleteResponse>(c => { c.ChangedHouseOnMap = new UserHouseOnMap { HouseId = c.HouseId, Level = 1 }; return c; });
+		Play.Call(Play.SM + "OnClick_Start", () => Play.Scene() == "4_GamePlay");
+		Play.Until(() => !Play.Active("Undisposables/LoadingMonitor"));
+	}
+
+	// the house completes when its time is up (HouseBuildComplete); the factory at once for stars, one a 10 minutes left (FactoryBuildCompleteWithCash)
+	[Fact]
+	public void BuildingsComplete()
+	{
+		Town();
+		House house = Player.Lookup(OBJ + "Houses/1").GetComponent<House>();
+		Play.Until(() => house.m_CurrentState == HouseState.NORMAL && Idle());
+		Factory factory = Player.Lookup(OBJ + "Factories/1").GetComponent<Factory>();
+		Assert.Equal(HouseState.GROWING_UP, factory.m_CurrentState);
+		Play.Call(OBJ + "Factories/1 OnClick_MainCollider", () => Play.Active("UI/mbox_Window_Confirm"));
+		Assert.Equal("6", Play.Text("UI/mbox_Window_Confirm/[cost]/lbl_value"));
+		Give<FactoryBuildCompleteWithCashResponse>(c => { c.ChangedFactoryOnMap = new UserFactoryOnMap { FactoryId = 1 }; c.ChangedCurrency = new UserCost { CostType = CostTypes.CASH, Cost = 1 }; return c; });
+		Play.Call(OK, () => factory.m_CurrentState == HouseState.NORMAL && Idle());
+		Assert.Equal("1", Play.Text("UI/rootview_UserInfo/[group_star]/lbl_value"));
+	}
+}
