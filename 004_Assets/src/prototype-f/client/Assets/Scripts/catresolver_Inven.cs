@@ -53,7 +53,9 @@ public abstract class catresolver_Inven
     {
         tag_Item tTag = arg_Cell.GetComponent<tag_Item>();
         m_Rootview.Hide();
-        GameObject.Find("UI").Seek("rootview_MapEditor").GetComponent<rootview_MapEditor>().InstallObject(prop_Category, tTag.m_uid, InstallType.FROM_INVENTORY);
+        rootview_MapEditor tEditor = GameObject.Find("UI").Seek("rootview_MapEditor").GetComponent<rootview_MapEditor>();
+        tEditor.Show();
+        tEditor.InstallObject(prop_Category, tTag.m_uid, InstallType.FROM_INVENTORY);
     }
 
     // 잠긴 물건: 상점의 그 물건으로 간다.
