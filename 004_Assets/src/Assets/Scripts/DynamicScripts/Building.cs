@@ -119,6 +119,7 @@ public class Building : MonoBehaviour
 	protected bool m_Moving;
 	public DateTime m_BuildCompleteTime;
 
+	static bool prop_InFriendTown { get { return GameObject.Find("Undisposables").Seek("MakeCity_Friend").GetComponent<MakeCity_Friend>().m_FriendInvite; } }
 	protected static rootview_MapEditor prop_MapEditor { get { return ObjectFinder.Seek(GameObject.Find("UI"), "rootview_MapEditor").GetComponent<rootview_MapEditor>(); } }
 
 	protected void Place(int arg_UID, BuildingType arg_Type)
@@ -208,9 +209,11 @@ public class Building : MonoBehaviour
 			Invoke("Constructed", (float)Math.Max(0, (m_BuildCompleteTime - DateTime.Now).TotalSeconds));
 	}
 
-	// its time is up: told once the town's load is over
+	// its time is up: told once the town's load is over (in a friend's town the buildings are the friend's)
 	void Constructed()
 	{
+		if (prop_InFriendTown)
+			return;
 		if (GameObject.Find("Undisposables").Seek("LoadingMonitor").activeSelf)
 			Invoke("Constructed", 1f);
 		else
@@ -222,6 +225,8 @@ public class Building : MonoBehaviour
 	// tapped while being built: done now for stars (one a GameSettings build_now_time_per_cash of the time left), asked first
 	protected void AskToCompleteNow(Action<UserCost> arg_Complete)
 	{
+		if (prop_InFriendTown)
+			return;
 		int price = GeneralLogic.CalucateNeedCashWithIntervalPerCash(m_BuildCompleteTime - DateTime.Now, TimeSpan.Parse(GameSettings.build_now_time_per_cash));
 		if (!UserInfoManager.CheckCurrencyEnough(CostType.CASH, price))
 			return;
