@@ -65,11 +65,9 @@ public class Issue15BuildTests : IDisposable
 		Play.Call("UI/rootview_MenuBar OnClick_Inventory", () => Play.Active(CELL + "0/view_HOUSE"));
 		Assert.Equal("Mandy's Field", Play.Text(CELL + "0/view_HOUSE/lbl_name"));
 		Assert.False(Play.Active(CELL + "1"));
-		Player.Lookup(INV + "/Root/view_Tabs/view_toggle_Factory/toggle_Normal").GetComponent<UIToggle>().value = true;
-		Play.Call(INV + " onclick_ChangeTab " + INV + "/Root/view_Tabs/view_toggle_Factory/toggle_Normal", () => Play.Text(CELL + "0/view_FACTORY/lbl_name") == "Bakery");
+		Tab("Factory", () => Play.Text(CELL + "0/view_FACTORY/lbl_name") == "Bakery");
 		Assert.False(Play.Active(CELL + "0/view_HOUSE"));
-		Player.Lookup(INV + "/Root/view_Tabs/view_toggle_House/toggle_Normal").GetComponent<UIToggle>().value = true;
-		Play.Call(INV + " onclick_ChangeTab " + INV + "/Root/view_Tabs/view_toggle_House/toggle_Normal", () => Play.Active(CELL + "0/view_HOUSE"));
+		Tab("House", () => Play.Active(CELL + "0/view_HOUSE"));
 		Play.Call(INV + " onclick_Purchase " + CELL + "0", () => Play.Active(OBJ + "Houses/Seed(Clone)"));
 		Assert.False(Play.Active(INV));
 		House house = Player.Lookup(OBJ + "Houses/Seed(Clone)").GetComponent<House>();
@@ -80,5 +78,13 @@ public class Issue15BuildTests : IDisposable
 		house.onclick_handler_OK();
 		Play.Until(() => Play.Active(OBJ + "Houses/1") && Idle());
 		Assert.Empty(InventoryManager.m_list_HouseInfo);
+	}
+
+	// a tab's toggle checked (onclick_ChangeTab)
+	static void Tab(string name, Func<bool> done)
+	{
+		string toggle = INV + "/Root/view_Tabs/view_toggle_" + name + "/toggle_Normal";
+		Player.Lookup(toggle).GetComponent<UIToggle>().value = true;
+		Play.Call(INV + " onclick_ChangeTab " + toggle, done);
 	}
 }
