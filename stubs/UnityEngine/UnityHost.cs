@@ -272,15 +272,15 @@ namespace UnityEngine
 					.Where(m => m.Name == name && m.GetParameters().Length <= 1 && !m.ContainsGenericParameters));
 			return s_Methods[(type, name)] = list.ToArray();
 		}
-		/// <summary>Calls b's method of that name with value (one parameter) or none; exceptions are logged. found = b has such a method.</summary>
+		/// <summary>Calls b's method of that name with value (one parameter; none: an optional one's default, as a button's wiring passes it) or none; exceptions are logged. found = b has such a method.</summary>
 		internal static object Invoke(MonoBehaviour b, string name, object value, out bool found, bool noArgsOnly = false)
 		{
 			MethodInfo[] ms = Methods(b.GetType(), name);
 			found = ms.Length > 0;
-			MethodInfo m = value == null ? ms.FirstOrDefault(x => x.GetParameters().Length == 0) ?? (noArgsOnly ? null : ms.FirstOrDefault(x => !x.GetParameters()[0].ParameterType.IsValueType))
+			MethodInfo m = value == null ? ms.FirstOrDefault(x => x.GetParameters().Length == 0) ?? (noArgsOnly ? null : ms.FirstOrDefault(x => !x.GetParameters()[0].ParameterType.IsValueType || x.GetParameters()[0].IsOptional))
 				: ms.FirstOrDefault(x => x.GetParameters().Length == 1 && x.GetParameters()[0].ParameterType.IsInstanceOfType(value)) ?? ms.FirstOrDefault(x => x.GetParameters().Length == 0);
 			if (m == null) return null;
-			try { return m.Invoke(b, m.GetParameters().Length == 0 ? null : new[] { value }); }
+			try { return m.Invoke(b, m.GetParameters().Length == 0 ? null : new[] { value ?? (m.GetParameters()[0].HasDefaultValue ? m.GetParameters()[0].DefaultValue : null) }); }
 			catch (TargetInvocationException e) { Debug.LogException(e.InnerException); return null; }
 		}
 		// A lifecycle message; one returning IEnumerator (e.g. IEnumerator Start) runs as a coroutine.
