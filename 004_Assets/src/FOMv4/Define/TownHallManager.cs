@@ -78,12 +78,8 @@ public static class TownHallManager
 		prop_Level = packet.Data.TownHallLevel;
 		prop_IsUpgrading = false;
 		prop_MakeCoinLeftTime = (int)packet.Data.NextMakeCoinLeftTime.TotalSeconds;
-		if (packet.Data.ChangedCurrency.CostType == VELROVIK.CostTypes.CASH)
-			UserInfoManager.prop_Cash = packet.Data.ChangedCurrency.Cost;
-		else if (packet.Data.ChangedCurrency.CostType == VELROVIK.CostTypes.COIN)
-			UserInfoManager.prop_Coin = packet.Data.ChangedCurrency.Cost;
 		LoadTownHallInfo();
-		UserInfoManager.Refresh();
+		bh_deco_Normal.SetCurrency(packet.Data.ChangedCurrency);
 		NewManager.SetNewIcon(NewManager.Type.TOWNHALL, false);
 		ObjectFinder.Seek(GameObject.Find("UI"), "rootview_TownHall").GetComponent<rootview_TownHall>().Refresh();
 	}

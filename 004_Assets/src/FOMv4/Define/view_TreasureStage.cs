@@ -120,15 +120,7 @@ public class view_TreasureStage : MonoBehaviour
 		{
 			Undisposables.m_NetworkManager.prop_TransactionSerial = packet.Data.TransactionSerial;
 
-			if (packet.Data.ChangedResultCurrency.CostType == VELROVIK.CostTypes.CASH)
-			{
-				UserInfoManager.prop_Cash = packet.Data.ChangedResultCurrency.Cost;
-			}
-			if (packet.Data.ChangedResultCurrency.CostType == VELROVIK.CostTypes.COIN)
-			{
-				UserInfoManager.prop_Coin = packet.Data.ChangedResultCurrency.Cost;
-			}
-			UserInfoManager.Refresh();
+			bh_deco_Normal.SetCurrency(packet.Data.ChangedResultCurrency);
 
 			m_Info.m_ExploreEndTime = DateTime.Now;
 			Finish();

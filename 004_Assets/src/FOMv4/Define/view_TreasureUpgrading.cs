@@ -65,15 +65,7 @@ public class view_TreasureUpgrading : MonoBehaviour
 		{
 			Undisposables.m_NetworkManager.prop_TransactionSerial = packet.Data.TransactionSerial;
 
-			if (packet.Data.ChangedCurrency.CostType == VELROVIK.CostTypes.CASH)
-			{
-				UserInfoManager.prop_Cash = packet.Data.ChangedCurrency.Cost;
-			}
-			if (packet.Data.ChangedCurrency.CostType == VELROVIK.CostTypes.COIN)
-			{
-				UserInfoManager.prop_Coin = packet.Data.ChangedCurrency.Cost;
-			}
-			UserInfoManager.Refresh();
+			bh_deco_Normal.SetCurrency(packet.Data.ChangedCurrency);
 
 			m_Tavern.prop_Upgrading = packet.Data.TreasureHall.IsUpgrading;
 			m_Tavern.prop_UpgradeEndTime = DateTime.Now + packet.Data.TreasureHall.UpgradeLeftTime;

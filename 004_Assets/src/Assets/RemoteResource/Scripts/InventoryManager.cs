@@ -259,6 +259,22 @@ public class InventoryManager
 		}
 	}
 
+	// the materials a DB row asks for (rescount, resource_N_uid, resource_N_amount), with the bag's slots that hold them
+	public static List<UserItem> GetUseResourceItemList (SQLiteQuery arg_Query)
+	{
+		List<UserItem> list = new List<UserItem> ();
+		for (int i = 1; i <= arg_Query.GetInteger("rescount"); ++i)
+		{
+			UserItem item = new UserItem();
+			item.Id = arg_Query.GetInteger(string.Format("resource_{0}_uid", i));
+			item.Count = arg_Query.GetInteger(string.Format("resource_{0}_amount", i));
+			ResourceInfo have = m_list_ResourceInfo.Find(x => x.m_UID == item.Id);
+			item.StorageSlotKey = have == null ? -1 : have.m_StorageSlotKey;
+			list.Add(item);
+		}
+		return list;
+	}
+
 	public static List<UserStorageSlot> GetUserStorageSlotList (string arg_RewardString)
 	{
 		List<UserStorageSlot> userStorageSlotList = new List<UserStorageSlot> ();

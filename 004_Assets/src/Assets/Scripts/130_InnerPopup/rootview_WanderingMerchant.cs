@@ -63,15 +63,7 @@ public class rootview_WanderingMerchant : View
 		request.QuestId = arg_Uid;
 		SQLiteQuery qr = LocalDBManager.GetQueryResult(QueryBuilder.Style.SELECT, "MerchantWandererQuestList", string.Format("uid={0}", arg_Uid), false, "*");
 		qr.Step();
-		for (int i = 1; i <= qr.GetInteger("rescount"); ++i)
-		{
-			UserItem item = new UserItem();
-			item.Id = qr.GetInteger(string.Format("resource_{0}_uid", i));
-			item.Count = qr.GetInteger(string.Format("resource_{0}_amount", i));
-			ResourceInfo have = InventoryManager.m_list_ResourceInfo.Find(x => x.m_UID == item.Id);
-			item.StorageSlotKey = have == null ? -1 : have.m_StorageSlotKey;
-			request.UseTradeItemList.Add(item);
-		}
+		request.UseTradeItemList = InventoryManager.GetUseResourceItemList(qr);
 		request.AcquireRewardStorageSlotList = InventoryManager.GetUserStorageSlotList(qr.GetString("reward_item"));
 		qr.Release();
 		Undisposables.m_NetworkManager.Send<MerchantWandererQuestCompleteRequest, MerchantWandererQuestCompleteResponse>(request, response_MerchantWandererQuestCompleteResponse);

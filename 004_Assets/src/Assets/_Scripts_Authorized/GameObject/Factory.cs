@@ -82,15 +82,7 @@ public class Factory : Building
 		request.UseResourceItemList = new List<UserItem>();
 		SQLiteQuery qr = LocalDBManager.GetQueryResult(QueryBuilder.Style.SELECT, "FactoryResources", string.Format("uid='{0}'", arg_ResourceUid), false, "*");
 		if (qr.Step())
-			for (int i = 1; i <= qr.GetInteger("rescount"); ++i)
-			{
-				UserItem item = new UserItem();
-				item.Id = qr.GetInteger(string.Format("resource_{0}_uid", i));
-				item.Count = qr.GetInteger(string.Format("resource_{0}_amount", i));
-				ResourceInfo have = InventoryManager.m_list_ResourceInfo.Find(x => x.m_UID == item.Id);
-				item.StorageSlotKey = have == null ? -1 : have.m_StorageSlotKey;
-				request.UseResourceItemList.Add(item);
-			}
+			request.UseResourceItemList = InventoryManager.GetUseResourceItemList(qr);
 		qr.Release();
 		Undisposables.m_NetworkManager.Send<FactoryMakeItemRegistRequest, FactoryMakeItemRegistResponse>(request, response_FactoryMakeItemRegistResponse);
 	}
@@ -158,10 +150,7 @@ public class Factory : Building
 		if (packet.Data.ResultNumber != 0)
 			return;
 		Undisposables.m_NetworkManager.prop_TransactionSerial = packet.Data.TransactionSerial;
-		if (packet.Data.ChangedCurrency.CostType == VELROVIK.CostTypes.CASH)
-			UserInfoManager.prop_Cash = packet.Data.ChangedCurrency.Cost;
-		else
-			UserInfoManager.prop_Coin = packet.Data.ChangedCurrency.Cost;
+		bh_deco_Normal.SetCurrency(packet.Data.ChangedCurrency);
 		m_Info.m_QueueSize = packet.Data.ChangedMakeItemQueueCount;
 		ObjectFinder.Seek(GameObject.Find("UI"), "rootview_Factory").GetComponent<rootview_Factory>().ExpandSlot();
 	}
