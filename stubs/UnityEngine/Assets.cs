@@ -200,7 +200,6 @@ namespace UnityEngine
 				}
 			return bundle;
 		}
-		public static AssetBundle LoadFromFile(string path) { return File.Exists(path) ? LoadFromMemory(File.ReadAllBytes(path)) : null; }
 
 		// Untyped: the entry's extension gives the type; a missing entry is a blank prefab. Typed: a missing entry is a blank asset of that type.
 		public Object LoadAsset(string name) { return LoadAsset(name, typeof(Object)); }

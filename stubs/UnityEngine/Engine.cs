@@ -7,9 +7,9 @@ using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine
 {
-	public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
-	public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
-	public enum SystemLanguage { English = 10, Korean = 23 }
+	public enum LogType { Error = 0, Warning = 2, Log = 3, Exception = 4 }
+	public enum NetworkReachability { NotReachable = 0, ReachableViaLocalAreaNetwork = 2 }
+	public enum SystemLanguage { Korean = 23 }
 	public enum TextureFormat { ARGB32 = 5 }
 	public enum KeyCode { Escape = 27 }
 

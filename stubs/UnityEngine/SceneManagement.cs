@@ -8,7 +8,6 @@ namespace UnityEngine
 	{
 		internal volatile bool m_Done;
 		public bool isDone { get { return m_Done; } }
-		public float progress { get { return m_Done ? 1f : 0.9f; } }
 	}
 }
 

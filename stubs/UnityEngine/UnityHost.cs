@@ -104,7 +104,6 @@ namespace UnityEngine
 			return Math.Abs(pa.x + a.offset.x * sa.x - pb.x - b.offset.x * sb.x) * 2 < Math.Abs(a.size.x * sa.x) + Math.Abs(b.size.x * sb.x)
 				&& Math.Abs(pa.y + a.offset.y * sa.y - pb.y - b.offset.y * sb.y) * 2 < Math.Abs(a.size.y * sa.y) + Math.Abs(b.size.y * sb.y);
 		}
-		public static void RunFrames(int count, float deltaTime = 1f / 30f) { for (int i = 0; i < count; i++) Frame(deltaTime); }
 
 		/// <summary>The scene's root objects (DontDestroyOnLoad ones too), for the host to walk with Transform.GetChild.</summary>
 		public static GameObject[] Roots() { return s_Scene.Where(g => g.transform.parent == null && !g.m_IsAsset).ToArray(); }

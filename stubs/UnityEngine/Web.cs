@@ -13,7 +13,6 @@ namespace UnityEngine
 		volatile bool m_Done;
 		byte[] m_Bytes = new byte[0];
 		string m_Error;
-		AssetBundle m_Bundle;
 
 		public WWW(string url)
 		{
@@ -43,29 +42,11 @@ namespace UnityEngine
 		public string text { get { return Encoding.UTF8.GetString(bytes); } }
 		public Texture2D texture { get { var t = new Texture2D(2, 2); t.LoadImage(bytes); return t; } }
 		public void LoadImageIntoTexture(Texture2D tex) { tex.LoadImage(bytes); }
-		public AssetBundle assetBundle { get { return m_Bundle ?? (m_Done && m_Error == null ? m_Bundle = AssetBundle.LoadFromMemory(m_Bytes) : null); } }
 	}
 }
 
-// NetworkManager imports this namespace (and uses nothing of it): a GET request over WWW's fetch.
+// NetworkManager imports this namespace (and uses nothing of it): it only has to exist.
 namespace UnityEngine.Networking
 {
-	public class UnityWebRequest
-	{
-		string m_Url;
-		public static UnityWebRequest Get(string uri) { return new UnityWebRequest { m_Url = uri }; }
-		public string error { get; private set; }
-		public DownloadHandler downloadHandler { get; } = new DownloadHandler();
-		public AsyncOperation SendWebRequest()
-		{
-			var op = new AsyncOperation();
-			WWW.Fetch(m_Url).ContinueWith(t =>
-			{
-				if (t.IsFaulted) error = t.Exception.GetBaseException().Message; else { downloadHandler.text = Encoding.UTF8.GetString(t.Result.Item1); error = t.Result.Item2; }
-				op.m_Done = true;
-			});
-			return op;
-		}
-	}
-	public class DownloadHandler { public string text { get; internal set; } }
+	public class UnityWebRequest { }
 }
