@@ -14,7 +14,7 @@ namespace BehaviorDesigner.Runtime
 
 namespace BehaviorDesigner.Runtime.Tasks
 {
-	public enum TaskStatus { Inactive, Failure, Success, Running }
+	public enum TaskStatus { Success }
 
 	[AttributeUsage(AttributeTargets.Class)]
 	public class TaskCategoryAttribute : Attribute

@@ -6,7 +6,7 @@ using UnityEngine;
 
 public class UIScrollView : MonoBehaviour
 {
-	public enum Movement { Horizontal, Vertical, Unrestricted, Custom }
+	public enum Movement { Horizontal }
 	public delegate void OnDragNotification();
 
 	public Movement movement = Movement.Horizontal;

@@ -8,7 +8,7 @@ public abstract class UIRect : MonoBehaviour
 
 public class UIWidget : UIRect
 {
-	public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
+	public enum Pivot { Center, Right }
 
 	public Color color = Color.white;
 	public Pivot pivot = Pivot.Center;
