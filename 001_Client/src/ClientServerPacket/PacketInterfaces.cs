@@ -11,17 +11,12 @@ namespace VELROVIK.ClientServerPacket
 			Int64 TransactionSerial { get; set; }
 			Int64 UserKey { get; set; }
 			String UserToken { get; set; }
-			bool IsTransactionable { get; }
 		}
 
 		/// <summary>유저 토큰 없이 보내는 시스템 패킷</summary>
 		public interface IToServerWithSystem : IPacketData { }
 
-		public interface IToServerWithUserSystem : IToServerWithSystem
-		{
-			Int64 UserKey { get; set; }
-			String AccountUUID { get; set; }
-		}
+		public interface IToServerWithUserSystem : IToServerWithSystem { }
 
 		/// <summary>HTTP 로 보내는 패킷</summary>
 		public interface IToServerWithHttp : IPacketData { }
@@ -34,18 +29,12 @@ namespace VELROVIK.ClientServerPacket
 			Int32 ResultNumber { get; set; }
 		}
 
-		public interface IToClientWithUser : IToClientPacketData
-		{
-			Int64 TransactionSerial { get; set; }
-		}
+		public interface IToClientWithUser : IToClientPacketData { }
 
 		public interface IToClientWithUserSystem : IToClientPacketData { }
 
 		public interface IToClientWithSingleVersionSystem : IToClientPacketData { }
 
-		public interface IToClientWithHttp : IToClientPacketData
-		{
-			bool IsTransactionable { get; }
-		}
+		public interface IToClientWithHttp : IToClientPacketData { }
 	}
 }

@@ -12,11 +12,6 @@ namespace OwlLibForUnity.Log
 
         readonly List<ILogWriter> m_Writers = new List<ILogWriter>();
 
-        public void AddWriter(ILogWriter writer)
-        {
-            lock (m_Writers) m_Writers.Add(writer);
-        }
-
         public void Write(LogTypes logType, UInt16 logId, String format, params object[] args)
         {
             lock (m_Writers)

@@ -9,7 +9,6 @@ public class cell_Store : MonoBehaviour
 	Dictionary<Category, GameObject> m_dic_Subview;
 	Category m_Category;
 
-	public Category prop_Category { get { return m_Category; } }
 	public GameObject prop_Subview { get { return m_dic_Subview[m_Category]; } } // the subview the resolver of the tab fills
 
 	public void Initialize()

@@ -67,11 +67,6 @@ public class innerpopup_TownhallLevelContents : MonoBehaviour
 		}
 	}
 
-	public void Hide()
-	{
-		gameObject.SetActive(false);
-	}
-
 	static string AddedSize(string arg_Prev, string arg_Cur)
 	{
 		string[] prev = arg_Prev.Split('x');

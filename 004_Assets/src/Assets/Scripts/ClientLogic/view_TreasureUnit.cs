@@ -33,9 +33,4 @@ public class view_TreasureUnit : MonoBehaviour
 		ObjectFinder.Seek(gameObject, "[spot]", "[exploring]").SetActive(arg_Info.m_State == TreasureState.EXPLORING);
 		ObjectFinder.Seek(gameObject, "[spot]", "[event]").SetActive(arg_Info.m_IsEvent);
 	}
-
-	public void Onclick_Unit()
-	{
-		GameObject.Find("rootview_Treasure").GetComponent<rootview_Treasure>().Onclick_SelectInfo(m_Info);
-	}
 }

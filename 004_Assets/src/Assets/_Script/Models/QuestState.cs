@@ -1,2 +1,2 @@
 // State of a quest in model_NormalQuest's list (badge and buttons of the quest windows follow it).
-public enum QuestState { NONE, NEW, RUNNING, ONGOING, PROGRESSING, STANDBY, CHECK, DONE }
+public enum QuestState { NONE, NEW, PROGRESSING, CHECK, DONE }
