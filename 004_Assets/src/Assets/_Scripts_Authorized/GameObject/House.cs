@@ -19,8 +19,6 @@ public class House : Building
 	public List<UserItem> m_QuestRequirements = new List<UserItem>();
 	public string prop_TimeStamp { get; set; }	// set by the gardener that tends it
 
-	int m_Tag;	// quest condition tag of the running request
-
 	protected new void Awake()
 	{
 		base.Awake();
@@ -52,7 +50,6 @@ public class House : Building
 
 	public void SetTag(int arg_Tag)
 	{
-		m_Tag = arg_Tag;
 	}
 
 	// centre of the building's collider, from its position

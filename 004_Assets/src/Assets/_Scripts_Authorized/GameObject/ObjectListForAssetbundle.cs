@@ -4,14 +4,10 @@ using UnityEngine;
 // 같은 에셋번들을 쓰는 건물 목록 : 맵 로드 시 번들별로 모아 한 번에 애니메이션을 입힌다.
 public class ObjectListForAssetbundle
 {
-	public BuildingType m_Type;
-	public string m_AssetBundleName;
 	List<GameObject> m_list_Object = new List<GameObject>();
 
 	public ObjectListForAssetbundle(BuildingType arg_Type, string arg_AssetBundleName)
 	{
-		m_Type = arg_Type;
-		m_AssetBundleName = arg_AssetBundleName;
 	}
 
 	public void Add(GameObject arg_Object)

@@ -9,7 +9,6 @@ using OwlLibForUnity.Network.Packet;
 public class FCM : MonoBehaviour
 {
 	public string m_Token = string.Empty;	// set when the messaging service hands out a token
-	public bool m_TopicRegisted = false;
 
 	Executor m_Executor;
 
@@ -28,7 +27,6 @@ public class FCM : MonoBehaviour
 
 	public void RegistTopic(bool arg_Enable)
 	{
-		m_TopicRegisted = arg_Enable;
 	}
 
 	void response_OptionDevicePushResponse(BinaryPacket<OptionDevicePushResponse> packet)
