@@ -1,11 +1,16 @@
 using UnityEngine;
 using System;
+using System.Collections.Generic;
+using VELROVIK.ShareDataFormat;
+using VELROVIK.ClientServerPacket.ToClient;
+using VELROVIK.ClientServerPacket.ToServer;
+using OwlLibForUnity.Network.Packet;
 using ShareLogic.GameLogic;
 
 // rootview_Treasure > Root > view_Tamhum_Detail : a running expedition (TreasureState.EXPLORING).
 // Time left and progress, the lines of the check points passed so far ([group_stage] children), and
-// [btn_complete_now]: its price in stars (one per DB Treasures explore_now_time_per_cash of the time left).
-// When the time is up it hands over to view_TreasureComplete through rootview_Treasure.TreasureHuntFinished.
+// [btn_complete_now]: TreasureSuccessWithCashRequest for stars (one per DB Treasures explore_now_time_per_cash of the time left).
+// When the time is up (or paid) it hands over to view_TreasureComplete through rootview_Treasure.TreasureHuntFinished.
 public class view_TreasureStage : MonoBehaviour
 {
 	private bool m_Initialized;
@@ -90,6 +95,36 @@ public class view_TreasureStage : MonoBehaviour
 	void Update()
 	{
 		Refresh();
+	}
+
+	public void Onclick_CompleteNow()
+	{
+		if (!UserInfoManager.CheckCurrencyEnough(CostType.CASH, m_NowCost))
+		{
+			return;
+		}
+
+		TreasureSuccessWithCashRequest request = new TreasureSuccessWithCashRequest();
+		request.TransactionSerial = Undisposables.m_NetworkManager.prop_TransactionSerial;
+		request.TreasureId = m_Info.m_Uid;
+		request.CurrentCash = UserInfoManager.prop_Cash;
+		request.CurrentCoin = UserInfoManager.prop_Coin;
+		request.UseCurrency = new UserCost(VELROVIK.CostTypes.CASH, m_NowCost);
+
+		Undisposables.m_NetworkManager.Send<TreasureSuccessWithCashRequest, TreasureSuccessWithCashResponse>(request, response_TreasureSuccessWithCashResponse);
+	}
+
+	public void response_TreasureSuccessWithCashResponse(BinaryPacket<TreasureSuccessWithCashResponse> packet)
+	{
+		if (packet.Data.ResultNumber == 0)
+		{
+			Undisposables.m_NetworkManager.prop_TransactionSerial = packet.Data.TransactionSerial;
+
+			bh_deco_Normal.SetCurrency(packet.Data.ChangedResultCurrency);
+
+			m_Info.m_ExploreEndTime = DateTime.Now;
+			Finish();
+		}
 	}
 
 	private void Finish()

@@ -1,9 +1,13 @@
 using UnityEngine;
 using System;
+using VELROVIK.ShareDataFormat;
+using VELROVIK.ClientServerPacket.ToClient;
+using VELROVIK.ClientServerPacket.ToServer;
+using OwlLibForUnity.Network.Packet;
 
 // rootview_Treasure > Root > view_Upgrade : shown while the tavern (treasure hall) is below level 1.
 // Price and time of the next level from DB TreasureHallGrade (columns as TownHall: type_price, price, buildtime);
-// Tavern shows btn_UpgradeComplete when the time is up.
+// Onclick_Upgrade sends TreasureHallUpgradeStartRequest. Tavern shows btn_UpgradeComplete when the time is up.
 public class view_TreasureUpgrading : MonoBehaviour
 {
 	private Tavern m_Tavern;
@@ -34,6 +38,41 @@ public class view_TreasureUpgrading : MonoBehaviour
 		if (m_Tavern != null && m_Tavern.prop_Upgrading)
 		{
 			ObjectFinder.Seek(gameObject, "lbl_time").GetComponent<UILabel>().text = TimeToString.SecToString(Math.Max(0, (int)(m_Tavern.prop_UpgradeEndTime - DateTime.Now).TotalSeconds));
+		}
+	}
+
+	public void Onclick_Upgrade()
+	{
+		if (!UserInfoManager.CheckCurrencyEnough(m_CostType, m_Price))
+		{
+			return;
+		}
+
+		TreasureHallUpgradeStartRequest request = new TreasureHallUpgradeStartRequest();
+		request.TransactionSerial = Undisposables.m_NetworkManager.prop_TransactionSerial;
+		request.CurrentTreasureHallLevel = m_Tavern.prop_Level;
+		request.TargetTreasureHallLevel = m_Tavern.prop_Level + 1;
+		request.CurrentCash = UserInfoManager.prop_Cash;
+		request.CurrentCoin = UserInfoManager.prop_Coin;
+		request.UseCurrency = new UserCost(m_CostType == CostType.COIN ? VELROVIK.CostTypes.COIN : VELROVIK.CostTypes.CASH, m_Price);
+
+		Undisposables.m_NetworkManager.Send<TreasureHallUpgradeStartRequest, TreasureHallUpgradeStartResponse>(request, response_TreasureHallUpgradeStartResponse);
+	}
+
+	public void response_TreasureHallUpgradeStartResponse(BinaryPacket<TreasureHallUpgradeStartResponse> packet)
+	{
+		if (packet.Data.ResultNumber == 0)
+		{
+			Undisposables.m_NetworkManager.prop_TransactionSerial = packet.Data.TransactionSerial;
+
+			bh_deco_Normal.SetCurrency(packet.Data.ChangedCurrency);
+
+			m_Tavern.prop_Upgrading = packet.Data.TreasureHall.IsUpgrading;
+			m_Tavern.prop_UpgradeEndTime = DateTime.Now + packet.Data.TreasureHall.UpgradeLeftTime;
+
+			NewManager.SetNewIcon(NewManager.Type.TREASURE_UPGRADE, false);
+
+			ObjectFinder.Seek(GameObject.Find("UI"), "rootview_Treasure").GetComponent<rootview_Treasure>().Hide();
 		}
 	}
 }

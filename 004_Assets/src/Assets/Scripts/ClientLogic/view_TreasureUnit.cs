@@ -3,6 +3,8 @@ using UnityEngine;
 // one spot of the treasure map (a cell of view_TreasureMap's list): its name and state, and the dots of the path to it
 public class view_TreasureUnit : MonoBehaviour
 {
+	TreasureInfo m_Info;
+
 	public void SetDotsActive(bool arg_Active)
 	{
 		ObjectFinder.Seek(gameObject, "[dots]").SetActive(arg_Active);
@@ -25,9 +27,15 @@ public class view_TreasureUnit : MonoBehaviour
 
 	public void SetInfo(TreasureInfo arg_Info)
 	{
+		m_Info = arg_Info;
 		ObjectFinder.Seek(gameObject, "[spot]", "lbl_name").GetComponent<UILabel>().text = arg_Info.m_Title;
 		ObjectFinder.Seek(gameObject, "[spot]", "[locked]").SetActive(arg_Info.m_State == TreasureState.LOCKED);
 		ObjectFinder.Seek(gameObject, "[spot]", "[exploring]").SetActive(arg_Info.m_State == TreasureState.EXPLORING);
 		ObjectFinder.Seek(gameObject, "[spot]", "[event]").SetActive(arg_Info.m_IsEvent);
+	}
+
+	public void Onclick_Unit()
+	{
+		GameObject.Find("rootview_Treasure").GetComponent<rootview_Treasure>().Onclick_SelectInfo(m_Info);
 	}
 }

@@ -26,6 +26,23 @@ public class view_reward : MonoBehaviour
 		Undisposables.m_NetworkManager.Send<FriendUserNominationCheckRequest, FriendUserNominationCheckResponse>(request, response_FriendUserNominationCheckResponse);
 	}
 
+	public void OnClick_OpenInput()
+	{
+		m_InputPopup.SetActive(true);
+	}
+
+	public void OnClick_Nominate()
+	{
+		long key;
+		if (long.TryParse(m_Input.value, out key) == false)
+			return;
+
+		FriendUserNominationRequest request = new FriendUserNominationRequest();
+		request.TransactionSerial = Undisposables.m_NetworkManager.prop_TransactionSerial;
+		request.NominationKey = key;
+		Undisposables.m_NetworkManager.Send<FriendUserNominationRequest, FriendUserNominationResponse>(request, response_FriendUserNominationResponse);
+	}
+
 	public void CloseInputPopup()
 	{
 		m_Input.value = string.Empty;
@@ -44,5 +61,20 @@ public class view_reward : MonoBehaviour
 		}
 		else
 			DebugHelper.Log("result : " + (FriendUserNominationCheckResponse.Result)packet.Data.ResultNumber);
+	}
+
+	private void response_FriendUserNominationResponse(BinaryPacket<FriendUserNominationResponse> packet)
+	{
+		if (packet.Data.ResultNumber == 0)
+		{
+			Undisposables.m_NetworkManager.prop_TransactionSerial = packet.Data.TransactionSerial;
+			UserInfoManager.prop_Cash = packet.Data.CurrentCash;
+			UserInfoManager.Refresh();
+
+			CloseInputPopup();
+			Open();
+		}
+		else
+			DebugHelper.Log("result : " + (FriendUserNominationResponse.Result)packet.Data.ResultNumber);
 	}
 }

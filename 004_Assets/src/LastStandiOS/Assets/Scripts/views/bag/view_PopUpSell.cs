@@ -28,6 +28,12 @@ public class view_PopUpSell : MonoBehaviour
         Refresh();
     }
     //-----------------------------------------------------------------------------------------------------------
+    public void OnClick_Plus()
+    {
+        if (m_Count < m_Resource.m_Count) { m_Count++; }
+        Refresh();
+    }
+    //-----------------------------------------------------------------------------------------------------------
     public void OnClick_Minus()
     {
         if (m_Count > 1) { m_Count--; }
