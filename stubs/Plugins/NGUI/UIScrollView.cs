@@ -16,11 +16,8 @@ public class UIScrollView : MonoBehaviour
 
 	public void ResetPosition() { SetDragAmount(0f, 0f, false); }
 
-	// Moving the view makes its wrap contents refresh their items.
-	public void SetDragAmount(float x, float y, bool updateScrollbars)
-	{
-		foreach (UIWrapContent wrap in GetComponentsInChildren<UIWrapContent>(true)) wrap.WrapContent();
-	}
+	// Moving the view makes its wrap contents ask again only for the cells that wrap into view; nothing drags the stand-in's view off its start, so none do.
+	public void SetDragAmount(float x, float y, bool updateScrollbars) { }
 }
 
 public class UIWrapContent : MonoBehaviour
@@ -67,16 +64,10 @@ public class UIWrapContent : MonoBehaviour
 	{
 		Collect();
 		for (int i = 0; i < m_Children.Count; ++i)
+		{
 			m_Children[i].localPosition = prop_Horizontal ? new Vector3(i * itemSize, 0f, 0f) : new Vector3(0f, -i * itemSize, 0f);
-		WrapContent();
-	}
-
-	public void WrapContent()
-	{
-		Collect();
-		List<Transform> list = m_Children;
-		for (int i = 0; i < list.Count; ++i)
-			if (onInitializeItem != null) onInitializeItem(list[i].gameObject, i, prop_Horizontal ? i : -i);
+			if (onInitializeItem != null) onInitializeItem(m_Children[i].gameObject, i, prop_Horizontal ? i : -i);
+		}
 	}
 }
 
