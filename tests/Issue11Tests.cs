@@ -73,7 +73,7 @@ public class Issue11Tests : IDisposable
 		Player.Execute("input " + FIND + "/[group_search]/[group_input] Bom");
 		Do(FIND + " OnClick_Find", () => Text(F0 + E + "lbl_name") == "Bom");
 		Give<FriendUserHopeResponse>(r => { r.ResultNumber = 6602; return r; });
-		Do(() => View<view_find>(FIND).OnClick_Ask(Go(F0)), () => Text(MSG) == "Request already sent.");
+		Do(() => View<view_find>(FIND).OnClick_Ask(Go(F0)), () => Text(MSG) == "That user's friend list is full.");
 		Server.Given.Remove(typeof(FriendUserHopeResponse));
 		Do(() => View<view_find>(FIND).OnClick_Ask(Go(F0)), () => Text(TOAST) == "Friend request sent.");
 	}

@@ -117,7 +117,7 @@ public class Issue13Tests : IDisposable
 		Assert.Equal("Free", Play.Text(M + "/[group_info]/[group_time_value]/lbl_value"));
 		int houses = InventoryManager.m_list_HouseInfo.Count;
 		Given<HouseGachaShopBuyWithFreeResponse>(p => { p.LeftHouseGachaFreeCoolDownSlot = new UserCoolDownSlotData { SlotId = 1, CoolDownLeftTime = TimeSpan.FromHours(1) }; p.HouseGachaResultUnit = House(2); return p; });
-		Buy(G + " OnClick_Single " + M, "Draw with free?", () => Play.Text(GOT) == "Rosy's Field");
+		Buy(G + " OnClick_Single " + M, "Draw for free?", () => Play.Text(GOT) == "Rosy's Field");
 		Play.Call(G + " OnClick_SingleResultClose", () => Play.Active(M));
 		Assert.NotEqual("Free", Play.Text(M + "/[group_info]/[group_time_value]/lbl_value"));
 		Given<HouseGachaShopBuyWithConsumableItemResponse>(p => { p.ConsumableItemConsumUnit.UsedConsumableItem = new UserItem(5, 1, 1); p.HouseGachaResultUnit = House(1); return p; });

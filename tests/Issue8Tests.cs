@@ -131,7 +131,7 @@ public class Issue8Tests : IDisposable
 		Assert.Equal("Level 3!", Play.Text("UI/mbox_Reward/lbl_title"));
 		Do("UI/mbox_Reward OnClick_OK", () => Play.Text("UI/mbox_Reward/lbl_value") == "2");
 		Do("UI/mbox_Reward OnClick_OK", () => Play.Active("UI/rootview_EnabledContents"));
-		const string CELL = "UI/rootview_EnabledContents/Root/view_SlotContainer/view_Contents/Cell_0";
+		const string CELL = "UI/rootview_EnabledContents/Root/view_SlotContainer/view_Contents/Cell_1";
 		Assert.Equal("Brick road can be placed", Play.Text(CELL + "/view_SHOP/view_Desc/lbl_name"));
 		Assert.True(Play.Active("UI/rootview_MenuBar/view_UserTown/[group_right]/[btn_shop]/lbl_Badge"));	// NewManager's badge
 		Do(CELL + " Onclick_Main", () => Play.Active("UI/rootview_Store"));

@@ -1,36 +1,36 @@
 -- VELROVIK local database as SQL text: what the asset bundle localdb.unity3d carries as TextAsset "LocalDB".
 -- Tables and columns are those the 004 code reads (LocalDBManager.GetQueryResult / SQLiteQuery.Get*);
 -- the rows are a small consistent sample (ids that refer to other tables exist there). Times are "hh:mm:ss".
--- Conditions: condition1..3 / condition (ConditionChecker) "LV>=1"; quest conditions (QuestConditionValidator) "Op(Function(args),value)".
+-- Conditions: condition1..3 / condition (ConditionChecker, any case) "lv>=1", lower case where rootview_EnabledContents matches it as a string; quest conditions (QuestConditionValidator) "Op(Function(args),value)".
 -- Item lists (InventoryManager.GetUserStorageSlotList) "coin(100),resource(1,2)".
 
 CREATE TABLE TextConvertor(textuid INTEGER PRIMARY KEY, English TEXT, Korean TEXT);
 INSERT INTO TextConvertor(textuid, English) VALUES
 (1,'Text'),
-(14,'Coin'),(15,'Star'),(18,'Spend to finish now?'),(24,'Not enough coins. Buy more?'),(25,'Congratulations!'),(26,'Level {0}!'),(27,'You reached a new level.'),
-(37,'Lv.{0}'),(38,'Not enough stars. Buy more?'),(39,'ON'),(40,'OFF'),(41,'The item bag is full.'),(42,'The bag is full. Expand it?'),(43,'The bag is full. Expand it?'),
+(14,'Coin'),(15,'Star'),(18,'Spend stars to finish now?'),(24,'Not enough coins. Buy more?'),(25,'Congratulations!'),(26,'Level {0}!'),(27,'You reached a new level.'),
+(37,'Lv.{0}'),(38,'Not enough stars. Buy more?'),(39,'ON'),(40,'OFF'),(41,'The item bag is full.'),(42,'The deco storage is full.'),(43,'The tile storage is full.'),
 (44,'Do you enjoy the game? Please rate it!'),(45,'This product was already bought.'),
-(900,'Loading...'),(901,'Loading town...'),(902,'Loading user info...'),(903,'Loading inventory...'),(904,'Loading map...'),(905,'Loading quests...'),(906,'Loading mail...'),(907,'Loading resources...'),(908,'Almost done...'),
-(909,'Visiting friend...'),(910,'Loading friend town...'),(911,'Loading friend map...'),(912,'Loading friend info...'),(913,'Almost there...'),
+(900,'Loading...'),(901,'Loading town...'),(902,'Loading inventory...'),(903,'Loading map...'),(904,'Loading houses...'),(905,'Loading factories...'),(906,'Loading treasures...'),(907,'Loading user info...'),(908,'Loading quests...'),
+(909,'Visiting friend...'),(910,'Loading friend map...'),(911,'Loading friend houses...'),(912,'Almost done...'),(913,'Almost there...'),
 (1013,'House'),(1014,'Factory'),(1015,'Deco'),(1016,'Tile'),(1021,'New dress'),(1024,'Master'),(1056,'Login failed.'),(1059,'Login failed. Please try again.'),
 (1060,'Account linked.'),(1061,'Quit the game?'),(1064,'Level reward'),(1065,'Account unlinked.'),(1066,' Without a linked account your data may be lost.'),
-(1067,'Link Facebook?'),(1068,'Unlink Facebook?'),(1069,'Link Google?'),(1070,'Unlink Google?'),(1071,'Really delete your account?'),(1073,'A new version is out. Please update.'),(1076,'New costume'),
-(1200,'Profile'),(1204,'Lv.'),(1209,'Nickname'),(1210,'Town name'),(1211,'Introduction'),(1212,'Enter a new nickname.'),(1213,'Enter a new town name.'),(1214,'Write about yourself.'),
+(1067,'Link Facebook?'),(1068,'Unlink Facebook?'),(1069,'Link Google?'),(1070,'Unlink Google?'),(1071,'Really delete your account?'),(1073,'This account is already signed in elsewhere.'),(1076,'New costume'),
+(1200,'Profile'),(1204,'Lv.'),(1209,'Nickname'),(1210,'Introduction'),(1211,'Town name'),(1212,'Enter a new nickname.'),(1213,'Write about yourself.'),(1214,'Enter a new town name.'),
 (1215,'Female'),(1216,'Male'),(1217,'Cheerful'),(1218,'Calm'),(1224,'Character'),(1225,'Gender'),(1226,'Choose a gender.'),(1227,'Personality'),(1228,'Choose a personality.'),
-(1229,'Nickname changed.'),(1230,'Town name changed.'),(1231,'Gender changed.'),(1232,'Personality changed.'),(1233,'Introduction changed.'),(1235,'That name cannot be used.'),
+(1229,'Nickname changed.'),(1230,'Town name changed.'),(1231,'Gender changed.'),(1232,'Personality changed.'),(1233,'Introduction changed.'),(1235,'The introduction is the same as before.'),
 (1237,'Nickname'),(1238,'Town name'),(1239,'Say hello'),
-(1306,'Purchase canceled.'),(1307,'Purchase failed.'),(1308,'Purchase complete.'),(1309,'Buy {0} stars?'),(1310,'Buy {0} coins?'),(1312,'Event ended.'),(1313,'Buy for {0}?'),
-(1314,'{0:00}:{1:00}:{2:00} left'),(1315,'{0:0} days left'),(1512,'+{0} slots'),(1514,'Got {0} coins.'),(1515,'{0} coins'),(1517,'Sold'),(1518,'Not enough stars.'),
-(1803,'Mandrakes'),(1804,'Illustrations'),(1807,'???'),(1900,'Finish the quest now?'),(2008,'Upgrade conditions are not met.'),(2010,'Time {0}'),(2013,'Map expands'),(2014,'Building changes'),
-(2017,'Town hall'),(2018,'Upgrade complete!'),(2108,'It cannot get any tastier.'),(2321,'Finish building now?'),(2400,'Exploring'),(2418,'No item needed'),
-(2420,'Start exploring?'),(2421,'Exploration complete!'),(2422,'Not enough mandrakes.'),(2423,'Not enough items.'),(2424,'Treasure hunt'),(2425,'Exploration is over!'),
+(1306,'Purchase canceled.'),(1307,'Purchase failed.'),(1308,'Purchase complete.'),(1309,'Buy {0} stars?'),(1310,'Buy {0} coins?'),(1312,'Purchase complete.'),(1313,'Buy for {0}?'),
+(1314,'{0:00}:{1:00}:{2:00} left'),(1315,'{0:0} days left'),(1512,'+{0} slots'),(1514,'Got {0} coins.'),(1515,'{0} coins'),(1517,'Sold'),(1518,'The bag has been expanded.'),
+(1803,'Mandrakes'),(1804,'Illustrations'),(1807,'???'),(1900,'Give up this quest?'),(2008,'Upgrade conditions are not met.'),(2010,'Time {0}'),(2013,'Building changes'),(2014,'Map expands'),
+(2017,'Town hall'),(2018,'Upgrade complete!'),(2108,'It cannot get any tastier.'),(2321,'The bag is full. Expand it?'),(2400,'Exploring'),(2418,'No item needed'),
+(2420,'Start exploring?'),(2421,'Up to 3 explorations at a time.'),(2422,'Not enough mandrakes.'),(2423,'Not enough items.'),(2424,'Treasure hunt'),(2425,'Exploration is over!'),
 (2521,'The merchant has left.'),(2603,'A gift has arrived.'),(2700,'Friends'),(2701,'Find friends'),(2702,'Requests'),(2703,'Rewards'),(2704,'Lv.{0}'),(2705,'{0} days ago'),(2706,'{0} hours ago'),
-(2712,'Enter a nickname'),(2729,'{0} minutes ago'),(2731,'Friend request sent.'),(2732,'Add friend slots for {0} stars?'),(2733,'The friend list is full.'),(2743,'Help sent.'),
-(2760,'You are now friends.'),(2765,'Enter 2 to 8 characters.'),(2766,'Request already sent.'),(2767,'That user''s friend list is full.'),(2768,'Friend not found.'),(2770,'Already friends.'),(2771,'User not found.'),
+(2712,'Enter a nickname'),(2729,'{0} minutes ago'),(2731,'Friend request sent.'),(2732,'Add friend slots for {0} stars?'),(2733,'No more friend slots can be added.'),(2743,'Help sent.'),
+(2760,'You are now friends.'),(2765,'Enter 2 to 8 characters.'),(2766,'That user''s friend list is full.'),(2767,'Your friend list is full.'),(2768,'You cannot remove this friend yet.'),(2770,'A friend request is already pending.'),(2771,'No more friend requests today.'),
 (2901,'Shop'),(2902,'Treasure'),(2903,'Resource'),(2904,'Building'),(2905,'Shop'),(2906,'Resource'),(2907,'Treasure'),(2908,'Lv.{0} {1} opened'),(2909,'{0} joined your town!'),
 (2910,'{0} in the shop'),(2911,'{0} can be placed'),(2912,'Town hall Lv.{0} opened'),(2913,'Tavern upgrade'),(2914,'Merchant upgrade'),
-(3106,'Expand the bag?'),(3107,'The bag is at its largest.'),(3207,'Costume changed.'),(3208,'You do not own that costume.'),
-(4008,'{0} times'),(4011,'Free'),(4012,'{0} ticket'),(4013,'Draw {0} times?'),(4014,'Ticket'),(4016,'Draw with {0}?'),(4017,'free'),(4018,'a ticket'),(4019,'stars'),(4020,'a fixed ticket');
+(3106,'Expand the bag?'),(3107,'The bag is at its largest.'),(3207,'Costume changed.'),(3208,'Nothing was changed.'),
+(4008,'{0} times'),(4011,'Free'),(4012,'Again x{0}'),(4013,'Draw {0} times?'),(4014,'Ticket'),(4016,'Draw {0}?'),(4017,'for free'),(4018,'with a ticket'),(4019,'with coins'),(4020,'with a fixed ticket');
 UPDATE TextConvertor SET Korean = English;
 
 CREATE TABLE GameSettings(name TEXT PRIMARY KEY, value TEXT);
@@ -46,7 +46,7 @@ INSERT INTO Terms VALUES (1,'Terms of service: play fair and have fun.');
 CREATE TABLE User(id INTEGER, userid TEXT);
 
 CREATE TABLE PlayerLevel(level INTEGER, exp INTEGER, level_up_reward_coin INTEGER, level_up_reward_cash INTEGER);
-INSERT INTO PlayerLevel VALUES (1,0,0,0),(2,100,100,1),(3,300,200,2);
+INSERT INTO PlayerLevel VALUES (1,0,0,0),(2,100,100,1),(3,300,200,2),(4,600,300,3),(5,1000,400,4),(6,1500,500,5),(7,2100,600,6);
 
 CREATE TABLE TownHall(lv INTEGER, make_coin_time TEXT, make_coin_amount INTEGER, ani TEXT, mapsize TEXT, icon_class INTEGER, buildtime TEXT,
  upgrade_now_time_per_cash TEXT, type_price TEXT, price INTEGER, condition1 TEXT, condition2 TEXT, condition3 TEXT);
@@ -109,7 +109,7 @@ CREATE TABLE BasicFactories(uid INTEGER PRIMARY KEY, name TEXT);
 INSERT INTO BasicFactories VALUES (1,'Mine'),(2,'Lumber mill'),(3,'Well'),(4,'Farm');
 
 CREATE TABLE BasicFactoriesConstructing(basic_factory_id INTEGER, lv INTEGER, name TEXT, condition TEXT);
-INSERT INTO BasicFactoriesConstructing VALUES (1,1,'Mine','LV>=1'),(2,1,'Lumber mill','LV>=3'),(3,1,'Well','LV>=5'),(4,1,'Farm','LV>=7');
+INSERT INTO BasicFactoriesConstructing VALUES (1,1,'Mine','lv>=1'),(2,1,'Lumber mill','lv>=3'),(3,1,'Well','lv>=5'),(4,1,'Farm','lv>=7');
 
 CREATE TABLE BagExpansionCost(level INTEGER PRIMARY KEY, currentslot INTEGER, cost INTEGER);
 INSERT INTO BagExpansionCost VALUES (1,20,0),(2,30,10);
@@ -118,7 +118,7 @@ CREATE TABLE ConsumableItem(uid INTEGER PRIMARY KEY, name TEXT, image TEXT, enab
 INSERT INTO ConsumableItem VALUES (1,'Gacha ticket','ticket_ticket01',NULL,'HouseCard1'),(2,'Dessert','exp_dessert01',0,'HouseExp,50');
 
 CREATE TABLE TileSets(uid INTEGER PRIMARY KEY, name TEXT, ani TEXT, condition1 TEXT, condition2 TEXT, condition3 TEXT);
-INSERT INTO TileSets VALUES (1,'Stone road','1_1','LV>=1','LV>=1','LV>=1');
+INSERT INTO TileSets VALUES (1,'Stone road','1_1','lv>=1','lv>=1','lv>=1');
 
 CREATE TABLE Tiles(uid INTEGER PRIMARY KEY, setid INTEGER, name TEXT, ani TEXT, cost INTEGER, costtype TEXT, cost_sell INTEGER, costtype_sell TEXT,
  size TEXT, walkable TEXT, eco_type INTEGER, eco_point INTEGER);
@@ -229,7 +229,7 @@ INSERT INTO VfxList VALUES ('vfx_quest','quest_complete','ui','1'),('vfx_desire'
 INSERT INTO QuestList VALUES (4,2,NULL,'A toast for Rosy','Reach level 1.','No',3,'No',NULL,'GreaterEqualThan(Lv(),1)',NULL,NULL,NULL,
  'GreaterEqualThan(Lv(),1)',NULL,NULL,NULL,NULL,20,10,0,NULL,'1,3,0');
 INSERT INTO Dialog_String1 VALUES (3,0,'N','Cheers, {username}!',NULL);
-INSERT INTO TileSets VALUES (2,'Brick road','2_1','lv>=3','LV>=1','LV>=1');
+INSERT INTO TileSets VALUES (2,'Brick road','2_1','lv>=3','lv>=1','lv>=1');
 INSERT INTO DecoSets VALUES (2,'Fountains','LV>=1','LV>=1','LV>=1');
 INSERT INTO Decos VALUES (2,2,'Fountain','1_2',500,'coin',250,'coin',NULL,'1x1','LV>=1','LV>=1','LV>=1');
 INSERT INTO Tiles VALUES (3,2,'Brick road A','2_1',30,'coin',15,'coin','1x1','Y',1,1);
