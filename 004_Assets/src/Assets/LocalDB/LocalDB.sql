@@ -203,15 +203,14 @@ INSERT INTO HouseGachaRandomTable VALUES (1,1),(1,2);
 CREATE TABLE CashShop_NormalType(uid INTEGER PRIMARY KEY, tab_type TEXT, name TEXT, "desc" TEXT, sprite_name TEXT, thumb_name TEXT, cost_type TEXT, cost_amount INTEGER,
  android_price TEXT, reward_currency_type TEXT, reward_currency_amount INTEGER, reward_item TEXT, is_enable TEXT, is_event TEXT, is_unlimited_buy TEXT, push TEXT);
 INSERT INTO CashShop_NormalType VALUES (1,'cash','Star pouch','A few stars.','shop_star_1','','realmoney',1,'$0.99','cash',10,'','Y','N','Y','N'),
-(2,'coin','Coin bag','Some coins.','shop_coin_1','','cash',5,'','coin',500,'','Y','N','Y','N'),
-(3,'event','Starter pack','Stars and coins.','event_1','event_thumb_1','realmoney',1,'$1.99','cash',20,'coin(1000)','Y','Y','N','Y');
+(2,'coin','Coin bag','Some coins.','shop_coin_1','','cash',5,'','coin',500,'','Y','N','Y','N');
 
 CREATE TABLE CashShop_RecordType(uid INTEGER PRIMARY KEY, tab_type TEXT, name TEXT, "desc" TEXT, sprite_name TEXT, thumb_name TEXT, cost_type TEXT, cost_amount INTEGER,
  android_price TEXT, reward_currency_type TEXT, reward_currency_amount INTEGER, reward_item TEXT, is_enable TEXT, is_event TEXT, is_unlimited_buy TEXT, push TEXT);
 INSERT INTO CashShop_RecordType VALUES (1,'cash','First purchase','Double stars once.','shop_first_1','','realmoney',1,'$0.99','cash',20,'coin(500)','Y','N','N','N');
 
 CREATE TABLE CashShop_InAppProducts_Google(cash_shop_product_uid INTEGER, cash_shop_product_table_type TEXT, iap_id TEXT);
-INSERT INTO CashShop_InAppProducts_Google VALUES (1,'NORMAL','velrovik.star.10'),(3,'NORMAL','velrovik.pack.starter'),(1,'RECORD','velrovik.first.20');
+INSERT INTO CashShop_InAppProducts_Google VALUES (1,'NORMAL','velrovik.star.10'),(3,'RECORD','velrovik.pack.starter'),(1,'RECORD','velrovik.first.20');
 INSERT OR IGNORE INTO Mandrakes VALUES (0,'Owl','mand_0','mand_0','illust_0');
 
 -- issue 13: T#45 is what a purchase without enough stars (5100) shows; T#1309 / T#1310 confirm a coin / star amount
@@ -234,3 +233,5 @@ INSERT INTO DecoSets VALUES (2,'Fountains','LV>=1','LV>=1','LV>=1');
 INSERT INTO Decos VALUES (2,2,'Fountain','1_2',500,'coin',250,'coin',NULL,'1x1','LV>=1','LV>=1','LV>=1');
 INSERT INTO Tiles VALUES (3,2,'Brick road A','2_1',30,'coin',15,'coin','1x1','Y',1,1);
 INSERT INTO GameSettings VALUES ('build_now_time_per_cash','00:10:00');
+-- issue 21: the real-money event product is bought once (View_CashEventSection: CashShop_RecordType and its RECORD in-app product)
+INSERT INTO CashShop_RecordType VALUES (3,'event','Starter pack','Stars and coins.','event_1','event_thumb_1','realmoney',1,'$1.99','cash',20,'coin(1000)','Y','Y','N','Y');

@@ -74,12 +74,18 @@ public static class TownHallManager
 		if (packet.Data.ResultNumber != 0)
 			return;
 		Undisposables.m_NetworkManager.prop_TransactionSerial = packet.Data.TransactionSerial;
-
-		prop_Level = packet.Data.TownHallLevel;
-		prop_IsUpgrading = false;
-		prop_MakeCoinLeftTime = (int)packet.Data.NextMakeCoinLeftTime.TotalSeconds;
-		LoadTownHallInfo();
 		bh_deco_Normal.SetCurrency(packet.Data.ChangedCurrency);
+		Upgraded(packet.Data.TownHallLevel, packet.Data.NextMakeCoinLeftTime, packet.Data.ChangedMapSize);
+	}
+
+	// the upgrade is done (on time or for stars): the new level, its coin timer, and the map grown to its new size as the town's load sets it
+	public static void Upgraded(int arg_Level, TimeSpan arg_NextMakeCoinLeftTime, VELROVIK.ShareDataFormat.UserTileSize arg_MapSize)
+	{
+		prop_Level = arg_Level;
+		prop_IsUpgrading = false;
+		prop_MakeCoinLeftTime = (int)arg_NextMakeCoinLeftTime.TotalSeconds;
+		LoadTownHallInfo();
+		RefreshMap(arg_MapSize.Width, arg_MapSize.Height);
 		NewManager.SetNewIcon(NewManager.Type.TOWNHALL, false);
 		ObjectFinder.Seek(GameObject.Find("UI"), "rootview_TownHall").GetComponent<rootview_TownHall>().Refresh();
 	}

@@ -22,6 +22,11 @@ public class Townhall : House
 	{
 		if (ObjectFinder.Seek(GameObject.Find("Undisposables"), "MakeCity_Friend").GetComponent<MakeCity_Friend>().m_FriendInvite)
 			return;
+		if (TownHallManager.prop_IsUpgrading && TownHallManager.prop_UpgradeEndTime <= DateTime.Now)
+		{
+			Undisposables.m_NetworkManager.Regist<TownHallUpgradeCompleteRequest, TownHallUpgradeCompleteResponse>(new TownHallUpgradeCompleteRequest(), response_TownHallUpgradeCompleteResponse);
+			return;
+		}
 		VirtualUI.SetTownhallVUI(true);
 		ObjectFinder.Seek(GameObject.Find("UI"), "rootview_TownHall").GetComponent<rootview_TownHall>().Show();
 	}
@@ -29,6 +34,14 @@ public class Townhall : House
 	public void Onclick_Close()
 	{
 		ShowBuildCompleteBtn(TownHallManager.prop_IsUpgrading && TownHallManager.prop_UpgradeEndTime <= DateTime.Now);
+	}
+
+	void response_TownHallUpgradeCompleteResponse(BinaryPacket<TownHallUpgradeCompleteResponse> packet)
+	{
+		if (packet.Data.ResultNumber != 0)
+			return;
+		Undisposables.m_NetworkManager.prop_TransactionSerial = packet.Data.TransactionSerial;
+		TownHallManager.Upgraded(packet.Data.TownHallLevel, packet.Data.NextMakeCoinLeftTime, packet.Data.ChangedMapSize);
 	}
 
 	public void ShowBuildCompleteBtn(bool arg_Show)

@@ -75,6 +75,9 @@ public class rootview_Costume : View
 				"CostumeShop",
 				"AniClip"
 			} ).GetComponent<Renderer>().sortingOrder = 4500;
+			ObjectFinder.Seek( GameObject.Find( "Objects" ), new string[]{
+				"Characters"
+			} ).SetActive( true );
 			gameObject.SetActive( false );
 		}
 	}

@@ -2,7 +2,6 @@
 public class FactoryInfo
 {
 	public int m_UID;
-	public int m_Count;
 	public int m_StorageSlotKey;
 	public int m_MapStorageSlotKey;
 	public int m_QueueSize;

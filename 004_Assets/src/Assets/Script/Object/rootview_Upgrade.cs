@@ -11,10 +11,10 @@ public class rootview_Upgrade : View
 	public void Show(House arg_House)
 	{
 		m_House = arg_House;
+		ObjectFinder.Seek(gameObject, "view_Gift").GetComponent<view_Gift>().SettingData(arg_House, InventoryManager.m_list_Consumable);
 		Show();
 		MapManager.Show_MainUI(false);
 		VirtualUI.SetUpgradeVUI(true);
-		ObjectFinder.Seek(gameObject, "view_Gift").GetComponent<view_Gift>().SettingData(arg_House, InventoryManager.m_list_Consumable);
 		Refresh();
 	}
 

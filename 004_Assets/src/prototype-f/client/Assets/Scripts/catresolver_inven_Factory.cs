@@ -7,6 +7,6 @@ public class catresolver_inven_Factory : catresolver_Inven
     protected override AssetResourcePool.AtlasType prop_AtlasType { get { return AssetResourcePool.AtlasType.FACTORY; } }
     protected override int GetCount() { return InventoryManager.m_list_FactoryInfo.Count; }
     protected override int GetUid(int arg_Index) { return InventoryManager.m_list_FactoryInfo[arg_Index].m_UID; }
-    protected override int GetItemCount(int arg_Index) { return InventoryManager.m_list_FactoryInfo[arg_Index].m_Count; }
+    protected override int GetItemCount(int arg_Index) { return 1; }
     protected override string GetName(int arg_Uid) { return DBWrapper.GetFactoryName(arg_Uid); }
 }
