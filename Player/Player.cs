@@ -1,6 +1,6 @@
 // Player: the host's part of Unity for the VELROVIK client, and no more.
-// It builds each scene's root objects (the scene files are not in the first commit), loads 1_Update,
-// starts SceneManager_Update.StartUpdate() as the missing logo scene would, then runs frames and
+// It builds each scene's root objects (the scene files are not in the first commit), loads 0_Logo
+// (which loads 1_Update, whose builder starts the patch), then runs frames and
 // between frames takes commands on stdin: click PATH, call PATH Method [arg], input PATH text,
 // frames N, show [PATH], quit.
 using System;
@@ -20,6 +20,7 @@ public static class Player
 	// the objects each scene has at its root; the rest is found (and made) by name as the scripts ask
 	public static void RegisterScenes()
 	{
+		UnityHost.RegisterScene("0_Logo", () => SceneManager.LoadScene("1_Update"));	// what the logo scene did (also when the game goes back to it)
 		UnityHost.RegisterScene("1_Update", () =>
 		{
 			if (Undisposables.m_NetworkManager == null)
@@ -29,6 +30,7 @@ public static class Player
 					new GameObject(child).transform.SetParent(undisposables.transform);
 				undisposables.AddComponent<Undisposables>();
 			}
+			GameObject.Find("UI/rootview_Maintenence").AddComponent<rootview_Maintenance>();	// the maintenance window's button
 			// the logo scene started the patch once 1_Update was loaded
 			GameObject.Find("System/Tools/SceneManager").AddComponent<SceneManager_Update>().Invoke("StartUpdate", 0f);
 		});
@@ -59,9 +61,13 @@ public static class Player
 				GameObject.Find("Viewport/Objects/BasicFactories/BasicFactory_" + i).GetComponent<BasicFactory>().UID = i;
 			foreach (string window in new[] { "UI/rootview_Store/Root/view_SlotBase", "UI/rootview_Inventory/Root/view_SlotBase" })
 				ScrollBar(window, window + "/view_SlotContainer");
+			ScrollBar("UI/rootview_TownHall/Root/view_info/[group_eco]/[eco_scroll]", "UI/rootview_TownHall/Root/view_info/[group_eco]/[eco_list]");
+			for (int i = 0; i < 5; i++)	// the gacha's multi draw summary: a cell per draw (HouseGachaShop.multi_count), each with its rank's five stars
+				for (int star = 0; star < 5; star++)
+					Make(string.Format("UI/rootview_Gacha/Root/view_gatcha_result/[group_get_list]/[list]/{0}/[group_rank]/{1}", i, star));
 			BuildingPrefab("Prefabs/Deco");
-			BuildingPrefab("Prefabs/Seed");
-			BuildingPrefab("Prefabs/Seed_Factory");
+			BuildingPrefab("Prefabs/Seed", 2);	// a house and a factory stand on 2x2 tiles
+			BuildingPrefab("Prefabs/Seed_Factory", 2);
 			BuildingPrefab("Prefabs/Tile");
 			view_MandrakeDetail detail = (view_MandrakeDetail)Inspector("Prefabs/view_MandrakeDetail", typeof(view_MandrakeDetail));	// the plant book's mandrake detail:
 			detail.m_Story.SetActive(false);	// its story hidden, the rank's five stars
@@ -89,14 +95,17 @@ public static class Player
 
 	// a scroll bar's inspector links: its UIScrollBar and the scroll view it follows
 
-	// a map object's prefab (Deco, Seed: a house, Seed_Factory, Tile): its land collider (a tile's box for 1x1; the other colliders of other layers, off) and its
-	// region checker, a unit per tile of a 4x4 region at the tile's place, whose conflict box ignores the building's own land
-	static void BuildingPrefab(string path)
+	// a map object's prefab (Deco, Seed: a house, Seed_Factory, Tile): its land collider (the other colliders of other layers, off) and its
+	// region checker, a unit per tile of a 4x4 region at the tile's place, whose conflict box ignores the building's own land.
+	// The land of 1x1 is a tile's box; of 2x2, the box around its four tiles' boxes (twice as wide and high, up a tile's height), which
+	// overlaps no neighbouring tile's box (larger sizes cannot be covered by one axis-aligned box without reaching their neighbours)
+	static void BuildingPrefab(string path, int tiles = 1)
 	{
 		GameObject prefab = (GameObject)Resources.Load(path);
 		if (prefab.transform.childCount > 0) return;
 		BoxCollider2D land = ObjectFinder.Seek(prefab, "LandCollider").GetComponent<BoxCollider2D>();
-		land.size = new Vector2(50f, 50f);
+		land.size = new Vector2(50f, 50f) * tiles;
+		land.offset = new Vector2(0f, 50f * (tiles - 1));
 		land.transform.localScale = new Vector3(Map.m_TileWidth / 50f, Map.m_TileHeight / 50f, 1f);
 		foreach (string other in new[] { "PathCollider", "MainCollider_colorized" })
 			ObjectFinder.Seek(prefab, other).GetComponent<BoxCollider2D>().enabled = false;
@@ -150,11 +159,11 @@ public static class Player
 		bar.SetActive(true);
 	}
 
-	// what the logo scene did: load 1_Update (its builder starts the patch)
 	public static void Start()
 	{
 		RegisterScenes();
-		SceneManager.LoadScene("1_Update");
+		SceneManager.LoadScene("0_Logo");
+		UnityHost.Frame(FRAME);	// 0_Logo, then the 1_Update it loads
 		UnityHost.Frame(FRAME);
 	}
 
