@@ -62,6 +62,7 @@ public static class Player
 			foreach (string window in new[] { "UI/rootview_Store/Root/view_SlotBase", "UI/rootview_Inventory/Root/view_SlotBase" })
 				ScrollBar(window, window + "/view_SlotContainer");
 			ScrollBar("UI/rootview_TownHall/Root/view_info/[group_eco]/[eco_scroll]", "UI/rootview_TownHall/Root/view_info/[group_eco]/[eco_list]");
+			ScrollBar("UI/rootview_EnabledContents/Root/scrbar_Temp", "UI/rootview_EnabledContents/Root/view_SlotContainer");
 			for (int i = 0; i < 5; i++)	// the gacha's multi draw summary: a cell per draw (HouseGachaShop.multi_count), each with its rank's five stars
 				for (int star = 0; star < 5; star++)
 					Make(string.Format("UI/rootview_Gacha/Root/view_gatcha_result/[group_get_list]/[list]/{0}/[group_rank]/{1}", i, star));
