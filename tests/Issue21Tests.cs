@@ -52,7 +52,6 @@ public class Issue21Tests : IDisposable
 			Give<CashShopEventListResponse>(p => { p.CashShopEventProductList = new List<UserCashShopEventProduct> { new UserCashShopEventProduct { CashShopProductUid = 3, EventLeftTime = TimeSpan.FromHours(2) } }; return p; });
 			Give<CashShopBuyCashInAppProductResponse>(p => { asked++; return p; });
 		});
-		Play.Call(SHOP + " OnClick_Close", () => !Play.Active(SHOP));	// the event products' window of the town's start
 		Play.Call("UI/rootview_UserInfo OpenWindow UI/rootview_UserInfo/[group_star]", () => Play.Active(SHOP));
 		Play.Call(SHOP + " OnClick_Tab " + SHOP + "/Root/view_Tabs/tab_3", () => Play.Active(EV));
 		Play.Call(EV + " OnClickPurchase " + EV, () => Play.Text(BOX + "/lbl_desc") == "Buy for 1?");
