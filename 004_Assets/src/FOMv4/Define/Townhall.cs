@@ -13,9 +13,8 @@ public class Townhall : House
 	{
 		base.Awake();
 		m_IsTownHall = true;
-		m_Info = new HouseInfo();	// the scene held the town hall's (empty) info
+		m_Info = new HouseInfo();	// the scene held the town hall's (empty) info: no house of the Houses table
 		m_CurrentState = HouseState.NORMAL;
-		m_Info = new HouseInfo();	// no house of the Houses table
 	}
 
 	public void Onclick_MainCollider()
