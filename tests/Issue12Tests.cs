@@ -64,7 +64,7 @@ public class Issue12Tests : IDisposable
 		Play.Server.Given[typeof(SystemGiftGetItemResponse)] = r => { SystemGiftGetItemResponse g = (SystemGiftGetItemResponse)r; g.RewardNormalTypeResultUnit = Coins(500); return g; };
 		Gifts(cash);
 		Play.Call(CELL + "0 Onclick_Acquire", () => Play.Active(CELL + "1/view_Disabled"));
-		Assert.Equal((coins + 500).ToString(), Play.Text("UI/rootview_UserInfo/[group_coin]/lbl_value"));
+		Assert.Equal((coins + 500).ToString("#,##0"), Play.Text("UI/rootview_UserInfo/[group_coin]/lbl_value"));
 		Play.Call(BOX + " Onclick_Close", () => !Play.Active(BOX));
 		Assert.True(PlayerPrefs.HasKey("isNew_Gift_" + BIG));	// seen: the key as the cell reads it
 	}

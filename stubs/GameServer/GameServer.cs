@@ -9,12 +9,14 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
+using Microsoft.Data.Sqlite;
 using ProtoBuf.Meta;
 using OwlLibForUnity.Network;
 using OwlLibForUnity.Network.Packet;
 using OwlLibForUnity.Network.Packet.Headers;
 using OwlLibForUnity.Network.Packet.DataSerializer;
 using VELROVIK;
+using VELROVIK.ShareDataFormat;
 using VELROVIK.ClientServerPacket.ToServer;
 using VELROVIK.ClientServerPacket.ToClient;
 
@@ -25,6 +27,8 @@ public class GameServer
 		public long m_UserKey;
 		public string m_UUID;
 		public string m_UserToken;
+		public string m_NickName;
+		public string m_TownName;
 	}
 
 	//HttpSend 의 page 이름 -> packet_id
@@ -194,6 +198,8 @@ public class GameServer
 		lock (Given)
 			if (Given.TryGetValue(pair[1], out given))
 				response = given(response);
+			else if (account != null && response is UserGameDataBasicResponseV2)
+				response = NewTown((UserGameDataBasicResponseV2)response, account);
 		return response;
 	}
 
@@ -229,6 +235,11 @@ public class GameServer
 				account.m_UserKey = 10001 + m_Accounts.Count;
 				account.m_UUID = Guid.NewGuid().ToString();
 				m_Benders[bender] = m_Accounts[account.m_UserKey] = account;
+				if (request is CreateAccountRequest)
+				{
+					account.m_NickName = ((CreateAccountRequest)request).NickName;
+					account.m_TownName = ((CreateAccountRequest)request).TownName;
+				}
 			}
 			return account;
 		}
@@ -237,6 +248,28 @@ public class GameServer
 		if (key == null || !m_Accounts.TryGetValue((long)Get(request, key), out account))
 			return null;
 		return uuid == null || (string)Get(request, uuid) == account.m_UUID ? account : null;
+	}
+
+	//a new town's starting values: level 1 (its town hall, treasure hall and merchant's house too), the map size of LocalDB's TownHall lv 1, a starting purse, the account's names
+	UserGameDataBasicResponseV2 NewTown(UserGameDataBasicResponseV2 town, Account account)
+	{
+		town.Level = 1;
+		town.TownHall.Level = town.TreasureHall.Level = town.MerchantWandererHouse.Level = 1;
+		using (SqliteConnection db = new SqliteConnection("Data Source=:memory:"))
+		{
+			db.Open();
+			SqliteCommand command = db.CreateCommand();
+			command.CommandText = string.Concat(Directory.GetFiles(Path.Combine(m_Root, "004_Assets/src/Assets/LocalDB"), "*.sql").OrderBy(f => f).Select(File.ReadAllText));
+			command.ExecuteNonQuery();
+			command.CommandText = "SELECT mapsize FROM TownHall WHERE lv = 1";
+			string[] size = ((string)command.ExecuteScalar()).Split('x');
+			town.MapSize = new UserTileSize { Width = int.Parse(size[0]), Height = int.Parse(size[1]) };
+		}
+		town.Coin = 1000;
+		town.Cash = 20;
+		town.NickName = account.m_NickName;
+		town.TownName = account.m_TownName;
+		return town;
 	}
 
 	object Empty(Type type, string name, object request, Account account)
