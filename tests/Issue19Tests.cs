@@ -64,6 +64,6 @@ public class Issue19Tests : IDisposable
 		Play.Call("UI/mbox_Window_Confirm OnClick_OK", () => Play.Text(TR + "view_Tamhum_Detail/[group_stage]/1/lbl_value") == "RESOURCE x 10");
 		Assert.False(Play.Active(TR + "view_Tamhum_Detail/[group_stage]/2"));
 		Assert.True(Play.Active(MAP + "[group_list]/[group_list]/0/[spot]/[exploring]") && !Play.Active(MAP + "view_Working/[list_empty]"));
-		Assert.StartsWith("00:01:", Play.Text(MAP + "view_Working/[list]/0/[group_arrive_time]/lbl_value"));
+		Play.Until(() => Play.Text(MAP + "view_Working/[list]/0/[group_arrive_time]/lbl_value").StartsWith("00:01:"));	// its cell sets the time in Update, from the frame after it is shown
 	}
 }

@@ -61,9 +61,9 @@ public class rootview_Factory : View
 
 		Queue.Show(factory);
 
-		StartCoroutine(co_ShowSubMenu());
-
 		Show();
+
+		StartCoroutine(co_ShowSubMenu());
 	}
 
 	public void AddQueueItem(int arg_Uid)
