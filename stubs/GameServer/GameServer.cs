@@ -9,7 +9,6 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
-using Microsoft.Data.Sqlite;
 using ProtoBuf.Meta;
 using OwlLibForUnity.Network;
 using OwlLibForUnity.Network.Packet;
@@ -255,16 +254,13 @@ public class GameServer
 	{
 		town.Level = 1;
 		town.TownHall.Level = town.TreasureHall.Level = town.MerchantWandererHouse.Level = 1;
-		using (SqliteConnection db = new SqliteConnection("Data Source=:memory:"))
-		{
-			db.Open();
-			SqliteCommand command = db.CreateCommand();
-			command.CommandText = string.Concat(Directory.GetFiles(Path.Combine(m_Root, "004_Assets/src/Assets/LocalDB"), "*.sql").OrderBy(f => f).Select(File.ReadAllText));
-			command.ExecuteNonQuery();
-			command.CommandText = "SELECT mapsize FROM TownHall WHERE lv = 1";
-			string[] size = ((string)command.ExecuteScalar()).Split('x');
-			town.MapSize = new UserTileSize { Width = int.Parse(size[0]), Height = int.Parse(size[1]) };
-		}
+		SQLiteDB db = new SQLiteDB();
+		db.OpenStream("LocalDB", new MemoryStream(Directory.GetFiles(Path.Combine(m_Root, "004_Assets/src/Assets/LocalDB"), "*.sql").OrderBy(f => f).SelectMany(File.ReadAllBytes).ToArray()));
+		SQLiteQuery query = new SQLiteQuery(db, "SELECT mapsize FROM TownHall WHERE lv = 1");
+		query.Step();
+		string[] size = query.GetString("mapsize").Split('x');
+		query.Release();
+		town.MapSize = new UserTileSize { Width = int.Parse(size[0]), Height = int.Parse(size[1]) };
 		town.Coin = 1000;
 		town.Cash = 20;
 		town.NickName = account.m_NickName;
