@@ -54,7 +54,7 @@ namespace OwlLibForUnity.Cache
                 throw new ArgumentException(String.Format("StaticEnumNameCache, not enum type : {0}", typeof(ENUM_TYPE).ToString()));
             }
 
-            return Enum.GetValues(typeof(ENUM_TYPE)).Cast<ENUM_TYPE>().ToDictionary(enumValue => enumValue, enumValue => enumValue.ToString());
+            return Enum.GetValues(typeof(ENUM_TYPE)).Cast<ENUM_TYPE>().Distinct().ToDictionary(enumValue => enumValue, enumValue => enumValue.ToString());
         }
 
         private static Dictionary<string, ENUM_TYPE> CreateStringToEnumTable()
@@ -64,7 +64,7 @@ namespace OwlLibForUnity.Cache
                 throw new ArgumentException(String.Format("StaticEnumNameCache, not enum type : {0}", typeof(ENUM_TYPE).ToString()));
             }
 
-            return Enum.GetValues(typeof(ENUM_TYPE)).Cast<ENUM_TYPE>().ToDictionary(enumValue => enumValue.ToString(), enumValue => enumValue);
+            return Enum.GetNames(typeof(ENUM_TYPE)).ToDictionary(enumName => enumName, enumName => (ENUM_TYPE)Enum.Parse(typeof(ENUM_TYPE), enumName));
         }
     }
 }
