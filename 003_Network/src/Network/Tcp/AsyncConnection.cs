@@ -68,7 +68,7 @@ namespace OwlLibForUnity.Network.Tcp
         {
             try
             {
-                return Dns.BeginGetHostAddresses(host, result => Dns.EndGetHostAddresses(result), host);
+                return Dns.BeginGetHostAddresses(host, result => { try { Dns.EndGetHostAddresses(result); } catch (Exception) { } }, host);
             }
             catch (Exception e)
             {
@@ -82,7 +82,7 @@ namespace OwlLibForUnity.Network.Tcp
             IPAddress[] addressList = null;
             try
             {
-                var async = Dns.BeginGetHostAddresses(host, (IAsyncResult result) => { addressList = Dns.EndGetHostAddresses(result); }, host);
+                var async = Dns.BeginGetHostAddresses(host, (IAsyncResult result) => { try { addressList = Dns.EndGetHostAddresses(result); } catch (Exception) { addressList = null; } }, host);
                 if (!async.AsyncWaitHandle.WaitOne(1000))
                 {
                     Logger.Instance.Write(LogTypes.WARNING, 0, "AsyncConnection.Create, BeginGetHostAddresses AsyncWaitHandle Timeout");
