@@ -458,15 +458,15 @@ public class ConditionChecker
         switch(t_SubFunctionName)
         {
             case "Coin":
-                t_CompletionDescription = string.Format("{0}/{1}", UserInfoManager.prop_Coin, t_SubArguments[0]);
+                t_CompletionDescription = string.Format("{0}/{1}", UserInfoManager.prop_Coin, t_Arguments[1]);
                 break;
 
             case "Resource":
                 ResourceInfo t_ResourceInfo = InventoryManager.m_list_ResourceInfo.Find(x => x.m_UID == int.Parse(t_SubArguments[0]));
                 if (t_ResourceInfo != null)
-                    t_CompletionDescription = string.Format("{0}/{1}", t_ResourceInfo.m_Count, t_SubArguments[0]);
+                    t_CompletionDescription = string.Format("{0}/{1}", t_ResourceInfo.m_Count, t_Arguments[1]);
                 else
-                    t_CompletionDescription = string.Format("{0}/{1}", 0, t_SubArguments[0]);
+                    t_CompletionDescription = string.Format("{0}/{1}", 0, t_Arguments[1]);
                 break;
         }
 
@@ -549,7 +549,7 @@ public class ConditionChecker
         m_CurrentInstruction.m_Op = t_Op;
 
 
-        string[] t_ConditionResult = m_CurrentInstruction.m_argLeft.Split(new string[] { "LV", "COIN", "CASH", "HOUSE", "MAND", "DECO", "TILE" }, System.StringSplitOptions.RemoveEmptyEntries);
+        string[] t_ConditionResult = m_CurrentInstruction.m_argLeft.Split(new string[] { "LV", "COIN", "CASH", "HOUSE", "FACTORY", "MAND", "DECO", "TILE" }, System.StringSplitOptions.RemoveEmptyEntries);
         int t_ConditionLength = t_ConditionResult.Length;
 
         if ( t_ConditionLength == 1 )
