@@ -17,7 +17,8 @@ public class DBWrapper
     #region GetQuery...
     public static SQLiteQuery GetRecords(Tables arg_Table, string arg_Condition, params string[] arg_Fields )
     {
-        SQLiteQuery t_Cursor = LocalDBManager.GetQueryResult(QueryBuilder.Style.SELECT, arg_Table.ToString(), arg_Condition, false, arg_Fields);        
+        string t_TableName = (arg_Table == Tables.Decoes) ? "Decos" : arg_Table.ToString();
+        SQLiteQuery t_Cursor = LocalDBManager.GetQueryResult(QueryBuilder.Style.SELECT, t_TableName, arg_Condition, false, arg_Fields);        
         return t_Cursor;
     }
     #endregion
