@@ -56,7 +56,8 @@ public class AudioManager : MonoBehaviour
 			m_BGM_Adventure.GetComponent<AudioSource>().clip = (AudioClip)arg_AssetBundle.LoadAsset("Adventure");
 			m_BGM_Adventure.GetComponent<AudioSource>().Play();
 			m_BGM_Main.GetComponent<AudioSource>().Play();
-			m_BGM_Main.GetComponent<AudioSource>().mute = true;
+			m_BGM_Main.GetComponent<AudioSource>().mute = (m_Thema != THEMA.MORNING);
+			m_BGM_Adventure.GetComponent<AudioSource>().mute = (m_Thema == THEMA.MORNING);
 
 			LocalDataHandler local_data = new LocalDataHandler("AudioManage", false);
 			if (local_data.Read("bgm") == "False")
@@ -86,7 +87,7 @@ public class AudioManager : MonoBehaviour
 	//------------------------------------------------------------------------------
 	public void PlayBGM(THEMA value)
 	{
-		if(m_Thema == value)
+		if(m_Init == true && m_Thema == value)
 		{
 			return;
 		}
