@@ -392,6 +392,7 @@ public class BasicFactory : MonoBehaviour
                     SQLiteQuery sql = LocalDBManager.GetQueryResult(QueryBuilder.Style.SELECT, "BasicFactoriesConstructing", string.Format("basic_factory_id='{0}' and lv='1'", UID), false, new string[] { "condition" });
                     sql.Step();
                     int level = int.Parse(sql.GetString("condition").Substring(4));
+                    sql.Release();
                     if (level == UserInfoManager.prop_Level && !m_FactoryOpen)
                     {
                         m_BtnOpen.SetActive(true);
