@@ -563,7 +563,7 @@ public class InventoryManager
 		{
 			if (m_list_ResourceInfo[i].m_UID == arg_UID)
 			{
-				if (AvailableCapacity () < arg_Amount - m_list_ResourceInfo[i].m_Count)
+				if (AvailableCapacity () < arg_Amount)
 				{
 					return false;
 				}
@@ -1096,7 +1096,7 @@ public class InventoryManager
 	
 	public static int GetTileCount (int arg_SetID)
 	{
-		return m_list_TileInfo.Find(r => r.m_UID == arg_SetID).m_Count;
+		return m_list_TileInfo.Exists(r => r.m_UID == arg_SetID) ? m_list_TileInfo.Find(r => r.m_UID == arg_SetID).m_Count : 0;
 	}
 	
 	
