@@ -38,7 +38,7 @@ public class scrview_Infinite : MonoBehaviour
 			}
 		}
 		
-		if(m_AutoHide)
+		if(m_AutoHide && m_ScrollBar != null)
 		{
 			m_Transparency 	+= Time.deltaTime * (m_IsDragging ? 1 : -1) * 2.0f;
 			m_Transparency 	=  Mathf.Clamp(m_Transparency, 0, 1.0f);
@@ -93,10 +93,10 @@ public class scrview_Infinite : MonoBehaviour
 			if(m_ScrollBar != null)
 			{
 				m_ScrollBar.barSize = viewWorldtSize / groupWorldtSize;
-			}
 			
-			m_ScrollBar.value 		= m_ScrollView.movement == UIScrollView.Movement.Horizontal ? (m_WrapContent.transform.position.x - m_Offset) / m_MaxPos
-																								 : (m_WrapContent.transform.position.y - m_Offset) / m_MaxPos;
+				m_ScrollBar.value 		= m_ScrollView.movement == UIScrollView.Movement.Horizontal ? (m_WrapContent.transform.position.x - m_Offset) / m_MaxPos
+																									 : (m_WrapContent.transform.position.y - m_Offset) / m_MaxPos;
+			}
 		}
 	}
 }
