@@ -37,12 +37,17 @@ public class LocalDataHandler
 
     public void RemoveFile(string filename, bool isResource = false)
     {
+        string prevPath = Path;
+        string prevFileName = FileName;
         InsertPath(filename, isResource);
 
         if (File.Exists(Path))
         {
             File.Delete(Path);
         }
+
+        Path = prevPath;
+        FileName = prevFileName;
     }
 
     public void RemoveJSON(string key)
