@@ -42,6 +42,7 @@ namespace UnityEngine
 		public string text { get { return Encoding.UTF8.GetString(bytes); } }
 		public Texture2D texture { get { var t = new Texture2D(2, 2); t.LoadImage(bytes); return t; } }
 		public void LoadImageIntoTexture(Texture2D tex) { tex.LoadImage(bytes); }
+		public void Dispose() { m_Bytes = new byte[0]; }
 	}
 }
 

@@ -124,7 +124,7 @@ public sealed class view_Event : MonoBehaviour
 
 			int selectPos = 0;
 
-			if(m_Sschd.m_Event.Count != 1)
+			if((m_Sschd.m_Event.Count - m_EventCount) > 1)
 				m_Gap = (float)System.Math.Round((1 / (float)((m_Sschd.m_Event.Count - m_EventCount) - 1)), 4);
 			else
 				m_Gap = 0;
@@ -271,9 +271,10 @@ public sealed class view_Event : MonoBehaviour
 		yield return www;
 		if(www.isDone && www.error == null)
 		{
-			byte[] wwwSize = www.texture.EncodeToPNG();
+			Texture2D loadedTex = www.texture;
+			byte[] wwwSize = loadedTex.EncodeToPNG();
 
-			tex.mainTexture = www.texture;
+			tex.mainTexture = loadedTex;
 
 			www.LoadImageIntoTexture((Texture2D)tex.mainTexture);
 			yield return new WaitForEndOfFrame();
@@ -281,6 +282,7 @@ public sealed class view_Event : MonoBehaviour
 			File.WriteAllBytes(path, loaded);
 
 		}
+		www.Dispose();
 		
 	}
 
