@@ -49,10 +49,8 @@ public class view_IllustDetail : MonoBehaviour
 		{
 			if (TargetTexture.mainTexture == null)//일러스트 이미지설정
 			{
-				TargetTexture.mainTexture = new Texture2D(www.texture.width, www.texture.height);
+				TargetTexture.mainTexture = www.texture;
 			}
-			TargetTexture.mainTexture = www.texture;
-			www.LoadImageIntoTexture(TargetTexture.mainTexture as Texture2D);
 			yield return new WaitForEndOfFrame();
 			if (!File.Exists(cached_filaname))
 			{
@@ -61,6 +59,8 @@ public class view_IllustDetail : MonoBehaviour
 			}
 			TargetTexture.mainTexture.name = data.Stand_Illust;
 		}
+		www.Dispose();
+		www = null;
 		m_Imgae.gameObject.SetActive(true);
 		m_Imgae.mainTexture = TargetTexture.mainTexture;
 		ObjectFinder.Seek(GameObject.Find("UI"), new string[]{"rootview_Loading"}).SetActive(false);
@@ -195,7 +195,10 @@ public class view_IllustDetail : MonoBehaviour
 	
 		ESCWindowCloser.Remove(Close);
 
-		Resources.UnloadAsset(www.texture);
+		if (www != null)
+		{
+			Resources.UnloadAsset(www.texture);
+		}
 		DestroyImmediate(m_Imgae.mainTexture,true);
 		m_Imgae.mainTexture = null;
 		Destroy(this.gameObject);
