@@ -130,6 +130,7 @@ public class view_Mandrake : MonoBehaviour
 						img_Icon.SetActive(false);
 					}
 				}
+				qrMandrakeData.Release();
 			}
 			else
 			{
