@@ -334,6 +334,7 @@ public class SceneManager_Title : MonoBehaviour
 			});
 			eventList.Add(delegate()
 			{
+				LoadingIndicator.UnblockScene();
 				return;
 			});
 			MessageBoxManager.ShowMessageBox(MessageBoxManager.Type.CHECK, TextConvertor.Load(1073), eventList);
