@@ -197,6 +197,8 @@ public class rootview_MenuBar : MonoBehaviour
             return;
         if (realIndex < m_Friend.m_MyFriendsList.Count)
         {
+            if (!arg_This.activeSelf)
+                arg_This.SetActive(true);
             if (m_Friend.m_SinkNum == realIndex)
             {
                 ObjectFinder.Seek(arg_This, "[group_check]").SetActive(false);
