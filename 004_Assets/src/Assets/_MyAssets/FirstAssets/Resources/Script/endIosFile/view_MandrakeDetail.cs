@@ -150,6 +150,7 @@ public class view_MandrakeDetail : MonoBehaviour
 		        	    
 		SpineHelper.ChangeMandrakeAvatar(m_Ani, uid);
 		SpineHelper.ChangeMandrakeAnimation(m_Ani, Character.Animation.STAND, uid);
+		m_Ani.state.Complete -= ChangeAnimation;
 		m_Ani.state.Complete += ChangeAnimation;
 		
 		qr1 = dbwrapper_House.GetQR_HouseInfo(houseInfo.HouseId, "mandrake_grade", "mandrake_class");
@@ -270,6 +271,7 @@ public class view_MandrakeDetail : MonoBehaviour
 		m_Mandrake.SetActive(false);
         var sp = ObjectFinder.Seek(m_Mandrake, "aniclip_Front");
 		sp.transform.localScale = new Vector3(1, 1, 1);
+		m_Ani.state.Complete -= ChangeAnimation;
 		Destroy(gameObject);
 	}
 }
