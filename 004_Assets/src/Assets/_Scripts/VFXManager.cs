@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class VFXManager
 {
@@ -173,7 +174,7 @@ public class VFXManager
                     ChangeLayersRecursively(Go.transform, sqlInfo.GetString("position").Equals("local") ? "Movable" : "Char");
 
                     Go.AddComponent(typeof(VFX));
-                    Go.GetComponent<VFX>().m_Time = float.Parse(sqlInfo.GetString("time"));
+                    Go.GetComponent<VFX>().m_Time = float.Parse(sqlInfo.GetString("time"), CultureInfo.InvariantCulture);
                     Go.GetComponent<VFX>().Initialize();
                     Go.name = sqlInfo.GetString("type");
                     Go.transform.parent = ParentTransform;
@@ -204,7 +205,7 @@ public class VFXManager
                 ChangeLayersRecursively(Go.transform, sqlInfo.GetString("position").Equals("local") ? "Movable" : "Char");
 
                 Go.AddComponent(typeof(VFX));
-                Go.GetComponent<VFX>().m_Time = float.Parse(sqlInfo.GetString("time"));
+                Go.GetComponent<VFX>().m_Time = float.Parse(sqlInfo.GetString("time"), CultureInfo.InvariantCulture);
                 Go.GetComponent<VFX>().Initialize();
                 Go.name = sqlInfo.GetString("type");
                 Go.transform.parent = ParentTransform;
