@@ -568,7 +568,7 @@ public class Map : MonoBehaviour {
 	{
 		m_AvailableFieldSizeX = 53.74012f * ( (float)( MapManager.prop_Size.Width - 2 ) * 0.5f ) * 2.0f + 10f;
 		m_AvailableFieldSizeY = 53.74012f * ( (float)( MapManager.prop_Size.Height - 2 ) * 0.5f ) * 2.0f + 10f;
-		LandCollider_Map.GetComponent<BoxCollider2D>().size = new Vector2( m_AvailableFieldSizeY, m_AvailableFieldSizeX );
+		LandCollider_Map.GetComponent<BoxCollider2D>().size = new Vector2( m_AvailableFieldSizeX, m_AvailableFieldSizeY );
 		LandCollider_Map.transform.localPosition = Vector2.down * 19f * MapManager.prop_Size.Width;
 		if (MapManager.prop_Size.Width != MapManager.prop_Size.Height) {
 			LandCollider_Map.transform.Translate (Vector3.right * 27f);
