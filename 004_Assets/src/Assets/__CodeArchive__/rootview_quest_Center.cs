@@ -187,6 +187,8 @@ public class rootview_quest_Center : View
             GameObject go_UserChar = ObjectFinder.Seek (GameObject.Find ("Viewport"), "Objects", "Characters", "UserCharacter");
             UserCharacter userChar = go_UserChar.GetComponent<UserCharacter>();
             userChar.Happy();
+            if ( arg_LevelUp )
+                UserInfoManager.LevelUp () ;
         } else {
             string[] tmp = NovelTaleKey.Split (',');
 
