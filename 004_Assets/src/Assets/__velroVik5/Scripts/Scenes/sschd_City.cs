@@ -123,7 +123,7 @@ public class sschd_City : MonoBehaviour
         {
             DebugHelper.Log("Pause");
 
-            m_PauseTime = new TimeSpan(DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+            m_PauseTime = new TimeSpan(DateTime.Now.Ticks);
 
             GameObject _BasicFactory = ObjectFinder.Seek(GameObject.Find("UI"), "rootview_BasicFactory");
             if(_BasicFactory.activeSelf)
@@ -136,7 +136,7 @@ public class sschd_City : MonoBehaviour
         {
             DebugHelper.Log("Resume");
 
-            m_ResumeTime = new TimeSpan(DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+            m_ResumeTime = new TimeSpan(DateTime.Now.Ticks);
             
             if (BasicFactories.Count != 0)
             {
