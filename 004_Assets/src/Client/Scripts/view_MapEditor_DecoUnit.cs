@@ -44,6 +44,7 @@ public class view_MapEditor_DecoUnit : view_MapEditor_Unit {
 		q.Step();
 		packId = int.Parse(q.GetString("ani").Split('_')[0]);
 		resourceId = int.Parse(q.GetString("ani").Split('_')[1]);
+		q.Release();
 		bundleName = string.Format("deco_{0}.unity3d", packId);
 		fileName = string.Format("{0}_obj_{1}_SkeletonData", packId, resourceId);
 		
