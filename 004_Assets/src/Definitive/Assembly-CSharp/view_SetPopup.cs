@@ -22,7 +22,7 @@ public class view_SetPopup : MonoBehaviour
 		m_tag_Install.m_setid = arg_SetId;
 		m_tag_Install.m_uid = arg_Uid;
 
-		SQLiteQuery t_q_Set = LocalDBManager.GetQueryResult(QueryBuilder.Style.SELECT, arg_Category == Category.TILE ? "TileSets" : "DecoSets", string.Format("uid = {0}", arg_SetId), false, "name");
+		SQLiteQuery t_q_Set = LocalDBManager.GetQueryResult(QueryBuilder.Style.SELECT, arg_Category == Category.TILE ? "TileSets" : arg_Category == Category.THEME ? "ThemeSets" : "DecoSets", string.Format("uid = {0}", arg_SetId), false, "name");
 		m_lbl_Title.text = t_q_Set.Step() ? t_q_Set.GetString("name") : string.Empty;
 		t_q_Set.Release();
 
