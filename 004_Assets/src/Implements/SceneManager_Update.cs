@@ -147,10 +147,10 @@ public class SceneManager_Update : MonoBehaviour
 			var Parsed = (string)arg_Params [0];
 			JSONNode JSONRoot = JSON.Parse (Parsed);
 
-			string RealVersion = Regex.Replace(JSONRoot ["Version"].Value, @"\D", string.Empty);
-			string ClientVersion = Regex.Replace(Application.version, "\\D", string.Empty);
+			string[] RealVersion = Regex.Split(JSONRoot ["Version"].Value, @"\D+");
+			string[] ClientVersion = Regex.Split(Application.version, "\\D+");
 			 
-			if (float.Parse(RealVersion) <= float.Parse(ClientVersion))
+			if (CompareVersions(RealVersion, ClientVersion) <= 0)
 			{
 				DebugHelper.Log ("[SceneManager_Update] ValidateVersion : OK");
 				m_Executor.ExecuteNext ();
@@ -371,6 +371,19 @@ public class SceneManager_Update : MonoBehaviour
         // Download asset bundles
         m_assetBundleManager.LoadAssetBundles(oncomplete_LoadAssetBundles, onerror_LoadAssetBundles);
     }
+
+	private int CompareVersions(string[] arg_A, string[] arg_B)
+	{
+		int count = Mathf.Max(arg_A.Length, arg_B.Length);
+		for (int i = 0; i < count; i++)
+		{
+			long a = (i < arg_A.Length && arg_A[i].Length > 0) ? long.Parse(arg_A[i]) : 0;
+			long b = (i < arg_B.Length && arg_B[i].Length > 0) ? long.Parse(arg_B[i]) : 0;
+			if (a != b)
+				return a < b ? -1 : 1;
+		}
+		return 0;
+	}
 
 	void Animate()
 	{
