@@ -16,9 +16,15 @@ public class ScreenShot : MonoBehaviour {
 		string name = string.Format("mandtown_{0}.png", System.DateTime.Now.ToString("yyyyMMdd"));
 		string ImageFilePath = string.Format("{0}/{1}", Application.persistentDataPath, name);
 		
+		if (System.IO.File.Exists(ImageFilePath))
+			System.IO.File.Delete(ImageFilePath);
+		
 		Application.CaptureScreenshot(name);
 		
 		yield return new WaitForEndOfFrame();
+		
+		while (!System.IO.File.Exists(ImageFilePath))
+			yield return null;
 		
 		GLink.sharedInstance ().executeArticlePostWithImage (ImageFilePath);
 	}
