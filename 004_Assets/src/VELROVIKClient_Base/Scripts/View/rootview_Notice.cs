@@ -72,6 +72,13 @@ public class rootview_Notice : MonoBehaviour
         }
         else
         {
+            LoadingIndicator.UnblockScene();
+            OnError_GetNoticeList(string.Format("Error on notice request. : {0}", packet.Data.ResultNumber));
+            this.gameObject.SetActive(false);
+            if (m_Executor != null)
+            {
+                m_Executor.ExecuteNext();
+            }
         }
     }
     private IEnumerator GetNoticeList(delegate_ErrorHandler arg_ErrorHandler)
@@ -86,6 +93,7 @@ public class rootview_Notice : MonoBehaviour
             }
 
             var fileName = m_List_Notice[i].OpenParameter;
+            m_current_NoticeName = fileName;
             WWW www_Notice = new WWW(string.Format("{0}/{1}.png", m_url_Notice, fileName));
             yield return www_Notice;
 
@@ -109,6 +117,7 @@ public class rootview_Notice : MonoBehaviour
     {
         this.gameObject.SetActive(true);
         view_Notice.SetActive(true);
+        m_current_NoticeName = m_List_Notice.Find(x => x.NoticeKey == arg_NoticeKey).OpenParameter;
 
         Show(m_CashedNotices[arg_NoticeKey]);
     }
