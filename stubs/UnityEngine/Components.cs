@@ -10,6 +10,7 @@ namespace UnityEngine
 		public int sortingOrder { get; set; }
 		public Material[] materials { get; set; } = { new Material((Shader)null) };
 		public Material material { get { return materials[0]; } set { materials[0] = value; } }
+		public Material[] sharedMaterials { get { return (Material[])materials.Clone(); } set { materials = value; } }
 	}
 	public class MeshRenderer : Renderer { }
 

@@ -137,11 +137,15 @@ public class MakeCity_Friend : MonoBehaviour
 		tk2dSprite backgroundLeftSprite = ObjectFinder.Seek(goLandscape, "Background_Left").GetComponent<tk2dSprite>();
 		tk2dSprite backgroundRightSprite = ObjectFinder.Seek(goLandscape, "Background_Right").GetComponent<tk2dSprite>();
 
-		for (int i = 0; i < backgroundLeftSprite.GetComponent<MeshRenderer>().materials.Length; i++)
+		Material[] leftMaterials = backgroundLeftSprite.GetComponent<MeshRenderer>().sharedMaterials;
+		Material[] rightMaterials = backgroundRightSprite.GetComponent<MeshRenderer>().sharedMaterials;
+		for (int i = 0; i < leftMaterials.Length; i++)
 		{
-			backgroundLeftSprite.GetComponent<MeshRenderer>().materials[i] = null;
-			backgroundRightSprite.GetComponent<MeshRenderer>().materials[i] = null;
+			leftMaterials[i] = null;
+			rightMaterials[i] = null;
 		}
+		backgroundLeftSprite.GetComponent<MeshRenderer>().sharedMaterials = leftMaterials;
+		backgroundRightSprite.GetComponent<MeshRenderer>().sharedMaterials = rightMaterials;
 	}
 	#endregion
 
