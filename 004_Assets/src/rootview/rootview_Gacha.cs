@@ -320,7 +320,7 @@ public class rootview_Gacha : View
         m_GachaDo.SetActive(false);
         if (m_GachaType == GACHATYPE.MULTI)
         {
-            if (m_MultiSink < m_MultiCount - 1)
+            if (m_MultiSink < m_MulitData.Count - 1)
             {
                 m_MultiSink++;
             }
@@ -1729,6 +1729,8 @@ public class rootview_Gacha : View
                             TextConvertor.Load(4014);
                         ObjectFinder.Seek(free, "[value]", "lbl_value").GetComponent<UILabel>().text =
                             InventoryManager.m_list_Consumable[i].Count.ToString();
+
+                        break;
                     }
                     else
                     {
@@ -1796,7 +1798,7 @@ public class rootview_Gacha : View
         {
             if (houseqr.GetString("is_enable_store") != "y")
             {
-                break;
+                continue;
             }
 
             if (houseqr.GetInteger("free_cooldown_slot") == 0)
