@@ -97,10 +97,10 @@ public class view_TreasureProgress : MonoBehaviour
         GameObject Type0 = ObjectFinder.Seek(Member, "[type_0]");
         GameObject Type1 = ObjectFinder.Seek(Member, "[type_1]");
 
-        Type0.SetActive(m_Point.m_MandArray.Count < 5);
-        Type1.SetActive(m_Point.m_MandArray.Count == 5);
+        Type0.SetActive(m_Point.m_MandNeedCount < 5);
+        Type1.SetActive(m_Point.m_MandNeedCount == 5);
 
-        if (m_Point.m_MandArray.Count < 5)
+        if (m_Point.m_MandNeedCount < 5)
         {
             float StartX = -172.5f + 57.5f * (4 - m_Point.m_MandNeedCount);
 
