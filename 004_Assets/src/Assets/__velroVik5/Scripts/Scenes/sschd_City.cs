@@ -272,11 +272,15 @@ public class sschd_City : MonoBehaviour
         tk2dSprite _Left = ObjectFinder.Seek(_Landscape, "Background_Left").GetComponent<tk2dSprite>();
         tk2dSprite _Right = ObjectFinder.Seek(_Landscape, "Background_Right").GetComponent<tk2dSprite>();
 
-        for (int i = 0; i < _Left.GetComponent<MeshRenderer>().materials.Length; i++)
+        Material[] _LeftMaterials = _Left.GetComponent<MeshRenderer>().sharedMaterials;
+        Material[] _RightMaterials = _Right.GetComponent<MeshRenderer>().sharedMaterials;
+        for (int i = 0; i < _LeftMaterials.Length; i++)
         {
-            _Left.GetComponent<MeshRenderer>().materials[i] = null;
-            _Right.GetComponent<MeshRenderer>().materials[i] = null;
+            _LeftMaterials[i] = null;
+            _RightMaterials[i] = null;
         }
+        _Left.GetComponent<MeshRenderer>().sharedMaterials = _LeftMaterials;
+        _Right.GetComponent<MeshRenderer>().sharedMaterials = _RightMaterials;
     }
 
     public void CheckEventList()
