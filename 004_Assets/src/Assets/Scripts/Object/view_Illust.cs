@@ -62,7 +62,7 @@ public class view_Illust : MonoBehaviour {
 			
 			//update contents for every children
 			ObjectFinder.Seek (obj.transform.GetChild (i).gameObject, "lbl_Job").GetComponent<UILabel> ().text = q.GetString ("title");
-
+			q.Release();
 		}
 	}
 	//overlapped on illust cell
