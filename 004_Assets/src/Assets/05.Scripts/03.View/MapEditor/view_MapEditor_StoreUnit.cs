@@ -137,6 +137,7 @@ public class view_MapEditor_StoreUnit : MonoBehaviour
 
         assetSetID = int.Parse(queryResult.GetString("ani").Split('_')[0]);
         assetID = int.Parse(queryResult.GetString("ani").Split('_')[1]);
+        queryResult.Release();
         assetBundle = string.Format("deco_{0}.unity3d", assetSetID);
         assetName = string.Format("{0}_obj_{1}_SkeletonData", assetSetID, assetID);
         
