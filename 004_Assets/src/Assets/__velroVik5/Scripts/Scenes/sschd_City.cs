@@ -1431,12 +1431,7 @@ public class sschd_City : MonoBehaviour
 
             if (www.isDone && www.error == null)
             {
-                if (TargetTexture.mainTexture == null)
-                    TargetTexture.mainTexture = new Texture2D(www.texture.width, www.texture.height);
-
                 TargetTexture.mainTexture = www.texture;
-
-                www.LoadImageIntoTexture((Texture2D)TargetTexture.mainTexture);
                 yield return new WaitForEndOfFrame();
 
                 if (!File.Exists(cached_filaname))
@@ -1454,6 +1449,7 @@ public class sschd_City : MonoBehaviour
             {
                 DebugHelper.Log(www.error);
             }
+            www.Dispose();
 
             TargetTexture = null;
 
@@ -1477,12 +1473,7 @@ public class sschd_City : MonoBehaviour
 
             if (www.isDone && www.error == null)
             {
-                if (TargetTexture2.mainTexture == null)
-                    TargetTexture2.mainTexture = new Texture2D(www.texture.width, www.texture.height);
-
                 TargetTexture2.mainTexture = www.texture;
-
-                www.LoadImageIntoTexture((Texture2D)TargetTexture2.mainTexture);
                 yield return new WaitForEndOfFrame();
 
                 if (!File.Exists(cached_filaname))
@@ -1501,6 +1492,7 @@ public class sschd_City : MonoBehaviour
             {
                 DebugHelper.Log(www.error);
             }
+            www.Dispose();
 
             TargetTexture2 = null;
 
