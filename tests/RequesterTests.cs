@@ -36,9 +36,9 @@ public class RequesterTests
 		return new PacketSerializer<PacketBinaryHeader>(new PacketBinaryHeaderSerializer(), new ProtoBufSerializerWithTypeModel(model));
 	}
 
-	VELROVIKTcpRequester Tcp(int port)
+	VELROVIKTcpRequester Tcp(int port, string host = "127.0.0.1")
 	{
-		VELROVIKTcpRequester tcp = new VELROVIKTcpRequester("127.0.0.1", port, 1 << 20, 1 << 20, 3.0, 0.1, 2, 60.0,
+		VELROVIKTcpRequester tcp = new VELROVIKTcpRequester(host, port, 1 << 20, 1 << 20, 3.0, 0.1, 2, 60.0,
 			Serializer(new VELROVIKClientPacketDataSerializerRequest()), Serializer(new VELROVIKClientPacketDataSerializerResponse()),
 			(error, packet) => m_Log.Add(error + " " + (packet == null ? "null" : packet.Data.ResultNumber.ToString())),
 			(userKey, userToken) => m_Token = userToken);
@@ -128,6 +128,13 @@ public class RequesterTests
 	public void MissingServerGivesConnectTimeout()
 	{
 		LogIn(Tcp(FreePort()), "nobody");
+		Assert.Equal(new[] { "NetworkTimeoutWhileConnecting null" }, m_Log);
+	}
+
+	[Fact]
+	public void UnknownHostGivesConnectTimeout()
+	{
+		LogIn(Tcp(s_Server.TcpPort, "nosuchhost.invalid"), "nobody");
 		Assert.Equal(new[] { "NetworkTimeoutWhileConnecting null" }, m_Log);
 	}
 }
