@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using VELROVIK.ClientServerPacket.ToClient;
 using Xunit;
 
 // Issue 6's jobs through Player's scene builders and the game's scripts, against the stand-in server on DevSettings' ports.
@@ -59,5 +60,18 @@ public class PlayerJobTests : IDisposable
 		Play.Call(Play.SM + "Login_Google", () => Play.Active("UI/mbox_Window_Confirm"));
 		Assert.Equal(StringBeforeDownloadingAssets.GetMessage(7), Play.Text("UI/mbox_Window_Confirm/lbl_desc"));	// NetworkTimeoutWhileConnecting
 		Play.Call("UI/mbox_Window_Confirm OnClick_OK", () => Play.Scene() == "1_Update");
+	}
+
+	[Fact]
+	public void AlreadyLoggedInCancelUnblocksTitle()
+	{
+		Play.Boot(m_Data);
+		Play.Title();
+		Play.Call("UI/rootview_Terms Onclick_AgreeTerms", () => Play.Active(Play.START));
+		Play.Call(Play.SM + "OnClick_Start", () => Play.Active("UI/rootview_Login"));
+		Play.Server.Given[typeof(LoginAccountResponse)] = r => { LoginAccountResponse c = (LoginAccountResponse)r; c.ResultNumber = (int)LoginAccountResponse.Result.ALREADY_LOGGINED; return c; };
+		Play.Call(Play.SM + "Login_Google", () => Play.Active("UI/mbox_Window_Confirm"));
+		Play.Call("UI/mbox_Window_Confirm OnClick_Cancel", () => !Play.Active("UI/mbox_Window_Confirm"));	// the back key
+		Assert.False(Play.Active("Undisposables/LoadingIndicator"));
 	}
 }
