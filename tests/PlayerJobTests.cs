@@ -74,4 +74,19 @@ public class PlayerJobTests : IDisposable
 		Play.Call("UI/mbox_Window_Confirm OnClick_Cancel", () => !Play.Active("UI/mbox_Window_Confirm"));	// the back key
 		Assert.False(Play.Active("Undisposables/LoadingIndicator"));
 	}
+
+	// the version's parts compared one by one: a client of 1.1.0 is newer than the server's 1.0.10
+	[Fact]
+	public void NewerClientVersionReachesTitle()
+	{
+		string cfg = Path.Combine(UnityHost.ProjectRoot, "stubs/GameServer/www/Android/Version.cfg"), was = File.ReadAllText(cfg), version = UnityHost.Version;
+		try
+		{
+			File.WriteAllText(cfg, "{ \"Version\": \"1.0.10\" }");
+			UnityHost.Version = "1.1.0";
+			Play.Boot(m_Data);
+			Play.Title();
+		}
+		finally { File.WriteAllText(cfg, was); UnityHost.Version = version; }
+	}
 }
