@@ -119,6 +119,18 @@ public class Issue8Tests : IDisposable
 		Assert.False(Play.Active(H + "Light"));
 	}
 
+	// quest 1 has no story: its level-up shows at once
+	[Fact]
+	public void LevelUpWithoutStory()
+	{
+		Town(false);
+		Complete(3);
+		Do("UI/rootview_quest_Center onclick_CloseQuest", () => true);
+		Do(L + " onclick_ShowSelectedQuest Quest_0", () => Play.Text(C + "btn_OK/lbl_Normal") == "완료");
+		Do("UI/rootview_quest_Center onclick_OK", () => Play.Active("UI/mbox_Reward"));
+		Assert.Equal("Level 3!", Play.Text("UI/mbox_Reward/lbl_title"));
+	}
+
 	// quest 4's story ends in a level-up to 3: coins, stars, then the new brick road tiles, which open the shop
 	[Fact]
 	public void LevelUp()
