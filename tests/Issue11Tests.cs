@@ -127,6 +127,12 @@ public class Issue11Tests : IDisposable
 		Do("UI/rootview_MenuBar OnClick_MyTown", () => Active(LM));
 		Until(() => !Active(LM));
 		Assert.True(Active("UI/rootview_UserInfo/[group_user_info]") && !Active("UI/rootview_MenuBar/view_FriendMenu") && !Active("Viewport/Objects/Houses/1"));
+		// a longer list the next time: the menu bar's cells past the first list show again
+		Give<FriendUserMyFriendResponse>(r => { foreach (string n in new[] { "Me", "Bora", "Cho", "Dan" }) r.MyFriendList.Add(new UserFriendMyFriendList { NickName = n, UserTownLevel = 1 }); return r; });
+		Do("UI/rootview_MenuBar OnClick_Friends", () => Text(MY + 3 + E + "lbl_name") == "Dan");
+		const string W = "UI/rootview_MenuBar/view_FriendMenu/[group_friend_list]/[group_list]/";
+		Do(() => View<view_myfriend>(MV).OnClick_Visit(Go(MY + 1)), () => Text(W + "3/[group_name]/lbl_name") == "Dan");
+		Assert.True(Go(W + 3).activeSelf);
 	}
 
 	[Fact]
