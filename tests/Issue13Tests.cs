@@ -126,6 +126,8 @@ public class Issue13Tests : IDisposable
 		Given<HouseGachaShopBuyWithCurrencyForMultiResponse>(p => { p.ChangedCurrency = new UserCost(CostTypes.CASH, 2); p.HouseGachaResultUnitList = new List<RewardNormalTypeResultUnit> { House(1), House(2) }; return p; });
 		Buy(G + " OnClick_Multi " + M, "Draw 5 times?", () => Play.Text(STARS) == "2");
 		Assert.Equal(houses + 4, InventoryManager.m_list_HouseInfo.Count);
+		Play.Call(G + " OnClick_SingleResultClose", () => Play.Text(GOT) == "Rosy's Field");
+		Play.Call(G + " OnClick_SingleResultClose", () => Play.Active(G + "/Root/view_gatcha_result"));	// the two results, though the shop draws 5
 	}
 
 	[Fact]
