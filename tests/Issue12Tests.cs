@@ -125,4 +125,14 @@ public class Issue12Tests : IDisposable
 		Play.Call(NOTICE + "0 Onclick_Show", () => image() != null);
 		Assert.Equal(8, image().width);	// the server's 8x4 placeholder, not a blank 700x400
 	}
+
+	// the server refuses the notices: the town's load chain goes on and the notice window goes away
+	[Fact]
+	public void RefusedNoticesLetTheTownLoad()
+	{
+		Play.SignIn(m_Data);
+		Play.Server.Given[typeof(SystemNoticeResponse)] = r => { SystemNoticeResponse n = (SystemNoticeResponse)r; n.ResultNumber = 1; return n; };
+		Enter();
+		Assert.False(Play.Active("UI/rootview_Notice"));
+	}
 }
