@@ -51,6 +51,9 @@ public class TownTests : IDisposable
 		Assert.False(Play.Active("Viewport/Map/Tile_16"));
 		Assert.Equal(4, Player.Lookup("Viewport/Objects/Houses/1").GetComponent<House>().m_Info.m_Desirability);
 		Assert.Equal(2, Player.Lookup("Viewport/Objects/Factories/1").GetComponent<Factory>().m_Info.m_QueueSize);
+		AudioSource main = Player.Lookup("AudioManager/BGM_Main").GetComponent<AudioSource>();	// the town's music from the bgm bundle
+		Play.Until(() => main.clip != null);
+		Assert.True(!main.mute && Player.Lookup("AudioManager/BGM_Adventure").GetComponent<AudioSource>().mute);
 	}
 
 	// each menu bar button (rootview_MenuBar's handler) opens its window; the window's close handler closes it
