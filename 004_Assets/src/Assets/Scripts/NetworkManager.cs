@@ -421,39 +421,39 @@ public class NetworkManager : MonoBehaviour
             int actionNum = 0;
             switch ((SystemError.Result)systemErrorPacket.Data.ResultNumber)
             {
-                case SystemError.Result.AccessUserDataIsDifferent:
+                case SystemError.Result.SERVER_MAINTENANCE_ENABLE:
                     actionNum = 3;
                     message = StringBeforeDownloadingAssets.GetMessage(13);
                     break;
-                case SystemError.Result.UsertokenValidationFailure:
+                case SystemError.Result.LOGIC_VERSION_NOT_SUPPORT:
                     actionNum = 1;
                     message = StringBeforeDownloadingAssets.GetMessage(14);
                     break;
-                case SystemError.Result.TransactionSerialIsDifferent:
+                case SystemError.Result.CONTENTS_VERSION_NOT_SUPPORT:
                     actionNum = 2;
                     message = StringBeforeDownloadingAssets.GetMessage(15);
                     break;
-                case SystemError.Result.ContentsVersionIsDifferent:
+                case SystemError.Result.PACKET_INVALID:
                     actionNum = 2;
                     message = StringBeforeDownloadingAssets.GetMessage(18);
                     break;
-                case SystemError.Result.GenerateSecureKeyFailure:
+                case SystemError.Result.TRANSACTION_SERIAL_INVALID:
                     actionNum = 3;
                     message = StringBeforeDownloadingAssets.GetMessage(16);
                     break;
-                case SystemError.Result.InitialDB_DBDataCached:
+                case SystemError.Result.GAME_SERVER_USER_PROCESSING:
                     actionNum = 0;
                     message = StringBeforeDownloadingAssets.GetMessage(19);
                     break;
-                case SystemError.Result.InformMessage_ServerCheck:
+                case SystemError.Result.USER_NOT_EXIST:
                     actionNum = 4;
                     message = StringBeforeDownloadingAssets.GetMessage(17);
                     break;
-                case SystemError.Result.UnidentifiedClientNumberForMaintenance:
+                case SystemError.Result.USER_BLOCKED:
                     actionNum = 3;
                     message = StringBeforeDownloadingAssets.GetMessage(21);
                     break;
-                case SystemError.Result.SessionGenerationFailed:
+                case SystemError.Result.ACCOUNT_PERMISSION_EXPIRE:
                     actionNum = 3;
                     message = StringBeforeDownloadingAssets.GetMessage(20);
                     break;
@@ -490,7 +490,7 @@ public class NetworkManager : MonoBehaviour
                 }
             });
 
-            if (systemErrorPacket.Data.ResultNumber == (int)SystemError.Result.ContentsVersionIsDifferent)
+            if (systemErrorPacket.Data.ResultNumber == (int)SystemError.Result.PACKET_INVALID)
                 MessageBoxManager.ShowMessageBox(MessageBoxManager.Type.CHECK, string.Format(message, systemErrorPacket.Data.ResultNumber), list);
             else
                 MessageBoxManager.ShowMessageBox(MessageBoxManager.Type.CHECK, message, list);

@@ -253,16 +253,6 @@ namespace VELROVIK.ClientServerPacket.ToClient
 			/// 유저가 차단대상이다.
 			/// </summary>
 			USER_BLOCKED = 1010,	//유저가 차단대상이다.
-			// NetworkManager 가 쓰는 이름 (같은 메시지의 결과 번호)
-			AccessUserDataIsDifferent = SERVER_MAINTENANCE_ENABLE,
-			UsertokenValidationFailure = LOGIC_VERSION_NOT_SUPPORT,
-			TransactionSerialIsDifferent = CONTENTS_VERSION_NOT_SUPPORT,
-			ContentsVersionIsDifferent = PACKET_INVALID,
-			GenerateSecureKeyFailure = TRANSACTION_SERIAL_INVALID,
-			InitialDB_DBDataCached = GAME_SERVER_USER_PROCESSING,
-			InformMessage_ServerCheck = USER_NOT_EXIST,
-			UnidentifiedClientNumberForMaintenance = USER_BLOCKED,
-			SessionGenerationFailed = ACCOUNT_PERMISSION_EXPIRE,
 		}
 
 		[ProtoBuf.ProtoMember(1)]
