@@ -213,13 +213,13 @@ CREATE TABLE CashShop_InAppProducts_Google(cash_shop_product_uid INTEGER, cash_s
 INSERT INTO CashShop_InAppProducts_Google VALUES (1,'NORMAL','velrovik.star.10'),(3,'RECORD','velrovik.pack.starter'),(1,'RECORD','velrovik.first.20');
 INSERT OR IGNORE INTO Mandrakes VALUES (0,'Owl','mand_0','mand_0','illust_0');
 
--- issue 13: T#45 is what a purchase without enough stars (5100) shows; T#1309 / T#1310 confirm a coin / star amount
+-- T#45 is what a purchase without enough stars (5100) shows; T#1309 / T#1310 confirm a coin / star amount
 INSERT OR REPLACE INTO TextConvertor VALUES (45,'Not enough stars.','Not enough stars.'),(1309,'Buy? ({0} coins)','Buy? ({0} coins)'),
 (1310,'Buy? ({0} stars)','Buy? ({0} stars)');
--- issue 13: limited products bought with coins or stars (their banners in the resource server's Event folder)
+-- limited products bought with coins or stars (their banners in the resource server's Event folder)
 INSERT INTO CashShop_NormalType VALUES (4,'event','Star crate','Stars for coins.','event_4','event_thumb_4','coin',300,'','cash',5,'','Y','Y','N','Y'),
 (5,'event','Coin chest','Coins for stars.','event_5','event_thumb_5','cash',5,'','coin',800,'','Y','N','Y','N');
--- issue 13: glasses 0 is the basic "no glasses" (the costume slots look it up), and a second basic hair to try on
+-- glasses 0 is the basic "no glasses" (the costume slots look it up), and a second basic hair to try on
 INSERT INTO CostumeItems VALUES ('glasses','0','No glasses','','','basic',0,0),('hair','3','Leaf hair','hair_3','hair_3','basic',0,0);
 
 INSERT INTO QuestList VALUES (3,2,NULL,'Bread for Rosy','Bring a loaf of bread.','No',3,'Yes',NULL,'GreaterEqualThan(Lv(),1)',NULL,NULL,NULL,
@@ -233,5 +233,5 @@ INSERT INTO DecoSets VALUES (2,'Fountains','LV>=1','LV>=1','LV>=1');
 INSERT INTO Decos VALUES (2,2,'Fountain','1_2',500,'coin',250,'coin',NULL,'1x1','LV>=1','LV>=1','LV>=1');
 INSERT INTO Tiles VALUES (3,2,'Brick road A','2_1',30,'coin',15,'coin','1x1','Y',1,1);
 INSERT INTO GameSettings VALUES ('build_now_time_per_cash','00:10:00');
--- issue 21: the real-money event product is bought once (View_CashEventSection: CashShop_RecordType and its RECORD in-app product)
+-- the real-money event product is bought once (View_CashEventSection: CashShop_RecordType and its RECORD in-app product)
 INSERT INTO CashShop_RecordType VALUES (3,'event','Starter pack','Stars and coins.','event_1','event_thumb_1','realmoney',1,'$1.99','cash',20,'coin(1000)','Y','Y','N','Y');
