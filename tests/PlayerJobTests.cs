@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using VELROVIK.ClientServerPacket.ToClient;
 using Xunit;
 
-// Issue 6's jobs through Player's scene builders and the game's scripts, against the stand-in server on DevSettings' ports.
+// The start's jobs through Player's scene builders and the game's scripts, against the stand-in server on DevSettings' ports.
 [Collection("UnityHost")]
 public class PlayerJobTests : IDisposable
 {

@@ -7,7 +7,7 @@ using VELROVIK.ClientServerPacket.ToClient;
 using VELROVIK.ShareDataFormat;
 using Xunit;
 
-// Issue 7's jobs: the town's load chain from Player's 4_GamePlay builder through sschd_City, against the stand-in server.
+// The town's load chain from Player's 4_GamePlay builder through sschd_City, against the stand-in server.
 [Collection("UnityHost")]
 public class TownTests : IDisposable
 {

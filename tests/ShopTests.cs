@@ -7,13 +7,13 @@ using VELROVIK.ClientServerPacket.ToClient;
 using VELROVIK.ShareDataFormat;
 using Xunit;
 
-// Issue 13's jobs: the town's shops (cash shop, event products, house gacha, costumes) against the stand-in server and billing.
+// The town's shops (cash shop, event products, house gacha, costumes) against the stand-in server and billing.
 [Collection("UnityHost")]
-public class Issue13Tests : IDisposable
+public class ShopTests : IDisposable
 {
 	const string SHOP = "UI/rootview_Cashshop", CELLS = SHOP + "/Root/view_CashShop/view_SlotContainer/view_Contents/", BOX = "UI/mbox_Window_Confirm",
 		EV = SHOP + "/Root/view_Event/view_SlotContainer/view_Contents/", STARS = "UI/rootview_UserInfo/[group_star]/lbl_value", COINS = "UI/rootview_UserInfo/[group_coin]/lbl_value";
-	readonly string m_Data = Path.Combine(Path.GetTempPath(), "Issue13Tests-" + Guid.NewGuid().ToString("N"));
+	readonly string m_Data = Path.Combine(Path.GetTempPath(), "ShopTests-" + Guid.NewGuid().ToString("N"));
 
 	public void Dispose() { if (Directory.Exists(m_Data)) Directory.Delete(m_Data, true); }
 

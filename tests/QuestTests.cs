@@ -6,11 +6,11 @@ using VELROVIK.ClientServerPacket.ToClient;
 using VELROVIK.ShareDataFormat;
 using Xunit;
 
-// Issue 8's jobs in the town: quests, a dessert for a house, eco needs, level-up
+// The town's quests, a dessert for a house, eco needs, level-up
 [Collection("UnityHost")]
-public class Issue8Tests : IDisposable
+public class QuestTests : IDisposable
 {
-	readonly string m_Data = Path.Combine(Path.GetTempPath(), "Issue8Tests-" + Guid.NewGuid().ToString("N"));
+	readonly string m_Data = Path.Combine(Path.GetTempPath(), "QuestTests-" + Guid.NewGuid().ToString("N"));
 	const string L = "UI/rootview_quest_LeftSide", C = "UI/rootview_quest_Center/Root/view_QuestList/", N = L + "/view_QuestNum/lbl_value", H = "Viewport/Objects/Houses/1/";
 
 	public void Dispose() { if (Directory.Exists(m_Data)) Directory.Delete(m_Data, true); }

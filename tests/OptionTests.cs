@@ -6,14 +6,14 @@ using VELROVIK;
 using VELROVIK.ClientServerPacket.ToClient;
 using Xunit;
 
-// Issue 14: the options window, the profile card and the HUD profile.
+// The options window, the profile card and the HUD profile.
 [Collection("UnityHost")]
-public class Issue14Tests : IDisposable
+public class OptionTests : IDisposable
 {
 	const string OPT = "call UI/rootview_Option ", ROW = "UI/rootview_Option/Root/[group_normal]/[option]/", BOX = "UI/mbox_Window_Confirm/lbl_desc", OK = "call UI/mbox_Window_Confirm OnClick_OK";
 	const string W = "call UI/rootview_UserWindow ", P = "UI/rootview_UserWindow/Root/[view_popup]/popup_", IN = "input " + P, CARD = "UI/rootview_UserWindow/Root/[view_idCard]/", HUD = "UI/rootview_UserInfo/[group_user_info]/";
 	const string MENU = "call UI/rootview_MenuBar ", DETAIL = CARD + "[group_detail_info]/", NAME = CARD + "[group_basic_info]/lbl_name";
-	readonly string m_Data = Path.Combine(Path.GetTempPath(), "Issue14-" + Guid.NewGuid().ToString("N"));
+	readonly string m_Data = Path.Combine(Path.GetTempPath(), "OptionTests-" + Guid.NewGuid().ToString("N"));
 
 	public void Dispose() { if (Directory.Exists(m_Data)) Directory.Delete(m_Data, true); }
 

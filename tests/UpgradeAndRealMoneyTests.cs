@@ -6,12 +6,12 @@ using VELROVIK.ClientServerPacket.ToClient;
 using VELROVIK.ShareDataFormat;
 using Xunit;
 
-// Issue 21: the town hall's upgrade completes on time and the map grows; the real-money event product goes to the billing stand-in.
+// The town hall's upgrade completes on time and the map grows; the real-money event product goes to the billing stand-in.
 [Collection("UnityHost")]
-public class Issue21Tests : IDisposable
+public class UpgradeAndRealMoneyTests : IDisposable
 {
 	const string TH = "Viewport/Objects/Houses/TownHall", BOX = "UI/mbox_Window_Confirm", SHOP = "UI/rootview_Cashshop", EV = SHOP + "/Root/view_Event/view_SlotContainer/view_Contents/3";
-	readonly string m_Data = Path.Combine(Path.GetTempPath(), "Issue21Tests-" + Guid.NewGuid().ToString("N"));
+	readonly string m_Data = Path.Combine(Path.GetTempPath(), "UpgradeAndRealMoneyTests-" + Guid.NewGuid().ToString("N"));
 	public void Dispose() { if (Directory.Exists(m_Data)) Directory.Delete(m_Data, true); }
 
 	static void Give<T>(Func<T, T> answer) { Play.Server.Given[typeof(T)] = r => answer((T)r); }

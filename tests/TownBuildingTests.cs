@@ -5,11 +5,11 @@ using VELROVIK.ClientServerPacket.ToClient;
 using VELROVIK.ShareDataFormat;
 using Xunit;
 
-// Issue 10's jobs: town hall, wandering merchant, tavern and treasure hunts, plant book.
+// The town's buildings: town hall, wandering merchant, tavern and treasure hunts, plant book.
 [Collection("UnityHost")]
-public class Issue10Tests : IDisposable
+public class TownBuildingTests : IDisposable
 {
-	readonly string m_Data = Path.Combine(Path.GetTempPath(), "Issue10Tests-" + Guid.NewGuid().ToString("N"));
+	readonly string m_Data = Path.Combine(Path.GetTempPath(), "TownBuildingTests-" + Guid.NewGuid().ToString("N"));
 	public void Dispose() { if (Directory.Exists(m_Data)) Directory.Delete(m_Data, true); }
 
 	static void Give<T>(Func<T, T> answer) { Play.Server.Given[typeof(T)] = r => answer((T)r); }

@@ -7,13 +7,13 @@ using VELROVIK.ClientServerPacket.ToClient;
 using VELROVIK.ShareDataFormat;
 using Xunit;
 
-// Issue 12's jobs: the new-mail badge, the mailbox's gifts and notices, the daily reward.
+// The new-mail badge, the mailbox's gifts and notices, the daily reward.
 [Collection("UnityHost")]
-public class Issue12Tests : IDisposable
+public class MailTests : IDisposable
 {
 	const string BOX = "UI/rootview_Mailbox", CELL = BOX + "/Root/view_Mail/view_Scroll/List/Contents/", NOTICE = BOX + "/Root/view_Notice/view_Scroll/List/Contents/";
 	const long BIG = 1234567890123456789;
-	readonly string m_Data = Path.Combine(Path.GetTempPath(), "Issue12Tests-" + Guid.NewGuid().ToString("N"));
+	readonly string m_Data = Path.Combine(Path.GetTempPath(), "MailTests-" + Guid.NewGuid().ToString("N"));
 
 	public void Dispose() { if (Directory.Exists(m_Data)) Directory.Delete(m_Data, true); }
 

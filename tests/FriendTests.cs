@@ -8,14 +8,14 @@ using VELROVIK.ShareDataFormat;
 using Xunit;
 using static Play;
 
-// Issue 11's jobs: the friends window and its tabs, a friend's town, guest book and help balloons.
+// The friends window and its tabs, a friend's town, guest book and help balloons.
 [Collection("UnityHost")]
-public class Issue11Tests : IDisposable
+public class FriendTests : IDisposable
 {
 	const string RF = "UI/rootview_Friends", FW = RF + "/Root/[view_friendwindow]/", TAB = FW + "[window_tab]/view_toggle_", MV = FW + "[view_myfriend]", MY = MV + "/[group_list]/contents/",
 		FIND = FW + "[view_find]", F0 = FIND + "/[group_list]/contents/0", REQ = FW + "[view_request]/[group_list]/contents/", E = "/[group_enable]/",
 		NUM = MV + "/[group_list_num]/lbl_value", BOX = "UI/mbox_Window_Confirm", MSG = BOX + "/lbl_desc", TOAST = "UI/mbox_Toast/lbl_desc", LM = "Undisposables/LoadingMonitor";
-	readonly string m_Data = Path.Combine(Path.GetTempPath(), "Issue11Tests-" + Guid.NewGuid().ToString("N"));
+	readonly string m_Data = Path.Combine(Path.GetTempPath(), "FriendTests-" + Guid.NewGuid().ToString("N"));
 
 	public void Dispose() { if (Directory.Exists(m_Data)) Directory.Delete(m_Data, true); }
 

@@ -6,11 +6,11 @@ using VELROVIK.ClientServerPacket.ToClient;
 using VELROVIK.ShareDataFormat;
 using Xunit;
 
-// Issue 15's building completion and the inventory window (rootview_Inventory), from Player's 4_GamePlay builder.
+// Building completion and the inventory window (rootview_Inventory), from Player's 4_GamePlay builder.
 [Collection("UnityHost")]
-public class Issue15BuildTests : IDisposable
+public class BuildingTests : IDisposable
 {
-	readonly string m_Data = Path.Combine(Path.GetTempPath(), "Issue15BuildTests-" + Guid.NewGuid().ToString("N"));
+	readonly string m_Data = Path.Combine(Path.GetTempPath(), "BuildingTests-" + Guid.NewGuid().ToString("N"));
 	const string OBJ = "Viewport/Objects/", OK = "UI/mbox_Window_Confirm OnClick_OK", INV = "UI/rootview_Inventory", CELL = INV + "/Root/view_SlotBase/view_SlotContainer/view_Contents/";
 
 	public void Dispose() { if (Directory.Exists(m_Data)) Directory.Delete(m_Data, true); }

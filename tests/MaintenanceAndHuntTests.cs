@@ -6,12 +6,12 @@ using VELROVIK.ClientServerPacket.ToClient;
 using VELROVIK.ShareDataFormat;
 using Xunit;
 
-// Issue 19: the scene parts Player's builders lacked: the logo scene and the maintenance window's button; the treasure hunt's cells.
+// The scene parts Player's builders lacked: the logo scene and the maintenance window's button; the treasure hunt's cells.
 [Collection("UnityHost")]
-public class Issue19Tests : IDisposable
+public class MaintenanceAndHuntTests : IDisposable
 {
 	const string W = "UI/rootview_Maintenence", TR = "UI/rootview_Treasure/Root/", MAP = TR + "view_Map/", AM = TR + "view_Area/[group_add_member]", NUM = AM + "/[window]/[selected_num]/lbl_value";
-	readonly string m_Data = Path.Combine(Path.GetTempPath(), "Issue19Tests-" + Guid.NewGuid().ToString("N"));
+	readonly string m_Data = Path.Combine(Path.GetTempPath(), "MaintenanceAndHuntTests-" + Guid.NewGuid().ToString("N"));
 
 	public void Dispose() { if (Directory.Exists(m_Data)) Directory.Delete(m_Data, true); }
 

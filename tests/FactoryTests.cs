@@ -6,11 +6,11 @@ using VELROVIK.ClientServerPacket.ToClient;
 using Xunit;
 using static Play;
 
-// Issue 9's jobs from Player in 4_GamePlay: factories, star factories, the resource bag, the town hall's coins.
+// From Player in 4_GamePlay: factories, star factories, the resource bag, the town hall's coins.
 [Collection("UnityHost")]
-public class Issue9Tests : IDisposable
+public class FactoryTests : IDisposable
 {
-	readonly string m_Data = Path.Combine(Path.GetTempPath(), "Issue9-" + Guid.NewGuid().ToString("N"));
+	readonly string m_Data = Path.Combine(Path.GetTempPath(), "FactoryTests-" + Guid.NewGuid().ToString("N"));
 	public void Dispose() { if (Directory.Exists(m_Data)) Directory.Delete(m_Data, true); }
 
 	static void G<T>(Func<T, T> f) { Server.Given[typeof(T)] = r => f((T)r); }

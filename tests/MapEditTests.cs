@@ -6,11 +6,11 @@ using VELROVIK.ClientServerPacket.ToClient;
 using VELROVIK.ShareDataFormat;
 using Xunit;
 
-// Issue 15's jobs: editing the town (store, map editor's inventory, map editor) from Player's 4_GamePlay builder.
+// Editing the town (store, map editor's inventory, map editor) from Player's 4_GamePlay builder.
 [Collection("UnityHost")]
-public class Issue15Tests : IDisposable
+public class MapEditTests : IDisposable
 {
-	readonly string m_Data = Path.Combine(Path.GetTempPath(), "Issue15Tests-" + Guid.NewGuid().ToString("N"));
+	readonly string m_Data = Path.Combine(Path.GetTempPath(), "MapEditTests-" + Guid.NewGuid().ToString("N"));
 	const string SH = "UI/rootview_Store onclick_", STORE = "UI/rootview_Store/Root/", CELL = STORE + "view_SlotBase/view_SlotContainer/view_Contents/", COIN = "UI/rootview_UserInfo/[group_coin]/lbl_value",
 		EDIT = "UI/rootview_MapEditor/view_Contents/view_bot/", RIGHT = "UI/rootview_MapEditor/view_Contents/view_right/", LIST = EDIT + "[group_inven]/[group_mode_object]/[group_list]", OK = "UI/mbox_Window_Confirm OnClick_OK";
 
