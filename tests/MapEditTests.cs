@@ -162,7 +162,7 @@ public class MapEditTests : IDisposable
 	}
 
 	// the store's deco tab, set 2 locked; set 1's deco bought and placed (DecoBuildOnMapFromShop), the HUD shows the balance;
-	// set 2 unlocks (DecoUnlock), its deco costs more than the coins: said so, not bought; a factory bought and placed
+	// set 2 unlocks (DecoUnlock), its deco costs more than the coins: said so, not bought; the house tab; a factory bought and placed
 	[Fact]
 	public void StoreSellsDecosAndAFactory()
 	{
@@ -186,6 +186,7 @@ public class MapEditTests : IDisposable
 		Drop(fountain, 1, -1);	// beside the one bought
 		Assert.Equal(TextConvertor.Load(24), Play.Text("UI/mbox_Window_Confirm/lbl_desc"));
 		Assert.Equal("Deco(Clone)", fountain.name);
+		StoreTab("House", "Mandy's Field");	// the house tab lists the houses
 		Play.Call("UI/rootview_MenuBar OnClick_Store", () => Play.Active("UI/rootview_Store"));	// a factory: its item selector, bought and placed (FactoryBuildOnMapFromShop)
 		Player.Lookup(STORE + "view_Tabs/view_toggle_Factory/toggle_Normal").GetComponent<UIToggle>().value = true;
 		Play.Call(SH + "ChangeTab " + STORE + "view_Tabs/view_toggle_Factory/toggle_Normal", () => Play.Text(CELL + "0/view_Factory/lbl_name") == "Bakery");

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using VELROVIK.ClientServerPacket.ToClient;
 using VELROVIK.ShareDataFormat;
@@ -39,8 +40,12 @@ public class TownBuildingTests : IDisposable
 		Town();
 		C("Viewport/Objects/Houses/TownHall Onclick_MainCollider", () => T(TH + "view_Title/lbl_Normal_LevelValue") == "Lv.[f2eb7d]1[-]");
 		Assert.Equal("Lv.2", T(TH + "view_nextlevel/progress/lbl_level_value"));
+		SQLiteQuery same = new SQLiteQuery((SQLiteDB)typeof(LocalDBManager).GetField("m_MainDB", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null), "UPDATE TownHall SET make_coin_amount = 100");
+		same.Step();	// the next level makes as many coins as this one
+		same.Release();
 		C("UI/rootview_TownHall OnClick_UpgradeTownHall", () => On(TH + "view_upgrade"));
 		Assert.Equal("500", T(TH + "view_upgrade/view_TownhallInfo/[btn_upgrade]/lbl"));
+		Assert.Equal("100", T(TH + "view_upgrade/view_TownhallInfo/[group_product_value]/lbl_value_result"));
 		Give<TownHallUpgradeStartResponse>(s => { s.UpgradeTownHallLeftTime = TimeSpan.FromMinutes(30); return s; });
 		C(TH + "view_upgrade Onclick_Upgrade", () => On(TH + "view_upgrade_progress"));
 		Assert.StartsWith("00:29:", T(TH + "view_upgrade_progress/lbl_time"));

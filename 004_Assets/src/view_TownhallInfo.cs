@@ -70,6 +70,9 @@ public class view_TownhallInfo : MonoBehaviour
 	}
 	private void SetCoinAmount(int arg_Result, int arg_Added)
 	{
+		UILabel lbl_Result = ObjectFinder.Seek(gameObject, "[group_product_value]", "lbl_value_result").GetComponent<UILabel>();
+		lbl_Result.text = arg_Result.ToString("#,##0");
+
 		if (arg_Added == 0)
 		{
 			ObjectFinder.Seek(gameObject, "[group_product_value]", "[group_value_added]").SetActive(false);
@@ -78,9 +81,7 @@ public class view_TownhallInfo : MonoBehaviour
 		{
 			ObjectFinder.Seek(gameObject, "[group_product_value]", "[group_value_added]").SetActive(true);
 
-			UILabel lbl_Result = ObjectFinder.Seek(gameObject, "[group_product_value]", "lbl_value_result").GetComponent<UILabel>();
 			UILabel lbl_Added = ObjectFinder.Seek(gameObject, "[group_product_value]", "[group_value_added]", "lbl_value").GetComponent<UILabel>();
-			lbl_Result.text = arg_Result.ToString("#,##0");
 			lbl_Added.text = arg_Added.ToString("#,##0");
 		}
 	}
