@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using VELROVIK.ClientServerPacket.ToClient;
 using VELROVIK.ShareDataFormat;
@@ -40,7 +39,7 @@ public class TownBuildingTests : IDisposable
 		Town();
 		C("Viewport/Objects/Houses/TownHall Onclick_MainCollider", () => T(TH + "view_Title/lbl_Normal_LevelValue") == "Lv.[f2eb7d]1[-]");
 		Assert.Equal("Lv.2", T(TH + "view_nextlevel/progress/lbl_level_value"));
-		SQLiteQuery same = new SQLiteQuery((SQLiteDB)typeof(LocalDBManager).GetField("m_MainDB", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null), "UPDATE TownHall SET make_coin_amount = 100");
+		SQLiteQuery same = LocalDBManager.GetQueryResult(QueryBuilder.Style.UPDATE, "TownHall", string.Empty, false, "make_coin_amount", "100", "0");
 		same.Step();	// the next level makes as many coins as this one
 		same.Release();
 		C("UI/rootview_TownHall OnClick_UpgradeTownHall", () => On(TH + "view_upgrade"));
